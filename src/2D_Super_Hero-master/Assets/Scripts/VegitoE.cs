@@ -1,0 +1,637 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class VegitoE : MonoBehaviour
+{
+    private Rigidbody2D mybody;
+    private Animator myanim;
+    public GameObject plaa;
+    public float speed;
+    public float jumpHigh;
+    private bool R;
+    private bool L;
+    public bool ground;
+    public bool doubleJump;
+    public Transform ce;
+    public LayerMask las;
+    public bool att;
+    public float attTimer;
+    public float MaxAttTimer;
+    public bool SS;
+    public Transform ban;
+    public GameObject skil1;
+    public GameObject skil2;
+    public bool sk1;
+    public bool sk2;
+    public bool sk3;
+    public float demSkil1;
+    public float demSkil2;
+    public float demSkil3;
+    public float St;
+    public float HetS;
+    //hetChieuskil123
+    public float t1;
+    public float t2;
+    public float t3;
+    //maxSkill123
+    public float max1;
+    public float max2;
+    public float max3;
+    public bool hurt;
+    public bool hurt1;
+    public bool hurt2;
+    public float hu1;
+    public float hu2;
+    private float ht1;
+    private float ht2;
+    public bool die;
+    public bool chet;
+    public float demm;
+    //hoi
+    public bool hoi;
+    public float Hoii;//demm
+    private float hho;//maxx
+    public Transform stat;
+    public Transform attt;
+    public bool sightAtt;
+    public LayerMask mas;
+    // Start is called before the first frame update
+    void Start()
+    {
+        demm = 0;
+        plaa = GameObject.FindGameObjectWithTag("pla");
+        t1 = 0; t2 = 0; t3 = 0;
+        mybody = GetComponent<Rigidbody2D>();
+        myanim = GetComponent<Animator>();
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if (plaa == null)
+        {
+            plaa = GameObject.FindGameObjectWithTag("pla");
+        }
+        t1 += Time.deltaTime; t2 += Time.deltaTime; t3 += Time.deltaTime;
+        if (St > 1.5)
+        {
+            SS = true;
+        }
+        if (SS == true)
+        {
+            HetS += Time.deltaTime;
+            if (HetS > 10 && hoi == false && sk1 == false && sk2 == false && sk3 == false)
+            {
+                SS = false;
+                HetS = 0;
+            }
+        }
+        if (hoi == true)
+        {
+            Hoii += Time.deltaTime;
+            if (Hoii >= hho)
+            {
+                hoi = false;
+                Hoii = 0;
+            }
+            HetS = 0;
+            St += Time.deltaTime;
+            t1 += 2 * Time.deltaTime;
+            t2 += 2 * Time.deltaTime;
+            t3 += 2 * Time.deltaTime;
+        }
+        else
+        {
+            Hoii = 0;
+            St = 0;
+        }
+        if (demm < 3)
+        {
+            demm += Time.deltaTime;
+        }
+        Aniim();
+        if (HealthEne.Mau <= 0)
+        {
+            chet = true;
+        }
+        if (hurt == false && demm > 3 && chet == false && die == false && sk1 == false && sk2 == false && sk3 == false && hoi == false )
+        {
+            Movve();
+        }
+        ground = Physics2D.OverlapCircle(ce.transform.position, 0.1f, las);
+        if (transform.position.x > plaa.transform.position.x)
+        {
+            StartCoroutine(XOOay1());
+        }
+        else
+        {
+            StartCoroutine(XOOay2());
+        }
+         if (ground == true)
+        {
+            doubleJump = false;//hoi cham dat
+        }
+        if ( hurt == false && sk1 == false && sk2 == false && sk3 == false)
+        {
+            Debug.DrawLine(stat.transform.position, attt.transform.position, Color.red);
+            sightAtt = Physics2D.Linecast(stat.transform.position, attt.transform.position, mas);
+        }
+        if (sightAtt == true)
+        {
+            Attackk();
+            hoi = false;
+        }
+        else
+        {
+            att = false;
+        }
+        //skil
+        if (sk1 == true)
+        {
+            demSkil1 += Time.deltaTime;
+            if(demSkil1 > 1.3f)
+            {
+                demSkil1 = 0;
+                sk1 = false;
+            }
+        }
+        else
+        {
+            demSkil1 = 0;
+        }
+        if (sk2 == true)
+        {
+            demSkil2 += Time.deltaTime;
+            if (demSkil2 > 1.3f)
+            {
+                demSkil2 = 0;
+                sk2 = false;
+            }
+        }
+        else
+        {
+            demSkil2 = 0;
+        }
+        if (sk3 == true)
+        {
+            speed = 0;
+            jumpHigh = 0;
+            demSkil3 += Time.deltaTime;
+            if (demSkil3 > 3)
+            {
+                speed = 10;
+                jumpHigh = 12;
+                demSkil3 = 0;
+                sk3 = false;
+            }
+        }
+        else
+        {
+            demSkil3 = 0;
+        }
+        if (hurt1)
+        {
+            hoi = false;
+            HealthEne.TruMau();
+            ht1 += Time.deltaTime;
+            if (ht1 > hu1)
+            {
+                die = false;
+                ht1 = 0;
+                hurt = false;
+                hurt1 = false;
+            }
+        }
+        if (hurt2)
+        {
+            hoi = false;
+            HealthEne.TruNhiuMau();
+            ht2 += Time.deltaTime;
+            if (ht2 > hu2)
+            {
+                die = false;
+                ht2 = 0;
+                hurt = false;
+                hurt2 = false;
+            }
+        }
+
+
+    }
+    //xoay
+    IEnumerator XOOay1()
+    {
+        if (sk3 == false)
+        {
+            yield return new WaitForSeconds(0.5f);
+            transform.localScale = new Vector3(-4.2f, 4.2f, 1);
+        }
+    }
+    IEnumerator XOOay2()
+    {
+        if (sk3 == false)
+        {
+            yield return new WaitForSeconds(0.5f);
+            transform.localScale = new Vector3(4.2f, 4.2f, 1);
+        }
+    }
+    void Aniim()
+    {
+        myanim.SetBool("ground", ground);
+        myanim.SetBool("att", att);
+        myanim.SetBool("skil1", sk1);
+        myanim.SetBool("skil2", sk2);
+        myanim.SetBool("skil3", sk3);
+        myanim.SetBool("hurt", hurt);
+        myanim.SetBool("die", die);
+        myanim.SetBool("chet", chet);
+        myanim.SetFloat("speed",Mathf.Abs( mybody.velocity.x));
+        myanim.SetBool("hoi", hoi);
+        myanim.SetBool("SS", SS);
+    }
+    void Movve()
+    {
+        int move22 = Random.Range(1, 150);
+        if (hurt == false)
+        {
+            if (move22 >= 1 && move22 <= 10)
+            {
+                if (transform.localScale.x > 0)
+                {
+                    mybody.velocity = new Vector2(speed, mybody.velocity.y);
+                }
+                else
+                {
+                    mybody.velocity = new Vector2(-speed, mybody.velocity.y);
+                }
+            }
+            if (move22 > 10 && move22 < 15)
+            {
+                if (ground)
+                {
+                    mybody.velocity = new Vector2(0, mybody.velocity.y);
+                }
+
+            }
+            if (move22 == 80)
+            {
+                Jumpp();
+            }
+            if (move22 == 83 && att == false)
+            {
+                HoiSkil();
+            }
+            if (move22 == 20)
+            {
+                if (t1 >= max1)
+                {
+                    mybody.velocity = new Vector2(0, mybody.velocity.y);
+                    Skill1();
+                    
+                }
+            }
+            if (move22 == 30)
+            {
+                if (t2 >= max2)
+                {
+                    
+                      Skill2();
+                }
+            }
+            if (move22 == 40)
+            {
+                if (t3 >= max3)
+                {
+                    mybody.velocity = new Vector2(0, mybody.velocity.y);
+                    Skill3();
+                }
+            }
+        }
+    }
+    public void HoiSkil()
+    {
+        hho = Random.Range(1f, 3.5f);
+        hoi = true;
+    }
+    public void Jumpp()
+    {
+        if (ground)
+        {
+            mybody.velocity = new Vector2(mybody.velocity.x, jumpHigh);
+        }
+        if (doubleJump == false)
+        {
+            mybody.velocity = new Vector2(mybody.velocity.x, jumpHigh);
+            doubleJump = true;
+        }
+
+
+    }
+
+    public void Attackk()
+    {
+        att = true;
+        
+            if (transform.localScale.x > 0)
+            {
+                mybody.velocity = new Vector2(speed / 4, mybody.velocity.y);
+            }
+            else
+            {
+                mybody.velocity = new Vector2(-speed / 4, mybody.velocity.y);
+            }
+    }
+    public void Skill1()
+    {
+        if (hurt == false && sk3 == false && sk2 == false && hoi == false && ground)
+        {
+            t1 = 0;
+            sk1 = true;
+            StartCoroutine(SKK1());
+        }
+    }
+    IEnumerator SKK1()
+    {
+        yield return new WaitForSeconds(0.3f);
+       
+        if ( die == false && hurt == false)
+        {
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            if(transform.localScale.x < 0)
+            {
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
+            }
+        }
+        //skil 2
+        yield return new WaitForSeconds(0.2f);
+        
+        if (die == false && hurt == false)
+        {
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            if (transform.localScale.x < 0)
+            {
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
+            }
+        }
+        //skil3
+        yield return new WaitForSeconds(0.2f);
+        
+        if (die == false && hurt == false)
+        {
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            if (transform.localScale.x < 0)
+            {
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
+            }
+        }
+        //skill4
+        yield return new WaitForSeconds(0.2f);
+        
+        if (die == false && hurt == false)
+        {
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            if (transform.localScale.x < 0)
+            {
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
+            }
+        }
+        //skil5
+        yield return new WaitForSeconds(0.2f);
+       
+        if (die == false && hurt == false)
+        {
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            if (transform.localScale.x < 0)
+            {
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
+            }
+
+        }
+    }
+    public void Skill2()
+    {
+            if (hurt == false && sk3 == false && sk1 == false && hoi == false)
+            {
+                t2 = 0;
+                sk2 = true;
+                StartCoroutine(SKK2());
+            }
+    }
+    IEnumerator SKK2()
+    {
+        if (SS == false)
+        {
+            yield return new WaitForSeconds(0.3f);
+            GameObject BanC = Instantiate(skil2, ban.transform.position, Quaternion.identity);
+            if (transform.localScale.x < 0)
+            {
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
+            }
+        }
+        else
+        {
+            yield return new WaitForSeconds(0);
+        }
+    }
+    public void Skill3()
+    {
+            if (hurt == false && sk1 == false && sk2 == false && hoi == false)
+            {
+                t3 = 0;
+                sk3 = true;
+            }
+    }
+    private void OnTriggerEnter2D(Collider2D col)
+    {
+        if (col.tag == "danh")
+        {
+            GetComponent<AudioSource>().Play();
+            hurt = true;
+            hurt1 = true;
+            int sss = Random.Range(1, 9);
+            if (sss == 1)
+            {
+                die = true;
+
+                if (transform.position.x > col.transform.position.x)
+                {
+                    mybody.velocity = new Vector2(speed, jumpHigh);
+                }
+                else
+                {
+                    mybody.velocity = new Vector2(-speed, jumpHigh);
+                }
+            }
+            else
+            {
+                if (transform.position.x > col.transform.position.x)
+                {
+                    mybody.velocity = new Vector2(speed / 2, 0);
+                }
+                else
+                {
+                    mybody.velocity = new Vector2(-speed / 2, 0);
+                }
+            }
+        }
+        if (col.tag == "da")
+        {
+            hurt = true;
+            hurt1 = true;
+            int sss = Random.Range(1, 9);
+            if (sss == 1)
+            {
+                die = true;
+
+                if (transform.position.x > col.transform.position.x)
+                {
+                    mybody.velocity = new Vector2(speed, jumpHigh);
+                }
+                else
+                {
+                    mybody.velocity = new Vector2(-speed, jumpHigh);
+                }
+            }
+            else
+            {
+                if (transform.position.x > col.transform.position.x)
+                {
+                    mybody.velocity = new Vector2(speed / 2, 0);
+                }
+                else
+                {
+                    mybody.velocity = new Vector2(-speed / 2, 0);
+                }
+            }
+        }
+        if (col.tag == "cau")
+        {
+            hurt = true;
+            hurt2 = true;
+            int sss = Random.Range(1, 9);
+            if (sss == 1)
+            {
+                die = true;
+
+                if (transform.position.x > col.transform.position.x)
+                {
+                    mybody.velocity = new Vector2(speed, jumpHigh);
+                }
+                else
+                {
+                    mybody.velocity = new Vector2(-speed, jumpHigh);
+                }
+            }
+            else
+            {
+                if (transform.position.x > col.transform.position.x)
+                {
+                    mybody.velocity = new Vector2(speed / 2, 0);
+                }
+                else
+                {
+                    mybody.velocity = new Vector2(-speed / 2, 0);
+                }
+            }
+        }
+        if (col.tag == "box")
+        {
+            hurt = true;
+            hurt2 = true;
+            die = true;
+        }
+        if (col.tag == "bay")
+        {
+            hurt = true;
+            hurt1 = true;
+            die = true;
+            if (transform.position.x > col.transform.position.x)
+            {
+                 mybody.velocity = new Vector2(speed, jumpHigh);
+            }
+            else
+            {
+                mybody.velocity = new Vector2(-speed, jumpHigh);
+            }
+        }
+        if (col.tag == "kik")
+        {
+            hurt = true;
+            hurt2 = true;
+            die = true;
+            if (transform.position.x > col.transform.position.x)
+            {
+                mybody.velocity = new Vector2(speed, jumpHigh);
+            }
+            else
+            {
+                mybody.velocity = new Vector2(-speed, jumpHigh);
+            }
+        }
+    }
+    private void OnTriggerStay2D(Collider2D col)
+    {
+        if (col.tag == "box")
+        {
+            hurt = true;
+            hurt2 = true;
+            die = true;
+        }
+        if (col.tag == "giu")
+        {
+            hurt = true;
+            hurt1 = true;
+        }
+        if (col.tag == "len")
+        {
+            hurt = true;
+            hurt1 = true;
+            die = true;
+            mybody.velocity = new Vector2(0, jumpHigh * 2);
+        }
+        if (col.tag == "cau")
+        {
+            hurt = true;
+            hurt2 = true;
+            int sss = Random.Range(1, 9);
+            if (sss == 1)
+            {
+                die = true;
+
+                if (transform.position.x > col.transform.position.x)
+                {
+                    mybody.velocity = new Vector2(speed, jumpHigh);
+                }
+                else
+                {
+                    mybody.velocity = new Vector2(-speed, jumpHigh);
+                }
+            }
+            else
+            {
+                if (transform.position.x > col.transform.position.x)
+                {
+                    mybody.velocity = new Vector2(speed / 2, 0);
+                }
+                else
+                {
+                    mybody.velocity = new Vector2(-speed / 2, 0);
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,737 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class BlakE : MonoBehaviour
+{
+    Rigidbody2D mybody;
+    Animator myanim;
+    public GameObject plaa;
+
+    public float speed;
+    public float jumpHigh;
+    bool R, L;
+
+    public bool ground;
+    public bool doubleJump;
+    public Transform ce;
+    public LayerMask las;
+
+    public bool att;
+    public float attTimer;
+    public float MaxAttTimer;
+
+    public bool SS;
+
+    public Transform ban;
+    public GameObject skil1, skil11;
+    public GameObject skil2, skil22;
+
+    public bool sk1, sk2, sk3;
+    public float demSkil1, demSkil2, demSkil3;
+
+    public float St, HetS;
+    public float t1, t2, t3, max1, max2, max3;
+
+    public bool hurt, hurt1, hurt2;
+
+    public float hu1, hu2;
+    float ht1, ht2;
+
+    public bool die;
+    public bool chet;
+    public float demm;
+    public bool hoi;
+    public float Hoii;
+    float hho;
+
+    public Transform stat;
+    public Transform attt;
+    public bool sightAtt;
+    public LayerMask mas;
+
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        demm = 0;
+        plaa = GameObject.FindGameObjectWithTag("pla");
+        t1 = 0;
+        t2 = 0;
+        t3 = 0;
+        mybody = GetComponent<Rigidbody2D>();
+        myanim = GetComponent<Animator>();
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+        if (plaa == null)
+        {
+            plaa = GameObject.FindGameObjectWithTag("pla");
+        }
+
+        t1 += Time.deltaTime;
+        t2 += Time.deltaTime;
+        t3 += Time.deltaTime;
+
+        if (St > 1.5f) //Tính năng khí hóa
+        {
+            SS = true;
+        }
+
+        if (SS == true)
+        {
+            HetS += Time.deltaTime;
+            if (HetS > 10 && hoi == false && sk1 == false && sk2 == false && sk3 == false)
+            {
+                SS = false;
+                HetS = 0;
+            }
+
+        }
+
+        if (hoi == true) //Tính năn hồi năng lượng
+        {
+            Hoii += Time.deltaTime;
+            if (Hoii >= hho)
+            {
+                hoi = false;
+                Hoii = 0;
+            }
+
+            HetS = 0;
+            St += Time.deltaTime; //Tính năng khí hóa
+            t1 += 2 * Time.deltaTime; //Hồi chiêu k1
+            t2 += 2 * Time.deltaTime; //Hồi chiêu k2
+            t3 += 2 * Time.deltaTime; //Hồi chiêu k3
+        }
+        else
+        {
+            Hoii = 0;
+            St = 0;
+        }
+
+        if (demm < 3) //Đợi nhân vật hồi sinh
+        {
+            demm += Time.deltaTime;
+        }
+
+        Aniim();
+
+        if (HealthEne.Mau <= 0)
+        {
+            chet = true;
+        }
+        if (hurt == false && demm > 3 && chet == false && die == false && sk1 == false && sk2 == false && sk3 == false && hoi == false)
+        {
+            Movve();
+        }
+
+        ground = Physics2D.OverlapCircle(ce.transform.position, 0.1f, las);
+
+        if (transform.position.x > plaa.transform.position.x) //Xoay nhân vật về chiều
+        {
+            StartCoroutine(XOOay1());
+        }
+        else
+        {
+
+            StartCoroutine(XOOay2());
+        }
+
+        if (ground == true) //Nhảy đôi
+        {
+            doubleJump = false;
+        }
+
+        if (hurt == false && sk1 == false && sk2 == false && sk3 == false)
+        {
+            Debug.DrawLine(stat.transform.position, attt.transform.position, Color.red);
+            sightAtt = Physics2D.Linecast(stat.transform.position, attt.transform.position, mas);
+        }
+        if (sightAtt == true)
+        {
+            Attackk();
+            hoi = false;
+        }
+        else
+        {
+            att = false;
+        }
+
+        if (sk1 == true)
+        {
+            demSkil1 += Time.deltaTime;
+            if (demSkil1 > 1.3f)
+            {
+                demSkil1 = 0;
+                sk1 = false;
+            }
+
+        }
+        else
+        {
+            demSkil1 = 0;
+        }
+
+        if (sk2 == true)
+        {
+            demSkil2 += Time.deltaTime;
+            if (demSkil2 > 0.7f)
+            {
+                demSkil2 = 0;
+                sk2 = false;
+            }
+
+        }
+        else
+        {
+            demSkil2 = 0;
+        }
+
+        if (sk3 == true)
+        {
+            speed = 0;
+            jumpHigh = 0;
+            demSkil3 += Time.deltaTime;
+            if (demSkil3 > 3)
+            {
+                speed = 10;
+                jumpHigh = 12;
+                demSkil3 = 0;
+                sk3 = false;
+            }
+
+        }
+
+        else
+        {
+            demSkil3 = 0;
+        }
+
+        if (hurt1 == true)
+        {
+            hoi = false;
+            HealthEne.TruMau();
+            ht1 += Time.deltaTime;
+            if (ht1 > hu1)
+            {
+                die = false;
+                ht1 = 0;
+                hurt = false;
+                hurt1 = false;
+            }
+        }
+
+        if (hurt2 == true)
+        {
+            hoi = false;
+            HealthEne.TruNhiuMau();
+            ht2 += Time.deltaTime;
+            if (ht2 > hu2)
+            {
+                die = false;
+                ht2 = 0;
+                hurt = false;
+                hurt2 = false;
+            }
+        }
+
+        
+    }
+    IEnumerator XOOay1()
+    {
+        if (sk3 == false)
+        {
+            yield return new WaitForSeconds(0.5f);
+            transform.localScale = new Vector3(-4.2f, 4.2f, 1);
+        }
+    }
+    IEnumerator XOOay2()
+    {
+        if (sk3 == false)
+        {
+            yield return new WaitForSeconds(0.5f);
+            transform.localScale = new Vector3(4.2f, 4.2f, 1);
+        }
+    }
+
+    void Aniim()
+    {
+        myanim.SetBool("ground", ground);
+        myanim.SetBool("att", att);
+        myanim.SetBool("skil1", sk1);
+        myanim.SetBool("skil2", sk2);
+        myanim.SetBool("skil3", sk3);
+        myanim.SetBool("hurt", hurt);
+        myanim.SetBool("die", die);
+        myanim.SetBool("chet", chet);
+        myanim.SetFloat("speed", Mathf.Abs(mybody.velocity.x));
+        myanim.SetBool("hoi", hoi);
+        myanim.SetBool("SS", SS);
+    }
+    void Movve() //Di chuyển
+    {
+        int H = UnityEngine.Random.Range(1, 150);
+        if (hurt == false)
+        {
+            if (H >= 1 && H <= 10)
+            {
+                if (transform.localScale.x > 0)
+                {
+                    mybody.velocity = new Vector2(speed, mybody.velocity.y);
+                }
+                else
+                {
+                    mybody.velocity = new Vector2(-speed, mybody.velocity.y);
+                }
+            }
+            if (H > 10 && H < 15)
+            {
+                if (ground == true)
+                {
+                    mybody.velocity = new Vector2(0, mybody.velocity.y);
+                }
+            }
+
+            if (H == 80) //Nhảy
+            {
+                Jumpp();
+            }
+
+            if (H == 83 && att == false) //Cho nhân vật hồi năng lượng
+            {
+                HoiSkil();
+            }
+
+            if (H == 20) //Chiêu 1
+            {
+                if (t1 >= max1)
+                {
+                    mybody.velocity = new Vector2(0, mybody.velocity.y);
+                    Skill1();
+                }
+            }
+
+            if (H == 30) //Chiêu 2
+            {
+                if (t2 >= max2)
+                {
+                    Skill2();
+                }
+            }
+
+            if (H == 40) //Chiêu 3
+            {
+                if (t3 >= max3)
+                {
+                    mybody.velocity = new Vector2(0, mybody.velocity.y);
+                    Skill3();
+                }
+            }
+        }
+    }
+
+    public void HoiSkil()
+    {
+        hho = UnityEngine.Random.Range(1f, 3.5f);
+        hoi = true;
+    }
+    public void Jumpp()
+    {
+        if (ground == true)
+        {
+            mybody.velocity = new Vector2(mybody.velocity.x, jumpHigh);
+        }
+        if (doubleJump == false)
+        {
+            mybody.velocity = new Vector2(mybody.velocity.x, jumpHigh);
+            doubleJump = true;
+        }
+    }
+    public void Attackk()
+    {
+        att = true;
+        if (transform.localScale.x > 0)
+        {
+            mybody.velocity = new Vector2(speed / 4, mybody.velocity.y);
+        }
+        else
+        {
+            mybody.velocity = new Vector2(-speed / 4, mybody.velocity.y);
+        }
+    }
+
+    public void Skill1() //Bắn bóng đất
+    {
+        if (hurt == false && sk3 == false && sk2 == false & hoi == false)
+        {
+            if (ground == true)
+            {
+                t1 = 0;
+                sk1 = true;
+                StartCoroutine(SKK1());
+            }
+        }
+    }
+    IEnumerator SKK1()
+    {
+        if (SS == false)
+        {
+            yield return new WaitForSeconds(0.3f);
+            if (die == false && hurt == false)
+            {
+                GameObject BanC = Instantiate(skil1, ban.position, Quaternion.identity);
+                if (transform.localScale.x < 0)
+                {
+                    float a = BanC.transform.localScale.x;
+                    a = -a;
+                    BanC.transform.localScale = new Vector3(a, BanC.transform.localScale.y, 1);
+                }
+            }
+
+            yield return new WaitForSeconds(0.2f);
+            if (die == false && hurt == false)
+            {
+                GameObject BanC = Instantiate(skil1, ban.position, Quaternion.identity);
+                if (transform.localScale.x < 0)
+                {
+                    float a = BanC.transform.localScale.x;
+                    a = -a;
+                    BanC.transform.localScale = new Vector3(a, BanC.transform.localScale.y, 1);
+                }
+            }
+
+            yield return new WaitForSeconds(0.2f);
+            if (die == false && hurt == false)
+            {
+                GameObject BanC = Instantiate(skil1, ban.position, Quaternion.identity);
+                if (transform.localScale.x < 0)
+                {
+                    float a = BanC.transform.localScale.x;
+                    a = -a;
+                    BanC.transform.localScale = new Vector3(a, BanC.transform.localScale.y, 1);
+                }
+            }
+
+            yield return new WaitForSeconds(0.2f);
+            if (die == false && hurt == false)
+            {
+                GameObject BanC = Instantiate(skil1, ban.position, Quaternion.identity);
+                if (transform.localScale.x < 0)
+                {
+                    float a = BanC.transform.localScale.x;
+                    a = -a;
+                    BanC.transform.localScale = new Vector3(a, BanC.transform.localScale.y, 1);
+                }
+            }
+
+            yield return new WaitForSeconds(0.2f);
+            if (die == false && hurt == false)
+            {
+                GameObject BanC = Instantiate(skil1, ban.position, Quaternion.identity);
+                if (transform.localScale.x < 0)
+                {
+                    float a = BanC.transform.localScale.x;
+                    a = -a;
+                    BanC.transform.localScale = new Vector3(a, BanC.transform.localScale.y, 1);
+                }
+            }
+        }
+        else
+        {
+            yield return new WaitForSeconds(0.3f);
+            if (die == false && hurt == false)
+            {
+                GameObject BanC = Instantiate(skil11, ban.position, Quaternion.identity);
+                if (transform.localScale.x < 0)
+                {
+                    float a = BanC.transform.localScale.x;
+                    a = -a;
+                    BanC.transform.localScale = new Vector3(a, BanC.transform.localScale.y, 1);
+                }
+            }
+
+            yield return new WaitForSeconds(0.2f);
+            if (die == false && hurt == false)
+            {
+                GameObject BanC = Instantiate(skil11, ban.position, Quaternion.identity);
+                if (transform.localScale.x < 0)
+                {
+                    float a = BanC.transform.localScale.x;
+                    a = -a;
+                    BanC.transform.localScale = new Vector3(a, BanC.transform.localScale.y, 1);
+                }
+            }
+
+            yield return new WaitForSeconds(0.2f);
+            if (die == false && hurt == false)
+            {
+                GameObject BanC = Instantiate(skil11, ban.position, Quaternion.identity);
+                if (transform.localScale.x < 0)
+                {
+                    float a = BanC.transform.localScale.x;
+                    a = -a;
+                    BanC.transform.localScale = new Vector3(a, BanC.transform.localScale.y, 1);
+                }
+            }
+
+            yield return new WaitForSeconds(0.2f);
+            if (die == false && hurt == false)
+            {
+                GameObject BanC = Instantiate(skil11, ban.position, Quaternion.identity);
+                if (transform.localScale.x < 0)
+                {
+                    float a = BanC.transform.localScale.x;
+                    a = -a;
+                    BanC.transform.localScale = new Vector3(a, BanC.transform.localScale.y, 1);
+                }
+            }
+
+            yield return new WaitForSeconds(0.2f);
+            if (die == false && hurt == false)
+            {
+                GameObject BanC = Instantiate(skil11, ban.position, Quaternion.identity);
+                if (transform.localScale.x < 0)
+                {
+                    float a = BanC.transform.localScale.x;
+                    a = -a;
+                    BanC.transform.localScale = new Vector3(a, BanC.transform.localScale.y, 1);
+                }
+            }
+        }
+    }
+
+    public void Skill2() //Bắn Slime
+    {
+        if (hurt == false && sk3 == false && sk1 == false && hoi == false)
+        {
+            t2 = 0;
+            sk2 = true;
+            StartCoroutine(SKK2());
+        }
+    }
+    IEnumerator SKK2()
+    {
+        if (SS == false)
+        {
+            yield return new WaitForSeconds(0.3f);
+            GameObject BanC = Instantiate(skil2, ban.position, Quaternion.identity);
+            if (transform.localScale.x < 0)
+            {
+                float a = BanC.transform.localScale.x;
+                a = -a;
+                BanC.transform.localScale = new Vector3(a, BanC.transform.localScale.y, 1);
+            }
+        }
+        else
+        {
+            yield return new WaitForSeconds(0.3f);
+            GameObject BanC = Instantiate(skil22, transform.position, Quaternion.identity);
+            if (transform.localScale.x < 0)
+            {
+                float a = BanC.transform.localScale.x;
+                a = -a;
+                BanC.transform.localScale = new Vector3(a, BanC.transform.localScale.y, 1);
+            }
+        }
+    }
+
+    public void Skill3()
+    {
+        if (hurt == false && sk1 == false && sk2 == false && hoi == false)
+        {
+            t3 = 0;
+            sk3 = true;
+        }
+    }
+
+    private void OnTriggerEnter2D(Collider2D col)
+    {
+        if (col.tag == "danh")
+        {
+            GetComponent<AudioSource>().Play();
+            hurt = true;
+            hurt1 = true;
+            int P = UnityEngine.Random.Range(1, 9);
+            if (P == 1)
+            {
+                die = true;
+                if (transform.position.x > col.transform.position.x)
+                {
+                    mybody.velocity = new Vector2(speed, jumpHigh);
+                }
+                else
+                {
+                    mybody.velocity = new Vector2(-speed, jumpHigh);
+                }
+            }
+            else
+            {
+                if (transform.position.x > col.transform.position.x)
+                {
+                    mybody.velocity = new Vector2(speed / 2, 0);
+                }
+                else
+                {
+                    mybody.velocity = new Vector2(-speed / 2, 0);
+                }
+            }
+        }
+
+        if (col.tag == "da")
+        {
+
+            hurt = true;
+            hurt1 = true;
+            int P = UnityEngine.Random.Range(1, 9);
+            if (P == 1)
+            {
+                die = true;
+                if (transform.position.x > col.transform.position.x)
+                {
+                    mybody.velocity = new Vector2(speed, jumpHigh);
+                }
+                else
+                {
+                    mybody.velocity = new Vector2(-speed, jumpHigh);
+                }
+            }
+            else
+            {
+                if (transform.position.x > col.transform.position.x)
+                {
+                    mybody.velocity = new Vector2(speed / 2, 0);
+                }
+                else
+                {
+                    mybody.velocity = new Vector2(-speed / 2, 0);
+                }
+            }
+        }
+        if (col.tag == "cau")
+        {
+
+            hurt = true;
+            hurt2 = true;
+            int P = UnityEngine.Random.Range(1, 9);
+            if (P == 1)
+            {
+                die = true;
+                if (transform.position.x > col.transform.position.x)
+                {
+                    mybody.velocity = new Vector2(speed, jumpHigh);
+                }
+                else
+                {
+                    mybody.velocity = new Vector2(-speed, jumpHigh);
+                }
+            }
+            else
+            {
+                if (transform.position.x > col.transform.position.x)
+                {
+                    mybody.velocity = new Vector2(speed / 2, 0);
+                }
+                else
+                {
+                    mybody.velocity = new Vector2(-speed / 2, 0);
+                }
+            }
+        }
+        if (col.tag == "box")
+        {
+            hurt = true;
+            hurt2 = true;
+            die = true;
+        }
+        if (col.tag == "bay")
+        {
+            hurt = true;
+            hurt1 = true;
+            die = true;
+            if (transform.position.x > col.transform.position.x)
+            {
+                mybody.velocity = new Vector2(speed, jumpHigh);
+            }
+            else
+            {
+                mybody.velocity = new Vector2(-speed, jumpHigh);
+            }
+        }
+        if (col.tag == "kik")
+        {
+            hurt = true;
+            hurt2 = true;
+            die = true;
+            if (transform.position.x > col.transform.position.x)
+            {
+                mybody.velocity = new Vector2(speed, jumpHigh);
+            }
+            else
+            {
+                mybody.velocity = new Vector2(-speed, jumpHigh);
+            }
+
+        }
+
+    }
+
+
+    private void OnTriggerStay2D(Collider2D col)
+    {
+        if (col.tag == "box")
+        {
+            hurt = true;
+            hurt2 = true;
+            die = true;
+        }
+
+        if (col.tag == "giu")
+        {
+            hurt = true;
+            hurt1 = true;
+        }
+
+        if (col.tag == "len")
+        {
+            hurt = true;
+            hurt1 = true;
+            die = true;
+            mybody.velocity = new Vector2(0, jumpHigh * 2);
+        }
+        if (col.tag == "cau")
+        {
+            hurt = true;
+            hurt2 = true;
+            int P = UnityEngine.Random.Range(1, 9);
+            if (P == 1)
+            {
+                die = true;
+                if (transform.position.x > col.transform.position.x)
+                {
+                    mybody.velocity = new Vector2(speed, jumpHigh);
+                }
+                else
+                {
+                    mybody.velocity = new Vector2(-speed, jumpHigh);
+                }
+            }
+            else
+            {
+                if (transform.position.x > col.transform.position.x)
+                {
+                    mybody.velocity = new Vector2(speed / 2, 0);
+                }
+                else
+                {
+                    mybody.velocity = new Vector2(-speed / 2, 0);
+                }
+            }
+
+        }
+
+    }
+}

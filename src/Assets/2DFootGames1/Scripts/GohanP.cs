@@ -1,0 +1,601 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class GohanP : MonoBehaviour
+{
+    private Rigidbody2D mybody;
+    private Animator myanim;
+    public GameObject plaa;
+    public float speed;
+    public float jumpHigh;
+    private bool R, L;
+    public bool ground;
+    public bool doubleJump;
+    public Transform ce;
+    public LayerMask las;
+    public bool att;
+    public float attTimer, MaxAttTimer;
+    public bool SS;
+    public Transform ban;
+    public GameObject skil1, skil2, skil22;
+    public bool sk1, sk2, sk3;
+    public float demSkil1, demSkil2, demSkil3;
+    public float St, HetS;
+    public float t1, t2, t3;
+    public float max1, max2, max3;
+    public bool hurt, hurt1, hurt2;
+    public float hu1, hu2;
+    private float ht1, ht2;
+    public bool die, chet;
+    public float demm;
+    public bool hoi;
+    public float Hoii;
+    private float hho;
+    public Transform stat;
+    public Transform attt;
+    public bool sightAtt;
+    public LayerMask mas;
+    private void Start()
+    {
+        demm = 0;
+        plaa = GameObject.FindGameObjectWithTag("ene");
+        t1 = 0; t2 = 0; t3 = 0;
+        mybody = GetComponent<Rigidbody2D>();
+        myanim = GetComponent<Animator>();
+    }
+    private void Update()
+    {
+        if(plaa == null)
+        {
+            plaa = GameObject.FindGameObjectWithTag("ene");
+        }
+        t1 += Time.deltaTime;
+        t2 += Time.deltaTime;
+        t3 += Time.deltaTime;
+        // Hoi sieu 1
+        if (St > 1.5)
+        {
+            SS = true;
+        }
+        if (SS)
+        {
+            HetS += Time.deltaTime;
+            if (HetS > 10 && !hoi && !sk1 && !sk2 && !sk3)
+            {
+                SS = false;
+                HetS = 0;
+            }
+        }
+        if (hoi)
+        {
+            Hoii += Time.deltaTime;
+            if (Hoii >= hho)
+            {
+                hoi = false;
+                Hoii = 0;
+            }
+            HetS = 0;
+            St += Time.deltaTime;
+            t1 += 2 * Time.deltaTime;
+            t2 += 2 * Time.deltaTime;
+            t3 += 2 * Time.deltaTime;
+        }
+        else
+        {
+            Hoii = 0;
+            St = 0;
+        }
+        if (demm < 3)
+        {
+            demm += Time.deltaTime;
+        }
+        Aniim();
+        if (HealthPla.Mau <= 0)
+        {
+            chet = true;
+        }
+        if (!hurt && demm > 3 && !chet && !die && !sk1 && !sk2 && !sk3 && !hoi)
+        {
+            Movve();
+        }
+        ground = Physics2D.OverlapCircle(ce.transform.position, 0.1f, las);
+        if (transform.position.x > plaa.transform.position.x)
+        {
+            StartCoroutine(XOOay1());
+        }
+        else
+        {
+            StartCoroutine(XOOay2());
+        }
+        if (ground)
+        {
+            doubleJump = false;
+        }
+        if (!hurt && !sk1&& !sk2 && !sk3)
+        {
+            Debug.DrawLine(stat.transform.position, attt.transform.position, Color.red);
+            sightAtt = Physics2D.Linecast(stat.transform.position, attt.transform.position, mas);
+        }
+        if (sightAtt)
+        {
+            Attackk();
+            hoi = false;
+        }
+        else
+        {
+            att = false;
+        }
+        if (sk1)
+        {
+            demSkil1 += Time.deltaTime;
+            if (demSkil1 > 1.3f)
+            {
+                demSkil1 = 0;
+                sk1 = false;
+            }
+        }
+        else
+        {
+            demSkil1 = 0;
+        }
+        if (sk2)
+        {
+            demSkil2 += Time.deltaTime;
+            if (demSkil2 > 0.7f)
+            {
+                demSkil2 = 0;
+                sk2 = false;
+            }
+        }
+        else
+        {
+            demSkil2 = 0;
+        }
+        if (sk3)
+        {
+            speed = 0;
+            jumpHigh = 0;
+            demSkil3 += Time.deltaTime;
+            if (demSkil3 > 3)
+            {
+                speed = 10;
+                jumpHigh = 12;
+                demSkil3 = 0;
+                sk3 = false;
+            }
+        }
+        else
+        {
+            demSkil3 = 0;
+        }
+        if (hurt1)
+        {
+            hoi = false;
+            HealthPla.TruMau();
+            ht1 += Time.deltaTime;
+            if (ht1 > hu1)
+            {
+                die = false;
+                ht1 = 0;
+                hurt = false;
+                hurt1 = false;
+            }
+        }
+        if (hurt2)
+        {
+            hoi = false;
+            HealthPla.TruNhiuMau();
+            ht2 += Time.deltaTime;
+            if (ht2 > hu2)
+            {
+                die = false;
+                ht2 = 0;
+                hurt = false;
+                hurt2 = false;
+            }
+        }
+    }
+    IEnumerator XOOay1()
+    {
+        if (!sk3)
+        {
+            yield return new WaitForSeconds(0.5f);
+            transform.localScale = new Vector3(-4.2f, 4.2f,1);
+        }
+    }
+    IEnumerator XOOay2()
+    {
+        if (!sk3)
+        {
+            yield return new WaitForSeconds(0.5f);
+            transform.localScale = new Vector3(4.2f, 4.2f, 1);
+        }
+    }
+    void Aniim()
+    {
+        myanim.SetBool("ground", ground);
+        myanim.SetBool("att", att);
+        myanim.SetBool("skil1", sk1);
+        myanim.SetBool("skil2", sk2);
+        myanim.SetBool("skil3", sk3);
+        myanim.SetBool("hurt", hurt);
+        myanim.SetBool("die", die);
+        myanim.SetBool("chet", chet);
+        myanim.SetFloat("speed", Mathf.Abs(mybody.velocity.x));
+        myanim.SetBool("hoi", hoi);
+        myanim.SetBool("SS", SS);
+    }
+    void Movve()
+    {
+        int a = UnityEngine.Random.Range(1, 150);
+        // trai phai
+        if (!hurt)
+        {
+            if (a >= 1 && a <= 10)
+            {
+                if (transform.localScale.x > 0)
+                {
+                    mybody.velocity = new Vector2(speed, mybody.velocity.y);
+                }
+                else
+                {
+                    mybody.velocity = new Vector2(-speed, mybody.velocity.y);
+                }
+            }
+            // dung an
+            if (a > 10 && a < 15 && ground)
+            {
+                mybody.velocity = new Vector2(0, mybody.velocity.y);
+            }
+            //nhay
+            if (a == 80)
+            {
+                Jumpp();
+            }
+            // hoi skil
+            if(a == 83 && !att)
+            {
+                HoiSkil();
+            }
+            // skil
+            if (a == 20)
+            {
+                if (t1 >= max1)
+                {
+                    mybody.velocity = new Vector2(0, mybody.velocity.y);
+                    Skill1();
+                }
+            }
+            if (a == 30)
+            {
+                if (t2 >= max2)
+                {
+                    Skill2();
+                }
+            }
+            if (a == 40)
+            {
+                if (t3 >= max3)
+                {
+                    mybody.velocity = new Vector2(0, mybody.velocity.y);
+                    Skill3();
+                }
+            }
+        }
+    }
+    public void HoiSkil()
+    {
+        hho = UnityEngine.Random.Range(1, 3.5f);
+        hoi = true;
+    }    
+    public void Jumpp()
+    {
+        if (ground)
+        {
+            mybody.velocity = new Vector2(mybody.velocity.x, jumpHigh);
+        }
+        if (!doubleJump)
+        {
+            mybody.velocity = new Vector2(mybody.velocity.x, jumpHigh);
+            doubleJump = true;
+        }
+    }
+    public void Attackk()
+    {
+        att = true;
+        if(transform.localScale.x > 0)
+        {
+            mybody.velocity = new Vector2(speed / 4, mybody.velocity.y);
+        }
+        else
+        {
+            mybody.velocity = new Vector2(-speed / 4, mybody.velocity.y);
+        }
+    }
+    public void Skill1()
+    {
+        if (!hurt && !sk3 && !sk2 && !hoi && ground)
+        {
+            t1 = 0;
+            sk1 = true;
+            StartCoroutine(SKK1());
+        }
+    }
+    IEnumerator SKK1()
+    {
+        yield return new WaitForSeconds(0.3f);
+        if (!die && !hurt)
+        {
+            GameObject BanC = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            if (transform.localScale.x < 0)
+            {
+                float t = BanC.transform.localScale.x;
+                t = -t;
+                BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+            }
+        }
+        yield return new WaitForSeconds(0.2f);
+        if (!die && !hurt)
+        {
+            GameObject BanC = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            if (transform.localScale.x < 0)
+            {
+                float t = BanC.transform.localScale.x;
+                t = -t;
+                BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+            }
+        }
+        yield return new WaitForSeconds(0.2f);
+        if (!die && !hurt)
+        {
+            GameObject BanC = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            if (transform.localScale.x < 0)
+            {
+                float t = BanC.transform.localScale.x;
+                t = -t;
+                BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+            }
+        }
+        yield return new WaitForSeconds(0.2f);
+        if (!die && !hurt)
+        {
+            GameObject BanC = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            if (transform.localScale.x < 0)
+            {
+                float t = BanC.transform.localScale.x;
+                t = -t;
+                BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+            }
+        }
+        yield return new WaitForSeconds(0.2f);
+        if (!die && !hurt)
+        {
+            GameObject BanC = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            if (transform.localScale.x < 0)
+            {
+                float t = BanC.transform.localScale.x;
+                t = -t;
+                BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+            }
+        }
+    }
+    public void Skill2()
+    {
+        if (!hurt && !sk3 && !sk1 && !hoi)
+        {
+            t2 = 0;
+            sk2 = true;
+            StartCoroutine(SKK2());
+        }
+    }
+    IEnumerator SKK2()
+    {
+        if (!SS)
+        {
+            yield return new WaitForSeconds(0.3f);
+            GameObject BanC = (GameObject)Instantiate(skil2, ban.transform.position, Quaternion.identity);
+            if (transform.localScale.x < 0)
+            {
+                float t = BanC.transform.localScale.x;
+                t = -t;
+                BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+            }
+        }
+        else
+        {
+            yield return new WaitForSeconds(0.3f);
+            GameObject BanC = (GameObject)Instantiate(skil22, ban.transform.position, Quaternion.identity);
+            if (transform.localScale.x < 0)
+            {
+                float t = BanC.transform.localScale.x;
+                t = -t;
+                BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+            }
+        }
+    }
+    public void Skill3()
+    {
+        if (!hurt && !sk1 && !sk2 && !hoi)
+        {
+            t3 = 0;
+            sk3 = true;
+        }
+    }
+    private void OnTriggerEnter2D(Collider2D col)
+    {
+        if (col.tag == "danh")
+        {
+            GetComponent<AudioSource>().Play();
+            hurt = true;
+            hurt1 = true;
+            int a = UnityEngine.Random.Range(1, 9);
+            if(a == 1)
+            {
+                die = true;
+                if(transform.position.x > col.transform.position.x)
+                {
+                    mybody.velocity = new Vector2(speed, jumpHigh);
+                }
+                else
+                {
+                    mybody.velocity = new Vector2(-speed, jumpHigh);
+                }
+            }
+            else
+            {
+                if (transform.position.x > col.transform.position.x)
+                {
+                    mybody.velocity = new Vector2(speed/2, 0);
+                }
+                else
+                {
+                    mybody.velocity = new Vector2(-speed/2, 0);
+                }
+            }
+        }
+        if(col.tag == "da")
+        {
+            hurt = true;
+            hurt1 = true;
+            int a = UnityEngine.Random.Range(1, 9);
+            if (a == 1)
+            {
+                die = true;
+                if (transform.position.x > col.transform.position.x)
+                {
+                    mybody.velocity = new Vector2(speed, jumpHigh);
+                }
+                else
+                {
+                    mybody.velocity = new Vector2(-speed, jumpHigh);
+                }
+            }
+            else
+            {
+                if (transform.position.x > col.transform.position.x)
+                {
+                    mybody.velocity = new Vector2(speed / 2, 0);
+                }
+                else
+                {
+                    mybody.velocity = new Vector2(-speed / 2, 0);
+                }
+            }
+        }
+        if (col.tag == "cau")
+        {
+            hurt = true;
+            hurt2 = true;
+            int a = UnityEngine.Random.Range(1, 9);
+            if (a == 1)
+            {
+                die = true;
+                if (transform.position.x > col.transform.position.x)
+                {
+                    mybody.velocity = new Vector2(speed, jumpHigh);
+                }
+                else
+                {
+                    mybody.velocity = new Vector2(-speed, jumpHigh);
+                }
+            }
+            else
+            {
+                if (transform.position.x > col.transform.position.x)
+                {
+                    mybody.velocity = new Vector2(speed / 2, 0);
+                }
+                else
+                {
+                    mybody.velocity = new Vector2(-speed / 2, 0);
+                }
+            }
+        }
+        if (col.tag == "box")
+        {
+            hurt = true;
+            hurt2 = true;
+            die = true;
+        }
+        if (col.tag == "bay")
+        {
+            hurt = true;
+            hurt1 = true;
+            die = true;
+            if (transform.position.x > col.transform.position.x)
+            {
+                mybody.velocity = new Vector2(speed, jumpHigh);
+            }
+            else
+            {
+                mybody.velocity = new Vector2(-speed, jumpHigh);
+            }
+        }
+        if (col.tag == "kik")
+        {
+            hurt = true;
+            hurt2 = true;
+            die = true;
+            if (transform.position.x > col.transform.position.x)
+            {
+                mybody.velocity = new Vector2(speed, jumpHigh);
+            }
+            else
+            {
+                mybody.velocity = new Vector2(-speed, jumpHigh);
+            }
+        }
+    }
+    private void OnTriggerStay2D(Collider2D col)
+    {
+        if (col.tag == "box")
+        {
+            hurt = true;
+            hurt2 = true;
+            die = true;
+        }
+        if (col.tag == "giu")
+        {
+            hurt = true;
+            hurt1 = true;
+        }
+        if (col.tag == "len")
+        {
+            hurt = true;
+            hurt1 = true;
+            die = true;
+            mybody.velocity = new Vector2(0, jumpHigh * 2);
+        }
+        if (col.tag == "cau")
+        {
+            hurt = true;
+            hurt2 = true;
+            int a = UnityEngine.Random.Range(1, 9);
+            if (a == 1)
+            {
+                die = true;
+                if (transform.position.x > col.transform.position.x)
+                {
+                    mybody.velocity = new Vector2(speed, jumpHigh);
+                }
+                else
+                {
+                    mybody.velocity = new Vector2(-speed, jumpHigh);
+                }
+            }
+            else
+            {
+                if (transform.position.x > col.transform.position.x)
+                {
+                    mybody.velocity = new Vector2(speed / 2, 0);
+                }
+                else
+                {
+                    mybody.velocity = new Vector2(-speed / 2, 0);
+                }
+            }
+        }
+    }
+}

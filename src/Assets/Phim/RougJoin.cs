@@ -1,0 +1,482 @@
+using UnityEngine;
+using System.Collections;
+
+public class RougJoin : MonoBehaviour {
+    private Rigidbody2D mybody;
+    private Animator myanim;
+    public float speed;
+    public float jumpHigh;
+    private bool R;
+    private bool L;
+    public bool ground;
+    public bool doubleJump;
+    public Transform ce;
+    public LayerMask las;
+    public bool att;
+    public float attTimer;
+    public float MaxAttTimer;
+    public Transform ban;
+    public GameObject skil1;
+    public GameObject skil11;
+    public GameObject skil111;
+    public bool sk1;
+    public bool sk2;
+    public bool sk3;
+    public float demSkil1;
+    public float demSkil2;
+    public float demSkil3;
+    public float t1;
+    public float t2;
+    public float t3;
+    public float max1;
+    public float max2;
+    public float max3;
+    public bool hurt;
+    public bool hurt1;
+    public bool hurt2;
+    public float hu1;
+    public float hu2;
+    private float ht1;
+    private float ht2;
+    public bool die;
+    public bool chet;
+    public float MauMax;
+    public float mau;
+    public bool hoi;
+    public bool dinh;
+    public GameObject MMa;
+
+    void Start () {
+        mau = MauMax;
+        t1 = 0f;
+        t2 = 0f;
+        t3 = 0f;
+        mybody = GetComponent<Rigidbody2D>();
+        myanim = GetComponent<Animator>();
+        MMa = GameObject.FindGameObjectWithTag("Mau1");
+    }
+
+    void Update () {
+        t1 += Time.deltaTime;
+        t2 += Time.deltaTime;
+        t3 += Time.deltaTime;
+        if (hoi)
+        {
+            t1 += 2f * Time.deltaTime;
+            t2 += 2f * Time.deltaTime;
+            t3 += 2f * Time.deltaTime;
+        }
+        if (mau <= 0f)
+        {
+            chet = true;
+        }
+        GetComponent<NetworkView>().RPC("Mauu", RPCMode.AllBuffered);
+        if (GetComponent<NetworkView>().isMine)
+        {
+            GetComponent<NetworkView>().RPC("Aniim", RPCMode.AllBuffered, ground, att, sk1, sk2, sk3, hurt, die, hoi, chet, Mathf.Abs(mybody.velocity.x));
+        }
+        ground = Physics2D.OverlapCircle(ce.position, 0.1f, las);
+        if (!hurt && !dinh && !die)
+        {
+            if (L)
+            {
+                mybody.velocity = new Vector2(-speed, mybody.velocity.y);
+            }
+            if (R)
+            {
+                mybody.velocity = new Vector2(speed, mybody.velocity.y);
+            }
+        }
+        if (ground)
+        {
+            doubleJump = false;
+        }
+        if (att)
+        {
+            attTimer += Time.deltaTime;
+            if (attTimer > MaxAttTimer)
+            {
+                attTimer = 0f;
+                att = false;
+            }
+        }
+        if (sk1)
+        {
+            demSkil1 += Time.deltaTime;
+            if (demSkil1 > 1f)
+            {
+                demSkil1 = 0f;
+                sk1 = false;
+            }
+        }
+        else
+        {
+            demSkil1 = 0f;
+        }
+        if (sk2)
+        {
+            demSkil2 += Time.deltaTime;
+            if (demSkil2 > 1f)
+            {
+                demSkil2 = 0f;
+                sk2 = false;
+            }
+        }
+        else
+        {
+            demSkil2 = 0f;
+        }
+        if (sk3)
+        {
+            speed = 0f;
+            jumpHigh = 0f;
+            demSkil3 += Time.deltaTime;
+            if (demSkil3 > 3f)
+            {
+                speed = 10f;
+                jumpHigh = 12f;
+                demSkil3 = 0f;
+                sk3 = false;
+            }
+        }
+        else
+        {
+            demSkil3 = 0f;
+        }
+        if (hurt1)
+        {
+            hoi = false;
+            mau -= 1.5f * Time.deltaTime;
+            ht1 += Time.deltaTime;
+            if (ht1 > hu1)
+            {
+                die = false;
+                ht1 = 0f;
+                hurt = false;
+                hurt1 = false;
+            }
+        }
+        if (hurt2)
+        {
+            hoi = false;
+            mau -= 2.5f * Time.deltaTime;
+            ht2 += Time.deltaTime;
+            if (ht2 > hu2)
+            {
+                die = false;
+                ht2 = 0f;
+                hurt = false;
+                hurt2 = false;
+            }
+        }
+    }
+
+    [RPC]
+    void Mauu()
+    {
+        if (mau > 0f)
+        {
+            MMa.transform.localScale = new Vector3(mau / MauMax, 1f, 1f);
+        }
+        else
+        {
+            MMa.transform.localScale = new Vector3(0f, 1f, 1f);
+        }
+    }
+
+    [RPC]
+    void Aniim(bool gr, bool at, bool s1s, bool s2s, bool s3s, bool hurtt, bool diee, bool hhoh, bool chett, float sp)
+    {
+        myanim.SetBool("ground", gr);
+        myanim.SetBool("att", at);
+        myanim.SetBool("skil1", s1s);
+        myanim.SetBool("skil2", s2s);
+        myanim.SetBool("skil3", s3s);
+        myanim.SetBool("hurt", hurtt);
+        myanim.SetBool("die", diee);
+        myanim.SetBool("hoi", hhoh);
+        myanim.SetBool("chet", chett);
+        myanim.SetFloat("speed", sp);
+    }
+
+    public void Left()
+    {
+        if (!sk3)
+        {
+            transform.localScale = new Vector3(-4.5f, 4.5f, 1f);
+            L = true;
+        }
+    }
+    public void Right()
+    {
+        if (!sk3)
+        {
+            transform.localScale = new Vector3(4.5f, 4.5f, 1f);
+            R = true;
+        }
+    }
+    public void Thooi()
+    {
+        R = false;
+        L = false;
+        mybody.velocity = new Vector2(0f, mybody.velocity.y);
+    }
+    public void HoiSkil()
+    {
+        hoi = true;
+    }
+    public void ThoiHoi()
+    {
+        hoi = false;
+    }
+    public void JuMp()
+    {
+        if (ground)
+        {
+            mybody.velocity = new Vector2(mybody.velocity.x, jumpHigh);
+        }
+        if (!ground && !doubleJump)
+        {
+            mybody.velocity = new Vector2(mybody.velocity.x, jumpHigh);
+            doubleJump = true;
+        }
+    }
+    public void ATTACKK()
+    {
+        att = true;
+        if (transform.localScale.x > 0f)
+        {
+            mybody.velocity = new Vector2(speed / 4f, mybody.velocity.y);
+        }
+        else
+        {
+            mybody.velocity = new Vector2(-speed / 4f, mybody.velocity.y);
+        }
+    }
+    public void Skill1()
+    {
+        if (!hurt && !sk3 && !sk2 && !hoi && ground)
+        {
+            t1 = 0f;
+            sk1 = true;
+            GetComponent<NetworkView>().RPC("SK1K", RPCMode.AllBuffered);
+        }
+    }
+
+    [RPC]
+    void SK1K()
+    {
+        StartCoroutine(SKK1());
+    }
+
+    IEnumerator SKK1()
+    {
+        yield return new WaitForSeconds(0.3f);
+        for (int i = 0; i < 3; i++)
+        {
+            if (i > 0)
+            {
+                yield return new WaitForSeconds(0.2f);
+            }
+            BanSkill(skil1);
+            BanSkill(skil11);
+            BanSkill(skil111);
+        }
+    }
+
+    void BanSkill(GameObject prefab)
+    {
+        if (!die && !hurt)
+        {
+            GameObject BanC = (GameObject)Instantiate(prefab, ban.position, Quaternion.identity);
+            if (transform.localScale.x < 0f)
+            {
+                float t = BanC.transform.localScale.x;
+                t = -t;
+                BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1f);
+            }
+        }
+    }
+
+    public void Skill2()
+    {
+        if (!hurt && !sk3 && !sk1 && !hoi)
+        {
+            t2 = 0f;
+            sk2 = true;
+        }
+    }
+    public void Skill3()
+    {
+        if (!hurt && !sk1 && !sk2 && !hoi)
+        {
+            t3 = 0f;
+            sk3 = true;
+        }
+    }
+
+    [RPC]
+    void AudiDau()
+    {
+        GetComponent<AudioSource>().Play();
+    }
+
+    void OnTriggerEnter2D(Collider2D col)
+    {
+        if (col.tag == "danh")
+        {
+            GetComponent<NetworkView>().RPC("AudiDau", RPCMode.AllBuffered);
+            hurt = true;
+            hurt1 = true;
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
+            {
+                die = true;
+                if (transform.position.x > col.transform.position.x)
+                {
+                    mybody.velocity = new Vector2(speed, jumpHigh);
+                }
+                else
+                {
+                    mybody.velocity = new Vector2(-speed, jumpHigh);
+                }
+            }
+            else if (transform.position.x > col.transform.position.x)
+            {
+                mybody.velocity = new Vector2(speed / 2f, 0f);
+            }
+            else
+            {
+                mybody.velocity = new Vector2(-speed / 2f, 0f);
+            }
+        }
+        if (col.tag == "da")
+        {
+            hurt = true;
+            hurt1 = true;
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
+            {
+                die = true;
+                if (transform.position.x > col.transform.position.x)
+                {
+                    mybody.velocity = new Vector2(speed, jumpHigh);
+                }
+                else
+                {
+                    mybody.velocity = new Vector2(-speed, jumpHigh);
+                }
+            }
+            else if (transform.position.x > col.transform.position.x)
+            {
+                mybody.velocity = new Vector2(speed / 2f, 0f);
+            }
+            else
+            {
+                mybody.velocity = new Vector2(-speed / 2f, 0f);
+            }
+        }
+        if (col.tag == "cau")
+        {
+            hurt = true;
+            hurt2 = true;
+            if (transform.position.x > col.transform.position.x)
+            {
+                mybody.velocity = new Vector2(speed / 2f, 0f);
+            }
+            else
+            {
+                mybody.velocity = new Vector2(-speed / 2f, 0f);
+            }
+        }
+        if (col.tag == "box")
+        {
+            hurt = true;
+            hurt2 = true;
+            die = true;
+        }
+        if (col.tag == "bay")
+        {
+            hurt = true;
+            hurt1 = true;
+            die = true;
+            if (transform.position.x > col.transform.position.x)
+            {
+                mybody.velocity = new Vector2(speed, jumpHigh);
+            }
+            else
+            {
+                mybody.velocity = new Vector2(-speed, jumpHigh);
+            }
+        }
+        if (col.tag == "kik")
+        {
+            hurt = true;
+            hurt2 = true;
+            die = true;
+            if (transform.position.x > col.transform.position.x)
+            {
+                mybody.velocity = new Vector2(speed, jumpHigh);
+            }
+            else
+            {
+                mybody.velocity = new Vector2(-speed, jumpHigh);
+            }
+        }
+    }
+
+    void OnTriggerStay2D(Collider2D col)
+    {
+        if (col.tag == "box")
+        {
+            hurt = true;
+            hurt2 = true;
+            die = true;
+        }
+        if (col.tag == "giu")
+        {
+            hurt = true;
+            hurt1 = true;
+        }
+        if (col.tag == "len")
+        {
+            hurt = true;
+            hurt1 = true;
+            die = true;
+            mybody.velocity = new Vector2(0f, jumpHigh * 2f);
+        }
+        if (col.tag == "cau")
+        {
+            hurt = true;
+            hurt2 = true;
+            if (transform.position.x > col.transform.position.x)
+            {
+                mybody.velocity = new Vector2(speed / 2f, 0f);
+            }
+            else
+            {
+                mybody.velocity = new Vector2(-speed / 2f, 0f);
+            }
+        }
+    }
+
+    void OnCollisionStay2D(Collision2D col)
+    {
+        if (col.gameObject.tag == "wall" && !ground)
+        {
+            dinh = true;
+        }
+        else
+        {
+            dinh = false;
+        }
+    }
+
+    void OnCollisionExit2D(Collision2D col)
+    {
+        if (col.gameObject.tag == "wall")
+        {
+            dinh = false;
+        }
+    }
+}

@@ -1,0 +1,541 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class JackBPla : MonoBehaviour
+{
+    Rigidbody2D mybody;
+    Animator myanim;
+    public GameObject plaa;
+    public float speed;
+    public float jumpHigh;
+    bool R;
+    bool L;
+
+    public bool ground;
+    public bool doubleJump;
+    public Transform ce;
+    public LayerMask las;
+
+    public bool att;
+    public float attTimer;
+    public float MaxAttTimer;
+
+    /////////////////////////Skill/////////////////////
+
+    public bool sk1;
+    public bool sk2;
+    public bool sk3;
+
+    public float demSkil1;
+    public float demSkil2;
+    public float demSkil3;
+
+    ////////////////Thời gian////////////////
+    public float t1;
+    public float t2;
+    public float t3;
+
+    /////////Max//////////////
+    public float max1;
+    public float max2;
+    public float max3;
+    ///////////////////Hurt///////////////////
+
+    public bool hurt;
+    public bool hurt1;
+    public bool hurt2;
+    public float hu1;
+    public float hu2;
+    private float ht1;
+    private float ht2;
+
+    public bool die;
+    public bool chet;
+    public float demm;
+    public bool hoi;
+    public float Hoii;
+    private float hho;
+    /////Sight
+    public Transform stat;
+    public Transform attt;
+    public bool sightAtt;
+    public LayerMask mas;
+    // Use this for initialization
+    void Start()
+    {
+        demm = 0;
+        plaa = GameObject.FindGameObjectWithTag("ene");
+        t1 = 0;
+        t2 = 0;
+        t3 = 0;
+        mybody = GetComponent<Rigidbody2D>();
+        myanim = GetComponent<Animator>();
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if( plaa == null )
+        {
+            plaa = GameObject.FindGameObjectWithTag("ene");
+        }
+        t1 += Time.deltaTime;//Thời gian hiện lên của skill 1
+        t2 += Time.deltaTime;//Thời gian hiện lên của skill 2
+        t3 += Time.deltaTime;//Thời gian hiện lên của skill 3
+        if( hoi == true )
+        {
+            Hoii += Time.deltaTime;
+            if( Hoii >= hho )
+            {
+                hoi = false;
+                Hoii = 0;
+            }
+            t1 += 2f * Time.deltaTime;
+            t2 += 2f * Time.deltaTime;
+            t3 += 2f * Time.deltaTime;
+        } else
+        {
+            Hoii = 0;
+        }
+        if( demm < 3 )
+        {
+            demm += Time.deltaTime;
+        }
+        Aniim();
+        if( HealthPla.Mau <= 0 )
+        {
+            chet = true;
+        }
+
+
+        if( !hurt && demm > 3 && chet == false && die == false && sk3 == false && hoi == false)
+        {
+            Movve();
+        }
+
+        /////////////Ground check
+        ground = Physics2D.OverlapCircle(ce.transform.position, 0.1f, las);
+
+
+        //Ghim mục tiêu
+        if( transform.position.x > plaa.transform.position.x )
+        {
+            StartCoroutine(XOOay1());
+        } else
+        {
+            StartCoroutine(XOOay2());
+        }
+        //Chỉnh số lần nhảy lên để = 0
+        if( ground == true )
+        {
+            doubleJump = false;
+        }
+        if( hurt == false && sk1 == false && sk2 == false && sk3 == false )
+        {
+            Debug.DrawLine(stat.transform.position, attt.transform.position, Color.red);
+            sightAtt = Physics2D.Linecast(stat.transform.position, attt.transform.position, mas);
+        }
+
+
+        if( sightAtt )
+        {
+            Attackk();
+            hoi = false;
+        } else
+        {
+            att = false;
+        }
+
+
+        //Skill 1
+        if( sk1 == true )
+        {
+            demSkil1 += Time.deltaTime;
+            if( demSkil1 > 2f )
+            {
+                demSkil1 = 0;//Thời gian đây
+                sk1 = false;
+            }
+        } else
+        {
+            demSkil1 = 0;
+        }
+        //Skill 2
+        if( sk2 == true )
+        {
+            demSkil2 += Time.deltaTime;
+            if( demSkil2 > 3f )
+            {
+                demSkil2 = 0;//Thời gian đây
+                sk2 = false;
+            }
+        } else
+        {
+            demSkil2 = 0;
+        }
+        //Skill 3
+        if( sk3 == true )
+        {
+            demSkil3 += Time.deltaTime;
+            if( demSkil3 > 3f )
+            {
+                demSkil3 = 0;//Thời gian đây
+                sk3 = false;
+            }
+        } else
+        {
+            demSkil3 = 0;
+        }
+
+
+
+
+        //Hurt
+        if( hurt1 == true )
+        {
+            hoi = false;
+            HealthPla.TruMau();
+            ht1 += Time.deltaTime;
+            if( ht1 > hu1 )
+            {
+                die = false;
+                ht1 = 0;
+                hurt = false;
+                hurt1 = false;
+            }
+        }
+        if( hurt2 == true )
+        {
+            hoi = false;
+            HealthPla.TruNhiuMau();
+            ht2 += Time.deltaTime;
+            if( ht2 > hu2 )
+            {
+                die = false;
+                ht2 = 0;
+                hurt = false;
+                hurt2 = false;
+            }
+        }
+    }
+    IEnumerator XOOay1()
+    {
+        yield return new WaitForSeconds(.5f);
+        transform.localScale = new Vector3(-4f, 4f, 1f);
+    }
+
+    IEnumerator XOOay2()
+    {
+        yield return new WaitForSeconds(.5f);
+        transform.localScale = new Vector3(4f, 4f, 1f);
+    }
+
+
+
+    void Aniim()
+    {
+        myanim.SetBool("ground", ground);
+        myanim.SetBool("att", att);
+        myanim.SetBool("skil1", sk1);
+        myanim.SetBool("skil2", sk2);
+        myanim.SetBool("skil3", sk3);
+        myanim.SetBool("hurt", hurt);
+        myanim.SetBool("die", die);
+        myanim.SetBool("chet", chet);
+        myanim.SetFloat("speed", Mathf.Abs(mybody.velocity.x));
+        myanim.SetBool("hoi", hoi);
+    }
+
+
+    void Movve()
+    {
+        int rand = Random.Range(1, 150);
+        if( hurt == false)
+        {
+            if( rand >= 1 && rand <= 10 )
+            {
+                if( transform.localScale.x > 0f)
+                {
+                    mybody.velocity = new Vector2(speed, mybody.velocity.y);
+                } else
+                {
+                    mybody.velocity = new Vector2(-speed, mybody.velocity.y);
+                }
+            } 
+            if( rand > 10 && rand < 15 && ground == true )
+            {
+                mybody.velocity = new Vector2(0, mybody.velocity.y);
+            }
+            if( rand == 80 )
+            {
+                Jumpp();
+            }
+            if( rand == 83 && att != true )
+            {
+                HoiSkil();
+            }
+            if( rand == 20 )
+            {
+                if( t1 >= max1 )
+                {
+                    mybody.velocity = new Vector2(0, mybody.velocity.y);
+                    Skill1();
+                }
+            }
+            if( rand == 30 )
+            {
+                if( t2 >= max2 )
+                {
+                    Skill2();
+                }
+            }
+            if( rand == 40 )
+            {
+                if( att == false )
+                {
+                    if( t3 >= max3 )
+                    {
+                        mybody.velocity = new Vector2(0, mybody.velocity.y);
+                        Skill3();
+                    }
+                }
+            }
+        }
+    }
+    public void HoiSkil()
+    {
+        hho = Random.Range(1f, 3f);
+        hoi = true;
+    }
+    public void Jumpp()
+    {
+        if( ground == true )
+        {
+            mybody.velocity = new Vector2(mybody.velocity.x, jumpHigh);//Nhảy lên cao hơn
+        }
+        if( doubleJump == false )
+        {
+            mybody.velocity = new Vector2(mybody.velocity.x, jumpHigh);
+            doubleJump = true;
+        }
+    }
+
+    public void Attackk()
+    {
+        att = true;
+        if( transform.localScale.x > 0f )
+        {
+            mybody.velocity = new Vector2(speed / 4, mybody.velocity.y);
+        } else
+        {
+            mybody.velocity = new Vector2(-speed / 4, mybody.velocity.y);
+        }
+    }
+
+    ////Skill ne
+
+    public void Skill1()
+    {
+        if( hurt == false && sk3 == false && sk2 == false && hoi == false && ground == true )
+        {
+            t1 = 0;
+            sk1 = true;
+            StartCoroutine(SKK1());
+        }
+    }
+    IEnumerator SKK1()
+    {
+        yield return new WaitForSeconds(0.3f);
+        if( transform.localScale.x > 0f )
+        {
+            mybody.velocity = new Vector2(speed, mybody.velocity.y);
+        } else
+        {
+            mybody.velocity = new Vector2(-speed, mybody.velocity.y);
+        }
+    }
+    public void Skill2()
+    {
+        if( hurt == false && sk3 == false && sk1 == false && hoi == false && ground == true )
+        {
+            t2 = 0;
+            sk2 = true;
+            ce.gameObject.GetComponent<AudioSource>().Play();
+        }
+    }
+    public void Skill3()
+    {
+        if( hurt == false && sk1 == false && sk2 == false && hoi == false && ground == true )
+        {
+            ce.gameObject.GetComponent<AudioSource>().Play();
+            t3 = 0;
+            sk3 = true;
+        }
+    }
+
+
+    ///Chạm
+    private void OnTriggerEnter2D(Collider2D col)
+    {
+        if( col.tag == "danh" )
+        {
+            GetComponent<AudioSource>().Play();
+            hurt = true;
+            hurt1 = true;
+            int rand = Random.Range(1, 9);
+            if( rand == 1 )
+            {
+                die = true;
+                if( transform.position.x > col.transform.position.x )
+                {
+                    mybody.velocity = new Vector2(speed, jumpHigh);
+                } else
+                {
+                    mybody.velocity = new Vector2(-speed, jumpHigh);
+                }
+            } else
+            {
+                if( transform.position.x > col.transform.position.x )
+                {
+                    mybody.velocity = new Vector2(speed / 2, 0);
+                } else
+                {
+                    mybody.velocity = new Vector2(-speed / 2, 0);
+                }
+            }
+        }
+        if( col.tag == "da" )
+        {
+            hurt = true;
+            hurt1 = true;
+            int rand = Random.Range(1, 9);
+            if( rand == 1 )
+            {
+                die = true;
+                if( transform.position.x > col.transform.position.x )
+                {
+                    mybody.velocity = new Vector2(speed, jumpHigh);
+                } else
+                {
+                    mybody.velocity = new Vector2(-speed, jumpHigh);
+                }
+            } else
+            {
+                if( transform.position.x > col.transform.position.x )
+                {
+                    mybody.velocity = new Vector2(speed / 2, 0);
+                } else
+                {
+                    mybody.velocity = new Vector2(-speed / 2, 0);
+                }
+            }
+        }
+        if( col.tag == "cau" )
+        {
+            hurt = true;
+            hurt2 = true;
+            int rand = Random.Range(1, 9);
+            if( rand == 1 )
+            {
+                die = true;
+                if( transform.position.x > col.transform.position.x )
+                {
+                    mybody.velocity = new Vector2(speed, jumpHigh);
+                } else
+                {
+                    mybody.velocity = new Vector2(-speed, jumpHigh);
+                }
+            } else
+            {
+                if( transform.position.x > col.transform.position.x )
+                {
+                    mybody.velocity = new Vector2(speed / 2, 0);
+                } else
+                {
+                    mybody.velocity = new Vector2(-speed / 2, 0);
+                }
+            }
+        }
+        if( col.tag == "box" )
+        {
+            hurt = true;
+            hurt2 = true;
+            die = true;
+        }
+        if( col.tag == "bay" )
+        {
+            hurt = true;
+            hurt1 = true;
+            die = true;
+            if( transform.position.x > col.transform.position.x )
+            {
+                mybody.velocity = new Vector2(speed, jumpHigh);
+            } else
+            {
+                mybody.velocity = new Vector2(-speed, jumpHigh);
+            }
+        }
+        if( col.tag == "kik" )
+        {
+            hurt = true;
+            hurt2 = true;
+            die = true;
+            if( transform.position.x > col.transform.position.x )
+            {
+                mybody.velocity = new Vector2(speed, jumpHigh);
+            } else
+            {
+                mybody.velocity = new Vector2(-speed, jumpHigh);
+            }
+        }
+
+    }
+    private void OnTriggerStay2D(Collider2D col)
+    {
+        if( col.tag == "box" )
+        {
+            hurt = true;
+            hurt2 = true;
+            die = true;
+        }
+        if( col.tag == "giu" )
+        {
+            hurt = true;
+            hurt1 = true;
+        }
+        if( col.tag == "len" )
+        {
+            hurt = true;
+            hurt1 = true;
+            die = true;
+            mybody.velocity = new Vector2(0, jumpHigh * 2);
+        }
+        if( col.tag == "cau" )
+        {
+            hurt = true;
+            hurt2 = true;
+            int rand = Random.Range(1, 9);
+            if( rand == 1 )
+            {
+                die = true;
+                if( transform.position.x > col.transform.position.x )
+                {
+                    mybody.velocity = new Vector2(speed, jumpHigh);
+                } else
+                {
+                    mybody.velocity = new Vector2(-speed, jumpHigh);
+                }
+            } else
+            {
+                if( transform.position.x > col.transform.position.x )
+                {
+                    mybody.velocity = new Vector2(speed / 2, 0);
+                } else
+                {
+                    mybody.velocity = new Vector2(-speed / 2, 0);
+                }
+            }
+        }
+    }
+}

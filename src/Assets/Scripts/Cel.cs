@@ -1,0 +1,631 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class Cel : MonoBehaviour
+{
+    //Khai báo body,rigidbody hoạt ảnh và tốc độ
+    private Rigidbody2D mybody;
+    private Animator myanim;
+    public float speed, jumpHigh;
+
+    //Xét nếu không có join thì k đi
+    private bool R, L;
+
+    //Xét đất và ngọn lửa cho nhảy
+    public bool ground;
+    public bool doubleJump;
+
+    //bán kính 
+    public Transform ce;
+    public LayerMask las;
+
+    //Đánh
+    public bool att;
+    public float attTimer, MaxAttTimer;
+
+    //Cái nón skil
+    public Transform ban;
+    public GameObject skil1;
+    //Skill Hồi sinh lực
+    public bool sk1;
+    //Skill kick
+    public bool sk2;
+    //Skill nhai
+    public bool sk3;
+    //Cooldown skil
+    //cooldown 1
+    public float demSkil1;
+    public float demSkil2, demSkil3;
+    //cooldown cho skill 
+    public float t1,t2,t3;
+    public float max1,max2,max3;
+    //chạm vào thu hồi lại
+    public bool hurt;
+    public bool hurt1, hurt2;
+    //Chí mạng với ngẫu nhiên ko chí mạng
+    public float hu1,hu2;
+    private float ht1,ht2;
+    //Chí mang
+    public bool die;
+    //Chết
+    public bool chet;
+    //Hồi chiêu
+    public bool hoi;
+    //đấm đẩy xuống
+    public bool dinh;
+    // Start is called before the first frame update
+    void Start()
+    {
+        t1 = 0;
+        t2 = 0;
+        t3 = 0;
+        mybody = GetComponent < Rigidbody2D>();
+        myanim = GetComponent < Animator>();
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        //thoi gian t
+        t1 += Time.deltaTime;
+        t2 += Time.deltaTime;
+        t3 += Time.deltaTime;
+        if (hoi == true)
+        {
+            t1 += 2 * Time.deltaTime;
+            t2 += 2 * Time.deltaTime;
+            t3 += 2 * Time.deltaTime;
+        }
+        if(HealthPla.Mau < 0)
+        {
+            chet = true;
+        }
+        Aniim();
+        //Kiểm tra dưới chân mình xem có đất ko
+        ground = Physics2D.OverlapCircle(ce.transform.position, 0.1f, las);
+
+
+        //thu hồi chiêu được thao tác
+        //Nếu không bị đánh, ko đẩy xuống đất hay ko bị die(chết đứng)
+        if (!hurt && !dinh && !die)
+        {
+            //Thì thoi
+            if (L == true)
+            {
+                mybody.velocity = new Vector2(-speed, mybody.velocity.y);
+            }
+
+            if (R == true)
+            {
+                mybody.velocity = new Vector2(speed, mybody.velocity.y);
+            }
+        }
+
+        //Nhảy tới thì dừng
+        if (ground == true)
+        {
+            doubleJump = false;
+        }
+
+        //Đánh chiêu
+        if (att == true)
+        {
+            attTimer += Time.deltaTime;
+            if (attTimer > MaxAttTimer)
+            {
+                attTimer = 0;
+                att = false;
+            }
+        }
+        //Skill1
+        if (sk1 == true)
+        {
+            demSkil1 += Time.deltaTime;
+            if (demSkil1 > 1.3f)
+            {
+                demSkil1 = 0;
+                sk1 = false;
+            }
+        }
+        else
+            demSkil1 = 0;
+        //Skill2
+        if (sk2 == true)
+        {
+            demSkil2 += Time.deltaTime;
+            if (demSkil2 > 0.7f)
+            {
+                demSkil2 = 0;
+                sk2 = false;
+            }
+        }
+        else
+            demSkil2 = 0;
+        //Skill3
+        if (sk3 == true)
+        {
+            speed = 0;
+            jumpHigh = 0;
+            demSkil3 += Time.deltaTime;
+            if (demSkil3 > 3f)
+            {
+                speed = 10;
+                jumpHigh = 12;
+                demSkil3 = 0;
+                sk3 = false;
+            }
+        }
+        else
+            demSkil3 = 0;
+
+        //die và hurt chí mạng
+        //ht1 là giây biến
+        //hu1 là lây chết
+
+
+        if (hurt1 == true)
+        {
+            hoi = false;
+            HealthPla.TruMau();
+            ht1 += Time.deltaTime;
+            if (ht1 > hu1)
+            {
+                die = false;
+                ht1 = 0;
+                hurt = false;
+                hurt1 = false;
+
+            }
+        }
+
+        //die và hurt ngẫu nhiên
+        //ht2 là giây biến
+        //hu2 là lây chết
+
+        if (hurt2 == true)
+        {
+            hoi = false;
+            HealthPla.TruNhiuMau();
+            ht2 += Time.deltaTime;
+            if (ht2 > hu2)
+            {
+                die = false;
+                ht2 = 0;
+                hurt = false;
+                hurt2 = false;
+
+            }
+        }
+       
+        
+       
+      
+    }
+
+    private void Aniim()
+    {
+        //Kiểm tra nhân vật khi mà nhảy trên không hoặc dưới đất
+        myanim.SetBool("ground", ground);
+
+        //Kiểm tra nhân vật có đánh hay ko
+        myanim.SetBool("att", att);
+
+        //Kiểm tra đánh chiêu 1
+        myanim.SetBool("skil1", sk1);
+
+        //Kiểm tra đánh chiêu 2
+        myanim.SetBool("skil2", sk2);
+
+        //Kiểm tra đánh chiêu 3 
+        myanim.SetBool("skil3", sk3);
+
+        //Kiêm tra xem đánh chay mà 
+        myanim.SetFloat("speed", Mathf.Abs(mybody.velocity.x));
+
+        //Kiểm tra xem có đánh hay ko
+        myanim.SetBool("hurt", hurt);
+
+
+        //Kiểm tra xem có bị chí mạng hay ko
+        myanim.SetBool("die", die);
+
+        //Kiêm tra hồi sức
+        myanim.SetBool("hoi", hoi);
+
+        //Kiểm tra chết
+        myanim.SetBool("chet", chet);
+    }
+
+    public void Left()
+    {
+        if (sk3 == false)
+        {          
+           //Quay mặt sang trái khi nhấp nút trái
+           transform.localScale = new Vector3(-4.5f, 4.5f, 1);//local là trung tâm tọa độ của chính bản thân 
+           L = true;
+        }
+    }
+
+    public void Right()
+    {
+        if (sk3 == false)
+        {
+            //Quay mặt sang phải khi nhấp nút phải
+            transform.localScale = new Vector3(4.5f, 4.5f, 1);//local là trung tâm tọa độ của chính bản thân
+            R = true;
+        }
+    }
+
+    public void Thooi()
+    {
+        //Đứng yên
+        R = false;
+        L = false;
+        mybody.velocity = new Vector2(0f, mybody.velocity.y);
+    }
+    public void HoiSkil()
+    {
+        hoi = true;
+    }    
+    public void ThoiHoi()
+    {
+        hoi = false;
+    }
+
+
+    public void JuMp()
+    {
+        //Nhảy lên
+        if (ground == true)
+        {
+            mybody.velocity = new Vector2(mybody.velocity.x, jumpHigh);
+        }
+
+        //Nhảy lần 2
+        if ((ground == false) && (doubleJump == false))
+        {
+            mybody.velocity = new Vector2(mybody.velocity.x, jumpHigh);
+            doubleJump = true;
+        }
+    }
+
+    public void ATTACKK()
+    {
+        //Đánh
+        att = true;
+       
+       
+            if (transform.localScale.x > 0)
+            {
+                mybody.velocity = new Vector2(speed / 4, mybody.velocity.y);
+            }
+            else
+            {
+                mybody.velocity = new Vector2(-speed / 4, mybody.velocity.y);
+            }
+       
+    }
+
+    public void Skill1()
+    {
+        if (hurt == false && sk3 == false && sk2 == false && hoi == false && ground == true)
+        {
+            t1 = 0;
+            sk1 = true;
+            StartCoroutine(SKK1());
+        }
+    }
+    IEnumerator SKK1()
+    {
+        yield return new WaitForSeconds(0.3f);
+        //Bắn cái nón
+        if (die == false && hurt == false)
+        {
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
+
+            if (transform.localScale.x < 0)
+            {
+                float temp = BanC.transform.localScale.x;
+                temp = -temp;
+                BanC.transform.localScale
+                   = new Vector3(temp, BanC.transform.localScale.y, 1);
+            }
+        }
+        yield return new WaitForSeconds(0.2f);
+        if (die == false && hurt == false)
+        {
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
+
+            if (transform.localScale.x < 0)
+            {
+                float temp = BanC.transform.localScale.x;
+                temp = -temp;
+                BanC.transform.localScale
+                   = new Vector3(temp, BanC.transform.localScale.y, 1);
+            }
+        }
+        yield return new WaitForSeconds(0.2f);
+        if (die == false && hurt == false)
+        {
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
+
+            if (transform.localScale.x < 0)
+            {
+                float temp = BanC.transform.localScale.x;
+                temp = -temp;
+                BanC.transform.localScale
+                   = new Vector3(temp, BanC.transform.localScale.y, 1);
+            }
+        }
+        yield return new WaitForSeconds(0.2f);
+        if (die == false && hurt == false)
+        {
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
+
+            if (transform.localScale.x < 0)
+            {
+                float temp = BanC.transform.localScale.x;
+                temp = -temp;
+                BanC.transform.localScale
+                   = new Vector3(temp, BanC.transform.localScale.y, 1);
+            }
+        }
+        yield return new WaitForSeconds(0.2f);
+        if (die == false && hurt == false)
+        {
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
+
+            if (transform.localScale.x < 0)
+            {
+                float temp = BanC.transform.localScale.x;
+                temp = -temp;
+                BanC.transform.localScale
+                   = new Vector3(temp, BanC.transform.localScale.y, 1);
+            }
+        }
+
+    }
+
+    public void Skill2()
+    {
+        if (hurt == false && sk3 == false && sk1 == false && hoi == false)
+        {
+            t2 = 0;
+            sk2 = true;
+        }
+    }
+
+    public void Skill3()
+    {
+        if (hurt == false && sk1 == false && sk2 == false && hoi == false)
+        {
+            t3 = 0;
+            sk3 = true;
+        }
+    }
+    private void OnTriggerEnter2D(Collider2D col)
+    {
+       
+        //Xét xem nếu nó chạm mấy cái này thì nhân vật lùi ngược
+        //Bật hằng số chí mạng sau khi chạm
+        //bay lên va chạm lùi và sau khi tiếp đất thoát ra khỏi die
+        if(col.gameObject.tag=="danh")
+        {
+            GetComponent<AudioSource>().Play();
+            hurt = true;
+            hurt1 = true;
+            int a = Random.Range(1, 9);
+            if(a==1)
+            {
+                die = true;
+                if (transform.position.x > col.transform.position.x)
+                {
+                    mybody.velocity = new Vector2(speed, jumpHigh);
+                }
+                else
+                {
+                    mybody.velocity = new Vector2(-speed, jumpHigh);
+                }
+            }
+            else
+            {
+                if (transform.position.x > col.transform.position.x)
+                {
+                    mybody.velocity = new Vector2(speed/2, 0);
+                }
+                else
+                {
+                    mybody.velocity = new Vector2(-speed/2, 0);
+                }
+            }
+            
+        }
+        if (col.gameObject.tag == "da")
+        {
+            hurt = true;
+            hurt1 = true;
+            int a = Random.Range(1, 9);
+            if (a == 1)
+            {
+                die = true;
+                if (transform.position.x > col.transform.position.x)
+                {
+                    mybody.velocity = new Vector2(speed, jumpHigh);
+                }
+                else
+                {
+                    mybody.velocity = new Vector2(-speed, jumpHigh);
+                }
+            }
+            else
+            {
+                if (transform.position.x > col.transform.position.x)
+                {
+                    mybody.velocity = new Vector2(speed/2, 0);
+                }
+                else
+                {
+                    mybody.velocity = new Vector2(-speed/2, 0);
+                }
+            }
+
+        }
+        if (col.gameObject.tag == "cau")
+        {
+            hurt = true;
+            hurt2 = true;
+            int a = Random.Range(1, 9);
+            if (a == 1)
+            {
+                die = true;
+                if (transform.position.x > col.transform.position.x)
+                {
+                    mybody.velocity = new Vector2(speed, jumpHigh);
+                }
+                else
+                {
+                    mybody.velocity = new Vector2(-speed, jumpHigh);
+                }
+            }
+            else
+            {
+                if (transform.position.x > col.transform.position.x)
+                {
+                    mybody.velocity = new Vector2(speed/2, 0);
+                }
+                else
+                {
+                    mybody.velocity = new Vector2(-speed/2, 0);
+                }
+            }
+
+        }
+        if (col.gameObject.tag == "box")
+        {
+            hurt = true;
+            hurt2 = true;
+            die = true;
+        }
+
+        if (col.gameObject.tag == "bay")
+        {
+            hurt = true;
+            hurt1 = true;
+            die = true;
+
+            if (transform.position.x > col.transform.position.x)
+            {
+                mybody.velocity = new Vector2(speed, jumpHigh);
+            }
+            else
+            {
+                mybody.velocity = new Vector2(-speed, jumpHigh);
+            }
+        }
+
+        if (col.gameObject.tag == "kik")
+        {
+            hurt = true;
+            hurt2 = true;
+            die = true;
+           
+            if (transform.position.x > col.transform.position.x)
+            {               
+                mybody.velocity = new Vector2(speed, jumpHigh);
+            }
+            else
+            {
+                mybody.velocity = new Vector2(-speed, jumpHigh);
+            }
+
+           
+        }
+
+    }
+    private void OnTriggerStay2D(Collider2D col)
+    {
+
+        //Xét xem nếu nó chạm mấy cái này thì nhân vật lùi ngược
+        //Bật hằng số chí mạng sau khi chạm
+        //bay lên va chạm lùi và sau khi tiếp đất thoát ra khỏi die
+      
+        if (col.gameObject.tag == "box")
+        {
+            hurt = true;
+            hurt2 = true;
+            die = true;
+        }
+
+        if (col.gameObject.tag == "giu")
+        {
+            hurt = true;
+            hurt1 = true;
+
+            
+        }
+
+        if (col.gameObject.tag == "len")
+        {
+            hurt = true;
+            hurt1 = true;
+
+            die = true;
+
+            mybody.velocity = new Vector2(0, jumpHigh * 2);
+
+        }
+
+        if (col.gameObject.tag == "cau")
+        {
+            hurt = true;
+            hurt2 = true;
+            int a = Random.Range(1, 9);
+            if (a == 1)
+            {
+                die = true;
+                if (transform.position.x > col.transform.position.x)
+                {
+                    mybody.velocity = new Vector2(speed, jumpHigh);
+                }
+                else
+                {
+                    mybody.velocity = new Vector2(-speed, jumpHigh);
+                }
+            }
+            else
+            {
+                if (transform.position.x > col.transform.position.x)
+                {
+                    mybody.velocity = new Vector2(speed/2, 0);
+                }
+                else
+                {
+                    mybody.velocity = new Vector2(-speed/2, 0);
+                }
+            }
+        }
+    }
+   
+    private void OnCollisionStay2D(Collision2D col)
+    {
+        if (col.gameObject.tag == "wall" && ground == false)
+        {
+            dinh = true;
+        }
+        else
+        {
+            dinh = false;
+        }
+    }
+
+
+    private void OnCollisionExit2D(Collision2D col)
+    {
+        if (col.gameObject.tag == "wall")
+        {
+            dinh = false;
+        }
+    }
+}

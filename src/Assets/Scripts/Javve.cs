@@ -1,0 +1,616 @@
+using UnityEngine;
+using System.Collections;
+
+public class Javve : MonoBehaviour {
+
+	private Rigidbody2D mybody;
+	private Animator myanim;
+
+	public float speed;
+	public float jumpHigh;
+
+	private bool R;
+	private bool L;
+
+	public bool ground;
+	public bool doubleJump;
+
+	public Transform ce;
+	public LayerMask las;
+
+	public bool att;
+	public float attTimer;
+	public float MaxAttTimer;
+
+	//skill
+	public Transform ban;
+	public GameObject skil1;
+	public GameObject skil2;
+	public bool sk1;
+	public bool sk2;
+	public bool sk3;
+
+	public float demSkil1;
+	public float demSkil2;
+	public float demSkil3;
+
+	public float t1;
+	public float t2;
+	public float t3;
+	public float max1;
+	public float max2;
+	public float max3;
+
+	//hurt
+	public bool hurt;
+    public bool hurt1;
+	public bool hurt2;
+	public float hu1;
+	public float hu2;
+	private float ht1;
+	private float ht2;
+
+    //die
+    public bool die;
+	public bool chet;
+
+
+    //hoitho
+    public bool hoi;
+
+	//wall
+	public bool dinh;
+
+	void Start ()
+	{
+		
+		t1 = 0;
+		t2 = 0;
+		t3 = 0;
+		mybody = GetComponent <Rigidbody2D>();
+		myanim = GetComponent <Animator>();
+	}
+	
+
+	void Update ()
+	{
+		t1 += Time.deltaTime;
+		t2 += Time.deltaTime;
+		t3 += Time.deltaTime;
+
+        if (hoi == true)
+        {
+            t1 = t1 + 2 * Time.deltaTime;
+            t2 = t2 + 2 * Time.deltaTime;
+            t3 = t3 + 2 * Time.deltaTime;
+        }
+
+        if (HealthPla.Mau < 0)
+        {
+            chet = true;
+        }
+		Aniim ();
+
+		ground = Physics2D.OverlapCircle (ce.transform.position, 0.1f,las);
+
+		if (hurt == false && dinh == false && die == false) {
+			if (L == true) {
+				mybody.velocity = new Vector2 (-speed, mybody.velocity.y);
+			}
+			if (R == true) {
+				mybody.velocity = new Vector2 (speed, mybody.velocity.y);
+			}
+		}
+
+		if (ground == true)
+		{
+			doubleJump = false;
+		}
+
+		if (att == true) 
+		{
+			attTimer += Time.deltaTime;
+			if(attTimer > MaxAttTimer)
+			{
+				attTimer = 0;
+				att = false;
+			}
+		}
+
+		if (sk1 == true) 
+		{
+			demSkil1 += Time.deltaTime;
+			if (demSkil1 > 1f)
+			{
+				demSkil1 = 0;
+				sk1 = false;
+			}
+		}
+		else 
+		{
+			demSkil1 = 0;
+		}
+
+
+
+		if (sk2 == true) 
+		{
+			demSkil2 += Time.deltaTime;
+			if (demSkil2 > 0.7f)
+			{
+				demSkil2 = 0;
+				sk2 = false;
+			}
+		}
+		else 
+		{
+			demSkil2 = 0;
+		}
+
+		if (sk3== true) 
+		{
+			speed = 0;
+			jumpHigh = 0;
+			demSkil3 += Time.deltaTime;
+			if (demSkil3 > 3f)
+			{
+				speed = 10;
+				jumpHigh = 12;
+				demSkil3 = 0;
+				sk3 = false;
+
+			}
+		}
+		else 
+		{
+			demSkil3 = 0;
+		}
+
+
+
+		if (hurt1 == true) 
+		{
+            hoi = false;
+            HealthPla.TruMau();
+
+            ht1 += Time.deltaTime;
+			if(ht1> hu1)
+			{
+                die = false;
+                ht1 = 0;
+				hurt = false;
+                hurt1 = false;
+			}
+		}
+
+		if (hurt2 == true) 
+		{
+            hoi = false;
+            HealthPla.TruNhiuMau();
+            ht2 += Time.deltaTime;
+			if(ht2> hu2)
+			{
+                die = false;
+                ht2 = 0;
+				hurt = false;
+                hurt2 = false;
+
+            }
+		}
+    }
+
+	void Aniim()
+	{
+		myanim.SetBool ("ground" , ground);
+		myanim.SetBool ("att" , att);
+		myanim.SetBool ("skil1" , sk1);
+		myanim.SetBool ("skil2" , sk2);
+		myanim.SetBool ("skil3" , sk3);
+		myanim.SetBool ("hurt" , hurt);
+		myanim.SetBool ("die" , die);
+	    myanim.SetBool("hoi", hoi);
+	    myanim.SetBool("chet", chet);
+		myanim.SetFloat ("speed", Mathf.Abs(mybody.velocity.x));
+	}
+
+
+	public void Left()
+	{
+	    if (sk3 == false)
+	    {
+	        transform.localScale = new Vector3(-4, 4, 1); ;
+	        L = true;
+	    }
+	    
+	}
+
+	public void Right()
+	{
+	    if (sk3 == false)
+	    {
+	        transform.localScale = new Vector3(4, 4, 1); ;
+	        R = true;
+	    }
+
+	}
+
+	public void Thooi()
+	{
+		R = false;
+		L = false;
+		mybody.velocity = new Vector2 (0, mybody.velocity.y);
+	}
+
+    public void HoiSkil()
+    {
+        hoi = true;
+    }
+
+    public void ThoiHoi()
+    {
+        hoi = false;
+    }
+
+    public void JuMp()
+	{
+		if (ground == true)
+		{
+			mybody.velocity = new Vector2 (mybody.velocity.x, jumpHigh);
+		}
+		if (ground == false) 
+		{
+			if (doubleJump == false) 
+			{
+				mybody.velocity = new Vector2 (mybody.velocity.x, jumpHigh);
+				doubleJump = true;
+			}
+		}
+	}
+
+	public void ATTACKK()
+	{
+		att = true;
+		if (transform.localScale.x > 0) 
+		{ 
+			mybody.velocity = new Vector2(speed/4, mybody.velocity.y);
+		}
+		else 
+		{  			
+			mybody.velocity = new Vector2(-speed/4, mybody.velocity.y);
+		}
+	}
+
+	public void Skill1()
+	{
+		if (hurt == false && sk3 == false && sk2 == false && hoi == false && ground == true) 
+		{
+			t1 = 0; 
+			sk1 =true;
+			StartCoroutine (SKK1());
+		}
+
+	}
+
+	IEnumerator SKK1()
+	{
+        yield return new WaitForSeconds (0.3f);
+
+        if (die == false && hurt == false)
+        {
+
+            GameObject BanC = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            if (transform.localScale.x < 0)
+            {
+                float temp = BanC.transform.localScale.x;
+                temp = (-1) * temp;
+                BanC.transform.localScale = new Vector3(temp, BanC.transform.localScale.y, 1);
+            }
+        }
+
+        yield return new WaitForSeconds(0.2f);
+        if (die == false && hurt == false)
+        {
+
+
+            GameObject BanC2 = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            if (transform.localScale.x < 0)
+            {
+                float temp = BanC2.transform.localScale.x;
+                temp = (-1) * temp;
+                BanC2.transform.localScale = new Vector3(temp, BanC2.transform.localScale.y, 1);
+            }
+        }
+
+        yield return new WaitForSeconds(0.2f);
+
+        if (die == false && hurt == false)
+        {
+
+            GameObject BanC3 = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            if (transform.localScale.x < 0)
+            {
+                float temp = BanC3.transform.localScale.x;
+                temp = (-1) * temp;
+                BanC3.transform.localScale = new Vector3(temp, BanC3.transform.localScale.y, 1);
+            }
+        }
+
+        yield return new WaitForSeconds(0.2f);
+
+        if (die == false && hurt == false)
+        {
+
+            GameObject BanC4 = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            if (transform.localScale.x < 0)
+            {
+                float temp = BanC4.transform.localScale.x;
+                temp = (-1) * temp;
+                BanC4.transform.localScale = new Vector3(temp, BanC4.transform.localScale.y, 1);
+            }
+        }
+
+        yield return new WaitForSeconds(0.2f);
+
+        if (die == false && hurt == false)
+        {
+
+            GameObject BanC5 = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            if (transform.localScale.x < 0)
+            {
+                float temp = BanC5.transform.localScale.x;
+                temp = (-1) * temp;
+                BanC5.transform.localScale = new Vector3(temp, BanC5.transform.localScale.y, 1);
+            }
+        }
+	}
+
+	public void Skill2()
+	{
+		if (hurt == false && sk3 == false && sk1 == false && hoi == false) 
+		{
+			t2 = 0; 
+			sk2 =true;
+			StartCoroutine (SKK2());
+		}
+
+	}
+
+	IEnumerator SKK2()
+	{
+		yield return new WaitForSeconds (0.3f);
+		GameObject BanC = (GameObject)Instantiate (skil2, ban.transform.position, Quaternion.identity);
+		if (transform.localScale.x < 0 )
+		{
+			float temp = BanC.transform.localScale.x;
+			temp = (-1) * temp;
+			BanC.transform.localScale = new Vector3 (temp, BanC.transform.localScale.y, 1);
+		}
+
+	}
+
+	public void Skill3()
+	{
+		if (hurt == false && sk1 == false && sk2 == false && hoi == false) 
+		{
+			t3 = 0;
+			sk3 =true;
+		}
+			
+	}
+
+
+    void OnTriggerEnter2D(Collider2D col)
+	{
+		if (col.tag == "danh") 
+		{
+            GetComponent<AudioSource>().Play();
+            hurt = true;
+            this.hurt1 = true;
+
+			int ranm = Random.Range (1, 9);
+
+            if (ranm == 1)
+			{
+				die = true;
+				if (this.transform.position.x > col.transform.position.x)
+				{
+					this.mybody.velocity = new Vector2 (this.speed, this.jumpHigh);
+				}
+				else
+				{
+					this.mybody.velocity = new Vector2 (-this.speed, this.jumpHigh);
+				}
+			}
+			else 
+			{
+				if (this.transform.position.x > col.transform.position.x)
+				{
+					this.mybody.velocity = new Vector2 (this.speed / 2, 0);
+				}
+				else
+				{
+					this.mybody.velocity = new Vector2 (-this.speed / 2, 0);
+				}
+			}
+		}
+
+		if (col.tag == "da") 
+		{
+			hurt = true;
+            this.hurt1 = true;
+
+			int ranm = Random.Range (1, 9);
+
+			if (ranm == 1)
+			{
+				die = true;
+				if (this.transform.position.x > col.transform.position.x)
+				{
+					this.mybody.velocity = new Vector2 (this.speed, this.jumpHigh);
+				}
+				else
+				{
+					this.mybody.velocity = new Vector2 (-this.speed, this.jumpHigh);
+				}
+			}
+			else 
+			{
+				if (this.transform.position.x > col.transform.position.x)
+				{
+					this.mybody.velocity = new Vector2 (this.speed / 2, 0);
+				}
+				else
+				{
+					this.mybody.velocity = new Vector2 (-this.speed / 2, 0);
+				}
+			}
+		}
+
+		if (col.tag == "cau") 
+		{
+			hurt = true;
+            this.hurt2 = true;
+
+			int ranm = Random.Range (1, 9);
+
+			if (ranm == 1)
+			{
+				die = true;
+				if (this.transform.position.x > col.transform.position.x)
+				{
+					this.mybody.velocity = new Vector2 (this.speed, this.jumpHigh);
+				}
+				else
+				{
+					this.mybody.velocity = new Vector2 (-this.speed, this.jumpHigh);
+				}
+			}
+			else 
+			{
+				if (this.transform.position.x > col.transform.position.x)
+				{
+					this.mybody.velocity = new Vector2 (this.speed / 2, 0);
+				}
+				else
+				{
+					this.mybody.velocity = new Vector2 (-this.speed / 2, 0);
+				}
+			}
+		}
+
+		if (col.tag == "box") 
+		{
+			hurt = true;
+			this.hurt2 = true;
+
+            die = true;
+		}
+
+		if (col.tag == "bay") 
+		{
+			hurt = true;
+            this.hurt1 = true;
+			die = true;
+			if (this.transform.position.x > col.transform.position.x)
+			{
+				this.mybody.velocity = new Vector2 (this.speed, this.jumpHigh);
+			}
+			else
+			{
+				this.mybody.velocity = new Vector2 (-this.speed, this.jumpHigh);
+			}
+		}
+
+		if (col.tag == "kik") 
+		{
+			hurt = true;
+			this.hurt2 = true;
+			die = true;
+			if (this.transform.position.x > col.transform.position.x)
+			{
+				this.mybody.velocity = new Vector2 (this.speed, this.jumpHigh);
+			}
+			else
+			{
+				this.mybody.velocity = new Vector2 (-this.speed, this.jumpHigh);
+			}
+		}
+    }
+
+    void OnTriggerStay2D(Collider2D col)
+    {
+        if (col.tag == "box")
+        {
+            hurt = true;
+            this.hurt2 = true;
+            die = true;
+        }
+
+        if (col.tag == "giu")
+        {
+            hurt = true;
+            this.hurt1 = true;
+        }
+
+        if (col.tag == "len")
+        {
+            hurt = true;
+            this.hurt1 = true;
+
+            die = true;
+            mybody.velocity = new Vector2(0, jumpHigh * 2);
+        }
+
+        if (col.tag == "cau")
+        {
+            hurt = true;
+            this.hurt2 = true;
+
+            int ranm = Random.Range(1, 9);
+
+            if (ranm == 1)
+            {
+                die = true;
+                if (transform.position.x > col.transform.position.x)
+                {
+                    mybody.velocity = new Vector2(speed, jumpHigh);
+                }
+                else
+                {
+                    mybody.velocity = new Vector2(-speed, jumpHigh);
+                }
+            }
+            else
+            {
+                if (transform.position.x > col.transform.position.x)
+                {
+                    mybody.velocity = new Vector2(speed / 2, 0);
+                }
+                else
+                {
+                    mybody.velocity = new Vector2(-speed / 2, 0);
+                }
+            }
+        }
+    }
+
+
+	void OnCollisionStay2D(Collision2D col)
+	{
+		if (col.gameObject.tag == "wall" && ground == false) 
+		{
+			dinh = true;
+		}
+		else
+		{
+			dinh = false;
+		}
+	}
+	void OnCollisionExit2D(Collision2D col)
+	{
+		if (col.gameObject.tag == "wall") 
+		{
+			dinh = false;
+		}
+	}
+}

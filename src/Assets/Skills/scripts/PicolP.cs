@@ -1,0 +1,601 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using Random = UnityEngine.Random;
+
+public class PicolP : MonoBehaviour {
+
+    private Rigidbody2D mybody;
+    private Animator myanim;
+    public GameObject plaa;
+    public float speed; // Tốc độ di chuyển
+    public float jumpHigh; // Độ nhảy
+    private bool R;
+    private bool L;
+    public bool ground; // Kiểm tra nhân vật có đang đứng trong đất hay không
+    public bool doubleJump; // Kiểm tra điều kiện nhảy 2 lần
+    public Transform ce;
+    public LayerMask las; // Set đối tượng di chuyển lên trên nhảy
+    public bool att;
+    public float attTimer;
+    public float MaxAttTimer;
+    public Transform ban;
+    public GameObject skil1;
+    public GameObject skil2;
+
+    public bool sk1;
+    public bool sk2;
+    public bool sk3;
+
+    public float demSkil1;
+    public float demSkil2;
+    public float demSkil3;
+
+    public float t1;
+    public float t2;
+    public float t3;
+    public float max1;
+    public float max2;
+    public float max3;
+
+    public bool hurt; // Animation hurt
+    public bool hurt1;
+    public bool hurt2;
+    public float hu1;
+    public float hu2;
+    private float ht1;
+    private float ht2;
+    public bool die;
+    public bool chet;
+    public float demm;
+
+    public bool hoi;
+    public float Hoii;
+    private float hho;
+    public Transform stat;
+    public Transform attt;
+    public bool sightAtt;
+    public LayerMask mas;
+    // Use this for initialization
+    void Start () {
+        demm = 0f;
+        plaa = GameObject.FindGameObjectWithTag("ene");
+        t1 = 0;
+        t2 = 0;
+        t3 = 0;
+        mybody = GetComponent<Rigidbody2D>();
+        myanim = GetComponent<Animator>();
+    }
+	
+	// Update is called once per frame
+	void Update () {
+        if (plaa == null)
+        {
+            plaa = GameObject.FindGameObjectWithTag("ene");
+        }
+        t1 += Time.deltaTime;
+        t2 += Time.deltaTime;
+        t3 += Time.deltaTime;
+
+        if (hoi)
+        {
+            Hoii += Time.deltaTime;
+            if (Hoii >= hho)
+            {
+                hoi = false;
+                Hoii = 0;
+            }
+            t1 += 2f * Time.deltaTime;
+            t2 += 2f * Time.deltaTime;
+            t3 += 2f * Time.deltaTime;
+        }
+        else
+        {
+            Hoii = 0;
+        }
+        if (demm < 3)
+        {
+            demm += Time.deltaTime;
+        }
+        Aniim();
+        if (HealthPla.Mau <= 0)
+        {
+            chet = true;
+        }
+        if (!hurt && demm > 3 && !chet && !die && !sk1 && !sk2 && !sk3 && !hoi) // Không bị hurt , đã chuẩn bị 3s hồi mana , không được chết , không được die , không dùng skill , k được hồi mana
+        {
+            Movve();
+        }
+        ground = Physics2D.OverlapCircle(ce.transform.position, 0.1f, las); // Kiểm tra nhân vật có đang đứng trên đất hay không
+        if (transform.position.x > plaa.transform.position.x)
+        {
+            StartCoroutine(XOOay1());
+        }
+        else
+        {
+            StartCoroutine(XOOay2());
+        }
+        if (ground) // Nếu dính vào đất 
+        {
+            doubleJump = false; // Reset lại điều kiện nhảy 2 lần
+        }
+        if (!hurt && !sk1 && !sk2 && !sk3)
+        {
+            Debug.DrawLine(stat.transform.position, attt.transform.position, Color.red);
+            sightAtt = Physics2D.Linecast(stat.transform.position, attt.transform.position, mas);
+        }
+        if (sightAtt)
+        {
+            Attackk();
+            hoi = false;
+        }
+        else
+        {
+            att = false;
+        }
+        
+
+
+
+        //sk1
+        if (sk1)
+        {
+            demSkil1 += Time.deltaTime;
+            if (demSkil1 > 1.3f)
+            {
+                demSkil1 = 0;
+                sk1 = false;
+            }
+        }
+        else
+        {
+            demSkil1 = 0;
+        }
+         //sk2
+        if (sk2)
+        {
+            demSkil2 += Time.deltaTime;
+            if (demSkil2 > 0.7f)
+            {
+                demSkil2 = 0;
+                sk2 = false;
+            }
+        }
+        else
+        {
+            demSkil2 = 0;
+        }
+        //sk3
+        if (sk3)
+        {
+            speed = 0;
+            jumpHigh = 0;
+            demSkil3 += Time.deltaTime;
+            if (demSkil3 > 3)
+            {
+                speed = 10;
+                jumpHigh = 12;
+                demSkil3 = 0;
+                sk3 = false;
+            }
+        }
+        else
+        {
+            demSkil3 = 0;
+        }
+
+        if (hurt1) // Khi bị đánh bị trúng combo dây
+        {
+            hoi = false;
+            HealthPla.TruMau();
+            ht1 += Time.deltaTime;
+            if (ht1 > hu1)
+            {
+                die = false;
+                ht1 = 0;
+                hurt = false;
+                hurt1 = false;
+            }
+        }
+        if (hurt2) // Khi bị đánh bị trúng đòn cầu
+        {
+            hoi = false;
+            HealthPla.TruNhiuMau();
+            ht2 += Time.deltaTime;
+            if (ht2 > hu2)
+            {
+                die = false;
+                ht2 = 0;
+                hurt = false;
+                hurt2 = false;
+
+            }
+        }
+	}
+    IEnumerator XOOay1()
+    {
+        
+        if (!sk3)
+        {
+            yield return new WaitForSeconds(0.5f);
+            transform.localScale = new Vector3(-4.5f, 4.5f, 1);
+        }
+    }
+    IEnumerator XOOay2()
+    {
+        if (!sk3)
+        {
+            yield return new WaitForSeconds(0.5f);
+            transform.localScale = new Vector3(4.5f, 4.5f, 1);
+        }
+    }
+    void Aniim()
+    {
+        myanim.SetBool("ground", ground);
+        myanim.SetBool("att", att);
+
+        myanim.SetBool("skil1", sk1);
+        myanim.SetBool("skil2", sk2);
+        myanim.SetBool("skil3", sk3);
+
+        myanim.SetBool("hurt", hurt);
+        myanim.SetBool("die", die);
+        myanim.SetBool("chet", chet);
+        myanim.SetFloat("speed", Mathf.Abs(mybody.velocity.x)); // Giá trị tuyệt đối
+
+        myanim.SetBool("hoi", hoi);
+
+    }
+    void Movve()
+    {
+        int a = Random.Range(1, 150);
+        if (!hurt)
+        {
+            if (a >=1 && a <= 10)
+            {
+                if (transform.localScale.x > 0)
+                {
+                    mybody.velocity = new Vector2(speed, mybody.velocity.y);
+                }
+                else
+                {
+                    mybody.velocity = new Vector2(-speed, mybody.velocity.y);
+                }
+            }
+            if (a > 10 && a < 15 && ground)
+            {            
+                    mybody.velocity = new Vector2(0, mybody.velocity.y);                      
+            }
+            if (a == 80)
+            {
+                Jumpp();
+            }
+
+
+            if (a == 83 && !att) // hồi mana
+            {
+              
+                HoiSkil();
+                
+            }
+
+            if (a == 20 && t1 >= max1)  // z
+            {
+                mybody.velocity = new Vector2(0, mybody.velocity.y);
+                Skill1();
+            }
+            if (a == 30 && t2 >= max2)  // x
+            {
+                Skill2();
+            }
+            if (a == 40 && !att && t3 >= max3) // k
+            {
+                mybody.velocity = new Vector2(0, mybody.velocity.y);
+                Skill3();
+            }
+        }
+        
+    }
+    public void HoiSkil()
+    {
+        hho = Random.Range(1f, 3f);
+        hoi = true;
+    }
+    public void Jumpp()
+    {
+        if (ground)
+        {
+            mybody.velocity = new Vector2(mybody.velocity.x, jumpHigh);
+        }
+        if (!doubleJump)
+        {
+            mybody.velocity = new Vector2(mybody.velocity.x, jumpHigh);
+            doubleJump = true;
+        }
+    }
+    public void Attackk()
+    {
+        att = true;
+        if (transform.localScale.x > 0)
+        {
+            mybody.velocity = new Vector2(speed / 4, mybody.velocity.y);
+        }
+        else
+        {
+            mybody.velocity = new Vector2(-speed / 4, mybody.velocity.y);
+        }
+    }
+    public void Skill1()
+    {
+        if (!hurt && !sk3 && !sk2 && !hoi && ground)
+        {
+            t1 = 0;
+            sk1 = true;
+            StartCoroutine(SKK1());  
+        }
+        
+    }
+    IEnumerator SKK1() // Coroutin chạy tuần tự
+    {
+        yield return new WaitForSeconds(0.3f);
+        if (!die && !hurt)
+        {
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            if (transform.localScale.x < 0)
+            {
+                float t = BanC.transform.localScale.x;
+                t = -t;
+                BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+            }
+        }
+        yield return new WaitForSeconds(0.2f);
+        if (!die && !hurt)
+        {
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            if (transform.localScale.x < 0)
+            {
+                float t = BanC.transform.localScale.x;
+                t = -t;
+                BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+            }
+        }
+        yield return new WaitForSeconds(0.2f);
+        if (!die && !hurt)
+        {
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            if (transform.localScale.x < 0)
+            {
+                float t = BanC.transform.localScale.x;
+                t = -t;
+                BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+            }
+        }
+        yield return new WaitForSeconds(0.2f);
+        if (!die && !hurt)
+        {
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            if (transform.localScale.x < 0)
+            {
+                float t = BanC.transform.localScale.x;
+                t = -t;
+                BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+            }
+        }
+        yield return new WaitForSeconds(0.2f);
+        if (!die && !hurt)
+        {
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            if (transform.localScale.x < 0)
+            {
+                float t = BanC.transform.localScale.x;
+                t = -t;
+                BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+            }
+        }
+    }
+    public void Skill2()
+    {
+        if (!hurt && !sk3 && !sk1 && !hoi)
+        {
+            t2 = 0;
+            sk2 = true;
+            StartCoroutine(SKK2());
+        }
+        
+        
+    }
+    IEnumerator SKK2()
+    {
+        yield return new WaitForSeconds(0.3f);
+        GameObject BanC = Instantiate(skil2, ban.transform.position, skil2.transform.rotation);
+        if (transform.localScale.x < 0)
+        {
+            float t = BanC.transform.localScale.x;
+            t = -t;
+            BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+        }
+    }
+    public void Skill3()
+    {
+        if (!hurt && !sk1 && !sk2 && !hoi)
+        {
+            t3 = 0;
+            sk3 = true;
+        }
+    }
+    private void OnTriggerEnter2D(Collider2D col)
+    {
+        if (col.tag == "danh") // Nếu dính đòn đánh thường
+        {
+            GetComponent<AudioSource>().Play();
+            hurt = true;
+            hurt1 = true;
+            int phanT = Random.Range(1, 9);
+            if (phanT == 1)
+            {
+                die = true;
+                if (transform.position.x > col.transform.position.x)
+                {
+                    mybody.velocity = new Vector2(speed, jumpHigh);
+                }
+                else
+                {
+                    mybody.velocity = new Vector2(-speed, jumpHigh);
+                }
+            }
+            else
+            {
+                if (transform.position.x > col.transform.position.x)
+                {
+                    mybody.velocity = new Vector2(speed / 2, 0);
+                }
+                else
+                {
+                    mybody.velocity = new Vector2(-speed / 2, 0);
+                }
+            }
+        }
+        if (col.tag == "da") // Nếu dính đòn đánh skill cầu
+        {
+            hurt = true;
+            hurt1 = true;
+            int phanT = Random.Range(1, 9);
+            if (phanT == 1)
+            {
+                die = true;
+                if (transform.position.x > col.transform.position.x)
+                {
+                    mybody.velocity = new Vector2(speed, jumpHigh);
+                }
+                else
+                {
+                    mybody.velocity = new Vector2(-speed, jumpHigh);
+                }
+            }
+            else
+            {
+                if (transform.position.x > col.transform.position.x)
+                {
+                    mybody.velocity = new Vector2(speed / 2, 0);
+                }
+                else
+                {
+                    mybody.velocity = new Vector2(-speed / 2, 0);
+                }
+            }
+        }
+        if (col.tag == "cau") // Nếu dính đòn đánh skill quả cầu mana
+        {
+            hurt = true;
+            hurt2 = true;
+            int phanT = Random.Range(1, 9);
+            if (phanT == 1)
+            {
+                die = true;
+                if (transform.position.x > col.transform.position.x)
+                {
+                    mybody.velocity = new Vector2(speed, jumpHigh);
+                }
+                else
+                {
+                    mybody.velocity = new Vector2(-speed, jumpHigh);
+                }
+            }
+            else
+            {
+                if (transform.position.x > col.transform.position.x)
+                {
+                    mybody.velocity = new Vector2(speed / 2, 0);
+                }
+                else
+                {
+                    mybody.velocity = new Vector2(-speed / 2, 0);
+                }
+            }
+        }
+        if (col.tag == "box")
+        {
+            hurt = true;
+            hurt2 = true;
+            die = true;
+        }
+        if (col.tag == "bay")
+        {
+            hurt = true;
+            hurt1 = true;
+            die = true;
+            if (transform.position.x > col.transform.position.x)
+            {
+                mybody.velocity = new Vector2(speed, jumpHigh);
+            }
+            else
+            {
+                mybody.velocity = new Vector2(-speed, jumpHigh);
+            }
+        }
+        if (col.tag == "kik")
+        {
+            hurt = true;
+            hurt2 = true;
+            die =true;
+            if (transform.position.x > col.transform.position.x)
+            {
+                mybody.velocity = new Vector2(speed, jumpHigh);
+            }
+            else
+            {
+                mybody.velocity = new Vector2(-speed, jumpHigh);
+            }
+        }
+    }
+    void OnTriggerStay2D(Collider2D col)
+    {
+        if (col.tag == "box")
+        {
+            hurt = true;
+            hurt2 = true;
+            die = true;
+        }
+        if (col.tag == "giu") // Nếu dính đòn đánh giữ
+        {
+            hurt = true;
+            hurt1 = true;
+        }
+        if (col.tag == "len")
+        {
+            hurt = true;
+            hurt1 = true;
+            die = true;
+            mybody.velocity = new Vector2(0, jumpHigh *2);
+        }
+        if (col.tag == "cau") // Nếu dính đòn đánh skill quả cầu mana
+        {
+            hurt = true;
+            hurt2 = true;
+            int phanT = Random.Range(1, 9);
+            if (phanT == 1)
+            {
+                die = true;
+                if (transform.position.x > col.transform.position.x)
+                {
+                    mybody.velocity = new Vector2(speed, jumpHigh);
+                }
+                else
+                {
+                    mybody.velocity = new Vector2(-speed, jumpHigh);
+                }
+            }
+            else
+            {
+                if (transform.position.x > col.transform.position.x)
+                {
+                    mybody.velocity = new Vector2(speed / 2, 0);
+                }
+                else
+                {
+                    mybody.velocity = new Vector2(-speed / 2, 0);
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,689 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class SuBuP : MonoBehaviour
+{
+    private Rigidbody2D mybody;
+    private Animator myanim;
+    public GameObject plaa;
+    
+
+    public float speed;
+    public float jumpHigh;
+
+
+    private bool R;
+    private bool L;
+
+    public bool ground;
+    public bool doubleJump;
+    public Transform ce;
+    public LayerMask las;
+
+    public bool att;
+    public float attTimer;
+    public float MaxAttTimer;
+    public Transform ban;
+    public Transform cc;
+    public Transform us;
+
+    public GameObject skil1;
+    public GameObject skil2;
+    public GameObject skil3;
+
+    public bool sk1;
+    public bool sk2;
+    public bool sk3;
+
+
+    public float demSkil1;
+    public float demSkil2;
+    public float demSkil3;
+    public float t3t;
+    public float t3Max;
+
+    public float t1;
+    public float t2;
+    public float t3;
+    public float max1;
+    public float max2;
+    public float max3;
+
+
+    public bool hurt;
+    public bool hurt1;
+    public bool hurt2;
+    public float hu1;
+    public float hu2;
+    private float ht1;
+    private float ht2;
+    public bool die;
+    public bool chet;
+    public float demm;
+    public bool hoi;
+    public float Hoii;
+    private float hho;
+
+    public Transform stat;
+    public Transform attt;
+    public bool sightAtt;
+    public LayerMask mas;
+
+   
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        demm = 0;
+        plaa = GameObject.FindGameObjectWithTag("ene");
+        t1 = 0f;
+        t2 = 0f;
+        t3 = 0f;
+        mybody = GetComponent<Rigidbody2D>();
+
+        myanim = GetComponent<Animator>();
+    }
+
+    // Update is called once per frame
+    void Update()
+    {   if(plaa == null)
+        {
+            plaa = GameObject.FindGameObjectWithTag("ene");
+        }
+        
+
+        //t
+        t1 += Time.deltaTime;
+        t2 += Time.deltaTime;
+        t3 += Time.deltaTime;
+
+        //hoi
+        if (hoi == true)
+        {
+            Hoii += Time.deltaTime;
+            if (Hoii >= hho)
+            {
+                hoi = false;
+                Hoii = 0f;
+            }
+            t1 += Time.deltaTime * 2f;
+            t2 += Time.deltaTime * 2f;
+            t3 += Time.deltaTime * 2f;
+        }
+        else
+        {
+            Hoii = 0f;
+        };
+         
+
+        if(demm < 3f)
+        {
+            demm += Time.deltaTime;
+        }
+
+        Aniim();
+      
+        if(HealthPla.Mau <= 0)
+        {
+           
+            chet = true;
+        }
+
+       
+        if(hurt == false && demm > 3f && chet == false && die == false && sk1 == false && sk2 == false && sk3 == false && hoi == false) 
+        Movve();
+
+        ground = Physics2D.OverlapCircle(ce.transform.position, 0.1f, las);
+
+       
+
+        //XOAYYYYYYYY
+        //Xoayyyyyyyyy
+
+        if (this.transform.position.x > plaa.transform.position.x)
+        {
+            StartCoroutine(XOOay1());
+        }else
+        {
+            StartCoroutine(XOOay2());
+        }
+
+        if (ground)
+        {
+            doubleJump = false;
+        }
+
+      
+
+        //attack
+        if(hurt == false && sk1 == false && sk2 == false && sk3 == false)
+        {
+            Debug.DrawLine(stat.transform.position, attt.transform.position, Color.red);
+            sightAtt = Physics2D.Linecast(stat.transform.position, attt.transform.position, mas);
+        }
+        
+
+        if(sightAtt)
+        {
+            Attackk();
+            hoi = false;
+        }
+        else
+        {
+            att = false;
+        }
+        
+
+        //Skill1
+        if (sk1 ==true)
+        {
+            demSkil1 += Time.deltaTime;
+            if(demSkil1 > 1.3f)
+            {
+                demSkil1 = 0;
+                sk1 = false;
+            }
+        }
+        else
+        {
+            demSkil1 = 0;
+        }
+
+        //Skill2
+        if (sk2 == true)
+        {
+            demSkil2 += Time.deltaTime;
+            if (demSkil2 > 0.7f)
+            {
+                demSkil2 = 0;
+                sk2 = false;
+
+            }
+        }
+        else
+        {
+            demSkil2 = 0;
+        }
+
+        //Skill3
+        if(sk3 == true)
+        {
+            speed = 00;
+            jumpHigh = 0f;
+            t3t += Time.deltaTime;
+            if(t3t>t3Max)
+            {
+                StartCoroutine(SKK3());
+                t3t = 0;
+            }
+            demSkil3 += Time.deltaTime;
+            if (demSkil3 > 4f)
+            {
+                speed = 10f;
+                jumpHigh = 12f;
+                demSkil3 = 0f;
+                sk3 = false;
+            }
+        }
+        else
+        {
+            demSkil3 = 0f;
+        }
+
+
+        //hurt
+        if(hurt1 == true)
+        {   hoi = false;
+            HealthPla.TruMau();
+            ht1 += Time.deltaTime;
+            if(ht1 > hu1)
+            {
+                die = false;
+                ht1 = 0;
+                hurt = false;
+                hurt1 = false;
+            }
+        }
+
+        if(hurt2 ==true)
+        {   
+            hoi = false;
+            HealthPla.TruNhiuMau();
+            ht2 += Time.deltaTime;
+            if(ht2 > hu2)
+            {
+                die = false;
+                ht2 = 0;
+                hurt = false;
+                hurt2 = false;
+            }
+        }
+    }
+
+    IEnumerator XOOay1()
+    {
+        if(sk3 == false)
+        {
+            yield return new WaitForSeconds(0.5f);
+            this.transform.localScale = new Vector3(-4.5f, 4.5f, 1f);
+        }
+        
+
+    }
+
+    IEnumerator XOOay2()
+    {
+        if (sk3 == false)
+        {
+            yield return new WaitForSeconds(0.5f);
+            this.transform.localScale = new Vector3(4.5f, 4.5f, 1f);
+        }
+    }
+
+    void Aniim()
+    {
+        myanim.SetBool("ground", ground);
+        myanim.SetBool("att", att);
+        myanim.SetBool("skil1", sk1);
+        myanim.SetBool("skil2", sk2);
+        myanim.SetBool("skil3", sk3);
+        myanim.SetBool("hurt", hurt);
+        myanim.SetBool("die", die);
+        myanim.SetBool("chet", chet);
+        myanim.SetFloat("speed", Mathf.Abs(mybody.velocity.x));
+        myanim.SetBool("hoi", hoi);
+    }
+
+
+    void Movve()
+    {
+        int a = Random.Range(1, 150);
+      
+        if (hurt == false)
+        {
+        if (a >= 1 && a <= 10)
+
+        {
+
+            if (transform.localScale.x > 0)
+            {
+                mybody.velocity = new Vector2(speed, mybody.velocity.y);
+            }
+            else
+            {
+                mybody.velocity = new Vector2(-speed, mybody.velocity.y);
+            }
+
+            }
+
+            if (a > 10 && a < 15 && ground)
+            {
+                mybody.velocity = new Vector2(0, mybody.velocity.y);
+            }
+
+
+            if (a == 80)
+            {
+                Jumpp();
+            }
+
+            if (a == 83 && att == false)
+            {
+                HoiSkil();
+            }
+
+            if (a == 20 && t1 >= max1)
+            {
+                mybody.velocity = new Vector2(0, mybody.velocity.y);
+                Skill1();
+            }
+            if (a == 30 && t2 >= max2)
+            {
+
+                Skill2();
+            }
+
+            if (a == 40 && att == false && t3 >= max3)
+            {
+                mybody.velocity = new Vector2(0, mybody.velocity.y);
+                Skill3();
+            }
+        }
+    }
+
+
+    public void HoiSkil()
+    {
+        hho = Random.Range(1f, 3f);
+        hoi = true;
+       
+    }
+
+
+    public void Jumpp()
+    {
+        if (ground)
+        {
+            mybody.velocity = new Vector2(mybody.velocity.x, jumpHigh);
+        }
+        if (doubleJump == false)
+        {
+            mybody.velocity = new Vector2(mybody.velocity.x, jumpHigh);
+            doubleJump = true;
+        }
+    }
+
+    public void Attackk()
+    {
+        att = true;
+        if (transform.localScale.x > 0)
+        {
+            mybody.velocity = new Vector2(speed / 4, mybody.velocity.y);
+        }
+        else
+        {
+            mybody.velocity = new Vector2(-speed / 4, mybody.velocity.y);
+        }
+    }
+
+
+    // skill
+    public void Skill1()
+    {
+        if(hurt == false && sk3 == false && sk2 == false && hoi == false && ground == true)
+        {
+            t1 = 0;
+            sk1 = true;
+            StartCoroutine(SKK1());
+        }
+       
+    }
+
+    IEnumerator SKK1()
+    {
+        
+        yield return new WaitForSeconds(0.3f);
+       
+            if (die == false && hurt == false)
+            {
+                GameObject BanC = Instantiate(skil1, cc.transform.position, Quaternion.identity);
+                if (this.transform.localScale.x < 0)
+                {
+
+                    float t = BanC.transform.localScale.x;
+                    t = -t;
+
+
+                    BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+                }
+            }
+        
+    }
+
+    public void Skill2()
+    {if(hurt == false && sk3 == false && sk1 == false && hoi == false)
+        {
+            t2 = 0;
+            sk2 = true;
+            StartCoroutine(SKK2());
+        }
+        
+    }
+
+    IEnumerator SKK2()
+    {
+        yield return new WaitForSeconds(0.3f);
+        GameObject BanC = Instantiate(skil2, ban.transform.position, skil2.transform.rotation);
+        if (this.transform.localScale.x < 0)
+        {
+
+            float t = BanC.transform.localScale.x;
+            t = -t;
+
+
+            BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+        }
+    }
+    public void Skill3()
+    {
+        if(hurt == false && sk1 == false && sk2 == false && hoi == false) 
+        {
+            t3 = 0;
+            sk3 = true;
+        }
+        
+    }
+
+    IEnumerator SKK3()
+    {
+        if (chet == false)
+        {
+            yield return new WaitForSeconds(0.2f);
+            GameObject BanClone = Instantiate(skil3, new Vector3(us.transform.position.x, us.transform.position.y, skil3.transform.position.z), skil3.transform.rotation) as GameObject;
+            BanClone.GetComponent<Rigidbody2D>().velocity = new Vector2(Random.Range(-3.5f, 3.5f), 18);
+
+            yield return new WaitForSeconds(0.1f);
+            GameObject BanClone1 = Instantiate(skil3, new Vector3(us.transform.position.x, us.transform.position.y, skil3.transform.position.z), skil3.transform.rotation) as GameObject;
+            BanClone1.GetComponent<Rigidbody2D>().velocity = new Vector2(Random.Range(-3.5f, 3.5f), 18);
+        }
+
+       
+
+
+
+    }
+
+    /// check danh
+
+
+    
+
+    private void OnTriggerEnter2D(Collider2D col)
+    {
+        if(col.tag == "danh")
+        {
+            GetComponent<AudioSource>().Play();
+            hurt = true;
+            hurt1 = true;
+            int a = Random.Range(1, 9);
+            if (a == 1)
+            {
+                die = true;
+
+                if (this.transform.position.x > col.transform.position.x)
+                {
+                    mybody.velocity = new Vector2(speed, jumpHigh);
+                }
+                else
+                {
+                    mybody.velocity = new Vector2(-speed, jumpHigh);
+                }
+            }
+            else
+            {
+            
+
+            if (this.transform.position.x > col.transform.position.x)
+            {
+                mybody.velocity = new Vector2(speed/2, 0);
+            }
+                else
+                {
+                    mybody.velocity = new Vector2(-speed/2, 0);
+                }
+
+
+            }
+
+        }
+
+
+
+
+
+        if (col.tag == "da")
+        {
+            hurt = true;
+            hurt1 = true;
+            int a = Random.Range(1, 9);
+            if (a == 1)
+            {
+                die = true;
+                if (this.transform.position.x > col.transform.position.x)
+                {
+                    mybody.velocity = new Vector2(speed, jumpHigh);
+                }
+                else
+                {
+                    mybody.velocity = new Vector2(-speed, jumpHigh);
+                }
+            }
+            else
+            {
+            
+
+            if (this.transform.position.x > col.transform.position.x)
+            {
+                mybody.velocity = new Vector2(speed/2, 0);
+            }
+                else
+                {
+                    mybody.velocity = new Vector2(-speed/2, 0);
+                }
+
+
+            }
+        }
+
+        if (col.tag == "cau")
+        {
+            hurt = true;
+            hurt2 = true;
+            int a = Random.Range(1, 9);
+            if (a == 1)
+            {
+                die = true;
+                if (this.transform.position.x > col.transform.position.x)
+                {
+                    mybody.velocity = new Vector2(speed, jumpHigh);
+                }
+                else
+                {
+                    mybody.velocity = new Vector2(-speed, jumpHigh);
+                }
+            }
+            else
+            {
+               
+
+            if (this.transform.position.x > col.transform.position.x)
+            {
+                mybody.velocity = new Vector2(speed/2, 0);
+            }
+                else
+                {
+                    mybody.velocity = new Vector2(-speed/2, 0);
+                }
+            }
+        }
+        if (col.tag == "box")
+        {
+            hurt = true;
+            hurt2 = true;
+            die = true;
+    
+        }
+
+        if(col.tag =="bay")
+        {
+            hurt = true;
+            hurt1 = true;
+            die = true;
+            if (this.transform.position.x > col.transform.position.x)
+            {
+                mybody.velocity = new Vector2(speed, jumpHigh);
+            }
+            else
+            {
+                mybody.velocity = new Vector2(-speed, jumpHigh);
+            }
+        }
+
+        if (col.tag == "kik")
+        {
+            hurt = true;
+            hurt2 = true;
+            die = true;
+          
+            
+            if (this.transform.position.x > col.transform.position.x)
+            {
+                mybody.velocity = new Vector2(speed, jumpHigh);
+            }
+            else
+            {
+                mybody.velocity = new Vector2(-speed, jumpHigh);
+            }
+        }
+   
+        }
+
+    
+
+
+    private void OnTriggerStay2D(Collider2D col)
+    {
+        if (col.tag == "box")
+        {
+            hurt = true;
+            hurt2 = true;
+            die = true;
+
+        }
+        if (col.tag == "giu")
+        {
+            hurt = true;
+            hurt1 = true;
+        }
+        if (col.tag == "len")
+        {
+            hurt = true;
+            hurt1 = true;
+            die = true;
+            mybody.velocity = new Vector2(0, jumpHigh * 2);
+        }
+        if (col.tag == "cau")
+        {
+            hurt = true;
+            hurt2 = true;
+            int a = Random.Range(1, 9);
+            if (a == 1)
+            {
+                die = true;
+                if (this.transform.position.x > col.transform.position.x)
+                {
+                    mybody.velocity = new Vector2(speed, jumpHigh);
+                }
+                else
+                {
+                    mybody.velocity = new Vector2(-speed, jumpHigh);
+                }
+            }
+            else
+            {
+               
+
+            if (this.transform.position.x > col.transform.position.x)
+            {
+                mybody.velocity = new Vector2(speed/2, 0);
+            }
+                else
+                {
+                    mybody.velocity = new Vector2(-speed/2, 0);
+                }
+            }
+        }
+
+    }
+}

@@ -1,0 +1,382 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+public class Cool : MonoBehaviour {
+
+	private Rigidbody2D mybody;
+	private Animator myanim;
+	public float speed, jumpHigh;
+	private bool R, L;
+	public bool ground,doubleJump;
+	public Transform ce;
+	public LayerMask las;
+	public bool att;
+	public float attTimer, MaxAttTimer;
+	public Transform ban, cc;
+	public GameObject skil1,skil2;
+	public bool sk1, sk2, sk3;
+	public float demSkil1,demSkil2,demSkil3;
+	public float t1,t2,t3;
+	public float max1, max2, max3;
+	public bool hurt, hurt1,hurt2;
+	public float hu1,hu2;
+	float ht1,ht2;
+	public bool die;
+	public bool chet;
+	public bool hoi;
+	public bool dinh;
+
+	// Use this for initialization
+	void Start () {
+	t1 = 0;
+	t2 =0;
+	t3 = 0;
+	mybody = GetComponent<Rigidbody2D>();
+	myanim = GetComponent<Animator>();
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	t1+= Time.deltaTime;
+	t2+= Time.deltaTime;
+	t3+= Time.deltaTime;
+
+		if(hoi){
+		t1 += 2*Time.deltaTime;
+		t2 += 2*Time.deltaTime;
+		t3 += 2*Time.deltaTime;
+		}
+	if(HealthPla.Mau < 0){
+	chet = true;
+	}
+
+	Aniim();
+
+	ground = Physics2D.OverlapCircle(ce.transform.position,0.1f,las);
+
+	if(!hurt && !dinh && !die && !hoi){
+	if(L){
+	mybody.velocity = new Vector2(-speed, mybody.velocity.y);
+}
+		if(R){
+		mybody.velocity = new Vector2(speed, mybody.velocity.y);
+}
+}
+
+if(ground){
+doubleJump = false;
+}
+	
+	if(att){
+	attTimer += Time.deltaTime;
+	if(attTimer > MaxAttTimer){
+	attTimer = 0;
+	att = false;
+}
+}
+
+if(sk1){
+demSkil1 += Time.deltaTime;
+if(demSkil1 > .7f){
+demSkil1 = 0;
+sk1 = false;
+}
+}else{
+demSkil1 = 0;
+}
+
+		if(sk2){
+		demSkil2 += Time.deltaTime;
+		if(demSkil2 > .5f){
+		demSkil2 = 0;
+		sk2 = false;
+		}
+		}else{
+		demSkil2 = 0;
+		}
+
+		if(sk3){
+		speed =0;
+		jumpHigh=0;
+		demSkil3 += Time.deltaTime;
+		if(demSkil3 > 3){
+		speed =10;
+		jumpHigh = 12;
+		demSkil3 = 0;
+		sk3 = false;
+		}
+		}else{
+		demSkil3 = 0;
+		}
+
+
+		if(hurt1){
+		hoi = false;
+		HealthPla.TruMau();
+		ht1 += Time.deltaTime;
+		if(ht1 > hu1){
+		die = false;
+		ht1 = 0;
+		hurt = false;
+		hurt1 = false;
+		}
+		}
+
+
+		if(hurt2){
+		hoi = false;
+		HealthPla.TruNhiuMau();
+		ht2 += Time.deltaTime;
+		if(ht2 > hu2){
+		die = false;
+		ht2 = 0;
+		hurt = false;
+		hurt2 = false;
+		}
+		}
+	}
+
+	void Aniim(){
+	myanim.SetBool("ground",ground);
+	myanim.SetBool("att", att);
+	myanim.SetBool("skil1",sk1);
+	myanim.SetBool("skil2",sk2);
+	myanim.SetBool("skil3",sk3);
+	myanim.SetBool("hurt",hurt);
+	myanim.SetBool("die",die);
+	myanim.SetBool("hoi",hoi);
+	myanim.SetBool("chet",chet);
+	myanim.SetFloat("speed",Mathf.Abs(mybody.velocity.x));
+}
+
+	public void Left(){
+		if(!sk3){
+	transform.localScale = new Vector3(-4,4,1);
+	L = true;
+		}
+	}
+
+		public void Right(){
+			if(!sk3){
+		transform.localScale = new Vector3(4,4,1);
+		R = true;
+			}
+		}
+
+		public void Thooi(){
+	R = false;
+	L = false;
+		mybody.velocity = new Vector2(0,mybody.velocity.y);
+	}
+
+		public void HoiSkil(){
+		hoi = true;
+		}
+		public void ThoiHoi(){
+		hoi = false;
+		}
+		public void JuMp(){
+	if(ground){
+	mybody.velocity = new Vector2(mybody.velocity.x,jumpHigh);
+		}
+
+		if(!ground && !doubleJump){
+			mybody.velocity = new Vector2(mybody.velocity.x,jumpHigh);
+			doubleJump = true;
+			}
+		}
+
+		public void ATTACKK(){
+		att = true;
+		if(transform.localScale.x > 0){
+		mybody.velocity = new Vector2(speed/4,mybody.velocity.y);
+	}else{
+	mybody.velocity = new Vector2(-speed/4,mybody.velocity.y);
+}
+}
+
+		public void Skill1(){
+			if(!hurt && !sk3 && !sk2 && !hoi){
+			t1= 0;
+		sk1 = true;
+		StartCoroutine(SKK1());
+			}
+		}
+	IEnumerator SKK1(){
+		yield return new WaitForSeconds(.5f);
+		GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
+		if(transform.localScale.x < 0){
+			float x = BanC.transform.localScale.x;
+			x *= -1;
+			BanC.transform.localScale = new Vector3(x, BanC.transform.localScale.y, 1);
+		}
+	}
+
+		public void Skill2(){
+			if(!hurt && !sk3 && !sk1 && !hoi){
+			t2= 0;
+		sk2 = true;
+		StartCoroutine(SKK2());
+			}
+		}
+	IEnumerator SKK2(){
+		yield return new WaitForSeconds(.3f);
+		GameObject BanC = Instantiate(skil2, cc.transform.position, Quaternion.identity);
+		if(transform.localScale.x < 0){
+			float x = BanC.transform.localScale.x;
+			x *= -1;
+			BanC.transform.localScale = new Vector3(x, BanC.transform.localScale.y, 1);
+		}
+	}
+
+		public void Skill3(){
+			if(!hurt && !sk1 && !sk2 && !hoi){
+				t3= 0;
+			sk3 = true;
+			}
+		}
+
+		void OnTriggerEnter2D(Collider2D col){
+			if(col.tag == "danh"){
+	GetComponent<AudioSource>().Play();
+	hurt = true;
+	hurt1 = true;
+	int tt = Random.Range(1,9);
+	if(tt == 1){
+	die = true;
+		if(transform.position.x > col.transform.position.x){
+	mybody.velocity = new Vector2(speed,jumpHigh);
+	}else{
+	mybody.velocity = new Vector2(-speed,jumpHigh);
+	}
+	}else{
+	if(transform.position.x > col.transform.position.x){
+	mybody.velocity = new Vector2(speed/2,0);
+	}else{
+	mybody.velocity = new Vector2(-speed/2,0);
+	}
+}
+
+}
+if(col.tag == "da"){
+	hurt = true;
+	hurt1 = true;
+	int tt = Random.Range(1,9);
+	if(tt == 1){
+	die = true;
+	if(transform.position.x > col.transform.position.x){
+	mybody.velocity = new Vector2(speed,jumpHigh);
+	}else{
+	mybody.velocity = new Vector2(-speed,jumpHigh);
+	}
+}else{
+	if(transform.position.x > col.transform.position.x){
+	mybody.velocity = new Vector2(speed/2,0);
+	}else{
+	mybody.velocity = new Vector2(-speed/2,0);
+	}
+}
+}
+if(col.tag == "cau"){
+	hurt = true;
+	hurt2 = true;
+	int tt = Random.Range(1,9);
+	if(tt == 1){
+	die = true;
+	if(transform.position.x > col.transform.position.x){
+	mybody.velocity = new Vector2(speed,jumpHigh);
+	}else{
+	mybody.velocity = new Vector2(-speed,jumpHigh);
+	}
+}else{
+	if(transform.position.x > col.transform.position.x){
+	mybody.velocity = new Vector2(speed/2,0);
+	}else{
+	mybody.velocity = new Vector2(-speed/2,0);
+	}
+}
+		}
+
+		if(col.tag == "box"){
+		hurt = true;
+		hurt2 = true;
+		die = true;
+		}
+
+		if(col.tag == "bay"){
+		hurt = true;
+		hurt1 = true;
+		die = true;
+			if(transform.position.x > col.transform.position.x){
+		mybody.velocity = new Vector2(speed,jumpHigh);
+		}else{
+		mybody.velocity = new Vector2(-speed,jumpHigh);
+		}
+		}
+
+		if(col.tag == "kik"){
+			hurt = true;
+			hurt2 = true;
+			die = true;
+			if(transform.position.x > col.transform.position.x){
+			mybody.velocity = new Vector2(speed,jumpHigh);
+			}else{
+			mybody.velocity = new Vector2(-speed,jumpHigh);
+			}
+		}
+		}
+
+		void OnTriggerStay2D(Collider2D col){
+		if(col.tag == "box"){
+		hurt = true;
+		hurt2 = true;
+		die = true;
+		}
+
+		if(col.tag == "giu"){
+		hurt = true;
+		hurt1 = true;
+		}
+
+		if(col.tag == "len"){
+			hurt = true;
+			hurt1 = true;
+			die = true;
+			mybody.velocity = new Vector2(0,jumpHigh*2);
+			}
+
+			if(col.tag == "cau"){
+	hurt = true;
+	hurt2 = true;
+	int tt = Random.Range(1,9);
+	if(tt == 1){
+	die = true;
+	if(transform.position.x > col.transform.position.x){
+	mybody.velocity = new Vector2(speed,jumpHigh);
+	}else{
+	mybody.velocity = new Vector2(-speed,jumpHigh);
+	}
+}else{
+	if(transform.position.x > col.transform.position.x){
+	mybody.velocity = new Vector2(speed/2,0);
+	}else{
+	mybody.velocity = new Vector2(-speed/2,0);
+	}
+}
+		}
+		}
+	void OnCollisionStay2D(Collision2D col){
+			if(col.gameObject.tag == "wall" && !ground){
+			dinh = true;
+			}else{
+			dinh = false;
+			}
+			}
+
+	void OnCollisionExit2D(Collision2D col){
+			if(col.gameObject.tag == "wall"){
+			dinh = false;
+			}
+			}
+	}

@@ -1,0 +1,629 @@
+using UnityEngine;
+using System.Collections;
+
+public class SuBuE : MonoBehaviour {
+
+    private Rigidbody2D mybody;
+    private Animator myanim;
+    public GameObject plaa;
+
+    public float speed;
+    public float jumpHigh;
+
+    private bool R;
+    private bool L;
+
+    public bool ground;
+    public bool doubleJump;
+    public Transform ce;
+    public LayerMask las;
+
+    public bool att;
+    public float attTimer;
+    public float MaxAttTimer;
+
+    public Transform ban;
+    public Transform cc;
+    public Transform us;
+    public GameObject skil1;
+    public GameObject skil2;
+    public GameObject skil3;
+
+    public bool sk1;
+    public bool sk2;
+    public bool sk3;
+
+    public float demSkil1;
+    public float demSkil2;
+    public float demSkil3;
+
+    public float t3t;
+    public float t3Max;
+
+    public float t1;
+    public float t2;
+    public float t3;
+    public float max1;
+    public float max2;
+    public float max3;
+
+    public bool hurt;
+    public bool hurt1;
+    public bool hurt2;
+    public float hu1;
+    public float hu2;
+    private float ht1;
+    private float ht2;
+
+    public bool die;
+    public bool chet;
+    public float demm;
+
+    public bool hoi;
+    public float Hoii;
+    private float hho;
+
+    public Transform stat;
+    public Transform attt;
+    public bool sightAtt;
+    public LayerMask mas;
+
+    // Use this for initialization
+    void Start () {
+        demm = 0;
+        plaa = GameObject.FindGameObjectWithTag("pla");
+        t1 = 0;
+        t2 = 0;
+        t3 = 0;
+        mybody = GetComponent<Rigidbody2D>();
+        myanim = GetComponent<Animator>();
+    }
+	
+	// Update is called once per frame
+	void Update () {
+
+        if (plaa == null)
+        {
+            plaa = GameObject.FindGameObjectWithTag("pla");
+        }
+
+        t1 = t1 + Time.deltaTime;
+        t2 = t2 + Time.deltaTime;
+        t3 = t3 + Time.deltaTime;
+
+        if (hoi == true)
+        {
+            Hoii = Hoii + Time.deltaTime;
+            if (Hoii >= hho)
+            {
+                hoi = false;
+                Hoii = 0;
+            }
+            t1 = t1 + 2 * Time.deltaTime;
+            t2 = t2 + 2 * Time.deltaTime;
+            t3 = t3 + 2 * Time.deltaTime;
+        }
+        else
+        {
+            Hoii = 0;
+        } 
+        
+        if(demm < 3)
+        {
+            demm = demm + Time.deltaTime;
+        }
+        
+
+        Aniim();
+        if (HealthEne.Mau <= 0)
+        {
+            chet = true;
+        }
+
+        if(hurt == false && demm > 3 && chet == false && die == false && sk1 == false && sk2 == false && sk3 == false && hoi == false)
+        {
+            Movve();
+        }
+        
+        ground = Physics2D.OverlapCircle(ce.transform.position, 0.1f, las);
+        
+        if(transform.position.x > plaa.transform.position.x)
+        {
+            StartCoroutine(XOOay1());
+        }else
+        {
+            StartCoroutine(XOOay2());
+        }
+
+        if (ground == true)
+        {
+            doubleJump = false;
+        }
+
+        if(hurt == false && sk1 == false && sk2 == false && sk3 == false)
+        {
+            Debug.DrawLine(stat.transform.position, attt.transform.position, Color.red);
+            sightAtt = Physics2D.Linecast(stat.transform.position, attt.transform.position, mas);
+           
+        }
+
+        if(sightAtt == true)
+        {
+            Attackk();
+            hoi = false;
+        }
+        else
+        {
+            att = false;
+        }
+
+        if (sk1 == true)
+        {
+            demSkil1 = demSkil1 + Time.deltaTime;
+            if (demSkil1 > 1.3f)
+            {
+                demSkil1 = 0;
+                sk1 = false;
+            }
+        }
+        else
+        {
+            demSkil1 = 0;
+        }
+        if (sk2 == true)
+        {
+            demSkil2 = demSkil2 + Time.deltaTime;
+            if (demSkil2 > 0.7f)
+            {
+                demSkil2 = 0;
+                sk2 = false;
+            }
+        }
+        else
+        {
+            demSkil2 = 0;
+        }
+        if (sk3 == true)
+        {
+            speed = 0;
+            jumpHigh = 0;
+            t3t = t3t + Time.deltaTime;
+            if (t3t > t3Max)
+            {
+                StartCoroutine(SKK3());
+                t3t = 0;
+            }
+            demSkil3 = demSkil3 + Time.deltaTime;
+            if (demSkil3 > 4)
+            {
+                speed = 10;
+                jumpHigh = 12;
+                demSkil3 = 0;
+                sk3 = false;
+            }
+        }
+        else
+        {
+            demSkil3 = 0;
+        }
+
+
+        if (hurt1 == true)
+        {
+            hoi = false;
+            HealthEne.TruMau();
+            ht1 = ht1 + Time.deltaTime;
+            if (ht1 > hu1)
+            {
+                die = false;
+                ht1 = 0;
+                hurt = false;
+                hurt1 = false;
+            }
+        }
+        if (hurt2 == true)
+        {
+            hoi = false;
+            HealthEne.TruNhiuMau();
+            ht2 = ht2 + Time.deltaTime;
+            if (ht2 > hu2)
+            {
+                die = false;
+                ht2 = 0;
+                hurt = false;
+                hurt2 = false;
+            }
+        }
+    }
+    IEnumerator XOOay1()
+    {
+        if(sk3 == false)
+        {
+            yield return new WaitForSeconds(0.5f);
+            transform.localScale = new Vector3(-4.5f, 4.5f, 1);
+        }
+        
+    }
+    IEnumerator XOOay2()
+    {
+        if (sk3 == false)
+        {
+            yield return new WaitForSeconds(0.5f);
+            transform.localScale = new Vector3(4.5f, 4.5f, 1);
+        }
+    }
+    private void Aniim()
+    {
+        myanim.SetBool("ground", ground);
+        myanim.SetBool("att", att);
+        myanim.SetBool("skil1", sk1);
+        myanim.SetBool("skil2", sk2);
+        myanim.SetBool("skil3", sk3);
+        myanim.SetBool("hurt", hurt);
+        myanim.SetBool("die", die);
+        myanim.SetBool("chet", chet);
+        myanim.SetFloat("speed", Mathf.Abs(mybody.velocity.x));
+        myanim.SetBool("hoi", hoi);
+    }
+
+    private void Movve()
+    {
+        int A = Random.Range(1, 150);
+
+
+        if (hurt == false)
+        {
+            if (A >= 1 && A <= 10)
+            {
+                if(transform.localScale.x > 0)
+                {
+                    mybody.velocity = new Vector2(speed , mybody.velocity.y);
+                }else
+                {
+                    mybody.velocity = new Vector2(-speed , mybody.velocity.y);
+                }
+                
+            }
+            if(A > 10 && A < 15 && ground == true)
+            {
+                mybody.velocity = new Vector2(0, mybody.velocity.y);
+            }
+            if (A == 80)
+            {
+                Jumpp();
+            }
+            if (A == 83)
+            {
+                if (att == false)
+                {
+                    HoiSkil();
+                }
+            }
+            if (A == 20)
+            {
+                if(t1 >= max1)
+                {
+                mybody.velocity = new Vector2(0, mybody.velocity.y);
+                Skill1();
+                }
+            }
+            if (A == 30)
+            {
+                if (t2 >= max2)
+                Skill2();
+            }
+            if (A == 40)
+            {
+                if (att == false)
+                {
+                    if (t3 >= max3)
+                    {
+                    mybody.velocity = new Vector2(0, mybody.velocity.y);
+                    Skill3();
+                    }
+                }
+                
+            }
+        }
+        
+    }
+
+    public void HoiSkil()
+    {
+        hho = Random.Range(1f, 3f);
+        hoi = true;
+    }
+
+    public void Jumpp()
+    {
+        if (ground == true)
+        {
+            mybody.velocity = new Vector2(mybody.velocity.x, jumpHigh);
+        }
+        
+        if (doubleJump == false)
+        {
+            mybody.velocity = new Vector2(mybody.velocity.x, jumpHigh);
+            doubleJump = true;
+        }
+    }
+
+    public void Attackk()
+    {
+        {
+            att = true;
+            if (transform.localScale.x > 0)
+            {
+                mybody.velocity = new Vector2(speed / 4, mybody.velocity.y);
+            }
+            else
+            {
+                mybody.velocity = new Vector2(-speed / 4, mybody.velocity.y);
+            }
+        }
+        
+    }
+
+    public void Skill1()
+    {
+        if (hurt == false && sk3 == false && sk2 == false && hoi == false)
+        {
+        if (ground == true)
+        {
+            t1 = 0;
+            sk1 = true;
+
+            StartCoroutine(SKK1());
+        }
+        }
+    }
+
+    IEnumerator SKK1()
+    {
+        yield return new WaitForSeconds(0.3f);
+        if (die == false && hurt == false)
+        {
+            GameObject BanC;
+            BanC = (GameObject)Instantiate(skil1, cc.transform.position, Quaternion.identity);
+            if (transform.localScale.x < 0)
+            {
+                var t = BanC.transform.localScale.x;
+                t = -t;
+                BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+            }
+        }
+
+
+    }
+    public void Skill2()
+    {
+        if (hurt == false && sk3 == false && sk1 == false && hoi == false)
+        {
+        t2 = 0;
+        sk2 = true;
+
+        StartCoroutine(SKK2());
+        }
+    }
+
+    IEnumerator SKK2()
+    {
+        yield return new WaitForSeconds(0.3f);
+        GameObject BanC;
+        BanC = (GameObject)Instantiate(skil2, ban.transform.position, skil2.transform.rotation);
+        if (transform.localScale.x < 0)
+        {
+            var t = BanC.transform.localScale.x;
+            t = -t;
+            BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+        }
+    }
+    public void Skill3()
+    {
+        if (hurt == false && sk1 == false && sk2 == false && hoi == false)
+        {
+            t3 = 0;
+            sk3 = true;
+        }
+
+    }
+
+    IEnumerator SKK3()
+    {
+        if (chet == false)
+        {
+            yield return new WaitForSeconds(0.2f);
+            GameObject BanClone = (GameObject)Instantiate(skil3, new Vector3(us.transform.position.x, us.transform.position.y, skil3.transform.position.z), skil3.transform.rotation);
+            BanClone.GetComponent<Rigidbody2D>().velocity = new Vector2(Random.Range(-3.5f, 3.5f), 18);
+
+            yield return new WaitForSeconds(0.1f);
+            GameObject BanClone1 = (GameObject)Instantiate(skil3, new Vector3(us.transform.position.x, us.transform.position.y, skil3.transform.position.z), skil3.transform.rotation);
+            BanClone1.GetComponent<Rigidbody2D>().velocity = new Vector2(Random.Range(-3.5f, 3.5f), 18);
+        }
+
+    }
+
+    void OnTriggerEnter2D(Collider2D col)
+    {
+        if (col.tag == "danh")
+        {
+            GetComponent<AudioSource>().Play();
+            hurt = true;
+            hurt1 = true;
+            int a = Random.Range(1, 9);
+            if (a == 1)
+            {
+                die = true;
+                if (transform.position.x > col.transform.position.x)
+                {
+                    mybody.velocity = new Vector2(speed, jumpHigh);
+                }
+                else
+                {
+                    mybody.velocity = new Vector2(-speed, jumpHigh);
+                }
+            }
+            else
+            {
+                if (transform.position.x > col.transform.position.x)
+                {
+                    mybody.velocity = new Vector2(speed / 2, 0);
+                }
+                else
+                {
+                    mybody.velocity = new Vector2(-speed / 2, 0);
+                }
+            }
+        }
+
+        if (col.tag == "da")
+        {
+            hurt = true;
+            hurt1 = true;
+            int a = Random.Range(1, 9);
+            if (a == 1)
+            {
+                die = true;
+                if (transform.position.x > col.transform.position.x)
+                {
+                    mybody.velocity = new Vector2(speed, jumpHigh);
+                }
+                else
+                {
+                    mybody.velocity = new Vector2(-speed, jumpHigh);
+                }
+            }
+            else
+            {
+                if (transform.position.x > col.transform.position.x)
+                {
+                    mybody.velocity = new Vector2(speed / 2, 0);
+                }
+                else
+                {
+                    mybody.velocity = new Vector2(-speed / 2, 0);
+                }
+            }
+        }
+        if (col.tag == "cau")
+        {
+            hurt = true;
+            hurt2 = true;
+            int a = Random.Range(1, 9);
+            if (a == 1)
+            {
+                die = true;
+                if (transform.position.x > col.transform.position.x)
+                {
+                    mybody.velocity = new Vector2(speed, jumpHigh);
+                }
+                else
+                {
+                    mybody.velocity = new Vector2(-speed, jumpHigh);
+                }
+            }
+            else
+            {
+                if (transform.position.x > col.transform.position.x)
+                {
+                    mybody.velocity = new Vector2(speed / 2, 0);
+                }
+                else
+                {
+                    mybody.velocity = new Vector2(-speed / 2, 0);
+                }
+            }
+        }
+        if (col.tag == "box")
+        {
+            hurt = true;
+            hurt2 = true;
+            die = true;
+        }
+
+        if (col.tag == "bay")
+        {
+            hurt = true;
+            hurt1 = true;
+            die = true;
+
+            if (transform.position.x > col.transform.position.x)
+            {
+                mybody.velocity = new Vector2(speed, jumpHigh);
+            }
+            else
+            {
+                mybody.velocity = new Vector2(-speed, jumpHigh);
+            }
+        }
+
+        if (col.tag == "kik")
+        {
+            hurt = true;
+            hurt2 = true;
+            die = true;
+
+            if (transform.position.x > col.transform.position.x)
+            {
+                mybody.velocity = new Vector2(speed, jumpHigh);
+            }
+            else
+            {
+                mybody.velocity = new Vector2(-speed, jumpHigh);
+            }
+        }
+    }
+
+    void OnTriggerStay2D(Collider2D col)
+    {
+        if (col.tag == "box")
+        {
+            hurt = true;
+            hurt2 = true;
+            die = true;
+        }
+
+        if (col.tag == "giu")
+        {
+            hurt = true;
+            hurt1 = true;
+        }
+        if (col.tag == "len")
+        {
+            hurt = true;
+            hurt1 = true;
+            die = true;
+            mybody.velocity = new Vector2(0, jumpHigh * 2);
+        }
+        if (col.tag == "cau")
+        {
+            hurt = true;
+            hurt2 = true;
+            int a = Random.Range(1, 9);
+            if (a == 1)
+            {
+                die = true;
+                if (transform.position.x > col.transform.position.x)
+                {
+                    mybody.velocity = new Vector2(speed, jumpHigh);
+                }
+                else
+                {
+                    mybody.velocity = new Vector2(-speed, jumpHigh);
+                }
+            }
+            else
+            {
+                if (transform.position.x > col.transform.position.x)
+                {
+                    mybody.velocity = new Vector2(speed / 2, 0);
+                }
+                else
+                {
+                    mybody.velocity = new Vector2(-speed / 2, 0);
+                }
+            }
+        }
+    }
+
+}

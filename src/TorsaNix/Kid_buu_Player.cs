@@ -1,0 +1,443 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.SocialPlatforms;
+
+public class KidBuP : MonoBehaviour
+{
+    Rigidbody2D mybody;
+    Animator myanim;
+    public GameObject plaa;
+    public float speed;
+    public float jumpHigh;
+    bool R;
+    bool L;
+    public bool ground;
+    public bool doubleJump;
+    public Transform ce;
+    public LayerMask las;
+    public bool att;
+    public float attTimer;
+    public float MaxAttTimer;
+    public Transform cc;
+    public GameObject skil1;
+
+    public bool sk1, sk2, sk3;
+    public float demSkil1, demSkil2, demSkil3;
+    public float t1, t2, t3;
+    public float max1, max2, max3;
+
+    public bool hurt, hurt1, hurt2;
+    public float hu1, hu2;
+    float ht1, ht2;
+    public bool die, chet;
+
+    public float demm;
+
+    public bool hoi;
+    public float Hoii;
+    float hho;
+
+    //DanhTamXa
+
+    public Transform stat;
+    public Transform attt;
+
+    public bool sightAtt;
+    public LayerMask mas;
+
+    private void Start()
+    {
+        demm = 0;
+        plaa = GameObject.FindGameObjectWithTag("ene");
+        t1 = 0;
+        t2 = 0;
+        t3 = 0;
+        mybody = GetComponent<Rigidbody2D>();
+        myanim = GetComponent<Animator>();
+    }
+
+    private void Update()
+    {
+        
+        if (plaa == null)
+        {
+            plaa = GameObject.FindGameObjectWithTag("ene");
+        }
+
+        t1 += Time.deltaTime;
+        t2 += Time.deltaTime;
+        t3 += Time.deltaTime;
+
+        if (hoi == true)
+        {
+            Hoii = Hoii + Time.deltaTime;
+            if (Hoii >= hho) { hoi = false; Hoii = 0; }
+            t1 = t1 + Time.deltaTime * 2;
+            t2 = t2 + Time.deltaTime * 2;
+            t3 = t3 + Time.deltaTime * 2;
+        }
+        else { Hoii = 0; }
+        if (demm < 3) { demm = demm + Time.deltaTime; }
+        Aniim();
+        if (HealthPla.Mau <= 0) { chet = true; }
+
+        if(hurt == false&&demm>3 && chet == false&& die== false && sk1== false && sk2 == false && sk3 == false && hoi == false)
+        {
+            Movve();
+
+        }
+
+
+        ground = Physics2D.OverlapCircle(ce.transform.position, .1f, las);
+
+        if (transform.position.x > plaa.transform.position.x)
+        { StartCoroutine(XOOay1()); }
+        else { StartCoroutine(XOOay2()); }
+
+        if (ground == true) { doubleJump = false; }
+
+
+        if (hurt == false && sk1 == false && sk2 == false && sk3 == false)
+        {
+            Debug.DrawLine(stat.transform.position, attt.transform.position, Color.red);
+            sightAtt = Physics2D.Linecast(stat.transform.position, attt.transform.position, mas);
+        }
+        
+        if (sightAtt == true)
+        { 
+            Attackk();
+            hoi = false;
+        }
+        else { att = false; }
+
+        if (sk1 == true)
+        {
+            demSkil1 = demSkil1 + Time.deltaTime;
+            if (demSkil1 > 0.5f) { demSkil1 = 0; sk1 = false;  }
+        }
+        else { demSkil1 = 0; }
+
+        if (sk2 == true)
+        {
+            demSkil2 = demSkil2 + Time.deltaTime;
+            if (demSkil2 > 1f) { demSkil2 = 0; sk2 = false; }
+        }
+        else { demSkil2 = 0; }
+
+        if (sk3 == true)
+        {
+            speed = 0;
+            jumpHigh = 0;
+            demSkil3 = demSkil3 + Time.deltaTime;
+            if (demSkil3 > 3f) { speed = 10; jumpHigh = 12; demSkil3 = 0; sk3 = false;  }
+        }
+        else { demSkil3 = 0; }
+
+        if (hurt1 == true)
+        {
+            hoi = false;
+            HealthPla.TruMau();
+            ht1 = ht1 + Time.deltaTime;
+            if (ht1 > hu1) { die = false; ht1 = 0; hurt = false; hurt1 = false; }
+        }
+        if (hurt2 == true)
+        {
+            hoi = false;
+            HealthPla.TruNhiuMau();
+            ht2 = ht2 + Time.deltaTime;
+            if (ht2 > hu2) { die = false; ht2 = 0; hurt = false; hurt2 = false; }
+        }
+    }
+
+
+
+    IEnumerator XOOay1()
+    {
+        if (sk3 == false)
+        {
+            yield return new WaitForSeconds(0.5f);
+            transform.localScale = new Vector3(-4, 4, 1);
+        }
+        
+    }
+    IEnumerator XOOay2()
+    {
+        if (sk3 == false)
+        {
+            yield return new WaitForSeconds(0.5f);
+            transform.localScale = new Vector3(4, 4, 1);
+        }
+    }
+
+    void Aniim()
+    {
+        myanim.SetBool("ground", ground);
+
+        myanim.SetBool("att", att);
+
+        myanim.SetBool("skil1", sk1);
+        myanim.SetBool("skil2", sk2);
+        myanim.SetBool("skil3", sk3);
+
+        myanim.SetBool("hurt", hurt);
+        myanim.SetBool("die", die);
+        myanim.SetBool("chet", chet);
+        myanim.SetFloat("speed", Mathf.Abs(mybody.velocity.x));
+        myanim.SetBool("hoi", hoi);
+    }
+
+    void Movve()
+    {
+        int so = Random.Range(1, 150);
+        
+        if (hurt == false)
+        {
+            if (so >= 1 && so <=10)
+            {
+                if (transform.localScale.x>0) { mybody.velocity = new Vector2(speed, mybody.velocity.y); }
+                else { mybody.velocity = new Vector2(-speed, mybody.velocity.y); }
+            }
+            if (so >10 && so < 15 &&  ground == true)
+            {
+                mybody.velocity = new Vector2(0, mybody.velocity.y);
+            }
+            //Nhay
+
+            if (so == 80)
+            { Jumpp(); }
+            //Hoi
+            if (so == 83 && att == false)
+            {
+                HoiSkil();
+            }
+            //Skil
+            if (so == 20 && t1 >= max1)
+            {
+
+                mybody.velocity = new Vector2(0, mybody.velocity.y);
+                Skill1();
+            }
+
+            if (so == 30 && t2 >= max2)
+            {
+
+                Skill2();
+            }
+            if (so == 40 && att == false && t3 >= max3)
+            {
+
+                mybody.velocity = new Vector2(0, mybody.velocity.y);
+                Skill3();
+            }
+        }
+    }
+
+    public void HoiSkil()
+    {
+        hho = Random.Range(1f, 3f);
+        hoi = true;
+    }
+
+    public void Jumpp()
+    {
+        if(ground == true)
+        {
+            mybody.velocity = new Vector2(mybody.velocity.x, (jumpHigh));
+        }
+        if (doubleJump == false)
+        {
+            mybody.velocity = new Vector2(mybody.velocity.x, (jumpHigh)); doubleJump = true;
+        }
+    }
+
+
+    public void Attackk()
+    {
+
+        att = true;
+       
+            if (transform.localScale.x > 0) { mybody.velocity = new Vector2(speed / 4, mybody.velocity.y); }
+            else { mybody.velocity = new Vector2(-speed / 4, mybody.velocity.y); }
+    }
+
+    public void Skill1()
+    {
+        if  (hurt==false&& sk3 == false && sk2 ==false && hoi ==false)
+        {
+
+            t1 = 0;
+            sk1 = true;
+            
+            StartCoroutine(SKK1());
+        }
+    }
+
+    IEnumerator SKK2()
+    {
+        yield return new WaitForSeconds(.3f);
+        {
+
+            if (transform.localScale.x > 0) { mybody.velocity = new Vector2(speed * 5, mybody.velocity.y); }
+            else { mybody.velocity = new Vector2(-speed * 5, mybody.velocity.y); }
+        }
+    }
+    
+
+    public void Skill2()
+    {
+        if (hurt == false && sk3 == false && sk1 == false && hoi == false)
+        {
+
+            t2 = 0;
+            sk2 = true;
+            StartCoroutine(SKK2());
+        }
+    }
+
+    IEnumerator SKK1()
+    {
+        yield return new WaitForSeconds(.1f);
+        yield return new WaitForSeconds(.3f);
+        GameObject BanC = Instantiate(skil1, cc.transform.position, Quaternion.identity);
+        if (transform.localScale.x < 0)
+        {
+            float t = BanC.transform.localScale.x; t = -t;
+            BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1f);
+        }
+    }
+
+    
+
+    public void Skill3()
+    {
+        if (hurt == false && sk1 == false && sk2 == false && hoi == false)
+        {
+
+            t3 = 0;
+            sk3 = true;
+        }
+    }
+
+    void OnTriggerEnter2D(Collider2D col)
+    {
+
+        if (col.tag == "danh")
+        {
+            GetComponent<AudioSource>().Play();
+            hurt = true;
+            hurt1 = true;
+            int so = Random.Range(1, 9);
+            if (so == 1)
+            {
+                die = true;
+                if (transform.position.x > col.transform.position.x) { mybody.velocity = new Vector2(speed, jumpHigh); }
+                else { mybody.velocity = new Vector2(-speed, jumpHigh); }
+
+            }
+            else { if (transform.position.x > col.transform.position.x) { mybody.velocity = new Vector2(speed / 2, 0); } else { mybody.velocity = new Vector2(-speed / 2, 0); } }
+
+
+
+        }
+        if (col.tag == "da")
+        {
+            hurt = true;
+            hurt1 = true;
+            int so = Random.Range(1, 9);
+            if (so == 1)
+            {
+                die = true;
+                if (transform.position.x > col.transform.position.x) { mybody.velocity = new Vector2(speed, jumpHigh); }
+                else { mybody.velocity = new Vector2(-speed, jumpHigh); }
+
+            }
+            else { if (transform.position.x > col.transform.position.x) { mybody.velocity = new Vector2(speed / 2, 0); } else { mybody.velocity = new Vector2(-speed / 2, 0); } }
+
+
+
+        }
+        if (col.tag == "cau")
+        {
+            hurt = true;
+            hurt2 = true;
+            int so = Random.Range(1, 9);
+            if (so == 1)
+            {
+                die = true;
+                if (transform.position.x > col.transform.position.x) { mybody.velocity = new Vector2(speed, jumpHigh); }
+                else { mybody.velocity = new Vector2(-speed, jumpHigh); }
+
+            }
+            else { if (transform.position.x > col.transform.position.x) { mybody.velocity = new Vector2(speed / 2, 0); } else { mybody.velocity = new Vector2(-speed / 2, 0); } }
+
+        }
+        if (col.tag == "box")
+        {
+            hurt = true;
+            hurt2 = true;
+            die = true;
+
+        }
+        if (col.tag == "bay")
+        {
+            hurt = true;
+            hurt1 = true;
+            die = true;
+            if (transform.position.x > col.transform.position.x) { mybody.velocity = new Vector2(speed, jumpHigh); }
+            else { mybody.velocity = new Vector2(-speed, jumpHigh); }
+        }
+        if (col.tag == "kik")
+        {
+            hurt = true;
+            hurt2 = true;
+            die = true;
+            if (transform.position.x > col.transform.position.x) { mybody.velocity = new Vector2(speed, jumpHigh); }
+            else { mybody.velocity = new Vector2(-speed, jumpHigh); }
+        }
+        
+    }
+    
+    void OnTriggerStay2D(Collider2D col)
+    {
+        if (col.tag == "box")
+        {
+            hurt = true;
+            hurt2 = true;
+            die = true;
+
+        }
+        if (col.tag == "giu")
+        {
+            hurt = true;
+            hurt1 = true;
+            
+
+
+
+        }
+        if (col.tag == "len")
+        {
+            hurt = true;
+            hurt1 = true;
+            die = true;
+            mybody.velocity = new Vector2(0, jumpHigh * 2);
+        }
+        if (col.tag == "cau")
+        {
+            hurt = true;
+            hurt2 = true;
+            int so = Random.Range(1, 9);
+            if (so == 1)
+            {
+                die = true;
+                if (transform.position.x > col.transform.position.x) { mybody.velocity = new Vector2(speed, jumpHigh); }
+                else { mybody.velocity = new Vector2(-speed, jumpHigh); }
+
+            }
+            else { if (transform.position.x > col.transform.position.x) { mybody.velocity = new Vector2(speed / 2, 0); } else { mybody.velocity = new Vector2(-speed / 2, 0); } }
+
+        }
+        
+    }
+}
