@@ -1,0 +1,131 @@
+// The host: starts the game at its menu, plays frames, presses on-screen buttons and prints the screen.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using GoogleMobileAds;
+using GoogleMobileAds.Api;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+namespace Example
+{
+    public class Game
+    {
+        public const float Frame = 0.02f;
+        public readonly Scenes scenes;
+
+        public Game(int? seed = null, string host = "JackB", string join = "JackB", string side = "host")
+        {
+            Engine.Reset();
+            AdLedger.All.Clear();
+            if (seed.HasValue) UnityEngine.Random.InitState(seed.Value);
+            scenes = new Scenes(host, join, side);
+            Engine.BuildScene = scenes.Build;
+            SceneManager.LoadScene("Menu");
+        }
+
+        public string Scene => SceneManager.GetActiveScene().name;
+        public bool Quit => Engine.Quit;
+
+        /// <summary>Plays frames for the given seconds.</summary>
+        public void Wait(float seconds)
+        {
+            for (int i = 0; i < Math.Round(seconds / Frame) && !Engine.Quit; i++) Engine.Step(Frame);
+        }
+
+        /// <summary>Presses the on-screen button bound to this public method; false when none can be pressed.</summary>
+        public bool Tap(string method)
+        {
+            List<GameObject> scene = Engine.Live().ToList();
+            foreach (GameObject g in scene)
+                foreach (Button b in g.GetComponents<Button>())
+                    if (b.enabled && b.target && b.target.gameObject.activeInHierarchy && b.methods.Contains(method))
+                    {
+                        Engine.Send(b.target, method);
+                        return true;
+                    }
+            foreach (GameObject g in scene)
+                foreach (MonoBehaviour m in g.GetComponents<MonoBehaviour>())
+                    if (!(m is Button) && Public(m, method) && !Bound(m, method))
+                    {
+                        Engine.Send(m, method);
+                        return true;
+                    }
+            return false;
+        }
+
+        static bool Public(MonoBehaviour m, string method)
+        {
+            MethodInfo info = m.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.Instance, Type.EmptyTypes);
+            return info != null && info.DeclaringType.Assembly != typeof(MonoBehaviour).Assembly;
+        }
+
+        static bool Bound(MonoBehaviour m, string method) =>
+            Engine.All().SelectMany(g => g.GetComponents<Button>()).Any(b => b.target == m && b.methods.Contains(method));
+
+        public void Key(string name) => Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), name));
+
+        /// <summary>Runs one command line; returns what it prints.</summary>
+        public string Run(string line)
+        {
+            string[] w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            if (w.Length == 0 || w[0].StartsWith("#")) return "";
+            switch (w[0])
+            {
+                case "tap" when w.Length == 2: return Tap(w[1]) ? "" : $"no button for {w[1]} here\n";
+                case "key" when w.Length == 2: Key(w[1]); Wait(Frame); return "";
+                case "wait" when w.Length == 2: Wait(float.Parse(w[1], CultureInfo.InvariantCulture)); return "";
+                case "show": return Show();
+                default: return $"unknown command: {line.Trim()} (tap <Method>, key Escape, wait <seconds>, show)\n";
+            }
+        }
+
+        public string Show()
+        {
+            StringBuilder s = new StringBuilder();
+            s.Append($"scene {Scene}  time x{Time.timeScale}  volume {AudioListener.volume}\n");
+            foreach (GameObject g in Engine.Live().Where(g => g.transform.parent == null))
+            {
+                MonoBehaviour fighter = g.GetComponents<MonoBehaviour>().FirstOrDefault(m => Field(m, "ground") != null || Field(m, "Mau") is float);
+                if (g.GetComponent<Rigidbody2D>() && fighter)
+                    s.Append($"  {g.name} [{g.tag}] at {(Vector2)g.transform.position} v {g.GetComponent<Rigidbody2D>().velocity}{Flags(fighter)}{Health(g, fighter)}\n");
+            }
+            foreach (HealthPla h in Live<HealthPla>()) s.Append($"  bar HealthPla {HealthPla.Mau:0.#}/{h.mauMax} scale {h.transform.localScale.x:0.00}\n");
+            foreach (HealthEne h in Live<HealthEne>()) s.Append($"  bar HealthEne {HealthEne.Mau:0.#}/{h.mauMax} scale {h.transform.localScale.x:0.00}\n");
+            foreach (HelPla h in Live<HelPla>()) s.Append($"  bar {h.tag} scale {h.transform.localScale.x:0.00}\n");
+            foreach (HelEne h in Live<HelEne>()) s.Append($"  bar {h.tag} scale {h.transform.localScale.x:0.00}\n");
+            string[] panels = Engine.Live().Where(g => g.GetComponent<Button>() || scenes.panels.Contains(g.name) || (g.transform.parent == null && g.name.EndsWith("(Clone)") && !g.GetComponent<Collider2D>())).Select(g => g.name).Distinct().ToArray();
+            if (panels.Length > 0) s.Append("  shown: " + string.Join(", ", panels) + "\n");
+            string[] pictures = Engine.Live().Where(g => g.GetComponent<Image>()?.sprite != null).Select(g => $"{g.name}={g.GetComponent<Image>().sprite.name}").ToArray();
+            if (pictures.Length > 0) s.Append("  pictures: " + string.Join(", ", pictures) + "\n");
+            s.Append("  prefs: " + string.Join(", ", Engine.Prefs.OrderBy(p => p.Key).Select(p => $"{p.Key}={p.Value}")) + "\n");
+            foreach (var ad in AdLedger.All)
+                s.Append($"  ad {(ad is BannerView ? "banner" : "interstitial")}: {(ad.Loaded ? "loaded" : "not loaded")}, {(ad.Shown ? "shown" : "not shown")}\n");
+            if (Engine.OpenedUrl != null) s.Append($"  opened {Engine.OpenedUrl}\n");
+            if (Engine.Quit) s.Append("  quit\n");
+            foreach (string e in Engine.Log) s.Append($"  error: {e}\n");
+            return s.ToString();
+        }
+
+        static IEnumerable<T> Live<T>() where T : Component => Engine.Live().Select(g => g.GetComponent<T>()).Where(c => c != null);
+
+        static object Field(object o, string name) => o.GetType().GetField(name)?.GetValue(o);
+
+        static string Flags(MonoBehaviour f)
+        {
+            string[] names = { "ground", "doubleJump", "att", "hoi", "SS", "sk1", "sk2", "sk3", "hurt", "die", "chet", "sightAtt", "dinh" };
+            return string.Concat(names.Where(n => Field(f, n) is bool b && b).Select(n => " " + n));
+        }
+
+        static string Health(GameObject g, MonoBehaviour f)
+        {
+            if (Field(f, "mau") is float mau) return $"  mau {mau:0.#}";
+            if (Field(f, "Mau") is float own) return $"  Mau {own:0.#}";
+            return g.tag == "pla" ? $"  HealthPla {HealthPla.Mau:0.#}" : $"  HealthEne {HealthEne.Mau:0.#}";
+        }
+    }
+}

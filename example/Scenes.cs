@@ -1,0 +1,176 @@
+// The scenes, built as Unity would load them from the project's scene files, from the game's own scripts.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Example
+{
+    public class Scenes
+    {
+        /// <summary>Slot i (1-based) of the pickers: player fighter, its pad, ally AI, enemy AI.</summary>
+        public static readonly string[,] Slots =
+        {
+            { "FuTrunk", "Control26", "FuTrunkP", "FuTrunkE" }, { "Cool", "Control11", "CoolPla", "CoolEne" },
+            { "Picol", "Control22", "PicolP", "PicolE" }, { "Zamas", "Control25", "ZamasP", "ZamasE" },
+            { "Vegitoo", "Control27", "VegitoP", "VegitoE" }, { "SuBu", "Control23", "SuBuP", "SuBuE" },
+            { "Fros", "Control17", "FrosP", "FrosE" }, { "Freez", "Control16", "FreeP", "FreeE" },
+            { "GokuS4", "Control18", "GokuS4P", "GokuS4E" }, { "Cel", "Control15", "CelP", "CelE" },
+            { "EnDe", "Control8", "EndeP", "EnDeE" }, { "Javve", "Control7", "JavePl", "JaveEn" },
+            { "Gokuu", "Control29", "GokuP", "GokuE" }, { "JackB", "Control2", "JackBPla", "JackBE" },
+            { "VegetS4", "Control19", "VegetS4P", "VegetS4E" }, { "Vegetaa", "Control28", "VegetaP", "VegetaE" },
+            { "KidBu", "Control24", "KidBuP", "KidBuE" }, { "Guyy", "Control9", "GuyyP", "GuyyE" },
+            { "Janem", "Control12", "JanemP", "JanemE" }, { "Blackk", "Control13", "BlakPl", "BlakE" },
+            { "Gohann", "Control20", "GohanP", "GohanE" }, { "Blazee", "Control14", "RouggP", "BlazzE" },
+            { "Jakke", "Control10", "JakkPla", "KidBuE" }, { "KidBu", "Control1", "KidBuP", "GokuE" },
+        };
+        public static int SlotCount => Slots.GetLength(0);
+
+        /// <summary>Names of the objects that are panels worth showing when active.</summary>
+        public readonly HashSet<string> panels = new HashSet<string> { "dem", "win", "lose", "Du", "danh", "adTo" };
+        readonly string hostPair, joinPair, side;
+        GameObject[][] fighters;
+
+        public Scenes(string hostPair, string joinPair, string side)
+        {
+            this.hostPair = hostPair; this.joinPair = joinPair; this.side = side;
+        }
+
+        public void Build(string name)
+        {
+            switch (name)
+            {
+                case "Menu": Menu(); break;
+                case "Select": Select(); break;
+                case "Fightt": Fight(true); break;
+                case "watch": Fight(false); break;
+                default: Console.WriteLine($"(scene {name} is not built by this host yet)"); break;
+            }
+        }
+
+        static T Add<T>(string name) where T : Component => new GameObject(name).AddComponent<T>();
+
+        void Menu()
+        {
+            MainMenu menu = Add<MainMenu>("MainMenu");
+            menu.ten1 = "Select"; menu.ten2 = "Ladder"; menu.ten3 = "Multi";
+            Add<OUT>("OUT");
+            Add<QCfull>("QCfull");
+            Add<admmobb>("admmobb");
+            Add<thoatTroLai>("thoatTroLai");
+        }
+
+        void Select()
+        {
+            Ran1dom r = Add<Ran1dom>("Ran1dom");
+            r.Max = SlotCount;
+            r.ima = Enumerable.Range(0, 6).Select(i => Add<Image>("ima" + i)).ToArray();
+            r.spi = Enumerable.Range(0, SlotCount).Select(i => new Sprite(Slots[i, 0])).ToArray();
+            r.Du = new GameObject("Du");
+            r.Du.SetActive(false);
+            r.danh = new GameObject("danh");
+            MainMenu go = r.danh.AddComponent<MainMenu>();
+            go.ten1 = "Fightt"; go.ten3 = "watch";
+            r.danh.SetActive(false);
+            Add<deleteAD>("adTo");
+        }
+
+        /// <summary>Prefabs of every slot: [0] player, [1] pad, [2] ally AI, [3] enemy AI.</summary>
+        GameObject[][] Fighters()
+        {
+            if (fighters != null) return fighters;
+            fighters = new GameObject[4][];
+            for (int k = 0; k < 4; k++) fighters[k] = new GameObject[SlotCount];
+            for (int i = 0; i < SlotCount; i++)
+            {
+                fighters[0][i] = Prefabs.Fighter(Slots[i, 0], true);
+                fighters[1][i] = Prefabs.Pad(Slots[i, 1], typeof(HuyControl));
+                fighters[2][i] = Prefabs.Fighter(Slots[i, 2], true);
+                fighters[3][i] = Prefabs.Fighter(Slots[i, 3], false);
+            }
+            return fighters;
+        }
+
+        static void Arena()
+        {
+            Solid("ground", "ground", 0, -1, 40, 2);
+            Solid("wallL", "wall", -13, 5, 2, 14);
+            Solid("wallR", "wall", 13, 5, 2, 14);
+            for (int a = Prefabs.PlaLayer; a <= Prefabs.EneHit; a++)
+                for (int b = a; b <= Prefabs.EneHit; b++)
+                    if (!(a == Prefabs.EneLayer && b == Prefabs.PlaHit) && !(a == Prefabs.PlaLayer && b == Prefabs.EneHit))
+                        Engine.Apart(a, b);
+            Engine.Apart(Prefabs.Ground, Prefabs.PlaHit);
+            Engine.Apart(Prefabs.Ground, Prefabs.EneHit);
+        }
+
+        static void Solid(string name, string tag, float x, float y, float w, float h)
+        {
+            GameObject g = new GameObject(name) { tag = tag, layer = Prefabs.Ground };
+            g.transform.position = new Vector3(x, y, 0);
+            g.AddComponent<BoxCollider2D>().size = new Vector2(w, h);
+        }
+
+        static Transform Point(string name, float x, float y)
+        {
+            GameObject g = new GameObject(name);
+            g.transform.position = new Vector3(x, y, 0);
+            return g.transform;
+        }
+
+        GameObject Panel(string name, bool active = false)
+        {
+            GameObject g = new GameObject(name);
+            g.SetActive(active);
+            panels.Add(name);
+            return g;
+        }
+
+        void Bars()
+        {
+            Add<HealthPla>("HealthPla").mauMax = 100;
+            Add<HealthEne>("HealthEne").mauMax = 100;
+        }
+
+        void Pause(string back)
+        {
+            PauMe p = Add<PauMe>("PauMe");
+            p.tenn = back;
+            p.PauMeenu = Prefabs.Buttons(null, "PauMeenu", p, "Tipp", "VeMain", "Audioo", "Likke");
+            p.PauMeenu.SetActive(false);
+        }
+
+        void Fight(bool withPad)
+        {
+            GameObject[][] f = Fighters();
+            Arena();
+            if (withPad)
+            {
+                SelectPla2v2 s = Add<SelectPla2v2>("SelectPla2v2");
+                s.pla = f[0]; s.contr = f[1]; s.pla2 = f[2]; s.ene = f[3];
+                s.plaa = Point("plaa", -6, 2); s.enee = Point("enee", 6, 2);
+            }
+            else
+            {
+                SelectWatch s = Add<SelectWatch>("SelectWatch");
+                s.pla2 = f[2]; s.ene = f[3];
+                s.plaa = Point("plaa", -6, 2); s.enee = Point("enee", 6, 2);
+            }
+            Bars();
+            GameMana m = Add<GameMana>("GameMana");
+            m.dem = Panel("dem");
+            ResultMenuFight r = Add<ResultMenuFight>("ResultMenuFight");
+            r.ten = withPad ? "Fightt" : "watch";
+            r.win = Panel("win"); r.lose = Panel("lose");
+            r.lai = Prefabs.Buttons(null, "lai", r, "Laii");
+            r.lai.SetActive(false);
+            Pause("Menu");
+            thoatTroLai t = Add<thoatTroLai>("thoatTroLai");
+            r.thoat = Prefabs.Buttons(null, "thoat", t, "Thoat");
+            r.thoat.AddComponent<Button>().target = Engine.Live().Select(g => g.GetComponent<PauMe>()).First(p => p != null);
+            r.thoat.GetComponents<Button>()[1].methods = new[] { "VeMain" };
+            r.thoat.SetActive(false);
+        }
+    }
+}
