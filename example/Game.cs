@@ -50,7 +50,7 @@ namespace Example
                     }
             foreach (GameObject g in scene)
                 foreach (MonoBehaviour m in g.GetComponents<MonoBehaviour>())
-                    if (!(m is Button) && Public(m, method) && !Bound(m, method))
+                    if (Public(m, method) && !Bound(m, method))
                     {
                         Engine.Send(m, method);
                         return true;

@@ -94,9 +94,9 @@ namespace Example
 
         static void Arena()
         {
-            Solid("ground", "ground", 0, -1, 40, 2);
-            Solid("wallL", "wall", -13, 5, 2, 14);
-            Solid("wallR", "wall", 13, 5, 2, 14);
+            Solid("ground", "ground", 0, -5, 60, 10);
+            Solid("wallL", "wall", -17, 10, 10, 40);
+            Solid("wallR", "wall", 17, 10, 10, 40);
             for (int a = Prefabs.PlaLayer; a <= Prefabs.EneHit; a++)
                 for (int b = a; b <= Prefabs.EneHit; b++)
                     if (!(a == Prefabs.EneLayer && b == Prefabs.PlaHit) && !(a == Prefabs.PlaLayer && b == Prefabs.EneHit))

@@ -21,6 +21,8 @@ public class Ran1dom : MonoBehaviour
     {        
         RanPla1();
         RanPla2();
+        PlayerPrefs.SetInt("pla11", 0);     PlayerPrefs.SetInt("pla111", 0);
+        PlayerPrefs.SetInt("pla22", 0);     PlayerPrefs.SetInt("pla222", 0);
     }
 
     public void Random3v3v()
