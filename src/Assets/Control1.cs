@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 public class Control1 : MonoBehaviour
 {
-    public BKid player;
+    public KidBu player;
     public GameObject b1;
     public GameObject b2;
     public GameObject b3;
@@ -16,7 +16,7 @@ public class Control1 : MonoBehaviour
     float cMax;
     void Start()
     {
-        player = FindObjectOfType<BKid>();
+        player = FindObjectOfType<KidBu>();
     }
 
     // Update is called once per frame

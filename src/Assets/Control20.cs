@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class Control20 : MonoBehaviour {
 	
-	public Gotek player;
+	public Gohann player;
 	
 	public GameObject b1;	
 	public GameObject b2;	
@@ -20,7 +20,7 @@ public class Control20 : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		player = FindObjectOfType <Gotek> ();
+		player = FindObjectOfType <Gohann> ();
 
 	}
 	

@@ -2,12 +2,12 @@ using UnityEngine;
 using UnityEngine.UI;
 public class Control14 : MonoBehaviour
 {
-    public Brolyy player;
+    public Blazee player;
     public GameObject b1, b2, b3, Chan;
     private float a, b ,c ,aMax,bMax,cMax;
     void Start()
     {
-        player  = FindObjectOfType<Brolyy>();  
+        player  = FindObjectOfType<Blazee>();  
     }
 
     // Update is called once per frame
