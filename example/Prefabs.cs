@@ -21,7 +21,7 @@ namespace Example
         static readonly Dictionary<string, object> inspector = new Dictionary<string, object>
         {
             ["speed"] = 10f, ["jumpHigh"] = 12f, ["MaxAttTimer"] = 0.4f, ["max1"] = 2f, ["max2"] = 4f, ["max3"] = 6f,
-            ["hu1"] = 1f, ["hu2"] = 1.5f, ["hu"] = 1f, ["MauMax"] = 100f, ["maumax"] = 10f, ["t3Max"] = 6f,
+            ["hu1"] = 1f, ["hu2"] = 1.5f, ["hu"] = 1f, ["MauMax"] = 100f, ["maumax"] = 10f, ["t3Max"] = 0.5f,
             ["ScaleX"] = 4f, ["ScaleY"] = 4f,
         };
         static readonly (string name, float x, float y)[] points = { ("ce", 0, -0.25f), ("ban", 0.2f, 0), ("cc", 0.2f, 0.05f), ("us", 0.2f, 0.15f), ("stat", 0, 0), ("attt", 0.4f, 0) };
@@ -65,7 +65,7 @@ namespace Example
             return g;
         }
 
-        /// <summary>A blank skill: a trigger box with a hit tag on its side's hit layer, gone after a while.</summary>
+        /// <summary>A blank skill: a trigger box with a hit tag on its side's hit layer, a body without gravity that scripts may throw, gone after a while.</summary>
         static GameObject Skill(string field, bool playerSide, string owner)
         {
             GameObject g = Engine.Prefab(field);
@@ -75,10 +75,11 @@ namespace Example
             box.size = new Vector2(1.5f, 1.5f);
             box.isTrigger = true;
             g.AddComponent<SkillLife>();
+            g.AddComponent<Rigidbody2D>().gravityScale = 0;
             if (field == "skil3" && owner.StartsWith("SuBu"))
             {
                 g.tag = "da";
-                g.AddComponent<Rigidbody2D>();
+                g.GetComponent<Rigidbody2D>().gravityScale = 1;
                 Phong rock = g.AddComponent<Phong>();
                 rock.speed = 12; rock.a = 3; rock.b = 3; rock.jumpH = 8; rock.chet = 3;
                 rock.n = owner == "SuBuE" ? 1 : 0;

@@ -1,0 +1,198 @@
+using System.Collections.Generic;
+using System.Linq;
+using Example;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class FighterTests
+{
+    public static IEnumerable<object[]> AllSlots() => Enumerable.Range(1, Scenes.SlotCount).Select(i => new object[] { i });
+    public static IEnumerable<object[]> EnemyAis() => Enumerable.Range(0, Scenes.SlotCount).Select(i => Scenes.Slots[i, 3]).Distinct().Select(n => new object[] { n });
+    public static IEnumerable<object[]> AllyAis() => Enumerable.Range(0, Scenes.SlotCount).Select(i => Scenes.Slots[i, 2]).Distinct().Select(n => new object[] { n });
+
+    static Game Scene(string scene, int pla1, int pla2, int seed = 7)
+    {
+        Game game = new Game(seed);
+        PlayerPrefs.SetInt("pla1", pla1);
+        PlayerPrefs.SetInt("pla2", pla2);
+        SceneManager.LoadScene(scene);
+        game.Wait(2.8f);
+        return game;
+    }
+
+    static int Slot(string name, int column) => Enumerable.Range(0, Scenes.SlotCount).First(i => Scenes.Slots[i, column] == name) + 1;
+
+    static MonoBehaviour Fighter(string tag) =>
+        GameObject.FindGameObjectWithTag(tag).GetComponents<MonoBehaviour>().First(m => m.GetType().GetField("sk1") != null);
+
+    static T Get<T>(MonoBehaviour m, string field) => (T)m.GetType().GetField(field).GetValue(m);
+    static float Vx(MonoBehaviour m) => m.GetComponent<Rigidbody2D>().velocity.x;
+    static float Vy(MonoBehaviour m) => m.GetComponent<Rigidbody2D>().velocity.y;
+
+    [Theory]
+    [MemberData(nameof(AllSlots))]
+    public void EveryPadDrivesItsFighter(int slot)
+    {
+        Game game = Scene("Fightt", slot, 1);
+        Object.Destroy(GameObject.FindGameObjectWithTag("ene"));
+        MonoBehaviour f = Fighter("pla");
+        Assert.Equal(Scenes.Slots[slot - 1, 0], f.GetType().Name);
+        game.Tap("cLeft");
+        game.Wait(0.2f);
+        Assert.True(Vx(f) < 0 && f.transform.localScale.x < 0);
+        game.Tap("cRight");
+        game.Wait(0.2f);
+        Assert.True(Vx(f) > 0 && f.transform.localScale.x > 0);
+        game.Tap("cThoi");
+        game.Wait(0.1f);
+        Assert.Equal(0, Vx(f));
+
+        game.Tap("dJumpp");
+        game.Wait(0.3f);
+        Assert.True(Vy(f) > 0 && !Get<bool>(f, "ground"));
+        float before = Vy(f);
+        game.Tap("dJumpp");
+        Assert.True(Vy(f) > before && Get<bool>(f, "doubleJump"));
+        game.Wait(0.1f);
+        before = Vy(f);
+        game.Tap("dJumpp");
+        Assert.Equal(before, Vy(f));
+        game.Wait(3);
+        Assert.True(Get<bool>(f, "ground"));
+
+        game.Tap("eAttackkkk");
+        Assert.True(Get<bool>(f, "att"));
+        game.Tap("fHoi");
+        Assert.True(Get<bool>(f, "hoi"));
+        float t1 = Get<float>(f, "t1");
+        game.Wait(0.5f);
+        Assert.True(Get<float>(f, "t1") - t1 > 1.2f);
+        game.Tap("gThoiHoi");
+        Assert.False(Get<bool>(f, "hoi"));
+
+        string[] skills = { "hSkill1", "iSkill2", "kSkill3" };
+        for (int k = 1; k <= 3; k++)
+        {
+            game.Wait(Mathf.Abs(Get<float>(f, "max" + k) - Get<float>(f, "t" + k)) + 0.1f);
+            Assert.NotNull(GameObject.Find("b" + k));
+            Assert.True(game.Tap(skills[k - 1]));
+            Assert.True(Get<bool>(f, "sk" + k));
+            game.Wait(0.05f);
+            Assert.Null(GameObject.Find("b" + k));
+            game.Wait(3.5f);
+        }
+        Assert.Empty(Engine.Log);
+    }
+
+    [Theory]
+    [MemberData(nameof(EnemyAis))]
+    public void EveryEnemyAiApproachesAndHurtsThePlayer(string ai)
+    {
+        Game game = Scene("Fightt", 1, Slot(ai, 3));
+        MonoBehaviour f = Fighter("ene");
+        Assert.Equal(ai, f.GetType().Name);
+        for (int i = 0; i < 300 && HealthPla.Mau >= 70; i++) game.Wait(0.2f);
+        Assert.True(HealthPla.Mau < 70, ai + " never hurt the player");
+        Assert.Empty(Engine.Log);
+    }
+
+    [Theory]
+    [MemberData(nameof(AllyAis))]
+    public void EveryAllyAiHurtsTheEnemy(string ai)
+    {
+        Game game = Scene("watch", Slot(ai, 2), 1);
+        Assert.Equal(ai, Fighter("pla").GetType().Name);
+        for (int i = 0; i < 300 && HealthEne.Mau >= 70; i++) game.Wait(0.2f);
+        Assert.True(HealthEne.Mau < 70, ai + " never hurt the enemy");
+        Assert.Empty(Engine.Log);
+    }
+
+    [Fact]
+    public void SuBuRocksRiseThenFlyAtTheEnemyAndVanish()
+    {
+        Game game = Scene("Fightt", 6, 1);
+        Fighter("pla").GetComponent<SuBu>().t3 = 6;
+        game.Wait(0.04f);
+        Assert.True(game.Tap("kSkill3"));
+        game.Wait(0.8f);
+        Phong[] rocks = Engine.Live().Select(g => g.GetComponent<Phong>()).Where(p => p != null).ToArray();
+        Assert.Equal(2, rocks.Length);
+        Assert.All(rocks, r => Assert.True(r.GetComponent<Rigidbody2D>().velocity.y > 0));
+        GameObject enemy = GameObject.FindGameObjectWithTag("ene");
+        float[] nearest = { 99, 99 };
+        for (int i = 0; i < 100; i++)
+        {
+            game.Wait(Game.Frame);
+            for (int k = 0; k < 2; k++)
+                if (rocks[k]) nearest[k] = System.Math.Min(nearest[k], (rocks[k].transform.position - enemy.transform.position).magnitude);
+        }
+        Assert.All(rocks, r => Assert.Same(enemy, r.oper));
+        Assert.All(nearest, d => Assert.True(d < 1.5f));
+        game.Wait(6);
+        Assert.DoesNotContain(Engine.Live(), g => g.GetComponent<Phong>() != null);
+    }
+
+    [Fact]
+    public void ChargingSpeedsTheSkillTimersAndTurnsSuperUntilItWearsOff()
+    {
+        Game game = Scene("Fightt", 1, 1);
+        Object.Destroy(GameObject.FindGameObjectWithTag("ene"));
+        MonoBehaviour f = Fighter("pla");
+        game.Tap("fHoi");
+        float t1 = Get<float>(f, "t1");
+        game.Wait(1);
+        Assert.InRange(Get<float>(f, "t1") - t1, 2.9f, 3.1f);
+        Assert.False(Get<bool>(f, "SS"));
+        game.Wait(1.5f);
+        Assert.True(Get<bool>(f, "SS"));
+        game.Tap("gThoiHoi");
+        game.Wait(9);
+        Assert.True(Get<bool>(f, "SS"));
+        game.Wait(1.5f);
+        Assert.False(Get<bool>(f, "SS"));
+    }
+
+    static void Hit(GameObject target, string tag, float dx)
+    {
+        GameObject box = new GameObject("hit") { tag = tag, layer = target.tag == "pla" ? Prefabs.EneHit : Prefabs.PlaHit };
+        box.transform.position = target.transform.position + new Vector3(dx, 0, 0);
+        BoxCollider2D c = box.AddComponent<BoxCollider2D>();
+        c.isTrigger = true;
+        c.size = new Vector2(2, 2);
+        Object.Destroy(box, 0.1f);
+    }
+
+    [Theory]
+    [InlineData("pla")]
+    [InlineData("ene")]
+    public void HitTagsHurtKnockBackOrDownAndDeathFollowsAnEmptyBar(string side)
+    {
+        Game game = Scene("Fightt", 1, 1);
+        MonoBehaviour f = Fighter(side);
+        if (side == "pla") Object.Destroy(GameObject.FindGameObjectWithTag("ene"));
+        game.Wait(0.5f);
+        Hit(f.gameObject, "danh", -0.5f);
+        game.Wait(0.04f);
+        Assert.True(Get<bool>(f, "hurt") && Get<bool>(f, "hurt1"));
+        Assert.True(Vx(f) > 0);
+        game.Wait(2);
+        Assert.False(Get<bool>(f, "hurt"));
+        float bar = side == "pla" ? HealthPla.Mau : HealthEne.Mau;
+        Assert.True(bar < 70);
+
+        Hit(f.gameObject, "bay", 0.5f);
+        game.Wait(0.04f);
+        Assert.True(Get<bool>(f, "die") && Vx(f) < 0 && Vy(f) > 0);
+        game.Wait(3);
+        Hit(f.gameObject, "giu", 0);
+        game.Wait(0.04f);
+        Assert.True(Get<bool>(f, "hurt1") && !Get<bool>(f, "die"));
+        game.Wait(2);
+
+        Assert.False(Get<bool>(f, "chet"), $"{HealthEne.Mau} {HealthPla.Mau} {string.Join(",", Engine.Log)}");
+        if (side == "pla") HealthPla.Mau = -1; else HealthEne.Mau = -1;
+        game.Wait(0.04f);
+        Assert.True(Get<bool>(f, "chet"));
+    }
+}
