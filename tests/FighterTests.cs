@@ -35,7 +35,7 @@ public class FighterTests
     public void EveryPadDrivesItsFighter(int slot)
     {
         Game game = Scene("Fightt", slot, 1);
-        Object.Destroy(GameObject.FindGameObjectWithTag("ene"));
+        Fighter("ene").enabled = false;
         MonoBehaviour f = Fighter("pla");
         Assert.Equal(Scenes.Slots[slot - 1, 0], f.GetType().Name);
         game.Tap("cLeft");
