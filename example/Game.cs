@@ -34,7 +34,11 @@ namespace Example
         /// <summary>Plays frames for the given seconds.</summary>
         public void Wait(float seconds)
         {
-            for (int i = 0; i < Math.Round(seconds / Frame) && !Engine.Quit; i++) Engine.Step(Frame);
+            for (int i = 0; i < Math.Round(seconds / Frame) && !Engine.Quit; i++)
+            {
+                Engine.Step(Frame);
+                if (scenes.arrive != null && --scenes.arriveIn <= 0) { Action a = scenes.arrive; scenes.arrive = null; a(); }
+            }
         }
 
         /// <summary>Presses the on-screen button bound to this public method; false when none can be pressed.</summary>

@@ -29,8 +29,20 @@ namespace Example
 
         /// <summary>Names of the objects that are panels worth showing when active.</summary>
         public readonly HashSet<string> panels = new HashSet<string> { "dem", "win", "lose", "Du", "danh", "adTo" };
+        /// <summary>The network pairs: host fighter and pad, join fighter and pad.</summary>
+        public static readonly Dictionary<string, string[]> Pairs = new Dictionary<string, string[]>
+        {
+            ["JackB"] = new[] { "JackBHost", "DK2", "JackBJoin", "DK2_2" }, ["Roug"] = new[] { "RougHost", "DK6", "RougJoin", "DK6_6" },
+            ["Jave"] = new[] { "JaveHost", "DK7", "JaveJoin", "DK7_7" }, ["Ender"] = new[] { "EnderHos", "DK8", "EnderJo", "DK8_8" },
+            ["Guy"] = new[] { "GuyHo", "DK9", "GuyJo", "DK9_9" }, ["Bkid"] = new[] { "BkidMulti", "DK1", "BkidMultiE", "DK1_1" },
+        };
+        public const int Bosses = 43;
+        /// <summary>Frames until the other side of the duel comes in, and what it brings.</summary>
+        public int arriveIn;
+        public Action arrive;
         readonly string hostPair, joinPair, side;
         GameObject[][] fighters;
+        GameObject[] bosses, minions;
 
         public Scenes(string hostPair, string joinPair, string side)
         {
@@ -39,12 +51,16 @@ namespace Example
 
         public void Build(string name)
         {
+            arrive = null;
             switch (name)
             {
                 case "Menu": Menu(); break;
                 case "Select": Select(); break;
                 case "Fightt": Fight(true); break;
                 case "watch": Fight(false); break;
+                case "Ladder": Ladder(); break;
+                case "Boss": Boss(); break;
+                case "Multi": Multi(); break;
                 default: Console.WriteLine($"(scene {name} is not built by this host yet)"); break;
             }
         }
@@ -139,6 +155,74 @@ namespace Example
             p.tenn = back;
             p.PauMeenu = Prefabs.Buttons(null, "PauMeenu", p, "Tipp", "VeMain", "Audioo", "Likke");
             p.PauMeenu.SetActive(false);
+        }
+
+        void Ladder()
+        {
+            bangIm b = Add<bangIm>("bangIm");
+            b.ten = "Boss"; b.Tro = "Menu";
+            Ran1dom r = Add<Ran1dom>("Ran1dom");
+            r.Max = SlotCount;
+            r.ima = new[] { Add<Image>("ima0") };
+            r.spi = Enumerable.Range(0, SlotCount).Select(i => new Sprite(Slots[i, 0])).ToArray();
+            r.Du = Panel("Du");
+            r.danh = Panel("danh");
+            TienLennn t = Add<TienLennn>("TienLennn");
+            t.but = Enumerable.Range(1, Bosses).Select(i => Prefabs.Buttons(r.danh, "Adv" + i, b, "Adv" + i)).Append(Prefabs.Child(r.danh, "AllBeaten", 0, 0)).ToArray();
+            foreach (GameObject g in t.but) g.SetActive(false);
+            panels.Add("AllBeaten");
+        }
+
+        void Boss()
+        {
+            GameObject[][] f = Fighters();
+            string[] ais = Enumerable.Range(0, SlotCount).Select(i => Slots[i, 3]).Distinct().ToArray();
+            bosses = bosses ?? ais.Select(a => Prefabs.Fighter(a, false)).ToArray();
+            minions = minions ?? new[] { Prefabs.Fighter("Enemy", false) };
+            Arena();
+            SelecImp s = Add<SelecImp>("SelecImp");
+            s.pla = f[0]; s.contr = f[1];
+            s.ene = Enumerable.Range(0, Bosses).Select(i => bosses[i % bosses.Length]).ToArray();
+            s.cekk = Point("cekk", -6, 2); s.check = Point("check", 6, 2);
+            CreateEne c = Add<CreateEne>("CreateEne");
+            c.max = minions.Length; c.Enemyy = minions;
+            c.cekk = new[] { Point("cekk1", -10, 3), Point("cekk2", 10, 3) };
+            chonBoss p = Add<chonBoss>("chonBoss");
+            p.anh = Enumerable.Range(0, Bosses).Select(i => new Sprite($"boss{i + 1} {s.ene[i].name}")).ToArray();
+            p.im = Add<Image>("im");
+            Add<HealthPla>("HealthPla").mauMax = 100;
+            Add<HealthEne>("HealthEne").mauMax = 40;
+            Pause("Ladder");
+            ResulImpos r = Add<ResulImpos>("ResulImpos");
+            r.win = Panel("win"); r.lose = Panel("lose");
+            r.thoat = Prefabs.Buttons(null, "thoat", Engine.Live().Select(g => g.GetComponent<PauMe>()).First(m => m != null), "VeMain");
+            r.thoat.SetActive(false);
+        }
+
+        /// <summary>The duel: bars, both sides' fighters and pads; this machine's side is mine, the other side comes in after a moment.</summary>
+        void Multi()
+        {
+            Arena();
+            Add<MultiManger>("MultiManger");
+            new GameObject("Mau") { tag = "Mau" };
+            new GameObject("Mau1") { tag = "Mau1" };
+            Add<HelPla>("HelPla").mauMax = 100;
+            Add<HelEne>("HelEne").mauMax = 100;
+            string[] host = Pairs[hostPair], join = Pairs[joinPair];
+            Action hostIn = () => Duelist(host[0], host[1], true, side == "host", -6);
+            Action joinIn = () => Duelist(join[2], join[3], false, side == "join", 6);
+            (side == "host" ? hostIn : joinIn)();
+            arrive = side == "host" ? joinIn : hostIn;
+            arriveIn = 25;
+        }
+
+        static void Duelist(string fighter, string pad, bool hostSide, bool mine, float x)
+        {
+            GameObject f = UnityEngine.Object.Instantiate(Prefabs.Fighter(fighter, hostSide, true), new Vector3(x, 2, 0), Quaternion.identity);
+            f.GetComponent<NetworkView>().isMine = mine;
+            GameObject p = Prefabs.Pad(pad, typeof(HuyDk), typeof(NetworkView));
+            p.GetComponent<NetworkView>().isMine = mine;
+            UnityEngine.Object.Instantiate(p, Vector3.zero, Quaternion.identity);
         }
 
         void Fight(bool withPad)

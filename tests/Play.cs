@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Example;
 using UnityEngine;
 
@@ -21,7 +22,8 @@ static class Play
         for (float t = 0; t < limit; t += 0.2f)
         {
             game.Wait(0.2f);
-            GameObject me = GameObject.FindGameObjectWithTag("pla"), enemy = GameObject.FindGameObjectWithTag("ene");
+            GameObject me = GameObject.FindGameObjectWithTag("pla");
+            GameObject enemy = GameObject.FindGameObjectsWithTag("ene").OrderBy(e => e.GetComponent<Enemy>() ? 1 : 0).FirstOrDefault();
             if (steer && me && enemy)
             {
                 game.Tap(enemy.transform.position.x > me.transform.position.x ? "cRight" : "cLeft");

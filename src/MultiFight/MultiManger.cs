@@ -12,8 +12,11 @@ public class MultiManger : MonoBehaviour
 
     void Update()
     {
+        pla = GameObject.FindGameObjectsWithTag("pla");
+        ene = GameObject.FindGameObjectsWithTag("ene");
         if(pla.Length > 0 && ene.Length > 0)
         {  
+            Time.timeScale = 1;
         }
     }
 }
