@@ -100,8 +100,8 @@ namespace Example
             }
             foreach (HealthPla h in Live<HealthPla>()) s.Append($"  bar HealthPla {HealthPla.Mau:0.#}/{h.mauMax} scale {h.transform.localScale.x:0.00}\n");
             foreach (HealthEne h in Live<HealthEne>()) s.Append($"  bar HealthEne {HealthEne.Mau:0.#}/{h.mauMax} scale {h.transform.localScale.x:0.00}\n");
-            foreach (HelPla h in Live<HelPla>()) s.Append($"  bar {h.tag} scale {h.transform.localScale.x:0.00}\n");
-            foreach (HelEne h in Live<HelEne>()) s.Append($"  bar {h.tag} scale {h.transform.localScale.x:0.00}\n");
+            foreach (GameObject bar in new[] { "Mau", "Mau1" }.SelectMany(GameObject.FindGameObjectsWithTag))
+                s.Append($"  bar {bar.tag} scale {bar.transform.localScale.x:0.00}\n");
             string[] panels = Engine.Live().Where(g => g.GetComponent<Button>() || scenes.panels.Contains(g.name) || (g.transform.parent == null && g.name.EndsWith("(Clone)") && !g.GetComponent<Collider2D>())).Select(g => g.name).Distinct().ToArray();
             if (panels.Length > 0) s.Append("  shown: " + string.Join(", ", panels) + "\n");
             string[] pictures = Engine.Live().Where(g => g.GetComponent<Image>()?.sprite != null).Select(g => $"{g.name}={g.GetComponent<Image>().sprite.name}").ToArray();
