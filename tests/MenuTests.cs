@@ -60,4 +60,15 @@ public class MenuTests
         game.Tap("an");
         Assert.False(banner.Shown);
     }
+
+    [Fact]
+    public void TheAdPanelOfThePickIsTakenAwayHalfASecondIn()
+    {
+        Game game = new Game(1);
+        game.Tap("Fightt");
+        game.Wait(0.46f);
+        Assert.NotNull(GameObject.Find("adTo"));
+        game.Wait(0.06f);
+        Assert.Null(GameObject.Find("adTo"));
+    }
 }
