@@ -6,10 +6,9 @@ namespace GoogleMobileAds.Common
     /// <summary>What an ad is doing.</summary>
     public abstract class AdClient
     {
-        public string AdUnitId { get; }
         public bool Loaded { get; protected set; }
         public bool Shown { get; protected set; }
-        protected AdClient(string adUnitId) { AdUnitId = adUnitId; AdLedger.All.Add(this); }
+        protected AdClient(string adUnitId) { AdLedger.All.Add(this); }
     }
 }
 
@@ -41,7 +40,7 @@ namespace GoogleMobileAds.Api
         public static readonly AdSize Banner = new AdSize();
     }
 
-    public enum AdPosition { Top, Bottom }
+    public enum AdPosition { Bottom }
 
     public class InterstitialAd : AdClient
     {
@@ -53,8 +52,7 @@ namespace GoogleMobileAds.Api
 
     public class BannerView : AdClient
     {
-        public AdPosition Position { get; }
-        public BannerView(string adUnitId, AdSize adSize, AdPosition position) : base(adUnitId) { Position = position; }
+        public BannerView(string adUnitId, AdSize adSize, AdPosition position) : base(adUnitId) { }
         public void LoadAd(AdRequest request) { Loaded = true; Shown = true; }
         public void Hide() => Shown = false;
     }

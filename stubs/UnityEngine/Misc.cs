@@ -15,8 +15,8 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        [NonSerialized] public int timesPlayed;
-        public void Play() => timesPlayed++;
+        public bool played;
+        public void Play() => played = true;
     }
 
     public class Sprite : Object
@@ -25,7 +25,7 @@ namespace UnityEngine
         public Sprite(string name) { this.name = name; }
     }
 
-    public enum RPCMode { Server, Others, OthersBuffered, All, AllBuffered }
+    public enum RPCMode { All, AllBuffered }
 
     [AttributeUsage(AttributeTargets.Method)]
     public sealed class RPC : Attribute { }

@@ -165,8 +165,6 @@ namespace UnityEngine
             }
         }
         public Transform root => parentT == null ? this : parentT.root;
-        public int childCount => children.Count;
-        public Transform GetChild(int index) => children[index];
 
         public Vector3 localPosition { get => local; set => local = value; }
         public Vector3 lossyScale => parentT == null ? localScale : Vector3.Scale(localScale, parentT.lossyScale);

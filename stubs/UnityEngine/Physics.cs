@@ -43,13 +43,11 @@ namespace UnityEngine
     public class Collision2D
     {
         public GameObject gameObject { get; internal set; }
-        public Collider2D collider { get; internal set; }
     }
 
     public struct RaycastHit2D
     {
         public Collider2D collider { get; internal set; }
-        public Vector2 point { get; internal set; }
         public static implicit operator bool(RaycastHit2D hit) => hit.collider;
     }
 
@@ -124,7 +122,7 @@ namespace UnityEngine
         static void Tell(Collider2D self, Collider2D other, string message, bool collision)
         {
             if (!self || !other) return;
-            object arg = collision ? new Collision2D { gameObject = other.gameObject, collider = other } : (object)other;
+            object arg = collision ? new Collision2D { gameObject = other.gameObject } : (object)other;
             Engine.SendAll(self.gameObject, message, arg);
             Rigidbody2D body = self.body;
             if (body != null && body.gameObject != self.gameObject) Engine.SendAll(body.gameObject, message, arg);
@@ -154,7 +152,7 @@ namespace UnityEngine
                 var b = c.Box();
                 float t0 = 0, t1 = 1;
                 if (!Slab(start.x, d.x, b.min.x, b.max.x, ref t0, ref t1) || !Slab(start.y, d.y, b.min.y, b.max.y, ref t0, ref t1)) continue;
-                if (t0 < bestT) { bestT = t0; best = new RaycastHit2D { collider = c, point = start + d * t0 }; }
+                if (t0 < bestT) { bestT = t0; best = new RaycastHit2D { collider = c }; }
             }
             return best;
         }
