@@ -54,7 +54,7 @@ namespace UnityEngine
     public static class Physics2D
     {
         const float Touch = 0.02f;
-        static readonly HashSet<(Collider2D, Collider2D)> triggers = new HashSet<(Collider2D, Collider2D)>(), touching = new HashSet<(Collider2D, Collider2D)>();
+        static readonly List<(Collider2D, Collider2D)> triggers = new List<(Collider2D, Collider2D)>(), touching = new List<(Collider2D, Collider2D)>();
 
         internal static void Clear() { triggers.Clear(); touching.Clear(); }
 
@@ -94,7 +94,7 @@ namespace UnityEngine
                     }
             }
 
-            HashSet<(Collider2D, Collider2D)> nowTriggers = new HashSet<(Collider2D, Collider2D)>(), nowTouching = new HashSet<(Collider2D, Collider2D)>();
+            List<(Collider2D, Collider2D)> nowTriggers = new List<(Collider2D, Collider2D)>(), nowTouching = new List<(Collider2D, Collider2D)>();
             for (int i = 0; i < all.Length; i++)
                 for (int j = i + 1; j < all.Length; j++)
                 {
@@ -109,8 +109,8 @@ namespace UnityEngine
                 Both(p, triggers.Contains(p) ? "OnTriggerStay2D" : "OnTriggerEnter2D", false);
             foreach (var p in nowTouching) Both(p, "OnCollisionStay2D", true);
             foreach (var p in touching.Where(p => !nowTouching.Contains(p) && p.Item1 && p.Item2).ToArray()) Both(p, "OnCollisionExit2D", true);
-            triggers.Clear(); triggers.UnionWith(nowTriggers);
-            touching.Clear(); touching.UnionWith(nowTouching);
+            triggers.Clear(); triggers.AddRange(nowTriggers);
+            touching.Clear(); touching.AddRange(nowTouching);
         }
 
         static void Both((Collider2D a, Collider2D b) p, string message, bool collision)
