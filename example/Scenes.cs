@@ -183,7 +183,7 @@ namespace Example
             SelecImp s = Add<SelecImp>("SelecImp");
             s.pla = f[0]; s.contr = f[1];
             s.ene = Enumerable.Range(0, Bosses).Select(i => bosses[i % bosses.Length]).ToArray();
-            s.cekk = Point("cekk", -6, 2); s.check = Point("check", 6, 2);
+            s.cekk = Point("cekk", -6, 1.2f); s.check = Point("check", 6, 1.2f);
             CreateEne c = Add<CreateEne>("CreateEne");
             c.max = minions.Length; c.Enemyy = minions;
             c.cekk = new[] { Point("cekk1", -10, 3), Point("cekk2", 10, 3) };
@@ -233,13 +233,13 @@ namespace Example
             {
                 SelectPla2v2 s = Add<SelectPla2v2>("SelectPla2v2");
                 s.pla = f[0]; s.contr = f[1]; s.pla2 = f[2]; s.ene = f[3];
-                s.plaa = Point("plaa", -6, 2); s.enee = Point("enee", 6, 2);
+                s.plaa = Point("plaa", -6, 1.2f); s.enee = Point("enee", 6, 1.2f);
             }
             else
             {
                 SelectWatch s = Add<SelectWatch>("SelectWatch");
                 s.pla2 = f[2]; s.ene = f[3];
-                s.plaa = Point("plaa", -6, 2); s.enee = Point("enee", 6, 2);
+                s.plaa = Point("plaa", -6, 1.2f); s.enee = Point("enee", 6, 1.2f);
             }
             Bars();
             GameMana m = Add<GameMana>("GameMana");

@@ -71,6 +71,8 @@ public class FighterTests
         game.Tap("gThoiHoi");
         Assert.False(Get<bool>(f, "hoi"));
 
+        game.Tap("cLeft");
+        game.Tap("cThoi");
         string[] skills = { "hSkill1", "iSkill2", "kSkill3" };
         for (int k = 1; k <= 3; k++)
         {
@@ -80,7 +82,9 @@ public class FighterTests
             Assert.True(Get<bool>(f, "sk" + k));
             game.Wait(0.05f);
             Assert.Null(GameObject.Find("b" + k));
-            game.Wait(3.5f);
+            game.Wait(0.8f);
+            Assert.All(Engine.Live().Where(g => g.name == "skil" + k + "(Clone)" && k < 3), g => Assert.True(g.transform.localScale.x < 0));
+            game.Wait(2.7f);
         }
         Assert.Empty(Engine.Log);
     }
