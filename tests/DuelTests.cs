@@ -69,6 +69,7 @@ public class DuelTests
         Assert.True(f.GetComponent<Animator>().GetBool("chet"));
         Assert.Equal(0, GameObject.FindGameObjectWithTag(bar).transform.localScale.x);
         Assert.Null(GameObject.Find("Chan"));
+        Assert.Null(GameObject.Find(myPad));
         Assert.False(game.Tap("cLeft"));
     }
 

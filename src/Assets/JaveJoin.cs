@@ -212,6 +212,7 @@ if(sk2)
    [RPC]
    void Mauu()
    {
+     HelEne.Mau = mau;
      if(mau>0)
       {
           MMa.transform.localScale = new Vector3(mau/MauMax,1,1);

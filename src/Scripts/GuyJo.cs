@@ -190,6 +190,7 @@ public class GuyJo : MonoBehaviour
     [RPC]
     void Mauu()
     {
+        HelEne.Mau = mau;
         if (mau > 0)
         {
             MMa.transform.localScale = new Vector3(mau / MauMax, 1, 1);

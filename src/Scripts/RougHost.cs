@@ -192,6 +192,7 @@ public class RougHost : MonoBehaviour {
 
 	[RPC]
 	void Mauu(){
+		HelPla.Mau = mau;
 		
 		if (mau > 0) {
 			

@@ -207,6 +207,7 @@ public class JaveHost : MonoBehaviour {
     [RPC]
     void Mauu()
     {
+        HelPla.Mau = mau;
         if (mau > 0)
         { MMa.transform.localScale = new Vector3(mau / MauMax, 1, 1); }
         else

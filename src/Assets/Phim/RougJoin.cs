@@ -174,6 +174,7 @@ public class RougJoin : MonoBehaviour {
     [RPC]
     void Mauu()
     {
+        HelEne.Mau = mau;
         if (mau > 0f)
         {
             MMa.transform.localScale = new Vector3(mau / MauMax, 1f, 1f);

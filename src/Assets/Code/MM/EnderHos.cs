@@ -175,6 +175,7 @@ public class EnderHos : MonoBehaviour {
     [RPC]
     void Mauu()
     {
+        HelPla.Mau = mau;
         if(mau > 0)
         {
             MMa.transform.localScale = new Vector3(mau / MauMax, 1, 1);

@@ -104,7 +104,7 @@ public class BkidMultiE : MonoBehaviour {
         if (sk2)
         {
             demSkil2 += Time.deltaTime;
-            if (demSkil2 > 0.5f)
+            if (demSkil2 > 1f)
             {
                 demSkil2 = 0;
                 sk2 = false;
@@ -166,6 +166,7 @@ public class BkidMultiE : MonoBehaviour {
     [RPC]
     void Mauu()
     {
+        HelEne.Mau = mau;
         if (mau > 0)
         {
             MMa.transform.localScale = new Vector3(mau / MauMax, 1, 1);

@@ -200,6 +200,7 @@ public class GuyHo : MonoBehaviour
     [RPC]
     void Mauu()
     {
+        HelPla.Mau = mau;
         if (mau > 0)
         {
             MMa.transform.localScale = new Vector3(mau / MauMax, 1, 1);
