@@ -128,11 +128,11 @@ namespace Example
         }
     }
 
-    /// <summary>Stands in for the punch animation: its hitbox is on while the Animator's "att" is true.</summary>
+    /// <summary>Stands in for the punch animation: its hitbox is on while the Animator's "att" is true and "chet" is not (death replaces the punch clip).</summary>
     public class PunchBox : MonoBehaviour
     {
         public GameObject box;
-        void Update() => box.SetActive(GetComponent<Animator>().GetBool("att"));
+        void Update() => box.SetActive(GetComponent<Animator>().GetBool("att") && !GetComponent<Animator>().GetBool("chet"));
     }
 
     /// <summary>Stands in for a skill's animation, which ends the skill object after a while.</summary>

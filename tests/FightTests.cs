@@ -19,6 +19,7 @@ public class FightTests
         Assert.True(r.Du.activeSelf && r.danh.activeSelf);
         game.Tap("Random1v1v");
         Assert.Equal(0, new[] { "pla11", "pla111", "pla22", "pla222" }.Sum(PlayerPrefs.GetInt));
+        Assert.All(new[] { 1, 2, 4, 5 }, i => Assert.Null(r.ima[i].sprite));
         game.Tap("Fightt");
         game.Wait(0.3f);
         Assert.Single(GameObject.FindGameObjectsWithTag("pla"));
@@ -43,12 +44,16 @@ public class FightTests
 
         Assert.Equal("win", Play.UntilResult(game, true));
         Assert.True(HealthEne.Mau <= 0);
+        float left = HealthPla.Mau;
         Assert.Null(Play.Find<HuyControl>());
         Assert.Null(GameObject.Find("lai"));
         game.Wait(1.1f);
         Assert.NotNull(GameObject.Find("lai"));
         Assert.NotNull(GameObject.Find("thoat"));
         Assert.Null(GameObject.Find("lose"));
+        me.transform.position = GameObject.FindGameObjectWithTag("ene").transform.position + new Vector3(1, 0, 0);
+        game.Wait(5);
+        Assert.Equal(left, HealthPla.Mau);
 
         game.Tap("Laii");
         Assert.Equal("Fightt", game.Scene);

@@ -91,23 +91,36 @@ public class FighterTests
 
     [Theory]
     [MemberData(nameof(EnemyAis))]
-    public void EveryEnemyAiApproachesAndHurtsThePlayer(string ai)
+    public void EveryEnemyAiApproachesPunchesOnSightAndHurtsThePlayer(string ai)
     {
         Game game = Scene("Fightt", 1, Slot(ai, 3));
         MonoBehaviour f = Fighter("ene");
         Assert.Equal(ai, f.GetType().Name);
-        for (int i = 0; i < 300 && HealthPla.Mau >= 70; i++) game.Wait(0.2f);
+        bool punched = false;
+        for (int i = 0; i < 300 && (HealthPla.Mau >= 70 || !punched); i++)
+        {
+            game.Wait(0.2f);
+            punched |= Get<bool>(f, "sightAtt") && Get<bool>(f, "att");
+        }
+        Assert.True(punched, ai + " never punched on sight");
         Assert.True(HealthPla.Mau < 70, ai + " never hurt the player");
         Assert.Empty(Engine.Log);
     }
 
     [Theory]
     [MemberData(nameof(AllyAis))]
-    public void EveryAllyAiHurtsTheEnemy(string ai)
+    public void EveryAllyAiPunchesOnSightAndHurtsTheEnemy(string ai)
     {
         Game game = Scene("watch", Slot(ai, 2), 1);
-        Assert.Equal(ai, Fighter("pla").GetType().Name);
-        for (int i = 0; i < 300 && HealthEne.Mau >= 70; i++) game.Wait(0.2f);
+        MonoBehaviour f = Fighter("pla");
+        Assert.Equal(ai, f.GetType().Name);
+        bool punched = false;
+        for (int i = 0; i < 300 && (HealthEne.Mau >= 70 || !punched); i++)
+        {
+            game.Wait(0.2f);
+            punched |= Get<bool>(f, "sightAtt") && Get<bool>(f, "att");
+        }
+        Assert.True(punched, ai + " never punched on sight");
         Assert.True(HealthEne.Mau < 70, ai + " never hurt the enemy");
         Assert.Empty(Engine.Log);
     }

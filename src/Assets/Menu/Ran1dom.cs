@@ -23,6 +23,7 @@ public class Ran1dom : MonoBehaviour
         RanPla2();
         PlayerPrefs.SetInt("pla11", 0);     PlayerPrefs.SetInt("pla111", 0);
         PlayerPrefs.SetInt("pla22", 0);     PlayerPrefs.SetInt("pla222", 0);
+        ima[1].sprite = null;     ima[2].sprite = null;     ima[4].sprite = null;     ima[5].sprite = null;
     }
 
     public void Random3v3v()
