@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using System.Reflection;
 using System.Text;
 using GoogleMobileAds;
 using GoogleMobileAds.Api;
@@ -17,6 +16,7 @@ namespace Example
     {
         public const float Frame = 0.02f;
         public readonly Scenes scenes;
+        bool loaded;
 
         public Game(int? seed = null, string host = "JackB", string join = "JackB", string side = "host")
         {
@@ -24,7 +24,7 @@ namespace Example
             AdLedger.All.Clear();
             if (seed.HasValue) UnityEngine.Random.InitState(seed.Value);
             scenes = new Scenes(host, join, side);
-            Engine.BuildScene = scenes.Build;
+            Engine.BuildScene = name => { scenes.Build(name); loaded = true; };
             SceneManager.LoadScene("Menu");
         }
 
@@ -41,35 +41,22 @@ namespace Example
             }
         }
 
-        /// <summary>Presses the on-screen button bound to this public method; false when none can be pressed.</summary>
+        /// <summary>Presses the on-screen button bound to this public method, with the rest of that object's onClick in order; false when none can be pressed.
+        /// A scene that the press loads plays its first frame before the next command, as Unity draws nothing before it.</summary>
         public bool Tap(string method)
         {
-            List<GameObject> scene = Engine.Live().ToList();
-            foreach (GameObject g in scene)
-                foreach (Button b in g.GetComponents<Button>())
-                    if (b.enabled && b.target && b.target.gameObject.activeInHierarchy && b.methods.Contains(method))
-                    {
-                        Engine.Send(b.target, method);
-                        return true;
-                    }
-            foreach (GameObject g in scene)
-                foreach (MonoBehaviour m in g.GetComponents<MonoBehaviour>())
-                    if (Public(m, method) && !Bound(m, method))
-                    {
-                        Engine.Send(m, method);
-                        return true;
-                    }
+            foreach (GameObject g in Engine.Live())
+            {
+                Button[] on = g.GetComponents<Button>().Where(b => b.enabled && b.target && b.target.gameObject.activeInHierarchy).ToArray();
+                if (!on.Any(b => b.methods.Contains(method))) continue;
+                loaded = false;
+                foreach (Button b in on)
+                    if (b.target && (b.methods.Contains(method) || b.methods.Length == 1)) Engine.Send(b.target, b.methods.Contains(method) ? method : b.methods[0]);
+                if (loaded) Wait(Frame);
+                return true;
+            }
             return false;
         }
-
-        static bool Public(MonoBehaviour m, string method)
-        {
-            MethodInfo info = m.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.Instance, Type.EmptyTypes);
-            return info != null && info.DeclaringType.Assembly != typeof(MonoBehaviour).Assembly;
-        }
-
-        static bool Bound(MonoBehaviour m, string method) =>
-            Engine.All().SelectMany(g => g.GetComponents<Button>()).Any(b => b.target == m && b.methods.Contains(method));
 
         public void Key(string name) => Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), name));
 
@@ -81,7 +68,7 @@ namespace Example
             switch (w[0])
             {
                 case "tap" when w.Length == 2: return Tap(w[1]) ? "" : $"no button for {w[1]} here\n";
-                case "key" when w.Length == 2: Key(w[1]); Wait(Frame); return "";
+                case "key" when w.Length == 2 && Enum.IsDefined(typeof(KeyCode), w[1]): Key(w[1]); Wait(Frame); return "";
                 case "wait" when w.Length == 2: Wait(float.Parse(w[1], CultureInfo.InvariantCulture)); return "";
                 case "show": return Show();
                 default: return $"unknown command: {line.Trim()} (tap <Method>, key Escape, wait <seconds>, show)\n";
@@ -98,6 +85,8 @@ namespace Example
                 if (g.GetComponent<Rigidbody2D>() && fighter)
                     s.Append($"  {g.name} [{g.tag}] at {(Vector2)g.transform.position} v {g.GetComponent<Rigidbody2D>().velocity}{Flags(fighter)}{Health(g, fighter)}\n");
             }
+            foreach (SkillLife k in Live<SkillLife>())
+                s.Append($"  skill {k.name} at {(Vector2)k.transform.position} v {k.GetComponent<Rigidbody2D>().velocity}{(k.GetComponent<Phong>()?.oper ? " target " + k.GetComponent<Phong>().oper.name : "")}\n");
             foreach (HealthPla h in Live<HealthPla>()) s.Append($"  bar HealthPla {HealthPla.Mau:0.#}/{h.mauMax} scale {h.transform.localScale.x:0.00}\n");
             foreach (HealthEne h in Live<HealthEne>()) s.Append($"  bar HealthEne {HealthEne.Mau:0.#}/{h.mauMax} scale {h.transform.localScale.x:0.00}\n");
             foreach (GameObject bar in new[] { "Mau", "Mau1" }.SelectMany(GameObject.FindGameObjectsWithTag))

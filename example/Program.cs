@@ -16,6 +16,11 @@ for (int i = 0; i < args.Length; i++)
         default: file = args[i]; break;
     }
 }
+if (!Scenes.Pairs.ContainsKey(host) || !Scenes.Pairs.ContainsKey(join) || (side != "host" && side != "join"))
+{
+    Console.WriteLine($"usage: example [--seed N] [--host PAIR] [--join PAIR] [--side host|join] [file]; pairs: {string.Join(", ", Scenes.Pairs.Keys)}");
+    return 1;
+}
 Game game = new Game(seed, host, join, side);
 Console.Write(game.Show());
 TextReader input = file == null ? Console.In : new StreamReader(file);
@@ -25,3 +30,4 @@ while (!game.Quit && (line = input.ReadLine()) != null)
     Console.Write(game.Run(line));
     if (game.Quit) Console.WriteLine("(the game quit)");
 }
+return 0;

@@ -67,26 +67,35 @@ namespace Example
 
         static T Add<T>(string name) where T : Component => new GameObject(name).AddComponent<T>();
 
+        /// <summary>The on-screen buttons a panel offers for its script's methods.</summary>
+        static T Offer<T>(T script, params string[] methods) where T : MonoBehaviour
+        {
+            Button b = script.gameObject.AddComponent<Button>();
+            b.target = script;
+            b.methods = methods;
+            return script;
+        }
+
         void Menu()
         {
-            MainMenu menu = Add<MainMenu>("MainMenu");
+            MainMenu menu = Offer(Add<MainMenu>("MainMenu"), "Fightt", "Surva", "Tett", "Quitt", "Dele");
             menu.ten1 = "Select"; menu.ten2 = "Ladder"; menu.ten3 = "Multi";
             Add<OUT>("OUT");
             Add<QCfull>("QCfull");
-            Add<admmobb>("admmobb");
-            Add<thoatTroLai>("thoatTroLai");
+            Offer(Add<admmobb>("admmobb"), "an");
+            Offer(Add<thoatTroLai>("thoatTroLai"), "Thoat");
         }
 
         void Select()
         {
-            Ran1dom r = Add<Ran1dom>("Ran1dom");
+            Ran1dom r = Offer(Add<Ran1dom>("Ran1dom"), "Random1v1v", "Random3v3v");
             r.Max = SlotCount;
             r.ima = Enumerable.Range(0, 6).Select(i => Add<Image>("ima" + i)).ToArray();
             r.spi = Enumerable.Range(0, SlotCount).Select(i => new Sprite(Slots[i, 0])).ToArray();
             r.Du = new GameObject("Du");
             r.Du.SetActive(false);
             r.danh = new GameObject("danh");
-            MainMenu go = r.danh.AddComponent<MainMenu>();
+            MainMenu go = Offer(r.danh.AddComponent<MainMenu>(), "Fightt", "Tett");
             go.ten1 = "Fightt"; go.ten3 = "watch";
             r.danh.SetActive(false);
             Add<deleteAD>("adTo");
@@ -151,7 +160,7 @@ namespace Example
 
         void Pause(string back)
         {
-            PauMe p = Add<PauMe>("PauMe");
+            PauMe p = Offer(Add<PauMe>("PauMe"), "Dung");
             p.tenn = back;
             p.PauMeenu = Prefabs.Buttons(null, "PauMeenu", p, "Tipp", "VeMain", "Audioo", "Likke");
             p.PauMeenu.SetActive(false);
@@ -159,9 +168,9 @@ namespace Example
 
         void Ladder()
         {
-            bangIm b = Add<bangIm>("bangIm");
+            bangIm b = Offer(Add<bangIm>("bangIm"), "Vee");
             b.ten = "Boss"; b.Tro = "Menu";
-            Ran1dom r = Add<Ran1dom>("Ran1dom");
+            Ran1dom r = Offer(Add<Ran1dom>("Ran1dom"), "RanPla1");
             r.Max = SlotCount;
             r.ima = new[] { Add<Image>("ima0") };
             r.spi = Enumerable.Range(0, SlotCount).Select(i => new Sprite(Slots[i, 0])).ToArray();
