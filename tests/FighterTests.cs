@@ -104,6 +104,7 @@ public class FighterTests
         }
         Assert.True(punched, ai + " never punched on sight");
         Assert.True(HealthPla.Mau < 70, ai + " never hurt the player");
+        NoPunchWhileHurtOrDead(game, f, "pla", () => HealthEne.Mau = -1);
         Assert.Empty(Engine.Log);
     }
 
@@ -122,7 +123,24 @@ public class FighterTests
         }
         Assert.True(punched, ai + " never punched on sight");
         Assert.True(HealthEne.Mau < 70, ai + " never hurt the enemy");
+        NoPunchWhileHurtOrDead(game, f, "ene", () => HealthPla.Mau = -1);
         Assert.Empty(Engine.Log);
+    }
+
+    /// <summary>Hit while punching, the AI is knocked back and stops punching; dead, it punches no more.</summary>
+    static void NoPunchWhileHurtOrDead(Game game, MonoBehaviour f, string target, System.Action kill)
+    {
+        string ai = f.GetType().Name;
+        System.Func<bool> punching = () => Get<bool>(f, "att") && !Get<bool>(f, "hurt");
+        for (int i = 0; i < 1500 && !punching(); i++) game.Wait(Game.Frame);
+        float side = System.Math.Sign(GameObject.FindGameObjectWithTag(target).transform.position.x - f.transform.position.x);
+        Hit(f.gameObject, "danh", side * 0.5f);
+        game.Wait(0.04f);
+        Assert.True(Get<bool>(f, "hurt") && !Get<bool>(f, "att") && Vx(f) * side < 0, ai + " punched on while hurt");
+        for (int i = 0; i < 1500 && !punching(); i++) game.Wait(Game.Frame);
+        kill();
+        game.Wait(0.1f);
+        Assert.True(Get<bool>(f, "chet") && !Get<bool>(f, "att"), ai + " punched on when dead");
     }
 
     [Fact]
@@ -138,11 +156,17 @@ public class FighterTests
         Assert.All(rocks, r => Assert.True(r.GetComponent<Rigidbody2D>().velocity.y > 0));
         GameObject enemy = GameObject.FindGameObjectWithTag("ene");
         float[] nearest = { 99, 99 };
+        Vector3?[] aim = new Vector3?[2];
         for (int i = 0; i < 100; i++)
         {
+            Vector3 at = enemy.transform.position;
             game.Wait(Game.Frame);
             for (int k = 0; k < 2; k++)
-                if (rocks[k]) nearest[k] = System.Math.Min(nearest[k], (rocks[k].transform.position - enemy.transform.position).magnitude);
+                if (rocks[k])
+                {
+                    if (aim[k] == null && rocks[k].transform.rotation.w != 1) aim[k] = at;
+                    if (aim[k] != null) nearest[k] = System.Math.Min(nearest[k], (rocks[k].transform.position - aim[k].Value).magnitude);
+                }
         }
         Assert.All(rocks, r => Assert.Same(enemy, r.oper));
         Assert.All(nearest, d => Assert.True(d < 1.5f));

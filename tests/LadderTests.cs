@@ -27,7 +27,7 @@ public class LadderTests
         game.Tap("Surva");
         Assert.True(Buttons()[0].activeSelf);
         Assert.DoesNotContain(Buttons().Skip(1), b => b.activeSelf);
-        game = ToBoss(1);
+        game = ToBoss(2);
         Assert.Equal("boss1 FuTrunkE", Play.Find<chonBoss>().im.sprite.name);
         game.Wait(2.4f);
         Assert.Null(Play.Find<HuyControl>());

@@ -146,7 +146,7 @@ using UnityEngine.UI;
             }
 
 
-            if (sightAtt)
+            if (sightAtt && !hurt && !sk1 && !sk2 && !sk3 && !chet)
             {
                 Attackk();
             hoi = false;
@@ -678,7 +678,7 @@ using UnityEngine.UI;
             }
 
 
-            if (sightAtt)
+            if (sightAtt && !hurt && !sk1 && !sk2 && !sk3 && !chet)
             {
                 Attackk();
             hoi = false;

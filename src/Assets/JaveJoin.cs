@@ -319,7 +319,7 @@ if(sk2)
        t1 = 0;
       sk1 = true;
       
-      GetComponent<NetworkView>().RPC("SK1K",RPCMode.AllBuffered);
+      GetComponent<NetworkView>().RPC("SK1K",RPCMode.All);
       }
      
     
@@ -422,7 +422,7 @@ IEnumerator SKK1()
     { 
       t2 = 0;
       sk2 = true;
-      GetComponent<NetworkView>().RPC("SK2K",RPCMode.AllBuffered);
+      GetComponent<NetworkView>().RPC("SK2K",RPCMode.All);
     }
   }
 
@@ -472,7 +472,7 @@ IEnumerator SKK1()
     
     if(col.tag == "danh")
     {
-      GetComponent<NetworkView>().RPC("AudiDau",RPCMode.AllBuffered);
+      GetComponent<NetworkView>().RPC("AudiDau",RPCMode.All);
       hurt=true;
       hurt1=true;
       int a = Random.Range(1,9);

@@ -164,7 +164,7 @@ public class SuBuP : MonoBehaviour
         }
         
 
-        if(sightAtt)
+        if(sightAtt && !hurt && !sk1 && !sk2 && !sk3 && !chet)
         {
             Attackk();
             hoi = false;

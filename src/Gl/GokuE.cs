@@ -215,7 +215,7 @@ public class GokuE : MonoBehaviour
            
         }
 
-        if (sightAtt)
+        if (sightAtt && !hurt && !sk1 && !sk2 && !sk3 && !chet)
         {
             Attackk();
             hoi = false;

@@ -284,7 +284,7 @@ public class GuyJo : MonoBehaviour
         {
             t1 = 0;
             sk1 = true;
-            GetComponent<NetworkView>().RPC("SK1K", RPCMode.AllBuffered);
+            GetComponent<NetworkView>().RPC("SK1K", RPCMode.All);
         }
     }
 
@@ -335,7 +335,7 @@ public class GuyJo : MonoBehaviour
     {
         if (col.tag == "danh")
         {
-            GetComponent<NetworkView>().RPC("AudiDau", RPCMode.AllBuffered);
+            GetComponent<NetworkView>().RPC("AudiDau", RPCMode.All);
             hurt = true;
             hurt1 = true;
             int a = Random.Range(1, 9);

@@ -290,7 +290,7 @@ public class RougHost : MonoBehaviour {
 
 				t1 = 0;
 				sk1 = true;
-				GetComponent<NetworkView> ().RPC ("SK1K", RPCMode.AllBuffered);
+				GetComponent<NetworkView> ().RPC ("SK1K", RPCMode.All);
 			}
 		} 
 	}
@@ -480,7 +480,7 @@ public class RougHost : MonoBehaviour {
 
 		if (col.tag == "danh"){
 
-			GetComponent<NetworkView> ().RPC ("AudiDau", RPCMode.AllBuffered);
+			GetComponent<NetworkView> ().RPC ("AudiDau", RPCMode.All);
 
 			hurt = true;
 

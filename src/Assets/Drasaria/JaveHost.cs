@@ -294,7 +294,7 @@ public class JaveHost : MonoBehaviour {
 			t1 = 0;
 			sk1 = true;
 
-            GetComponent<NetworkView>().RPC("SK1K", RPCMode.AllBuffered);
+            GetComponent<NetworkView>().RPC("SK1K", RPCMode.All);
 			
 	
 		}
@@ -376,7 +376,7 @@ public class JaveHost : MonoBehaviour {
 			t2 = 0;
 			sk2 = true;
 
-            GetComponent<NetworkView>().RPC("SK2K", RPCMode.AllBuffered);
+            GetComponent<NetworkView>().RPC("SK2K", RPCMode.All);
 		
 		}
 	}
@@ -423,7 +423,7 @@ public class JaveHost : MonoBehaviour {
 
         if (col.tag == "danh")
         {
-            GetComponent<NetworkView>().RPC("AudiDau", RPCMode.AllBuffered);
+            GetComponent<NetworkView>().RPC("AudiDau", RPCMode.All);
             hurt = true;
             hurt1 = true;
 

@@ -260,7 +260,7 @@ public class RougJoin : MonoBehaviour {
         {
             t1 = 0f;
             sk1 = true;
-            GetComponent<NetworkView>().RPC("SK1K", RPCMode.AllBuffered);
+            GetComponent<NetworkView>().RPC("SK1K", RPCMode.All);
         }
     }
 
@@ -326,7 +326,7 @@ public class RougJoin : MonoBehaviour {
     {
         if (col.tag == "danh")
         {
-            GetComponent<NetworkView>().RPC("AudiDau", RPCMode.AllBuffered);
+            GetComponent<NetworkView>().RPC("AudiDau", RPCMode.All);
             hurt = true;
             hurt1 = true;
             int roll = Random.Range(1, 9);

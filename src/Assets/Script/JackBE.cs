@@ -138,7 +138,7 @@ public class JackBE : MonoBehaviour
         }
 
 
-        if( sightAtt )
+        if( sightAtt && !hurt && !sk1 && !sk2 && !sk3 && !chet )
         {
             Attackk();
             hoi = false;

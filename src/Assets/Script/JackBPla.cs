@@ -138,7 +138,7 @@ public class JackBPla : MonoBehaviour
         }
 
 
-        if( sightAtt )
+        if( sightAtt && !hurt && !sk1 && !sk2 && !sk3 && !chet )
         {
             Attackk();
             hoi = false;

@@ -158,7 +158,7 @@ public class CelE : MonoBehaviour
         //Đánh chiêu
 
 
-        if (sightAtt == true)
+        if (sightAtt == true && hurt == false && sk1 == false && sk2 == false && sk3 == false && chet == false)
         {
            
             Attackk();

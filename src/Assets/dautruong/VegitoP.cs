@@ -200,7 +200,7 @@ public class VegitoP : MonoBehaviour
         }
 
         //huong danh
-        if (sightAtt)
+        if (sightAtt && !hurt && !sk1 && !sk2 && !sk3 && !chet)
         {
             Attackk();
             hoi = false;

@@ -142,7 +142,7 @@ public class GokuP : MonoBehaviour {
 			Debug.DrawLine (stat.transform.position, attt.transform.position, Color.red);
 			sightAtt = Physics2D.Linecast (stat.transform.position, attt.transform.position, mas);
 		}
-		if (sightAtt) {
+		if (sightAtt && !hurt && !sk1 && !sk2 && !sk3 && !chet) {
 			Attackk ();
 			hoi = false;
 

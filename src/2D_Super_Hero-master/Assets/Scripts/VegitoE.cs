@@ -138,7 +138,7 @@ public class VegitoE : MonoBehaviour
             Debug.DrawLine(stat.transform.position, attt.transform.position, Color.red);
             sightAtt = Physics2D.Linecast(stat.transform.position, attt.transform.position, mas);
         }
-        if (sightAtt == true)
+        if (sightAtt == true && hurt == false && sk1 == false && sk2 == false && sk3 == false && chet == false)
         {
             Attackk();
             hoi = false;

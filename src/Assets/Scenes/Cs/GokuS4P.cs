@@ -134,7 +134,7 @@ public class GokuS4P : MonoBehaviour
         }
 
 
-        if (sightAtt)
+        if (sightAtt && !hurt && !sk1 && !sk2 && !sk3 && !chet)
         {
             Attackk();
             hoi = false;

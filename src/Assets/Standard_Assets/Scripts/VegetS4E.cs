@@ -116,7 +116,7 @@ public class VegetS4E : MonoBehaviour {
 		}
 
 		//UPDATE ATT
-		if (sightAtt) {
+		if (sightAtt && !hurt && !sk1 && !sk2 && !sk3 && !chet) {
 			Attackk ();
 			hoi = false;
 		} else {

@@ -150,7 +150,7 @@ public class PicolE : MonoBehaviour {
 
         }
         
-        if (sightAtt==true)
+        if (sightAtt==true && hurt == false && sk1 == false && sk2 == false && sk3 == false && chet == false)
         {
             Attackk();
             hoi = false;

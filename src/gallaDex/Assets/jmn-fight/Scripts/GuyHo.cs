@@ -288,7 +288,7 @@ public class GuyHo : MonoBehaviour
         {
             t1 = 0;
             sk1 = true;
-            GetComponent<NetworkView>().RPC("SK1K",RPCMode.AllBuffered);
+            GetComponent<NetworkView>().RPC("SK1K",RPCMode.All);
         }
     }
 
@@ -339,7 +339,7 @@ public class GuyHo : MonoBehaviour
     {
         if (col.tag == "danh")
         {
-            GetComponent<NetworkView>().RPC("AudiDau", RPCMode.AllBuffered);
+            GetComponent<NetworkView>().RPC("AudiDau", RPCMode.All);
             hurt = true;
             hurt1 = true;
             int x = Random.Range(1, 9);

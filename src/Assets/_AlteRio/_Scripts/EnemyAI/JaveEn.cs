@@ -130,7 +130,7 @@ public class JaveEn : MonoBehaviour
         }
 
 
-        if (sightAtt)
+        if (sightAtt && !hurt && !sk1 && !sk2 && !sk3 && !chet)
         {
             Attackk();
             hoi = false;

@@ -179,7 +179,7 @@ public class FreeP : MonoBehaviour
 
         
 
-        if (sightAtt == true)
+        if (sightAtt == true && hurt == false && sk1 == false && sk2 == false && sk3 == false && chet == false)
         {
             Attackk();
             hoi = false;

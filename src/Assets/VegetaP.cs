@@ -151,7 +151,7 @@ public class VegetaP : MonoBehaviour {
             	Debug.DrawLine (stat.transform.position, attt.transform.position, Color.red);
 					sightAtt = Physics2D.Linecast (stat.transform.position, attt.transform.position, mas);
 			}
-			if ( sightAtt != false )
+			if ( sightAtt != false && hurt == false && sk1 == false && sk2 == false && sk3 == false && chet == false )
 				{
 					Attackk();
 					hoi = false;

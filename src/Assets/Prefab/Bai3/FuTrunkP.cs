@@ -151,7 +151,7 @@ public class FuTrunkP : MonoBehaviour
             sightAtt = Physics2D.Linecast(stat.transform.position, attt.transform.position, mas);
         }
 
-        if (sightAtt)
+        if (sightAtt && !hurt && !sk1 && !sk2 && !sk3 && !chet)
         {
             Attackk();
             hoi = false;
