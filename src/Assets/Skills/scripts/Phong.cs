@@ -47,8 +47,6 @@ public class Phong : MonoBehaviour {
     {
         // yield on a new YieldInstruction that waits for [delay] seconds.
         yield return new WaitForSeconds(delay);
-        Vector3 mousePos = new Vector3(oper.transform.position.x, oper.transform.position.y + 2, oper.transform.position.z);
-        mousePos.z = 10;
         lookPos = oper.transform.position - transform.position;
         
         float angle = Mathf.Atan2(lookPos.y, lookPos.x) * Mathf.Rad2Deg;
