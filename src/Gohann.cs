@@ -260,7 +260,7 @@ public class Gohann : MonoBehaviour
     {
         if (die == false && hurt == false)
         {
-            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity) as GameObject;
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
                 float ti = BanC.transform.localScale.x;
@@ -294,7 +294,7 @@ public class Gohann : MonoBehaviour
     {
         GameObject dan = SS ? skil22 : skil2;
         yield return new WaitForSeconds(0.3f);
-        GameObject BanC = Instantiate(dan, ban.transform.position, Quaternion.identity) as GameObject;
+        GameObject BanC = Instantiate(dan, ban.transform.position, Quaternion.identity);
         if (transform.localScale.x < 0)
         {
             float ti = BanC.transform.localScale.x;

@@ -253,7 +253,7 @@ public class Picol : MonoBehaviour
         yield return new WaitForSeconds(0.3f);
         if (die == false && hurt == false)
         {
-            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity) as GameObject;
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
                 float ti = BanC.transform.localScale.x;
@@ -266,7 +266,7 @@ public class Picol : MonoBehaviour
         yield return new WaitForSeconds(0.2f);
         if (die == false && hurt == false)
         {
-            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity) as GameObject;
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
                 float ti = BanC.transform.localScale.x;
@@ -278,7 +278,7 @@ public class Picol : MonoBehaviour
         yield return new WaitForSeconds(0.2f);
         if (die == false && hurt == false)
         {
-            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity) as GameObject;
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
                 float ti = BanC.transform.localScale.x;
@@ -290,7 +290,7 @@ public class Picol : MonoBehaviour
         yield return new WaitForSeconds(0.2f);
         if (die == false && hurt == false)
         {
-            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity) as GameObject;
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
                 float ti = BanC.transform.localScale.x;
@@ -302,7 +302,7 @@ public class Picol : MonoBehaviour
         yield return new WaitForSeconds(0.2f);
         if (die == false && hurt == false)
         {
-            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity) as GameObject;
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
                 float ti = BanC.transform.localScale.x;
@@ -326,7 +326,7 @@ public class Picol : MonoBehaviour
     IEnumerator SKK2()
     {
         yield return new WaitForSeconds(0.3f);
-        GameObject BanC = Instantiate(skil2, ban.transform.position, skil2.transform.rotation) as GameObject;
+        GameObject BanC = Instantiate(skil2, ban.transform.position, skil2.transform.rotation);
         if (transform.localScale.x < 0)
         {
             float ti = BanC.transform.localScale.x;

@@ -279,7 +279,7 @@ public class Freez : MonoBehaviour {
 			yield return new WaitForSeconds(0.3f);
 			if(!die && !hurt)
 			{
-			GameObject BanC = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+			GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
 			if(transform.localScale.x < 0)
 			{
 				float t = BanC.transform.localScale.x;
@@ -290,7 +290,7 @@ public class Freez : MonoBehaviour {
 			yield return new WaitForSeconds(0.2f);
 			if(!die && !hurt)
 			{
-				GameObject BanC = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+				GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
 				if(transform.localScale.x < 0)
 				{
 					float t = BanC.transform.localScale.x;
@@ -301,7 +301,7 @@ public class Freez : MonoBehaviour {
 			yield return new WaitForSeconds(0.2f);
 			if(!die && !hurt)
 			{
-			GameObject BanC = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+			GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
 			if(transform.localScale.x < 0)
 			{
 				float t = BanC.transform.localScale.x;
@@ -312,7 +312,7 @@ public class Freez : MonoBehaviour {
 			yield return new WaitForSeconds(0.2f);
 			if(!die && !hurt )
 			{
-			GameObject BanC = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+			GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
 			if(transform.localScale.x < 0)
 			{
 				float t = BanC.transform.localScale.x;
@@ -323,7 +323,7 @@ public class Freez : MonoBehaviour {
 			yield return new WaitForSeconds(0.2f);
 			if(!die && !hurt)
 			{
-			GameObject BanC = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+			GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
 			if(transform.localScale.x < 0)
 			{
 				float t = BanC.transform.localScale.x;
@@ -337,7 +337,7 @@ public class Freez : MonoBehaviour {
 			yield return new WaitForSeconds(0.2f);
 			if(!die && !hurt)
 			{
-			GameObject BanC = (GameObject)Instantiate(skil11, ban.transform.position, Quaternion.identity);
+			GameObject BanC = Instantiate(skil11, ban.transform.position, Quaternion.identity);
 			if(transform.localScale.x < 0)
 			{
 				float t = BanC.transform.localScale.x;
@@ -348,7 +348,7 @@ public class Freez : MonoBehaviour {
 			yield return new WaitForSeconds(0.2f);
 			if(!die && !hurt)
 			{
-			GameObject BanC = (GameObject)Instantiate(skil11, ban.transform.position, Quaternion.identity);
+			GameObject BanC = Instantiate(skil11, ban.transform.position, Quaternion.identity);
 			if(transform.localScale.x < 0)
 			{
 				float t = BanC.transform.localScale.x;
@@ -372,7 +372,7 @@ public class Freez : MonoBehaviour {
 		if(!SS)
 		{
 			yield return new WaitForSeconds(0.3f);
-			GameObject BanC = (GameObject)Instantiate(skil2, cc.transform.position, Quaternion.identity);
+			GameObject BanC = Instantiate(skil2, cc.transform.position, Quaternion.identity);
 			if(transform.localScale.x < 0)
 			{
 				float t = BanC.transform.localScale.x;
@@ -383,7 +383,7 @@ public class Freez : MonoBehaviour {
 		else
 		{
 			yield return new WaitForSeconds(0.3f);
-			GameObject BanC = (GameObject)Instantiate(skil22, transform.position, Quaternion.identity);
+			GameObject BanC = Instantiate(skil22, transform.position, Quaternion.identity);
 			if(transform.localScale.x < 0)
 			{
 				float t = BanC.transform.localScale.x;

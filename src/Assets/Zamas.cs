@@ -283,7 +283,7 @@ public class Zamas : MonoBehaviour {
         yield return new WaitForSeconds(0.3f);
         if (die != true && hurt != true)
         {
-            GameObject BanC = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
            
 
 
@@ -299,7 +299,7 @@ public class Zamas : MonoBehaviour {
         yield return new WaitForSeconds(0.2f);
         if (die != true && hurt != true)
         {
-            GameObject BanC = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             
 
 
@@ -314,7 +314,7 @@ public class Zamas : MonoBehaviour {
         yield return new WaitForSeconds(0.2f);
         if (die != true && hurt != true)
         {
-            GameObject BanC = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             
 
 
@@ -329,7 +329,7 @@ public class Zamas : MonoBehaviour {
         yield return new WaitForSeconds(0.2f);
         if (die != true && hurt != true)
         {
-            GameObject BanC = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             
 
 
@@ -344,7 +344,7 @@ public class Zamas : MonoBehaviour {
         yield return new WaitForSeconds(0.2f);
         if (die != true && hurt != true)
         {
-            GameObject BanC = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             
 
 
@@ -376,7 +376,7 @@ public class Zamas : MonoBehaviour {
     {
         yield return new WaitForSeconds(0.3f);
        
-        GameObject BanC = (GameObject)Instantiate(skil2, cc.transform.position, Quaternion.identity);
+        GameObject BanC = Instantiate(skil2, cc.transform.position, Quaternion.identity);
         
 
 

@@ -364,7 +364,7 @@ public class Vegitoo : MonoBehaviour
         yield return new WaitForSeconds(0.3f);
         if (!die && !hurt)
         {
-            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity) as GameObject;
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
 
             if (this.transform.localScale.x < 0)
             {
@@ -376,20 +376,7 @@ public class Vegitoo : MonoBehaviour
         yield return new WaitForSeconds(0.2f);
         if (!die && !hurt)
         {
-            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity) as GameObject;
-
-            if (this.transform.localScale.x < 0)
-            {
-                float DoBanN = BanC.transform.localScale.x;
-                DoBanN = -DoBanN;
-                BanC.transform.localScale = new Vector3(DoBanN, BanC.transform.localScale.y, 1);
-            }
-
-        }
-        yield return new WaitForSeconds(0.2f);
-        if (!die && !hurt)
-        {
-            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity) as GameObject;
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
 
             if (this.transform.localScale.x < 0)
             {
@@ -402,7 +389,7 @@ public class Vegitoo : MonoBehaviour
         yield return new WaitForSeconds(0.2f);
         if (!die && !hurt)
         {
-            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity) as GameObject;
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
 
             if (this.transform.localScale.x < 0)
             {
@@ -415,7 +402,20 @@ public class Vegitoo : MonoBehaviour
         yield return new WaitForSeconds(0.2f);
         if (!die && !hurt)
         {
-            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity) as GameObject;
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
+
+            if (this.transform.localScale.x < 0)
+            {
+                float DoBanN = BanC.transform.localScale.x;
+                DoBanN = -DoBanN;
+                BanC.transform.localScale = new Vector3(DoBanN, BanC.transform.localScale.y, 1);
+            }
+
+        }
+        yield return new WaitForSeconds(0.2f);
+        if (!die && !hurt)
+        {
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
 
             if (this.transform.localScale.x < 0)
             {
@@ -442,7 +442,7 @@ public class Vegitoo : MonoBehaviour
         {
             yield return new WaitForSeconds(0.3f);
 
-            GameObject BanC = Instantiate(skil2, ban.transform.position, Quaternion.identity) as GameObject;
+            GameObject BanC = Instantiate(skil2, ban.transform.position, Quaternion.identity);
 
             if (this.transform.localScale.x < 0)
             {

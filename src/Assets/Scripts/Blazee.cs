@@ -270,7 +270,7 @@ public class Blazee : MonoBehaviour
         yield return new WaitForSeconds(0.3f);
         if (!die && !hurt)
         {
-        GameObject BanC = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+        GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
         if (transform.localScale.x > 0)
         {
             BanC.GetComponent<Rigidbody2D>().velocity = new Vector2(30, 0);
@@ -287,7 +287,7 @@ public class Blazee : MonoBehaviour
         if (!die && !hurt)
         {
            
-            GameObject BanC = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x > 0)
             {
                 BanC.GetComponent<Rigidbody2D>().velocity = new Vector2(30, 0);
@@ -304,7 +304,7 @@ public class Blazee : MonoBehaviour
         if (!die && !hurt)
         {
            
-            GameObject BanC = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x > 0)
             {
                 BanC.GetComponent<Rigidbody2D>().velocity = new Vector2(30, 0);
@@ -321,7 +321,7 @@ public class Blazee : MonoBehaviour
         if (!die && !hurt)
         {
            
-            GameObject BanC = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x > 0)
             {
                 BanC.GetComponent<Rigidbody2D>().velocity = new Vector2(30, 0);
@@ -338,7 +338,7 @@ public class Blazee : MonoBehaviour
         if (!die && !hurt)
         {
            
-            GameObject BanC = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x > 0)
             {
                 BanC.GetComponent<Rigidbody2D>().velocity = new Vector2(30, 0);
@@ -365,7 +365,7 @@ public class Blazee : MonoBehaviour
     IEnumerator SKK2()
     {
         yield return new WaitForSeconds(0.3f);
-        GameObject BanC = (GameObject)Instantiate(skil2, cc.transform.position, Quaternion.identity);
+        GameObject BanC = Instantiate(skil2, cc.transform.position, Quaternion.identity);
         yield return new WaitForSeconds(0.2f);
         if (transform.localScale.x > 0)
         {

@@ -298,7 +298,7 @@ public class Javve : MonoBehaviour {
         if (die == false && hurt == false)
         {
 
-            GameObject BanC = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
                 float temp = BanC.transform.localScale.x;
@@ -312,7 +312,7 @@ public class Javve : MonoBehaviour {
         {
 
 
-            GameObject BanC2 = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            GameObject BanC2 = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
                 float temp = BanC2.transform.localScale.x;
@@ -326,7 +326,7 @@ public class Javve : MonoBehaviour {
         if (die == false && hurt == false)
         {
 
-            GameObject BanC3 = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            GameObject BanC3 = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
                 float temp = BanC3.transform.localScale.x;
@@ -340,7 +340,7 @@ public class Javve : MonoBehaviour {
         if (die == false && hurt == false)
         {
 
-            GameObject BanC4 = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            GameObject BanC4 = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
                 float temp = BanC4.transform.localScale.x;
@@ -354,7 +354,7 @@ public class Javve : MonoBehaviour {
         if (die == false && hurt == false)
         {
 
-            GameObject BanC5 = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            GameObject BanC5 = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
                 float temp = BanC5.transform.localScale.x;
@@ -378,7 +378,7 @@ public class Javve : MonoBehaviour {
 	IEnumerator SKK2()
 	{
 		yield return new WaitForSeconds (0.3f);
-		GameObject BanC = (GameObject)Instantiate (skil2, ban.transform.position, Quaternion.identity);
+		GameObject BanC = Instantiate (skil2, ban.transform.position, Quaternion.identity);
 		if (transform.localScale.x < 0 )
 		{
 			float temp = BanC.transform.localScale.x;

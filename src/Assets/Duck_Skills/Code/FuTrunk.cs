@@ -257,7 +257,7 @@ public class FuTrunk : MonoBehaviour
         yield return new WaitForSeconds(0.3f);
         if (die == false && hurt == false)
         {
-            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity) as GameObject;
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
                 float a = BanC.transform.localScale.x;
@@ -268,7 +268,7 @@ public class FuTrunk : MonoBehaviour
         yield return new WaitForSeconds(0.2f);
         if (die == false && hurt == false)
         {
-            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity) as GameObject;
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
                 float a = BanC.transform.localScale.x;
@@ -279,7 +279,7 @@ public class FuTrunk : MonoBehaviour
         yield return new WaitForSeconds(0.2f);
         if (die == false && hurt == false)
         {
-            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity) as GameObject;
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
                 float a = BanC.transform.localScale.x;
@@ -290,7 +290,7 @@ public class FuTrunk : MonoBehaviour
         yield return new WaitForSeconds(0.2f);
         if (die == false && hurt == false)
         {
-            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity) as GameObject;
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
                 float a = BanC.transform.localScale.x;
@@ -301,7 +301,7 @@ public class FuTrunk : MonoBehaviour
         yield return new WaitForSeconds(0.2f);
         if (die == false && hurt == false)
         {
-            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity) as GameObject;
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
                 float a = BanC.transform.localScale.x;
@@ -325,7 +325,7 @@ public class FuTrunk : MonoBehaviour
         if (SS == false)
         {
             yield return new WaitForSeconds(0.3f);
-            GameObject BanC = Instantiate(skil2, ban.transform.position, Quaternion.identity) as GameObject;
+            GameObject BanC = Instantiate(skil2, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
                 float a = BanC.transform.localScale.x;
@@ -336,7 +336,7 @@ public class FuTrunk : MonoBehaviour
         else
         {
             yield return new WaitForSeconds(0.3f);
-            GameObject BanC = Instantiate(skil22, transform.position, Quaternion.identity) as GameObject;
+            GameObject BanC = Instantiate(skil22, transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
                 float a = BanC.transform.localScale.x;

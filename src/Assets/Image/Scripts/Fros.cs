@@ -258,7 +258,7 @@ public class Fros : MonoBehaviour
         yield return new WaitForSeconds(0.3f);
         if (die == false && hurt == false)
         {
-            GameObject BanC = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
                 float Tu = BanC.transform.localScale.x;
@@ -269,7 +269,7 @@ public class Fros : MonoBehaviour
         yield return new WaitForSeconds(0.2f);
         if (die == false && hurt == false)
         {
-            GameObject BanC = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
                 float Tu = BanC.transform.localScale.x;
@@ -280,7 +280,7 @@ public class Fros : MonoBehaviour
         yield return new WaitForSeconds(0.2f);
         if (die == false && hurt == false)
         {
-            GameObject BanC = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
                 float Tu = BanC.transform.localScale.x;
@@ -291,7 +291,7 @@ public class Fros : MonoBehaviour
         yield return new WaitForSeconds(0.2f);
         if (die == false && hurt == false)
         {
-            GameObject BanC = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
                 float Tu = BanC.transform.localScale.x;
@@ -302,7 +302,7 @@ public class Fros : MonoBehaviour
         yield return new WaitForSeconds(0.2f);
         if (die == false && hurt == false)
         {
-            GameObject BanC = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
                 float Tu = BanC.transform.localScale.x;
