@@ -263,9 +263,9 @@ public class Gohann : MonoBehaviour
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float ti = BanC.transform.localScale.x;
-                ti = -ti;
-                BanC.transform.localScale = new Vector3(ti, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
     }
@@ -297,9 +297,9 @@ public class Gohann : MonoBehaviour
         GameObject BanC = Instantiate(dan, ban.transform.position, Quaternion.identity);
         if (transform.localScale.x < 0)
         {
-            float ti = BanC.transform.localScale.x;
-            ti = -ti;
-            BanC.transform.localScale = new Vector3(ti, BanC.transform.localScale.y, 1);
+            float scaleX = BanC.transform.localScale.x;
+            scaleX = -scaleX;
+            BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
         }
     }
 
@@ -314,8 +314,8 @@ public class Gohann : MonoBehaviour
 
     void BiDanh(Collider2D col)
     {
-        int a = Random.Range(1, 9);
-        if (a == 1)
+        int roll = Random.Range(1, 9);
+        if (roll == 1)
         {
             die = true;
             BayRa(col);

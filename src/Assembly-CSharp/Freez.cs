@@ -282,9 +282,9 @@ public class Freez : MonoBehaviour {
 			GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
 			if(transform.localScale.x < 0)
 			{
-				float t = BanC.transform.localScale.x;
-				t = -t;
-				BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+				float scaleX = BanC.transform.localScale.x;
+				scaleX = -scaleX;
+				BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
 			}
 			}
 			yield return new WaitForSeconds(0.2f);
@@ -293,9 +293,9 @@ public class Freez : MonoBehaviour {
 				GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
 				if(transform.localScale.x < 0)
 				{
-					float t = BanC.transform.localScale.x;
-					t = -t;
-					BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+					float scaleX = BanC.transform.localScale.x;
+					scaleX = -scaleX;
+					BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
 				}
 			}
 			yield return new WaitForSeconds(0.2f);
@@ -304,9 +304,9 @@ public class Freez : MonoBehaviour {
 			GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
 			if(transform.localScale.x < 0)
 			{
-				float t = BanC.transform.localScale.x;
-				t = -t;
-				BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+				float scaleX = BanC.transform.localScale.x;
+				scaleX = -scaleX;
+				BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
 			}
 			}
 			yield return new WaitForSeconds(0.2f);
@@ -315,9 +315,9 @@ public class Freez : MonoBehaviour {
 			GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
 			if(transform.localScale.x < 0)
 			{
-				float t = BanC.transform.localScale.x;
-				t = -t;
-				BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+				float scaleX = BanC.transform.localScale.x;
+				scaleX = -scaleX;
+				BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
 			}
 			}
 			yield return new WaitForSeconds(0.2f);
@@ -326,9 +326,9 @@ public class Freez : MonoBehaviour {
 			GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
 			if(transform.localScale.x < 0)
 			{
-				float t = BanC.transform.localScale.x;
-				t = -t;
-				BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+				float scaleX = BanC.transform.localScale.x;
+				scaleX = -scaleX;
+				BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
 			}
 			}
 		}
@@ -340,9 +340,9 @@ public class Freez : MonoBehaviour {
 			GameObject BanC = Instantiate(skil11, ban.transform.position, Quaternion.identity);
 			if(transform.localScale.x < 0)
 			{
-				float t = BanC.transform.localScale.x;
-				t = -t;
-				BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+				float scaleX = BanC.transform.localScale.x;
+				scaleX = -scaleX;
+				BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
 			}
 			}
 			yield return new WaitForSeconds(0.2f);
@@ -351,9 +351,9 @@ public class Freez : MonoBehaviour {
 			GameObject BanC = Instantiate(skil11, ban.transform.position, Quaternion.identity);
 			if(transform.localScale.x < 0)
 			{
-				float t = BanC.transform.localScale.x;
-				t = -t;
-				BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+				float scaleX = BanC.transform.localScale.x;
+				scaleX = -scaleX;
+				BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
 			}
 			}
 		}
@@ -375,9 +375,9 @@ public class Freez : MonoBehaviour {
 			GameObject BanC = Instantiate(skil2, cc.transform.position, Quaternion.identity);
 			if(transform.localScale.x < 0)
 			{
-				float t = BanC.transform.localScale.x;
-				t = -t;
-				BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+				float scaleX = BanC.transform.localScale.x;
+				scaleX = -scaleX;
+				BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
 			}
 		}
 		else
@@ -386,9 +386,9 @@ public class Freez : MonoBehaviour {
 			GameObject BanC = Instantiate(skil22, transform.position, Quaternion.identity);
 			if(transform.localScale.x < 0)
 			{
-				float t = BanC.transform.localScale.x;
-				t = -t;
-				BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+				float scaleX = BanC.transform.localScale.x;
+				scaleX = -scaleX;
+				BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
 			}
 		}
 	}
@@ -409,8 +409,8 @@ public class Freez : MonoBehaviour {
 			GetComponent<AudioSource>().Play();	
 			hurt = true;
 			hurt1 = true;
-			int a = UnityEngine.Random.Range(1, 9);
-			if(a == 1)
+			int roll = UnityEngine.Random.Range(1, 9);
+			if(roll == 1)
 			{
 				die = true;
 				if(transform.position.x > col.transform.position.x)
@@ -438,8 +438,8 @@ public class Freez : MonoBehaviour {
 		{
 			hurt = true;
 			hurt1 = true;
-			int a = UnityEngine.Random.Range(1, 9);
-			if(a == 1)
+			int roll = UnityEngine.Random.Range(1, 9);
+			if(roll == 1)
 			{
 				die = true;
 				if(transform.position.x > col.transform.position.x)
@@ -467,8 +467,8 @@ public class Freez : MonoBehaviour {
 		{
 			hurt = true;
 			hurt2 = true;
-			int a = UnityEngine.Random.Range(1, 9);
-			if(a == 1)
+			int roll = UnityEngine.Random.Range(1, 9);
+			if(roll == 1)
 			{
 				die = true;
 				if(transform.position.x > col.transform.position.x)
@@ -551,8 +551,8 @@ public class Freez : MonoBehaviour {
 		{
 			hurt = true;
 			hurt2 = true;
-			int a = UnityEngine.Random.Range(1, 9);
-			if(a == 1)
+			int roll = UnityEngine.Random.Range(1, 9);
+			if(roll == 1)
 			{
 				die = true;
 				if(transform.position.x > col.transform.position.x)

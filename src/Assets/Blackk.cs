@@ -302,9 +302,9 @@ public class Blackk : MonoBehaviour
                 var BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
                 if (transform.localScale.x < 0)
                 {
-                    var sat = BanC.transform.localScale.x;
-                    sat = -sat;
-                    BanC.transform.localScale = new Vector3(sat, BanC.transform.localScale.y, 1);
+                    var scaleX = BanC.transform.localScale.x;
+                    scaleX = -scaleX;
+                    BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
                 }
             }
 
@@ -316,9 +316,9 @@ public class Blackk : MonoBehaviour
 
                 if (transform.localScale.x < 0)
                 {
-                    var sat = BanC.transform.localScale.x;
-                    sat = -sat;
-                    BanC.transform.localScale = new Vector3(sat, BanC.transform.localScale.y, 1);
+                    var scaleX = BanC.transform.localScale.x;
+                    scaleX = -scaleX;
+                    BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
                 }
             }
 
@@ -328,9 +328,9 @@ public class Blackk : MonoBehaviour
                 var BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
                 if (transform.localScale.x < 0)
                 {
-                    var sat = BanC.transform.localScale.x;
-                    sat = -sat;
-                    BanC.transform.localScale = new Vector3(sat, BanC.transform.localScale.y, 1);
+                    var scaleX = BanC.transform.localScale.x;
+                    scaleX = -scaleX;
+                    BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
                 }
             }
 
@@ -341,9 +341,9 @@ public class Blackk : MonoBehaviour
 
                 if (transform.localScale.x < 0)
                 {
-                    var sat = BanC.transform.localScale.x;
-                    sat = -sat;
-                    BanC.transform.localScale = new Vector3(sat, BanC.transform.localScale.y, 1);
+                    var scaleX = BanC.transform.localScale.x;
+                    scaleX = -scaleX;
+                    BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
                 }
             }
             yield return new WaitForSeconds(.2f);
@@ -352,9 +352,9 @@ public class Blackk : MonoBehaviour
                 var BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
                 if (transform.localScale.x < 0)
                 {
-                    var sat = BanC.transform.localScale.x;
-                    sat = -sat;
-                    BanC.transform.localScale = new Vector3(sat, BanC.transform.localScale.y, 1);
+                    var scaleX = BanC.transform.localScale.x;
+                    scaleX = -scaleX;
+                    BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
                 }
             }
 
@@ -372,9 +372,9 @@ public class Blackk : MonoBehaviour
 
                 if (transform.localScale.x < 0)
                 {
-                    var sat = BanC.transform.localScale.x;
-                    sat = -sat;
-                    BanC.transform.localScale = new Vector3(sat, BanC.transform.localScale.y, 1);
+                    var scaleX = BanC.transform.localScale.x;
+                    scaleX = -scaleX;
+                    BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
                 }
             }
 
@@ -386,9 +386,9 @@ public class Blackk : MonoBehaviour
 
                 if (transform.localScale.x < 0)
                 {
-                    var sat = BanC.transform.localScale.x;
-                    sat = -sat;
-                    BanC.transform.localScale = new Vector3(sat, BanC.transform.localScale.y, 1);
+                    var scaleX = BanC.transform.localScale.x;
+                    scaleX = -scaleX;
+                    BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
                 }
             }
 
@@ -398,9 +398,9 @@ public class Blackk : MonoBehaviour
                 var BanC = Instantiate(skil11, ban.transform.position, Quaternion.identity);
                 if (transform.localScale.x < 0)
                 {
-                    var sat = BanC.transform.localScale.x;
-                    sat = -sat;
-                    BanC.transform.localScale = new Vector3(sat, BanC.transform.localScale.y, 1);
+                    var scaleX = BanC.transform.localScale.x;
+                    scaleX = -scaleX;
+                    BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
                 }
             }
 
@@ -411,9 +411,9 @@ public class Blackk : MonoBehaviour
 
                 if (transform.localScale.x < 0)
                 {
-                    var sat = BanC.transform.localScale.x;
-                    sat = -sat;
-                    BanC.transform.localScale = new Vector3(sat, BanC.transform.localScale.y, 1);
+                    var scaleX = BanC.transform.localScale.x;
+                    scaleX = -scaleX;
+                    BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
                 }
             }
             yield return new WaitForSeconds(.2f);
@@ -422,9 +422,9 @@ public class Blackk : MonoBehaviour
                 var BanC = Instantiate(skil11, ban.transform.position, Quaternion.identity);
                 if (transform.localScale.x < 0)
                 {
-                    var sat = BanC.transform.localScale.x;
-                    sat = -sat;
-                    BanC.transform.localScale = new Vector3(sat, BanC.transform.localScale.y, 1);
+                    var scaleX = BanC.transform.localScale.x;
+                    scaleX = -scaleX;
+                    BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
                 }
             }
         }
@@ -449,9 +449,9 @@ public class Blackk : MonoBehaviour
             var BanC = Instantiate(skil2, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                var sat = BanC.transform.localScale.x;
-                sat = -sat;
-                BanC.transform.localScale = new Vector3(sat, BanC.transform.localScale.y, 1);
+                var scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         else
@@ -460,9 +460,9 @@ public class Blackk : MonoBehaviour
             var BanC = Instantiate(skil22, transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                var sat = BanC.transform.localScale.x;
-                sat = -sat;
-                BanC.transform.localScale = new Vector3(sat, BanC.transform.localScale.y, 1);
+                var scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
 
@@ -483,8 +483,8 @@ public class Blackk : MonoBehaviour
             hurt = true;
             hurt1 = true;
 
-            int alo = Random.Range(1, 9);
-            if (alo == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -515,8 +515,8 @@ public class Blackk : MonoBehaviour
                 hurt = true;
                 hurt1 = true;
 
-                int alo = Random.Range(1, 9);
-                if (alo == 1)
+                int roll = Random.Range(1, 9);
+                if (roll == 1)
                 {
                     die = true;
                     if (transform.position.x > col.transform.position.x)
@@ -547,8 +547,8 @@ public class Blackk : MonoBehaviour
             hurt = true;
             hurt2 = true;
 
-            int alo = Random.Range(1, 9);
-            if (alo == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -630,8 +630,8 @@ public class Blackk : MonoBehaviour
             hurt = true;
             hurt2 = true;
 
-            int alo = Random.Range(1, 9);
-            if (alo == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)

@@ -269,8 +269,8 @@ public class JackB : MonoBehaviour
             GetComponent<AudioSource>().Play();
             hurt = true;
             hurt1 = true;
-            int ramdom = Random.Range(1, 9);
-            if (ramdom == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -298,8 +298,8 @@ public class JackB : MonoBehaviour
         {
             hurt = true;
             hurt1 = true;
-            int ramdom = Random.Range(1, 9);
-            if (ramdom == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -327,8 +327,8 @@ public class JackB : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int ramdom = Random.Range(1, 9);
-            if (ramdom == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -412,8 +412,8 @@ public class JackB : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int ramdom = Random.Range(1, 9);
-            if (ramdom == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)

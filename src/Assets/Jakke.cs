@@ -226,9 +226,9 @@ demSkil1 = 0;
 		yield return new WaitForSeconds(.3f);
 		GameObject BanC = Instantiate(skil2, cc.transform.position, Quaternion.identity);
 		if(transform.localScale.x < 0){
-			float x = BanC.transform.localScale.x;
-			x *= -1;
-			BanC.transform.localScale = new Vector3(x, BanC.transform.localScale.y, 1);
+			float scaleX = BanC.transform.localScale.x;
+			scaleX *= -1;
+			BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
 		}
 	}
 
@@ -244,8 +244,8 @@ demSkil1 = 0;
 	GetComponent<AudioSource>().Play();
 	hurt = true;
 	hurt1 = true;
-	int tt = Random.Range(1,9);
-	if(tt == 1){
+	int roll = Random.Range(1,9);
+	if(roll == 1){
 	die = true;
 		if(transform.position.x > col.transform.position.x){
 	mybody.velocity = new Vector2(speed,jumpHigh);
@@ -264,8 +264,8 @@ demSkil1 = 0;
 if(col.tag == "da"){
 	hurt = true;
 	hurt1 = true;
-	int tt = Random.Range(1,9);
-	if(tt == 1){
+	int roll = Random.Range(1,9);
+	if(roll == 1){
 	die = true;
 	if(transform.position.x > col.transform.position.x){
 	mybody.velocity = new Vector2(speed,jumpHigh);
@@ -283,8 +283,8 @@ if(col.tag == "da"){
 if(col.tag == "cau"){
 	hurt = true;
 	hurt2 = true;
-	int tt = Random.Range(1,9);
-	if(tt == 1){
+	int roll = Random.Range(1,9);
+	if(roll == 1){
 	die = true;
 	if(transform.position.x > col.transform.position.x){
 	mybody.velocity = new Vector2(speed,jumpHigh);
@@ -351,8 +351,8 @@ if(col.tag == "cau"){
 			if(col.tag == "cau"){
 	hurt = true;
 	hurt2 = true;
-	int tt = Random.Range(1,9);
-	if(tt == 1){
+	int roll = Random.Range(1,9);
+	if(roll == 1){
 	die = true;
 	if(transform.position.x > col.transform.position.x){
 	mybody.velocity = new Vector2(speed,jumpHigh);

@@ -273,10 +273,10 @@ public class Janem : MonoBehaviour
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float t;
-                t = BanC.transform.localScale.x;
-                t = -t;
-                BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+                float scaleX;
+                scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
 
         }
@@ -286,10 +286,10 @@ public class Janem : MonoBehaviour
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float t;
-                t = BanC.transform.localScale.x;
-                t = -t;
-                BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+                float scaleX;
+                scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
 
         }
@@ -299,10 +299,10 @@ public class Janem : MonoBehaviour
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float t;
-                t = BanC.transform.localScale.x;
-                t = -t;
-                BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+                float scaleX;
+                scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
 
         }
@@ -312,10 +312,10 @@ public class Janem : MonoBehaviour
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float t;
-                t = BanC.transform.localScale.x;
-                t = -t;
-                BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+                float scaleX;
+                scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
 
         }
@@ -325,10 +325,10 @@ public class Janem : MonoBehaviour
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float t;
-                t = BanC.transform.localScale.x;
-                t = -t;
-                BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+                float scaleX;
+                scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
 
         }
@@ -352,10 +352,10 @@ public class Janem : MonoBehaviour
         GameObject BanC = Instantiate(skil2, transform.position, Quaternion.identity);
         if (transform.localScale.x < 0)
         {
-            float t;
-            t = BanC.transform.localScale.x;
-            t = -t;
-            BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+            float scaleX;
+            scaleX = BanC.transform.localScale.x;
+            scaleX = -scaleX;
+            BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
         }
     }
 
@@ -376,8 +376,8 @@ public class Janem : MonoBehaviour
             GetComponent<AudioSource>().Play();
             hurt = true;
             hurt1 = true;
-            int appos = Random.Range(1, 9);
-            if (appos == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x>col.transform.position.x)
@@ -407,8 +407,8 @@ public class Janem : MonoBehaviour
             
             hurt = true;
             hurt1 = true;
-            int appos = Random.Range(1, 9);
-            if (appos == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -437,8 +437,8 @@ public class Janem : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int appos = Random.Range(1, 9);
-            if (appos == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x>col.transform.position.x)
@@ -527,8 +527,8 @@ public class Janem : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int appos = Random.Range(1, 9);
-            if (appos == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)

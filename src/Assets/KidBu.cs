@@ -336,11 +336,11 @@ public class KidBu : MonoBehaviour
         if (this.transform.localScale.x < 0)
         {
 
-            float t = BanC.transform.localScale.x;
-            t = -t;
+            float scaleX = BanC.transform.localScale.x;
+            scaleX = -scaleX;
 
 
-            BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+            BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
         }
     }
 
@@ -365,8 +365,8 @@ public class KidBu : MonoBehaviour
             GetComponent<AudioSource>().Play();
             hurt = true;
             hurt1 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
 
@@ -405,8 +405,8 @@ public class KidBu : MonoBehaviour
         {
             hurt = true;
             hurt1 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (this.transform.position.x > col.transform.position.x)
@@ -439,8 +439,8 @@ public class KidBu : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (this.transform.position.x > col.transform.position.x)
@@ -536,8 +536,8 @@ public class KidBu : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (this.transform.position.x > col.transform.position.x)

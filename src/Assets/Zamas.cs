@@ -289,10 +289,10 @@ public class Zamas : MonoBehaviour {
 
             if (transform.localScale.x < 0)
             {
-                var sc = BanC.transform.localScale.x;
-                sc = -sc;
+                var scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
 
-                BanC.transform.localScale = new Vector3(sc, BanC.transform.localScale.y, 1);
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
            
@@ -305,10 +305,10 @@ public class Zamas : MonoBehaviour {
 
             if (transform.localScale.x < 0)
             {
-                var sc = BanC.transform.localScale.x;
-                sc = -sc;
+                var scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
 
-                BanC.transform.localScale = new Vector3(sc, BanC.transform.localScale.y, 1);
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -320,10 +320,10 @@ public class Zamas : MonoBehaviour {
 
             if (transform.localScale.x < 0)
             {
-                var sc = BanC.transform.localScale.x;
-                sc = -sc;
+                var scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
 
-                BanC.transform.localScale = new Vector3(sc, BanC.transform.localScale.y, 1);
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -335,10 +335,10 @@ public class Zamas : MonoBehaviour {
 
             if (transform.localScale.x < 0)
             {
-                var sc = BanC.transform.localScale.x;
-                sc = -sc;
+                var scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
 
-                BanC.transform.localScale = new Vector3(sc, BanC.transform.localScale.y, 1);
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -350,10 +350,10 @@ public class Zamas : MonoBehaviour {
 
             if (transform.localScale.x < 0)
             {
-                var sc = BanC.transform.localScale.x;
-                sc = -sc;
+                var scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
 
-                BanC.transform.localScale = new Vector3(sc, BanC.transform.localScale.y, 1);
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         
@@ -382,10 +382,10 @@ public class Zamas : MonoBehaviour {
 
         if (transform.localScale.x < 0)
         {
-            var sc = BanC.transform.localScale.x;
-            sc = -sc;
+            var scaleX = BanC.transform.localScale.x;
+            scaleX = -scaleX;
 
-            BanC.transform.localScale = new Vector3(sc, BanC.transform.localScale.y, 1);
+            BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
         }
         
 
@@ -413,8 +413,8 @@ public class Zamas : MonoBehaviour {
             hurt = true;
             hurt1 = true;
 
-            var yy = Random.Range(1, 9);
-            if (yy == 1)
+            var roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
 
@@ -446,8 +446,8 @@ public class Zamas : MonoBehaviour {
             hurt = true;
             hurt1 = true;
 
-            var yy = Random.Range(1, 9);
-            if (yy == 1)
+            var roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
 
@@ -477,8 +477,8 @@ public class Zamas : MonoBehaviour {
         {
             hurt = true;
             hurt2 = true;
-            var yy = Random.Range(1, 9);
-            if (yy == 1)
+            var roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
 
@@ -573,8 +573,8 @@ public class Zamas : MonoBehaviour {
         {
             hurt = true;
             hurt2 = true;
-            var yy = Random.Range(1, 9);
-            if (yy == 1)
+            var roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
 

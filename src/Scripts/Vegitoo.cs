@@ -368,9 +368,9 @@ public class Vegitoo : MonoBehaviour
 
             if (this.transform.localScale.x < 0)
             {
-                float DoBanN = BanC.transform.localScale.x;
-                DoBanN = -DoBanN;
-                BanC.transform.localScale = new Vector3(DoBanN, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -380,22 +380,9 @@ public class Vegitoo : MonoBehaviour
 
             if (this.transform.localScale.x < 0)
             {
-                float DoBanN = BanC.transform.localScale.x;
-                DoBanN = -DoBanN;
-                BanC.transform.localScale = new Vector3(DoBanN, BanC.transform.localScale.y, 1);
-            }
-
-        }
-        yield return new WaitForSeconds(0.2f);
-        if (!die && !hurt)
-        {
-            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
-
-            if (this.transform.localScale.x < 0)
-            {
-                float DoBanN = BanC.transform.localScale.x;
-                DoBanN = -DoBanN;
-                BanC.transform.localScale = new Vector3(DoBanN, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
 
         }
@@ -406,9 +393,9 @@ public class Vegitoo : MonoBehaviour
 
             if (this.transform.localScale.x < 0)
             {
-                float DoBanN = BanC.transform.localScale.x;
-                DoBanN = -DoBanN;
-                BanC.transform.localScale = new Vector3(DoBanN, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
 
         }
@@ -419,9 +406,22 @@ public class Vegitoo : MonoBehaviour
 
             if (this.transform.localScale.x < 0)
             {
-                float DoBanN = BanC.transform.localScale.x;
-                DoBanN = -DoBanN;
-                BanC.transform.localScale = new Vector3(DoBanN, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
+            }
+
+        }
+        yield return new WaitForSeconds(0.2f);
+        if (!die && !hurt)
+        {
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
+
+            if (this.transform.localScale.x < 0)
+            {
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
 
         }
@@ -446,9 +446,9 @@ public class Vegitoo : MonoBehaviour
 
             if (this.transform.localScale.x < 0)
             {
-                float DoBanN = BanC.transform.localScale.x;
-                DoBanN = -DoBanN;
-                BanC.transform.localScale = new Vector3(DoBanN, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         else
@@ -477,9 +477,9 @@ public class Vegitoo : MonoBehaviour
             GetComponent<AudioSource>().Play();
             hurt = true;
             hurt1 = true;
-            int K = Random.Range(1, 9);
+            int roll = Random.Range(1, 9);
 
-            if (K == 1)
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -510,9 +510,9 @@ public class Vegitoo : MonoBehaviour
         {
             hurt = true;
             hurt1 = true;
-            int K = Random.Range(1, 9);
+            int roll = Random.Range(1, 9);
 
-            if (K == 1)
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -543,9 +543,9 @@ public class Vegitoo : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int K = Random.Range(1, 9);
+            int roll = Random.Range(1, 9);
 
-            if (K == 1)
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -644,9 +644,9 @@ public class Vegitoo : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int K = Random.Range(1, 9);
+            int roll = Random.Range(1, 9);
 
-            if (K == 1)
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)

@@ -291,9 +291,9 @@ public class Guyy : MonoBehaviour
         GameObject BanC = Instantiate(skil1, transform.position, Quaternion.identity);
         if(transform.localScale.x < 0)
         {
-            float t = BanC.transform.localScale.x;
-            t = -t;
-            BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+            float scaleX = BanC.transform.localScale.x;
+            scaleX = -scaleX;
+            BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
         }
     }
 
@@ -324,8 +324,8 @@ public class Guyy : MonoBehaviour
             hurt = true;
             hurt1 = true;
 
-            int a = Random.Range(1, 9);
-            if(a == 1)
+            int roll = Random.Range(1, 9);
+            if(roll == 1)
             {
                 die = true;
                 if(transform.position.x > col.transform.position.x)
@@ -354,8 +354,8 @@ public class Guyy : MonoBehaviour
         {
             hurt = true;
             hurt1 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -384,8 +384,8 @@ public class Guyy : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -473,8 +473,8 @@ public class Guyy : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)

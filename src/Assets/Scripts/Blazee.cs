@@ -277,9 +277,9 @@ public class Blazee : MonoBehaviour
         }
         else
         {
-            float z = BanC.transform.localScale.x;
-            z = -z;
-            BanC.transform.localScale = new Vector3(z, BanC.transform.localScale.y, 1);
+            float scaleX = BanC.transform.localScale.x;
+            scaleX = -scaleX;
+            BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             BanC.GetComponent<Rigidbody2D>().velocity = new Vector2(-30, 0);
         }
         }
@@ -294,9 +294,9 @@ public class Blazee : MonoBehaviour
             }
             else
             {
-                float z = BanC.transform.localScale.x;
-                z = -z;
-                BanC.transform.localScale = new Vector3(z, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
                 BanC.GetComponent<Rigidbody2D>().velocity = new Vector2(-30, 0);
             }
         }
@@ -311,9 +311,9 @@ public class Blazee : MonoBehaviour
             }
             else
             {
-                float z = BanC.transform.localScale.x;
-                z = -z;
-                BanC.transform.localScale = new Vector3(z, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
                 BanC.GetComponent<Rigidbody2D>().velocity = new Vector2(-30, 0);
             }
         }
@@ -328,9 +328,9 @@ public class Blazee : MonoBehaviour
             }
             else
             {
-                float z = BanC.transform.localScale.x;
-                z = -z;
-                BanC.transform.localScale = new Vector3(z, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
                 BanC.GetComponent<Rigidbody2D>().velocity = new Vector2(-30, 0);
             }
         }
@@ -345,9 +345,9 @@ public class Blazee : MonoBehaviour
             }
             else
             {
-                float z = BanC.transform.localScale.x;
-                z = -z;
-                BanC.transform.localScale = new Vector3(z, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
                 BanC.GetComponent<Rigidbody2D>().velocity = new Vector2(-30, 0);
             }
         }
@@ -373,9 +373,9 @@ public class Blazee : MonoBehaviour
         }
         else
         {
-            float z = BanC.transform.localScale.x;
-            z = -z;
-            BanC.transform.localScale = new Vector3(z, BanC.transform.localScale.y, 1);
+            float scaleX = BanC.transform.localScale.x;
+            scaleX = -scaleX;
+            BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             BanC.GetComponent<Rigidbody2D>().velocity = new Vector2(-20, -7);
         }
 
@@ -396,8 +396,8 @@ public class Blazee : MonoBehaviour
             GetComponent<AudioSource>().Play();
             hurt = true;
             hurt1 = true;
-            int b = Random.Range(1, 9);
-            if (b == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -423,8 +423,8 @@ public class Blazee : MonoBehaviour
             
             hurt = true;
             hurt1 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -449,8 +449,8 @@ public class Blazee : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -530,8 +530,8 @@ public class Blazee : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)

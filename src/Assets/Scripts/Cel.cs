@@ -327,10 +327,10 @@ public class Cel : MonoBehaviour
 
             if (transform.localScale.x < 0)
             {
-                float temp = BanC.transform.localScale.x;
-                temp = -temp;
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
                 BanC.transform.localScale
-                   = new Vector3(temp, BanC.transform.localScale.y, 1);
+                   = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -340,10 +340,10 @@ public class Cel : MonoBehaviour
 
             if (transform.localScale.x < 0)
             {
-                float temp = BanC.transform.localScale.x;
-                temp = -temp;
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
                 BanC.transform.localScale
-                   = new Vector3(temp, BanC.transform.localScale.y, 1);
+                   = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -353,10 +353,10 @@ public class Cel : MonoBehaviour
 
             if (transform.localScale.x < 0)
             {
-                float temp = BanC.transform.localScale.x;
-                temp = -temp;
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
                 BanC.transform.localScale
-                   = new Vector3(temp, BanC.transform.localScale.y, 1);
+                   = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -366,10 +366,10 @@ public class Cel : MonoBehaviour
 
             if (transform.localScale.x < 0)
             {
-                float temp = BanC.transform.localScale.x;
-                temp = -temp;
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
                 BanC.transform.localScale
-                   = new Vector3(temp, BanC.transform.localScale.y, 1);
+                   = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -379,10 +379,10 @@ public class Cel : MonoBehaviour
 
             if (transform.localScale.x < 0)
             {
-                float temp = BanC.transform.localScale.x;
-                temp = -temp;
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
                 BanC.transform.localScale
-                   = new Vector3(temp, BanC.transform.localScale.y, 1);
+                   = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
 
@@ -416,8 +416,8 @@ public class Cel : MonoBehaviour
             GetComponent<AudioSource>().Play();
             hurt = true;
             hurt1 = true;
-            int a = Random.Range(1, 9);
-            if(a==1)
+            int roll = Random.Range(1, 9);
+            if(roll==1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -446,8 +446,8 @@ public class Cel : MonoBehaviour
         {
             hurt = true;
             hurt1 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -476,8 +476,8 @@ public class Cel : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -581,8 +581,8 @@ public class Cel : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)

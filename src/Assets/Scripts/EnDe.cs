@@ -295,10 +295,10 @@ IEnumerator SKK1()
    BanC = Instantiate(skil1,new Vector3(ban.transform.position.x,transform.position.y,ban.transform.position.z),Quaternion.identity);  
    if(transform.localScale.x < 0)
       {
-            float value = BanC.transform.localScale.x;
-            value = -value;
+            float scaleX = BanC.transform.localScale.x;
+            scaleX = -scaleX;
 
-            BanC.transform.localScale = new Vector3(value,BanC.transform.localScale.y,1);
+            BanC.transform.localScale = new Vector3(scaleX,BanC.transform.localScale.y,1);
       }
   
 }
@@ -322,10 +322,10 @@ IEnumerator SKK1()
    BanC = Instantiate(skil2,ban.transform.position,Quaternion.identity);  
    if(transform.localScale.x < 0)
       {
-            float value = BanC.transform.localScale.x;
-            value = -value;
+            float scaleX = BanC.transform.localScale.x;
+            scaleX = -scaleX;
 
-            BanC.transform.localScale = new Vector3(value,BanC.transform.localScale.y,1);
+            BanC.transform.localScale = new Vector3(scaleX,BanC.transform.localScale.y,1);
       }
 }
 
@@ -350,8 +350,8 @@ IEnumerator SKK1()
     GetComponent<AudioSource>().Play();
       hurt=true;
       hurt1=true;
-      int a = Random.Range(1,9);
-      if(a==1)
+      int roll = Random.Range(1,9);
+      if(roll==1)
       {
       die=true;
       if(transform.position.x>col.transform.position.x)
@@ -381,8 +381,8 @@ IEnumerator SKK1()
     {
       hurt=true;
       hurt1=true;
-      int a = Random.Range(1,9);
-      if(a==1)
+      int roll = Random.Range(1,9);
+      if(roll==1)
       {
       die=true;
       if(transform.position.x>col.transform.position.x)
@@ -412,8 +412,8 @@ IEnumerator SKK1()
     {
       hurt=true;
       hurt2=true;
-      int a = Random.Range(1,9);
-      if(a==1)
+      int roll = Random.Range(1,9);
+      if(roll==1)
       {
       die=true;
       if(transform.position.x>col.transform.position.x)
@@ -507,8 +507,8 @@ IEnumerator SKK1()
     {
       hurt=true;
       hurt2=true;
-      int a = Random.Range(1,9);
-      if(a==1)
+      int roll = Random.Range(1,9);
+      if(roll==1)
       {
       die=true;
       if(transform.position.x>col.transform.position.x)

@@ -258,9 +258,9 @@ public class GokuS4 : MonoBehaviour
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float zz = BanC.transform.localScale.x;
-                zz = -zz;
-                BanC.transform.localScale = new Vector3(zz, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -269,9 +269,9 @@ public class GokuS4 : MonoBehaviour
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float zz = BanC.transform.localScale.x;
-                zz = -zz;
-                BanC.transform.localScale = new Vector3(zz, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -280,9 +280,9 @@ public class GokuS4 : MonoBehaviour
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float zz = BanC.transform.localScale.x;
-                zz = -zz;
-                BanC.transform.localScale = new Vector3(zz, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -291,9 +291,9 @@ public class GokuS4 : MonoBehaviour
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float zz = BanC.transform.localScale.x;
-                zz = -zz;
-                BanC.transform.localScale = new Vector3(zz, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -302,9 +302,9 @@ public class GokuS4 : MonoBehaviour
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float zz = BanC.transform.localScale.x;
-                zz = -zz;
-                BanC.transform.localScale = new Vector3(zz, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
     }
@@ -344,8 +344,8 @@ public class GokuS4 : MonoBehaviour
             GetComponent<AudioSource>().Play();
             hurt = true;
             hurt1 = true;
-            int zz = Random.Range(1, 9);
-            if (zz == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (this.transform.position.x > col.transform.position.x)
@@ -373,8 +373,8 @@ public class GokuS4 : MonoBehaviour
         {
             hurt = true;
             hurt1 = true;
-            int zz = Random.Range(1, 9);
-            if (zz == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (this.transform.position.x > col.transform.position.x)
@@ -403,8 +403,8 @@ public class GokuS4 : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int zz = Random.Range(1, 9);
-            if (zz == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (this.transform.position.x > col.transform.position.x)
@@ -501,8 +501,8 @@ public class GokuS4 : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int zz = Random.Range(1, 9);
-            if (zz == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (this.transform.position.x > col.transform.position.x)

@@ -301,9 +301,9 @@ public class Javve : MonoBehaviour {
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float temp = BanC.transform.localScale.x;
-                temp = (-1) * temp;
-                BanC.transform.localScale = new Vector3(temp, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = (-1) * scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
 
@@ -315,9 +315,9 @@ public class Javve : MonoBehaviour {
             GameObject BanC2 = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float temp = BanC2.transform.localScale.x;
-                temp = (-1) * temp;
-                BanC2.transform.localScale = new Vector3(temp, BanC2.transform.localScale.y, 1);
+                float scaleX = BanC2.transform.localScale.x;
+                scaleX = (-1) * scaleX;
+                BanC2.transform.localScale = new Vector3(scaleX, BanC2.transform.localScale.y, 1);
             }
         }
 
@@ -329,9 +329,9 @@ public class Javve : MonoBehaviour {
             GameObject BanC3 = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float temp = BanC3.transform.localScale.x;
-                temp = (-1) * temp;
-                BanC3.transform.localScale = new Vector3(temp, BanC3.transform.localScale.y, 1);
+                float scaleX = BanC3.transform.localScale.x;
+                scaleX = (-1) * scaleX;
+                BanC3.transform.localScale = new Vector3(scaleX, BanC3.transform.localScale.y, 1);
             }
         }
 
@@ -343,9 +343,9 @@ public class Javve : MonoBehaviour {
             GameObject BanC4 = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float temp = BanC4.transform.localScale.x;
-                temp = (-1) * temp;
-                BanC4.transform.localScale = new Vector3(temp, BanC4.transform.localScale.y, 1);
+                float scaleX = BanC4.transform.localScale.x;
+                scaleX = (-1) * scaleX;
+                BanC4.transform.localScale = new Vector3(scaleX, BanC4.transform.localScale.y, 1);
             }
         }
 
@@ -357,9 +357,9 @@ public class Javve : MonoBehaviour {
             GameObject BanC5 = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float temp = BanC5.transform.localScale.x;
-                temp = (-1) * temp;
-                BanC5.transform.localScale = new Vector3(temp, BanC5.transform.localScale.y, 1);
+                float scaleX = BanC5.transform.localScale.x;
+                scaleX = (-1) * scaleX;
+                BanC5.transform.localScale = new Vector3(scaleX, BanC5.transform.localScale.y, 1);
             }
         }
 	}
@@ -381,9 +381,9 @@ public class Javve : MonoBehaviour {
 		GameObject BanC = Instantiate (skil2, ban.transform.position, Quaternion.identity);
 		if (transform.localScale.x < 0 )
 		{
-			float temp = BanC.transform.localScale.x;
-			temp = (-1) * temp;
-			BanC.transform.localScale = new Vector3 (temp, BanC.transform.localScale.y, 1);
+			float scaleX = BanC.transform.localScale.x;
+			scaleX = (-1) * scaleX;
+			BanC.transform.localScale = new Vector3 (scaleX, BanC.transform.localScale.y, 1);
 		}
 
 	}
@@ -407,9 +407,9 @@ public class Javve : MonoBehaviour {
             hurt = true;
             this.hurt1 = true;
 
-			int ranm = Random.Range (1, 9);
+			int roll = Random.Range (1, 9);
 
-            if (ranm == 1)
+            if (roll == 1)
 			{
 				die = true;
 				if (this.transform.position.x > col.transform.position.x)
@@ -439,9 +439,9 @@ public class Javve : MonoBehaviour {
 			hurt = true;
             this.hurt1 = true;
 
-			int ranm = Random.Range (1, 9);
+			int roll = Random.Range (1, 9);
 
-			if (ranm == 1)
+			if (roll == 1)
 			{
 				die = true;
 				if (this.transform.position.x > col.transform.position.x)
@@ -471,9 +471,9 @@ public class Javve : MonoBehaviour {
 			hurt = true;
             this.hurt2 = true;
 
-			int ranm = Random.Range (1, 9);
+			int roll = Random.Range (1, 9);
 
-			if (ranm == 1)
+			if (roll == 1)
 			{
 				die = true;
 				if (this.transform.position.x > col.transform.position.x)
@@ -566,9 +566,9 @@ public class Javve : MonoBehaviour {
             hurt = true;
             this.hurt2 = true;
 
-            int ranm = Random.Range(1, 9);
+            int roll = Random.Range(1, 9);
 
-            if (ranm == 1)
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)

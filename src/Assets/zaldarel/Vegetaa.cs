@@ -317,9 +317,9 @@ public class Vegetaa : MonoBehaviour
             BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (this.transform.localScale.x < 0)
             {
-                var t = BanC.transform.localScale.x;
-                t = -t;
-                BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+                var scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -329,9 +329,9 @@ public class Vegetaa : MonoBehaviour
             BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (this.transform.localScale.x < 0)
             {
-                var t = BanC.transform.localScale.x;
-                t = -t;
-                BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+                var scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -341,9 +341,9 @@ public class Vegetaa : MonoBehaviour
             BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (this.transform.localScale.x < 0)
             {
-                var t = BanC.transform.localScale.x;
-                t = -t;
-                BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+                var scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -353,9 +353,9 @@ public class Vegetaa : MonoBehaviour
             BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (this.transform.localScale.x < 0)
             {
-                var t = BanC.transform.localScale.x;
-                t = -t;
-                BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+                var scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -365,9 +365,9 @@ public class Vegetaa : MonoBehaviour
             BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (this.transform.localScale.x < 0)
             {
-                var t = BanC.transform.localScale.x;
-                t = -t;
-                BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+                var scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
     }
@@ -403,9 +403,9 @@ public class Vegetaa : MonoBehaviour
             BanC = Instantiate(skil2, ban.transform.position, Quaternion.identity);
             if (this.transform.localScale.x < 0)
             {
-                var t = BanC.transform.localScale.x;
-                t = -t;
-                BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+                var scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         else
@@ -415,9 +415,9 @@ public class Vegetaa : MonoBehaviour
             BanC = Instantiate(skil22, ban.transform.position, Quaternion.identity);
             if (this.transform.localScale.x < 0)
             {
-                var t = BanC.transform.localScale.x;
-                t = -t;
-                BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+                var scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         
@@ -453,8 +453,8 @@ public class Vegetaa : MonoBehaviour
             GetComponent<AudioSource>().Play();
             hurt = true;
             hurt1 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -485,8 +485,8 @@ public class Vegetaa : MonoBehaviour
         {
             hurt = true;
             hurt1 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -518,8 +518,8 @@ public class Vegetaa : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -619,8 +619,8 @@ public class Vegetaa : MonoBehaviour
             hurt2 = true;
 
 
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)

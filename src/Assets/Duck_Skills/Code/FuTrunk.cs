@@ -260,9 +260,9 @@ public class FuTrunk : MonoBehaviour
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float a = BanC.transform.localScale.x;
-                a = -a;
-                BanC.transform.localScale = new Vector3(a, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }    
         }
         yield return new WaitForSeconds(0.2f);
@@ -271,9 +271,9 @@ public class FuTrunk : MonoBehaviour
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float a = BanC.transform.localScale.x;
-                a = -a;
-                BanC.transform.localScale = new Vector3(a, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -282,9 +282,9 @@ public class FuTrunk : MonoBehaviour
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float a = BanC.transform.localScale.x;
-                a = -a;
-                BanC.transform.localScale = new Vector3(a, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -293,9 +293,9 @@ public class FuTrunk : MonoBehaviour
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float a = BanC.transform.localScale.x;
-                a = -a;
-                BanC.transform.localScale = new Vector3(a, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -304,9 +304,9 @@ public class FuTrunk : MonoBehaviour
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float a = BanC.transform.localScale.x;
-                a = -a;
-                BanC.transform.localScale = new Vector3(a, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
     }
@@ -328,9 +328,9 @@ public class FuTrunk : MonoBehaviour
             GameObject BanC = Instantiate(skil2, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float a = BanC.transform.localScale.x;
-                a = -a;
-                BanC.transform.localScale = new Vector3(a, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         else
@@ -339,9 +339,9 @@ public class FuTrunk : MonoBehaviour
             GameObject BanC = Instantiate(skil22, transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float a = BanC.transform.localScale.x;
-                a = -a;
-                BanC.transform.localScale = new Vector3(a, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
     }
@@ -361,8 +361,8 @@ public class FuTrunk : MonoBehaviour
             GetComponent<AudioSource>().Play();
             hurt = true;
             hurt1 = true;
-            int rd = Random.Range(1, 9);
-            if (rd == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -390,8 +390,8 @@ public class FuTrunk : MonoBehaviour
         {
             hurt = true;
             hurt1 = true;
-            int rd = Random.Range(1, 9);
-            if (rd == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -419,8 +419,8 @@ public class FuTrunk : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int rd = Random.Range(1, 9);
-            if (rd == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -506,8 +506,8 @@ public class FuTrunk : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int rd = Random.Range(1, 9);
-            if (rd == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)

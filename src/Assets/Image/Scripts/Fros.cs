@@ -261,9 +261,9 @@ public class Fros : MonoBehaviour
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float Tu = BanC.transform.localScale.x;
-                Tu = -Tu;
-                BanC.transform.localScale = new Vector3(Tu, BanC.transform.localScale.y, 1f);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1f);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -272,9 +272,9 @@ public class Fros : MonoBehaviour
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float Tu = BanC.transform.localScale.x;
-                Tu = -Tu;
-                BanC.transform.localScale = new Vector3(Tu, BanC.transform.localScale.y, 1f);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1f);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -283,9 +283,9 @@ public class Fros : MonoBehaviour
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float Tu = BanC.transform.localScale.x;
-                Tu = -Tu;
-                BanC.transform.localScale = new Vector3(Tu, BanC.transform.localScale.y, 1f);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1f);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -294,9 +294,9 @@ public class Fros : MonoBehaviour
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float Tu = BanC.transform.localScale.x;
-                Tu = -Tu;
-                BanC.transform.localScale = new Vector3(Tu, BanC.transform.localScale.y, 1f);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1f);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -305,9 +305,9 @@ public class Fros : MonoBehaviour
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float Tu = BanC.transform.localScale.x;
-                Tu = -Tu;
-                BanC.transform.localScale = new Vector3(Tu, BanC.transform.localScale.y, 1f);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1f);
             }
         }
     }
@@ -335,8 +335,8 @@ public class Fros : MonoBehaviour
             GetComponent<AudioSource>().Play();
             hurt = true;
             hurt1 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -364,8 +364,8 @@ public class Fros : MonoBehaviour
         {
             hurt = true;
             hurt1 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -393,8 +393,8 @@ public class Fros : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -477,8 +477,8 @@ public class Fros : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)

@@ -295,9 +295,9 @@ public class Gokuu : MonoBehaviour
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float t = BanC.transform.localScale.x;
-                t= -t;
-                BanC.transform.localScale = new Vector3(t,BanC.transform.localScale.y,1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX= -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX,BanC.transform.localScale.y,1);
             }
         }
 
@@ -307,9 +307,9 @@ public class Gokuu : MonoBehaviour
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float t = BanC.transform.localScale.x;
-                t= -t;
-                BanC.transform.localScale = new Vector3(t,BanC.transform.localScale.y,1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX= -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX,BanC.transform.localScale.y,1);
             }
         }
 
@@ -319,9 +319,9 @@ public class Gokuu : MonoBehaviour
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float t = BanC.transform.localScale.x;
-                t= -t;
-                BanC.transform.localScale = new Vector3(t,BanC.transform.localScale.y,1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX= -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX,BanC.transform.localScale.y,1);
             }
         }
 
@@ -331,9 +331,9 @@ public class Gokuu : MonoBehaviour
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float t = BanC.transform.localScale.x;
-                t= -t;
-                BanC.transform.localScale = new Vector3(t,BanC.transform.localScale.y,1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX= -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX,BanC.transform.localScale.y,1);
             }
         }
 
@@ -343,9 +343,9 @@ public class Gokuu : MonoBehaviour
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float t = BanC.transform.localScale.x;
-                t= -t;
-                BanC.transform.localScale = new Vector3(t,BanC.transform.localScale.y,1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX= -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX,BanC.transform.localScale.y,1);
             }
         }
 
@@ -370,9 +370,9 @@ public class Gokuu : MonoBehaviour
                 GameObject BanC = Instantiate(skil2, cc.transform.position, Quaternion.identity);
                 if (transform.localScale.x < 0)
                 {
-                    float t = BanC.transform.localScale.x;
-                    t= -t;
-                    BanC.transform.localScale = new Vector3(t,BanC.transform.localScale.y,1);
+                    float scaleX = BanC.transform.localScale.x;
+                    scaleX= -scaleX;
+                    BanC.transform.localScale = new Vector3(scaleX,BanC.transform.localScale.y,1);
                 }
             }
 
@@ -382,9 +382,9 @@ public class Gokuu : MonoBehaviour
                 GameObject BanC = Instantiate(skil2, cc.transform.position, Quaternion.identity);
                 if (transform.localScale.x < 0)
                 {
-                    float t = BanC.transform.localScale.x;
-                    t= -t;
-                    BanC.transform.localScale = new Vector3(t,BanC.transform.localScale.y,1);
+                    float scaleX = BanC.transform.localScale.x;
+                    scaleX= -scaleX;
+                    BanC.transform.localScale = new Vector3(scaleX,BanC.transform.localScale.y,1);
                 }
             }
 
@@ -394,9 +394,9 @@ public class Gokuu : MonoBehaviour
                 GameObject BanC = Instantiate(skil2, cc.transform.position, Quaternion.identity);
                 if (transform.localScale.x < 0)
                 {
-                    float t = BanC.transform.localScale.x;
-                    t= -t;
-                    BanC.transform.localScale = new Vector3(t,BanC.transform.localScale.y,1);
+                    float scaleX = BanC.transform.localScale.x;
+                    scaleX= -scaleX;
+                    BanC.transform.localScale = new Vector3(scaleX,BanC.transform.localScale.y,1);
                 }
             }
 
@@ -406,9 +406,9 @@ public class Gokuu : MonoBehaviour
                 GameObject BanC = Instantiate(skil2, cc.transform.position, Quaternion.identity);
                 if (transform.localScale.x < 0)
                 {
-                    float t = BanC.transform.localScale.x;
-                    t= -t;
-                    BanC.transform.localScale = new Vector3(t,BanC.transform.localScale.y,1);
+                    float scaleX = BanC.transform.localScale.x;
+                    scaleX= -scaleX;
+                    BanC.transform.localScale = new Vector3(scaleX,BanC.transform.localScale.y,1);
                 }
             }
 
@@ -418,9 +418,9 @@ public class Gokuu : MonoBehaviour
                 GameObject BanC = Instantiate(skil2, cc.transform.position, Quaternion.identity);
                 if (transform.localScale.x < 0)
                 {
-                    float t = BanC.transform.localScale.x;
-                    t= -t;
-                    BanC.transform.localScale = new Vector3(t,BanC.transform.localScale.y,1);
+                    float scaleX = BanC.transform.localScale.x;
+                    scaleX= -scaleX;
+                    BanC.transform.localScale = new Vector3(scaleX,BanC.transform.localScale.y,1);
                 }
             }
         }  
@@ -432,9 +432,9 @@ public class Gokuu : MonoBehaviour
                 GameObject BanC = Instantiate(skil22, cc.transform.position, Quaternion.identity);
                 if (transform.localScale.x < 0)
                 {
-                    float t = BanC.transform.localScale.x;
-                    t= -t;
-                    BanC.transform.localScale = new Vector3(t,BanC.transform.localScale.y,1);
+                    float scaleX = BanC.transform.localScale.x;
+                    scaleX= -scaleX;
+                    BanC.transform.localScale = new Vector3(scaleX,BanC.transform.localScale.y,1);
                 }
             }
 
@@ -444,9 +444,9 @@ public class Gokuu : MonoBehaviour
                 GameObject BanC = Instantiate(skil22, cc.transform.position, Quaternion.identity);
                 if (transform.localScale.x < 0)
                 {
-                    float t = BanC.transform.localScale.x;
-                    t= -t;
-                    BanC.transform.localScale = new Vector3(t,BanC.transform.localScale.y,1);
+                    float scaleX = BanC.transform.localScale.x;
+                    scaleX= -scaleX;
+                    BanC.transform.localScale = new Vector3(scaleX,BanC.transform.localScale.y,1);
                 }
             }
 
@@ -456,9 +456,9 @@ public class Gokuu : MonoBehaviour
                 GameObject BanC = Instantiate(skil22, cc.transform.position, Quaternion.identity);
                 if (transform.localScale.x < 0)
                 {
-                    float t = BanC.transform.localScale.x;
-                    t= -t;
-                    BanC.transform.localScale = new Vector3(t,BanC.transform.localScale.y,1);
+                    float scaleX = BanC.transform.localScale.x;
+                    scaleX= -scaleX;
+                    BanC.transform.localScale = new Vector3(scaleX,BanC.transform.localScale.y,1);
                 }
             }
 
@@ -468,9 +468,9 @@ public class Gokuu : MonoBehaviour
                 GameObject BanC = Instantiate(skil22, cc.transform.position, Quaternion.identity);
                 if (transform.localScale.x < 0)
                 {
-                    float t = BanC.transform.localScale.x;
-                    t= -t;
-                    BanC.transform.localScale = new Vector3(t,BanC.transform.localScale.y,1);
+                    float scaleX = BanC.transform.localScale.x;
+                    scaleX= -scaleX;
+                    BanC.transform.localScale = new Vector3(scaleX,BanC.transform.localScale.y,1);
                 }
             }
 
@@ -480,9 +480,9 @@ public class Gokuu : MonoBehaviour
                 GameObject BanC = Instantiate(skil22, cc.transform.position, Quaternion.identity);
                 if (transform.localScale.x < 0)
                 {
-                    float t = BanC.transform.localScale.x;
-                    t= -t;
-                    BanC.transform.localScale = new Vector3(t,BanC.transform.localScale.y,1);
+                    float scaleX = BanC.transform.localScale.x;
+                    scaleX= -scaleX;
+                    BanC.transform.localScale = new Vector3(scaleX,BanC.transform.localScale.y,1);
                 }
             }
         }
@@ -506,8 +506,8 @@ public class Gokuu : MonoBehaviour
             GetComponent<AudioSource>().Play();
             hurt = true;
             hurt1 = true;
-            int a = UnityEngine.Random.Range(1, 9);
-            if(a == 1)
+            int roll = UnityEngine.Random.Range(1, 9);
+            if(roll == 1)
             {
                 
                 die = true;
@@ -534,8 +534,8 @@ public class Gokuu : MonoBehaviour
         {
             hurt = true;
             hurt1 = true;
-            int a = UnityEngine.Random.Range(1, 9);
-            if(a == 1)
+            int roll = UnityEngine.Random.Range(1, 9);
+            if(roll == 1)
             {
                 
                 die = true;
@@ -562,8 +562,8 @@ public class Gokuu : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int a = UnityEngine.Random.Range(1, 9);
-            if(a == 1)
+            int roll = UnityEngine.Random.Range(1, 9);
+            if(roll == 1)
             {
                 
                 die = true;
@@ -649,8 +649,8 @@ public class Gokuu : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int a = UnityEngine.Random.Range(1, 9);
-            if(a == 1)
+            int roll = UnityEngine.Random.Range(1, 9);
+            if(roll == 1)
             {
                 
                 die = true;

@@ -226,45 +226,45 @@ public class VegetS4 : MonoBehaviour {
 			GameObject BanC;
 			BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
 			if(transform.localScale.x < 0) {
-				float cap = BanC.transform.localScale.x;
-				cap = -cap;
-				BanC.transform.localScale = new Vector3 (cap, BanC.transform.localScale.y, 1);
+				float scaleX = BanC.transform.localScale.x;
+				scaleX = -scaleX;
+				BanC.transform.localScale = new Vector3 (scaleX, BanC.transform.localScale.y, 1);
 			}
 		}
 		yield return new WaitForSeconds(0.2f);
 		if(!die && !hurt) {
 			GameObject BanC  = Instantiate(skil1, ban.transform.position, Quaternion.identity);
 			if(transform.localScale.x < 0) {
-				float cap = BanC.transform.localScale.x;
-				cap = -cap;
-				BanC.transform.localScale = new Vector3 (cap, BanC.transform.localScale.y, 1);
+				float scaleX = BanC.transform.localScale.x;
+				scaleX = -scaleX;
+				BanC.transform.localScale = new Vector3 (scaleX, BanC.transform.localScale.y, 1);
 			}
 		}
 		yield return new WaitForSeconds(0.2f);
 		if(!die && !hurt) {
 			GameObject BanC  = Instantiate(skil1, ban.transform.position, Quaternion.identity);
 			if(transform.localScale.x < 0) {
-				float cap = BanC.transform.localScale.x;
-				cap = -cap;
-				BanC.transform.localScale = new Vector3 (cap, BanC.transform.localScale.y, 1);
+				float scaleX = BanC.transform.localScale.x;
+				scaleX = -scaleX;
+				BanC.transform.localScale = new Vector3 (scaleX, BanC.transform.localScale.y, 1);
 			}
 		}
 		yield return new WaitForSeconds(0.2f);
 		if(!die && !hurt) {
 			GameObject BanC  = Instantiate(skil1, ban.transform.position, Quaternion.identity);
 			if(transform.localScale.x < 0) {
-				float cap = BanC.transform.localScale.x;
-				cap = -cap;
-				BanC.transform.localScale = new Vector3 (cap, BanC.transform.localScale.y, 1);
+				float scaleX = BanC.transform.localScale.x;
+				scaleX = -scaleX;
+				BanC.transform.localScale = new Vector3 (scaleX, BanC.transform.localScale.y, 1);
 			}
 		}
 		yield return new WaitForSeconds(0.2f);
 		if(!die && !hurt) {
 			GameObject BanC  = Instantiate(skil1, ban.transform.position, Quaternion.identity);
 			if(transform.localScale.x < 0) {
-				float cap = BanC.transform.localScale.x;
-				cap = -cap;
-				BanC.transform.localScale = new Vector3 (cap, BanC.transform.localScale.y, 1);
+				float scaleX = BanC.transform.localScale.x;
+				scaleX = -scaleX;
+				BanC.transform.localScale = new Vector3 (scaleX, BanC.transform.localScale.y, 1);
 			}
 		}
 	}
@@ -281,9 +281,9 @@ public class VegetS4 : MonoBehaviour {
 		GameObject BanC;
 		BanC = Instantiate(skil2, ban.transform.position, Quaternion.identity);
 		if(transform.localScale.x < 0) {
-			float cap = BanC.transform.localScale.x;
-			cap = -cap;
-			BanC.transform.localScale = new Vector3 (cap, BanC.transform.localScale.y, 1);
+			float scaleX = BanC.transform.localScale.x;
+			scaleX = -scaleX;
+			BanC.transform.localScale = new Vector3 (scaleX, BanC.transform.localScale.y, 1);
 		}
 	}
 	//SKILL3
@@ -300,8 +300,8 @@ public class VegetS4 : MonoBehaviour {
 			GetComponent<AudioSource>().Play();
 			hurt = true;
 			hurt1 = true;
-			int r = UnityEngine.Random.Range(1,9);
-			if(r == 1) {
+			int roll = UnityEngine.Random.Range(1,9);
+			if(roll == 1) {
 				die = true;
 				if(transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2(speed, jumpHigh);
@@ -320,8 +320,8 @@ public class VegetS4 : MonoBehaviour {
 		if(col.tag == "da") {
 			hurt = true;
 			hurt1 = true;
-			int r = UnityEngine.Random.Range(1,9);
-			if(r == 1) {
+			int roll = UnityEngine.Random.Range(1,9);
+			if(roll == 1) {
 				die = true;
 				if(transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2(speed, jumpHigh);
@@ -340,8 +340,8 @@ public class VegetS4 : MonoBehaviour {
 		if(col.tag == "cau") {
 			hurt = true;
 			hurt2 = true;
-			int r = UnityEngine.Random.Range(1,9);
-			if(r == 1) {
+			int roll = UnityEngine.Random.Range(1,9);
+			if(roll == 1) {
 				die = true;
 				if(transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2(speed, jumpHigh);
@@ -410,8 +410,8 @@ public class VegetS4 : MonoBehaviour {
 		if(col.tag == "cau") {
 			hurt = true;
 			hurt2 = true;
-			int r = UnityEngine.Random.Range(1,9);
-			if(r == 1) {
+			int roll = UnityEngine.Random.Range(1,9);
+			if(roll == 1) {
 				die = true;
 				if(transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2(speed, jumpHigh);
