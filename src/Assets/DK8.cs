@@ -1,0 +1,140 @@
+using UnityEngine;
+using System.Collections;
+using UnityEngine.UI;
+
+    public class DK8 : MonoBehaviour
+    {   
+    public EnderHos player;
+
+    public GameObject b1;
+    public GameObject b2;
+    public GameObject b3;
+    public GameObject Chan;
+
+    private GameObject En;
+
+    private float a;
+    private float b;
+    private float c;
+    private float aMax;
+    private float bMax;
+    private float cMax;
+
+    void Start()
+    {
+
+        if (gameObject.GetComponent<NetworkView>().isMine)
+        {
+            gameObject.SetActive(true);
+        }
+        else
+        {
+            gameObject.SetActive(false);
+        }
+
+        player = FindObjectOfType<EnderHos>();
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if (En == null)
+        {
+            En = GameObject.FindGameObjectWithTag("ene");
+        }
+
+        if (player == null)
+        {
+            player = FindObjectOfType<EnderHos>();
+        }
+
+
+        if (Time.timeScale == 0 || En == null || player.mau<=0)
+        { Chan.SetActive(false); }
+            else
+            {
+            Chan.SetActive(true);
+            }
+
+
+        if (player.t1 >= player.max1)
+        {
+            b1.SetActive(true);
+        }
+        else
+        {
+            b1.SetActive(false);
+        }
+        if (player.t2 >= player.max2)
+        {
+            b2.SetActive(true);
+        }
+        else
+        {
+            b2.SetActive(false);
+        }
+
+
+        if (player.t3 >= player.max3)
+        {
+            b3.SetActive(true);
+        }
+        else
+        {
+            b3.SetActive(false);
+        }
+
+    }
+
+    public void cLeft()
+    {
+        player.Left();
+
+    }
+    public void cRight()
+    {
+        player.Right();
+    }
+
+    public void cThoi()
+    {
+        player.Thooi();
+    }
+
+    public void dJumpp()
+    {
+        player.JuMp();
+    }
+
+    public void eAttackkkk()
+    {
+        player.ATTACKK();
+
+    }
+
+    public void fHoi()
+    {
+        player.HoiSkil();
+    }
+
+    public void gThoiHoi()
+    {
+        player.ThoiHoi();
+    }
+
+    //Skills
+    public void hSkill1()
+    {
+        player.Skill1();
+    }
+
+    public void iSkill2()
+    {
+        player.Skill2();
+    }
+
+    public void kSkill3()
+    {
+        player.Skill3();
+    }
+}

@@ -1,0 +1,532 @@
+using UnityEngine;
+using System.Collections;
+using UnityEngine.UI;
+
+    public class EndeP : MonoBehaviour
+    {
+        private Rigidbody2D mybody;
+        private Animator myanim;
+        public GameObject plaa;
+        public float speed;
+        public float jumpHigh;
+        bool R;
+        bool L;
+        public bool ground;
+        public bool doubleJump;
+        public Transform ce;
+        public LayerMask las;
+        //boolean cho tn danh
+        public bool att;
+        public float attTimer;
+        public float MaxAttTimer;
+        public Transform ban;
+        public GameObject skil1;
+        public GameObject skil2;
+        public bool sk1;
+        public bool sk2;
+        public bool sk3;
+        public float demSkil1;
+        public float demSkil2;
+        public float demSkil3;
+        public float t1;
+        public float t2;
+        public float t3;
+        public float max1;
+        public float max2;
+        public float max3;
+        //boolean hieu ung han
+        public bool hurt;
+        public bool hurt1;
+        public bool hurt2;
+        public float hu1;
+        public float hu2;
+        private float ht1;
+        private float ht2;
+
+        public bool die;
+
+        //boolean cho chet
+        public bool chet;
+        public float demm;
+
+        public bool hoi;
+        public float Hoii;
+        private float hho;
+
+        public Transform stat;
+        public Transform attt;
+        public bool sightAtt;
+        public LayerMask mas;
+
+        // Use this for initialization
+        void Start()
+        {
+            demm = 0;
+
+            plaa = GameObject.FindGameObjectWithTag("ene");
+            t1 = 0;
+            t2 = 0;
+            t3 = 0;
+
+
+            mybody = GetComponent<Rigidbody2D>();
+            myanim = GetComponent<Animator>();
+        }
+
+        // Update is called once per frame
+        void Update()
+        {
+            if (plaa == null)
+            {
+                plaa = GameObject.FindGameObjectWithTag("ene");
+            }
+
+            t1 += Time.deltaTime;
+            t2 += Time.deltaTime;
+            t3 += Time.deltaTime;
+
+            if (hoi)
+            {
+                Hoii += Time.deltaTime;
+                if (Hoii >= hho)
+                {
+                    hoi = false;
+                    Hoii = 0;
+                }
+
+                t1 += 2*Time.deltaTime;
+                t2 += 2*Time.deltaTime;
+                t3 += 2*Time.deltaTime;
+            }
+            else
+            {
+                Hoii = 0;
+            }
+
+            if (demm < 3)
+            {
+                demm += Time.deltaTime;
+            }
+
+            Aniim();
+
+            // ktra chet
+            if (HealthPla.Mau <= 0)
+            {
+                chet = true;
+            }
+
+            if (!hurt && demm > 3 && !chet && !die && !sk3 && !hoi)
+            {
+                Movve();
+            }
+
+
+            ground = Physics2D.OverlapCircle(ce.transform.position, .1f, las);
+
+            if (transform.position.x > plaa.transform.position.x)
+            {
+                StartCoroutine(XOOay1());
+            }
+            else
+            {
+                StartCoroutine(XOOay2());
+        }
+
+            if (ground)
+            {
+                doubleJump = false;
+            }
+
+            if (!hurt && !sk1 && !sk2 && !sk3)
+            {
+                Debug.DrawLine(stat.transform.position, attt.transform.position, Color.red);
+                sightAtt = Physics2D.Linecast(stat.transform.position, attt.transform.position, mas);
+            }
+
+
+            if (sightAtt && !hurt && !sk1 && !sk2 && !sk3 && !chet)
+            {
+                Attackk();
+            hoi = false;
+        }
+            else
+            {
+                att = false;
+            }
+
+            if (sk1)
+            {
+                demSkil1 += Time.deltaTime;
+                if (demSkil1 > .5f)
+                {
+                    demSkil1 = 0;
+                    sk1 = false;
+                }
+            }
+            else
+            {
+                demSkil1 = 0;
+            }
+            if (sk2)
+            {
+                demSkil2 += Time.deltaTime;
+                if (demSkil2 > .5f)
+                {
+                    demSkil2 = 0;
+                    sk2 = false;
+                }
+            }
+            else
+            {
+                demSkil2 = 0;
+            }
+
+            if (sk3)
+            {
+                speed = 0;
+                jumpHigh = 0;
+                demSkil3 += Time.deltaTime;
+                if (demSkil3 > 3f)
+                {
+                    speed = 10f;
+                    jumpHigh = 12f;
+                    demSkil3 = 0;
+                    sk3 = false;
+                }
+            }
+            else
+            {
+                demSkil3 = 0;
+            }
+
+
+            if (hurt1)
+            {
+            hoi = false;
+                HealthPla.TruMau();
+                ht1 += Time.deltaTime;
+                if (ht1 > hu1)
+                {
+                    die = false;
+                    ht1 = 0;
+                    hurt = false;
+                    hurt1 = false;
+                }
+            }
+
+            if (hurt2)
+            {
+            hoi = false;
+            HealthPla.TruNhiuMau();
+            ht2 += Time.deltaTime;
+                if (ht2 > hu2)
+                {
+                    die = false;
+                    ht2 = 0;
+                    hurt = false;
+                    hurt2 = false;
+                }
+            }
+        }
+
+
+        IEnumerator XOOay1()
+        {
+            if (!sk3)
+            {
+                yield return new WaitForSeconds(0.5f);
+                transform.localScale = new Vector3(-4.3f, 4.3f, 1f);
+            }
+        }
+        IEnumerator XOOay2()
+        {
+            if (!sk3)
+            {
+                yield return new WaitForSeconds(0.5f);
+                transform.localScale = new Vector3(4.3f, 4.3f, 1f);
+            }
+        }
+
+
+        void Aniim()
+        {
+            myanim.SetBool("ground", ground);
+            myanim.SetBool("att", att);
+            myanim.SetBool("skil1", sk1);
+            myanim.SetBool("skil2", sk2);
+            myanim.SetBool("skil3", sk3);
+            myanim.SetBool("hurt", hurt);
+            myanim.SetBool("die", die);
+            myanim.SetBool("chet", chet);
+            myanim.SetFloat("speed", Mathf.Abs(mybody.velocity.x));
+            myanim.SetBool("hoi", hoi);
+        }
+
+        void Movve()
+        {
+            int r = UnityEngine.Random.Range(1, 150);
+
+            if (!hurt)
+            {
+                if (r >= 1 && r <= 10)
+                {
+                    if (transform.localScale.x > 0) { mybody.velocity = new Vector2(speed, mybody.velocity.y); }
+                    else { mybody.velocity = new Vector2(-speed, mybody.velocity.y); }
+                }
+                if (r > 10 && r < 15 && ground)
+                {
+                    mybody.velocity = new Vector2(0, mybody.velocity.y);
+                }
+                if (r == 80)
+                {
+                    Jumpp();
+                }
+                if (r == 83 && !att)
+                {
+                    HoiSkil();
+                }
+                if (r == 20)
+                {
+                    if (t1 >= max1)
+                    {
+                        mybody.velocity = new Vector2(0, mybody.velocity.y);
+                        Skill1();
+                    }
+                }
+                if (r == 30)
+                {
+                    if (t2 >= max2)
+                    {
+                        Skill2();
+                    }
+                }
+                if (r == 40 && !att)
+                {
+                    if (t3 >= max3)
+                    {
+                        mybody.velocity = new Vector2(0, mybody.velocity.y);
+                        Skill3();
+                    }
+                }
+            }
+        }
+
+
+        public void HoiSkil()
+        {
+
+            hho = UnityEngine.Random.Range(1f, 3f);
+            hoi = true;
+        }
+
+
+        public void Jumpp()
+        {
+            if (ground)
+            {
+                mybody.velocity = new Vector2(mybody.velocity.x, jumpHigh);
+            }
+            if (!doubleJump)
+            {
+                mybody.velocity = new Vector2(mybody.velocity.x, jumpHigh);
+                doubleJump = true;
+            }
+        }
+
+
+        public void Attackk()
+        {
+            att = true;
+            if (transform.localScale.x > 0)
+            {
+                mybody.velocity = new Vector2(speed / 4, mybody.velocity.y);
+            }
+            else
+            {
+                mybody.velocity = new Vector2(-speed / 4, mybody.velocity.y);
+            }
+        }
+
+        public void Skill1()
+        {
+            if (!hurt && !sk3 && !sk2 && !hoi)
+            {
+            t1 = 0;
+                sk1 = true;
+                StartCoroutine(SKK1());
+            }
+
+        }
+        IEnumerator SKK1()
+        {
+            yield return new WaitForSeconds(.3f);
+            GameObject BanC = Instantiate(skil1, new Vector3(ban.transform.position.x, transform.position.y, ban.transform.position.z), Quaternion.identity);
+            if (transform.localScale.x < 0)
+            {
+                float a = BanC.transform.localScale.x;
+                a = -a;
+                BanC.transform.localScale = new Vector3(a, BanC.transform.localScale.y, 1);
+            }
+        }
+
+        public void Skill2()
+        {
+            if (!hurt && !sk3 && !sk1 && !hoi)
+            {
+            t2 = 0;
+                sk2 = true;
+                StartCoroutine(SKK2());
+            }
+        }
+        IEnumerator SKK2()
+        {
+            yield return new WaitForSeconds(.3f);
+            GameObject BanC = Instantiate(skil2, ban.transform.position, Quaternion.identity);
+            if (transform.localScale.x < 0)
+            {
+                float a = BanC.transform.localScale.x;
+                a = -a;
+                BanC.transform.localScale = new Vector3(a, BanC.transform.localScale.y, 1);
+            }
+        }
+
+        public void Skill3()
+        {
+            if (!hurt && !sk1 && !sk2 && !hoi)
+            {
+            t3 = 0;
+                sk3 = true;
+            }
+        }
+
+        void OnTriggerEnter2D(Collider2D col)
+        {
+            if (col.tag == "danh")
+            {
+                GetComponent<AudioSource>().Play();
+                hurt = true;
+                hurt1 = true;
+                int a = UnityEngine.Random.Range(1, 9);
+                if (a == 1)
+                {
+                    die = true;
+                    if (transform.position.x > col.transform.position.x) { mybody.velocity = new Vector2(speed, jumpHigh); }
+                    else { mybody.velocity = new Vector2(-speed, jumpHigh); }
+                }
+                else
+                {
+                    if (transform.position.x > col.transform.position.x) { mybody.velocity = new Vector2(speed / 2, 0); }
+                    else { mybody.velocity = new Vector2(-speed / 2, 0); }
+                }
+            }
+
+
+            if (col.tag == "da")
+            {
+                hurt = true;
+                hurt1 = true;
+                int a = UnityEngine.Random.Range(1, 9);
+                if (a == 1)
+                {
+                    die = true;
+                    if (transform.position.x > col.transform.position.x) { mybody.velocity = new Vector2(speed, jumpHigh); }
+                    else { mybody.velocity = new Vector2(-speed, jumpHigh); }
+                }
+                else
+                {
+                    if (transform.position.x > col.transform.position.x) { mybody.velocity = new Vector2(speed / 2, 0); }
+                    else { mybody.velocity = new Vector2(-speed / 2, 0); }
+                }
+            }
+            if (col.tag == "cau")
+            {
+                hurt = true;
+                hurt2 = true;
+                int a = UnityEngine.Random.Range(1, 9);
+                if (a == 1)
+                {
+                    die = true;
+                    if (transform.position.x > col.transform.position.x) { mybody.velocity = new Vector2(speed, jumpHigh); }
+                    else { mybody.velocity = new Vector2(-speed, jumpHigh); }
+                }
+                else
+                {
+                    if (transform.position.x > col.transform.position.x) { mybody.velocity = new Vector2(speed / 2, 0); }
+                    else { mybody.velocity = new Vector2(-speed / 2, 0); }
+                }
+            }
+            if (col.tag == "box")
+            {
+                hurt = true;
+                hurt2 = true;
+                die = true;
+            }
+
+            if (col.tag == "bay")
+            {
+                hurt = true;
+                hurt1 = true;
+                die = true;
+
+                if (transform.position.x > col.transform.position.x) { mybody.velocity = new Vector2(speed, jumpHigh); }
+                else { mybody.velocity = new Vector2(-speed, jumpHigh); }
+
+            }
+
+            if (col.tag == "kik")
+            {
+                hurt = true;
+                hurt2 = true;
+                die = true;
+
+
+                if (transform.position.x > col.transform.position.x) { mybody.velocity = new Vector2(speed, jumpHigh); }
+                else { mybody.velocity = new Vector2(-speed, jumpHigh); }
+            }
+        }
+
+        void OnTriggerStay2D(Collider2D col)
+        {
+            if (col.tag == "box")
+            {
+                hurt = true;
+                hurt2 = true;
+                die = true;
+            }
+
+            if (col.tag == "giu")
+            {
+                hurt = true;
+                hurt1 = true;
+            }
+
+            if (col.tag == "len")
+            {
+                hurt = true;
+                hurt1 = true;
+                die = true;
+                mybody.velocity = new Vector2(0, jumpHigh * 2);
+            }
+
+
+
+            if (col.tag == "cau")
+            {
+                hurt = true;
+                hurt2 = true;
+                int a = UnityEngine.Random.Range(1, 9);
+                if (a == 1)
+                {
+                    die = true;
+                    if (transform.position.x > col.transform.position.x) { mybody.velocity = new Vector2(speed, jumpHigh); }
+                    else { mybody.velocity = new Vector2(-speed, jumpHigh); }
+                }
+                else
+                {
+                    if (transform.position.x > col.transform.position.x) { mybody.velocity = new Vector2(speed / 2, 0); }
+                    else { mybody.velocity = new Vector2(-speed / 2, 0); }
+                }
+            }
+        }
+    }
