@@ -273,7 +273,7 @@ public class FreeE : MonoBehaviour {
 		if (SS == false) {
 			yield return new WaitForSeconds (0.3f);
 			if (die == false && hurt == false) {
-				GameObject BanC = (GameObject)Instantiate (skil1, ban.transform.position, Quaternion.identity);
+				GameObject BanC = Instantiate (skil1, ban.transform.position, Quaternion.identity);
 				if (transform.localScale.x < 0) {
 					float t = BanC.transform.localScale.x;
 					t = -t;
@@ -282,7 +282,7 @@ public class FreeE : MonoBehaviour {
 			}
 			yield return new WaitForSeconds (0.2f);
 			if (die == false && hurt == false) {
-				GameObject BanC = (GameObject)Instantiate (skil1, ban.transform.position, Quaternion.identity);
+				GameObject BanC = Instantiate (skil1, ban.transform.position, Quaternion.identity);
 				if (transform.localScale.x < 0) {
 					float t = BanC.transform.localScale.x;
 					t = -t;
@@ -291,7 +291,7 @@ public class FreeE : MonoBehaviour {
 			}
 			yield return new WaitForSeconds (0.2f);
 			if (die == false && hurt == false) {
-				GameObject BanC = (GameObject)Instantiate (skil1, ban.transform.position, Quaternion.identity);
+				GameObject BanC = Instantiate (skil1, ban.transform.position, Quaternion.identity);
 				if (transform.localScale.x < 0) {
 					float t = BanC.transform.localScale.x;
 					t = -t;
@@ -300,7 +300,7 @@ public class FreeE : MonoBehaviour {
 			}
 			yield return new WaitForSeconds (0.2f);
 			if (die == false && hurt == false) {
-				GameObject BanC = (GameObject)Instantiate (skil1, ban.transform.position, Quaternion.identity);
+				GameObject BanC = Instantiate (skil1, ban.transform.position, Quaternion.identity);
 				if (transform.localScale.x < 0) {
 					float t = BanC.transform.localScale.x;
 					t = -t;
@@ -309,7 +309,7 @@ public class FreeE : MonoBehaviour {
 			}
 			yield return new WaitForSeconds (0.2f);
 			if (die == false && hurt == false) {
-				GameObject BanC = (GameObject)Instantiate (skil1, ban.transform.position, Quaternion.identity);
+				GameObject BanC = Instantiate (skil1, ban.transform.position, Quaternion.identity);
 				if (transform.localScale.x < 0) {
 					float t = BanC.transform.localScale.x;
 					t = -t;
@@ -319,7 +319,7 @@ public class FreeE : MonoBehaviour {
 		} else {
 			yield return new WaitForSeconds (0.2f);
 			if (die == false && hurt == false) {
-				GameObject BanC = (GameObject)Instantiate (skil11, ban.transform.position, Quaternion.identity);
+				GameObject BanC = Instantiate (skil11, ban.transform.position, Quaternion.identity);
 				if (transform.localScale.x < 0) {
 					float t = BanC.transform.localScale.x;
 					t = -t;
@@ -328,7 +328,7 @@ public class FreeE : MonoBehaviour {
 			}
 			yield return new WaitForSeconds (0.2f);
 			if (die == false && hurt == false) {
-				GameObject BanC = (GameObject)Instantiate (skil11, ban.transform.position, Quaternion.identity);
+				GameObject BanC = Instantiate (skil11, ban.transform.position, Quaternion.identity);
 				if (transform.localScale.x < 0) {
 					float t = BanC.transform.localScale.x;
 					t = -t;
@@ -347,7 +347,7 @@ public class FreeE : MonoBehaviour {
 	IEnumerator SKK2 () {
 		if (SS == false) {
 			yield return new WaitForSeconds (0.3f);
-			GameObject BanC = (GameObject)Instantiate (skil2, cc.transform.position, Quaternion.identity);
+			GameObject BanC = Instantiate (skil2, cc.transform.position, Quaternion.identity);
 			if (transform.localScale.x < 0) {
 				float t = BanC.transform.localScale.x;
 				t = -t;
@@ -355,7 +355,7 @@ public class FreeE : MonoBehaviour {
 			}
 		} else {
 			yield return new WaitForSeconds (0.3f);
-			GameObject BanC = (GameObject)Instantiate (skil22, transform.position, Quaternion.identity);
+			GameObject BanC = Instantiate (skil22, transform.position, Quaternion.identity);
 			if (transform.localScale.x < 0) {
 				float t = BanC.transform.localScale.x;
 				t = -t;

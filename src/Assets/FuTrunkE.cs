@@ -401,7 +401,7 @@ public class FuTrunkE : MonoBehaviour {
         
         if (die == false && hurt == false)
         {
-            GameObject BanC = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity) as GameObject;
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
 
             if (transform.localScale.x < 0)
             {
@@ -413,20 +413,7 @@ public class FuTrunkE : MonoBehaviour {
         yield return new WaitForSeconds(0.2f);
         if (die == false && hurt == false)
         {
-            GameObject BanC = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity) as GameObject;
-
-            if (transform.localScale.x < 0)
-            {
-                float yyy = BanC.transform.localScale.x;
-                yyy = -yyy;
-                BanC.transform.localScale = new Vector3(yyy, BanC.transform.localScale.y, 1);
-            }
-        }
-        yield return new WaitForSeconds(0.2f);
-
-        if (die == false && hurt == false)
-        {
-            GameObject BanC = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity) as GameObject;
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
 
             if (transform.localScale.x < 0)
             {
@@ -439,7 +426,7 @@ public class FuTrunkE : MonoBehaviour {
 
         if (die == false && hurt == false)
         {
-            GameObject BanC = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity) as GameObject;
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
 
             if (transform.localScale.x < 0)
             {
@@ -452,7 +439,20 @@ public class FuTrunkE : MonoBehaviour {
 
         if (die == false && hurt == false)
         {
-            GameObject BanC = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity) as GameObject;
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
+
+            if (transform.localScale.x < 0)
+            {
+                float yyy = BanC.transform.localScale.x;
+                yyy = -yyy;
+                BanC.transform.localScale = new Vector3(yyy, BanC.transform.localScale.y, 1);
+            }
+        }
+        yield return new WaitForSeconds(0.2f);
+
+        if (die == false && hurt == false)
+        {
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
 
             if (transform.localScale.x < 0)
             {
@@ -480,7 +480,7 @@ public class FuTrunkE : MonoBehaviour {
         {
             yield return new WaitForSeconds(0.3f);
 
-            GameObject BanC = (GameObject)Instantiate(skil2, ban.transform.position, Quaternion.identity) as GameObject;
+            GameObject BanC = Instantiate(skil2, ban.transform.position, Quaternion.identity);
 
             if (transform.localScale.x < 0)
             {
@@ -493,7 +493,7 @@ public class FuTrunkE : MonoBehaviour {
         {
             yield return new WaitForSeconds(0.3f);
 
-            GameObject BanC = (GameObject)Instantiate(skil22, transform.position, Quaternion.identity) as GameObject;
+            GameObject BanC = Instantiate(skil22, transform.position, Quaternion.identity);
 
             if (transform.localScale.x < 0)
             {

@@ -380,7 +380,7 @@ public class ZamasE : MonoBehaviour {
         yield return new WaitForSeconds(0.3f);
         if (die != true && hurt != true)
         {
-            GameObject BanC = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
 
 
 
@@ -396,7 +396,7 @@ public class ZamasE : MonoBehaviour {
         yield return new WaitForSeconds(0.2f);
         if (die != true && hurt != true)
         {
-            GameObject BanC = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
 
 
 
@@ -411,7 +411,7 @@ public class ZamasE : MonoBehaviour {
         yield return new WaitForSeconds(0.2f);
         if (die != true && hurt != true)
         {
-            GameObject BanC = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
 
 
 
@@ -426,7 +426,7 @@ public class ZamasE : MonoBehaviour {
         yield return new WaitForSeconds(0.2f);
         if (die != true && hurt != true)
         {
-            GameObject BanC = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
 
 
 
@@ -441,7 +441,7 @@ public class ZamasE : MonoBehaviour {
         yield return new WaitForSeconds(0.2f);
         if (die != true && hurt != true)
         {
-            GameObject BanC = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
 
 
 
@@ -473,7 +473,7 @@ public class ZamasE : MonoBehaviour {
     {
         yield return new WaitForSeconds(0.3f);
 
-        GameObject BanC = (GameObject)Instantiate(skil2, cc.transform.position, Quaternion.identity);
+        GameObject BanC = Instantiate(skil2, cc.transform.position, Quaternion.identity);
 
 
 

@@ -384,7 +384,7 @@ public class SuBuE : MonoBehaviour {
         if (die == false && hurt == false)
         {
             GameObject BanC;
-            BanC = (GameObject)Instantiate(skil1, cc.transform.position, Quaternion.identity);
+            BanC = Instantiate(skil1, cc.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
                 var t = BanC.transform.localScale.x;
@@ -410,7 +410,7 @@ public class SuBuE : MonoBehaviour {
     {
         yield return new WaitForSeconds(0.3f);
         GameObject BanC;
-        BanC = (GameObject)Instantiate(skil2, ban.transform.position, skil2.transform.rotation);
+        BanC = Instantiate(skil2, ban.transform.position, skil2.transform.rotation);
         if (transform.localScale.x < 0)
         {
             var t = BanC.transform.localScale.x;
@@ -433,11 +433,11 @@ public class SuBuE : MonoBehaviour {
         if (chet == false)
         {
             yield return new WaitForSeconds(0.2f);
-            GameObject BanClone = (GameObject)Instantiate(skil3, new Vector3(us.transform.position.x, us.transform.position.y, skil3.transform.position.z), skil3.transform.rotation);
+            GameObject BanClone = Instantiate(skil3, new Vector3(us.transform.position.x, us.transform.position.y, skil3.transform.position.z), skil3.transform.rotation);
             BanClone.GetComponent<Rigidbody2D>().velocity = new Vector2(Random.Range(-3.5f, 3.5f), 18);
 
             yield return new WaitForSeconds(0.1f);
-            GameObject BanClone1 = (GameObject)Instantiate(skil3, new Vector3(us.transform.position.x, us.transform.position.y, skil3.transform.position.z), skil3.transform.rotation);
+            GameObject BanClone1 = Instantiate(skil3, new Vector3(us.transform.position.x, us.transform.position.y, skil3.transform.position.z), skil3.transform.rotation);
             BanClone1.GetComponent<Rigidbody2D>().velocity = new Vector2(Random.Range(-3.5f, 3.5f), 18);
         }
 

@@ -379,7 +379,7 @@ public class GuyyE : MonoBehaviour
     IEnumerator SKK1()
     {
         yield return new WaitForSeconds(0.3f);
-        GameObject BanC = (GameObject)Instantiate(skil1, transform.position, Quaternion.identity);
+        GameObject BanC = Instantiate(skil1, transform.position, Quaternion.identity);
         if (transform.localScale.x < 0)
         {
             float t = BanC.transform.localScale.x;

@@ -331,7 +331,7 @@ public class FrosE : MonoBehaviour
         yield return new WaitForSeconds(0.3f);
         if (die == false && hurt == false)
         {
-            GameObject BanC = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
                 float Tu = BanC.transform.localScale.x;
@@ -342,7 +342,7 @@ public class FrosE : MonoBehaviour
         yield return new WaitForSeconds(0.2f);
         if (die == false && hurt == false)
         {
-            GameObject BanC = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
                 float Tu = BanC.transform.localScale.x;
@@ -353,7 +353,7 @@ public class FrosE : MonoBehaviour
         yield return new WaitForSeconds(0.2f);
         if (die == false && hurt == false)
         {
-            GameObject BanC = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
                 float Tu = BanC.transform.localScale.x;
@@ -364,7 +364,7 @@ public class FrosE : MonoBehaviour
         yield return new WaitForSeconds(0.2f);
         if (die == false && hurt == false)
         {
-            GameObject BanC = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
                 float Tu = BanC.transform.localScale.x;
@@ -375,7 +375,7 @@ public class FrosE : MonoBehaviour
         yield return new WaitForSeconds(0.2f);
         if (die == false && hurt == false)
         {
-            GameObject BanC = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
                 float Tu = BanC.transform.localScale.x;

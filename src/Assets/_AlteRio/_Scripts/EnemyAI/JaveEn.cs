@@ -358,7 +358,7 @@ public class JaveEn : MonoBehaviour
         yield return new WaitForSeconds(0.3f);
         if (die == false && hurt == false)
         {
-            GameObject BanC = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
 
             if (transform.localScale.x < 0)
             {
@@ -370,7 +370,7 @@ public class JaveEn : MonoBehaviour
         yield return new WaitForSeconds(0.2f);
         if (die == false && hurt == false)
         {
-            GameObject BanC = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
 
             if (transform.localScale.x < 0)
             {
@@ -382,7 +382,7 @@ public class JaveEn : MonoBehaviour
         yield return new WaitForSeconds(0.2f);
         if (die == false && hurt == false)
         {
-            GameObject BanC = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
 
             if (transform.localScale.x < 0)
             {
@@ -394,7 +394,7 @@ public class JaveEn : MonoBehaviour
         yield return new WaitForSeconds(0.2f);
         if (die == false && hurt == false)
         {
-            GameObject BanC = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
 
             if (transform.localScale.x < 0)
             {
@@ -407,7 +407,7 @@ public class JaveEn : MonoBehaviour
         yield return new WaitForSeconds(0.2f);
         if (die == false && hurt == false)
         {
-            GameObject BanC = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
 
             if (transform.localScale.x < 0)
             {
@@ -434,7 +434,7 @@ public class JaveEn : MonoBehaviour
     IEnumerator SKK2()
     {
         yield return new WaitForSeconds(0.3f);
-        GameObject BanC = (GameObject)Instantiate(skil2, ban.transform.position, Quaternion.identity);
+        GameObject BanC = Instantiate(skil2, ban.transform.position, Quaternion.identity);
         if (transform.localScale.x < 0)
         {
             float t = BanC.transform.localScale.x;

@@ -426,7 +426,7 @@ public class PicolE : MonoBehaviour {
 
         if (!die && !hurt)
         {
-            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity) as GameObject;
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
 
             if (transform.localScale.x < 0)
             {
@@ -444,7 +444,7 @@ public class PicolE : MonoBehaviour {
 
         if (!die && !hurt)
         {
-            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity) as GameObject;
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
 
             if (transform.localScale.x < 0)
             {
@@ -462,7 +462,7 @@ public class PicolE : MonoBehaviour {
 
         if (!die && !hurt)
         {
-            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity) as GameObject;
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
 
             if (transform.localScale.x < 0)
             {
@@ -479,7 +479,7 @@ public class PicolE : MonoBehaviour {
 
         if (!die && !hurt)
         {
-            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity) as GameObject;
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
 
             if (transform.localScale.x < 0)
             {
@@ -497,7 +497,7 @@ public class PicolE : MonoBehaviour {
 
         if (!die && !hurt)
         {
-            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity) as GameObject;
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
 
             if (transform.localScale.x < 0)
             {
@@ -532,7 +532,7 @@ public class PicolE : MonoBehaviour {
 
         yield return new WaitForSeconds(0.3f);
 
-        GameObject BanC = Instantiate(skil2, ban.transform.position, skil2.transform.rotation) as GameObject;
+        GameObject BanC = Instantiate(skil2, ban.transform.position, skil2.transform.rotation);
 
         if (transform.localScale.x < 0)
         {
