@@ -274,10 +274,10 @@ public class BlakE : MonoBehaviour
     }
     void Movve() //Di chuyển
     {
-        int H = UnityEngine.Random.Range(1, 150);
+        int roll = UnityEngine.Random.Range(1, 150);
         if (hurt == false)
         {
-            if (H >= 1 && H <= 10)
+            if (roll >= 1 && roll <= 10)
             {
                 if (transform.localScale.x > 0)
                 {
@@ -288,7 +288,7 @@ public class BlakE : MonoBehaviour
                     mybody.velocity = new Vector2(-speed, mybody.velocity.y);
                 }
             }
-            if (H > 10 && H < 15)
+            if (roll > 10 && roll < 15)
             {
                 if (ground == true)
                 {
@@ -296,17 +296,17 @@ public class BlakE : MonoBehaviour
                 }
             }
 
-            if (H == 80) //Nhảy
+            if (roll == 80) //Nhảy
             {
                 Jumpp();
             }
 
-            if (H == 83 && att == false) //Cho nhân vật hồi năng lượng
+            if (roll == 83 && att == false) //Cho nhân vật hồi năng lượng
             {
                 HoiSkil();
             }
 
-            if (H == 20) //Chiêu 1
+            if (roll == 20) //Chiêu 1
             {
                 if (t1 >= max1)
                 {
@@ -315,7 +315,7 @@ public class BlakE : MonoBehaviour
                 }
             }
 
-            if (H == 30) //Chiêu 2
+            if (roll == 30) //Chiêu 2
             {
                 if (t2 >= max2)
                 {
@@ -323,7 +323,7 @@ public class BlakE : MonoBehaviour
                 }
             }
 
-            if (H == 40) //Chiêu 3
+            if (roll == 40) //Chiêu 3
             {
                 if (t3 >= max3)
                 {
@@ -386,9 +386,9 @@ public class BlakE : MonoBehaviour
                 GameObject BanC = Instantiate(skil1, ban.position, Quaternion.identity);
                 if (transform.localScale.x < 0)
                 {
-                    float a = BanC.transform.localScale.x;
-                    a = -a;
-                    BanC.transform.localScale = new Vector3(a, BanC.transform.localScale.y, 1);
+                    float scaleX = BanC.transform.localScale.x;
+                    scaleX = -scaleX;
+                    BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
                 }
             }
 
@@ -398,9 +398,9 @@ public class BlakE : MonoBehaviour
                 GameObject BanC = Instantiate(skil1, ban.position, Quaternion.identity);
                 if (transform.localScale.x < 0)
                 {
-                    float a = BanC.transform.localScale.x;
-                    a = -a;
-                    BanC.transform.localScale = new Vector3(a, BanC.transform.localScale.y, 1);
+                    float scaleX = BanC.transform.localScale.x;
+                    scaleX = -scaleX;
+                    BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
                 }
             }
 
@@ -410,9 +410,9 @@ public class BlakE : MonoBehaviour
                 GameObject BanC = Instantiate(skil1, ban.position, Quaternion.identity);
                 if (transform.localScale.x < 0)
                 {
-                    float a = BanC.transform.localScale.x;
-                    a = -a;
-                    BanC.transform.localScale = new Vector3(a, BanC.transform.localScale.y, 1);
+                    float scaleX = BanC.transform.localScale.x;
+                    scaleX = -scaleX;
+                    BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
                 }
             }
 
@@ -422,9 +422,9 @@ public class BlakE : MonoBehaviour
                 GameObject BanC = Instantiate(skil1, ban.position, Quaternion.identity);
                 if (transform.localScale.x < 0)
                 {
-                    float a = BanC.transform.localScale.x;
-                    a = -a;
-                    BanC.transform.localScale = new Vector3(a, BanC.transform.localScale.y, 1);
+                    float scaleX = BanC.transform.localScale.x;
+                    scaleX = -scaleX;
+                    BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
                 }
             }
 
@@ -434,9 +434,9 @@ public class BlakE : MonoBehaviour
                 GameObject BanC = Instantiate(skil1, ban.position, Quaternion.identity);
                 if (transform.localScale.x < 0)
                 {
-                    float a = BanC.transform.localScale.x;
-                    a = -a;
-                    BanC.transform.localScale = new Vector3(a, BanC.transform.localScale.y, 1);
+                    float scaleX = BanC.transform.localScale.x;
+                    scaleX = -scaleX;
+                    BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
                 }
             }
         }
@@ -448,9 +448,9 @@ public class BlakE : MonoBehaviour
                 GameObject BanC = Instantiate(skil11, ban.position, Quaternion.identity);
                 if (transform.localScale.x < 0)
                 {
-                    float a = BanC.transform.localScale.x;
-                    a = -a;
-                    BanC.transform.localScale = new Vector3(a, BanC.transform.localScale.y, 1);
+                    float scaleX = BanC.transform.localScale.x;
+                    scaleX = -scaleX;
+                    BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
                 }
             }
 
@@ -460,9 +460,9 @@ public class BlakE : MonoBehaviour
                 GameObject BanC = Instantiate(skil11, ban.position, Quaternion.identity);
                 if (transform.localScale.x < 0)
                 {
-                    float a = BanC.transform.localScale.x;
-                    a = -a;
-                    BanC.transform.localScale = new Vector3(a, BanC.transform.localScale.y, 1);
+                    float scaleX = BanC.transform.localScale.x;
+                    scaleX = -scaleX;
+                    BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
                 }
             }
 
@@ -472,9 +472,9 @@ public class BlakE : MonoBehaviour
                 GameObject BanC = Instantiate(skil11, ban.position, Quaternion.identity);
                 if (transform.localScale.x < 0)
                 {
-                    float a = BanC.transform.localScale.x;
-                    a = -a;
-                    BanC.transform.localScale = new Vector3(a, BanC.transform.localScale.y, 1);
+                    float scaleX = BanC.transform.localScale.x;
+                    scaleX = -scaleX;
+                    BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
                 }
             }
 
@@ -484,9 +484,9 @@ public class BlakE : MonoBehaviour
                 GameObject BanC = Instantiate(skil11, ban.position, Quaternion.identity);
                 if (transform.localScale.x < 0)
                 {
-                    float a = BanC.transform.localScale.x;
-                    a = -a;
-                    BanC.transform.localScale = new Vector3(a, BanC.transform.localScale.y, 1);
+                    float scaleX = BanC.transform.localScale.x;
+                    scaleX = -scaleX;
+                    BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
                 }
             }
 
@@ -496,9 +496,9 @@ public class BlakE : MonoBehaviour
                 GameObject BanC = Instantiate(skil11, ban.position, Quaternion.identity);
                 if (transform.localScale.x < 0)
                 {
-                    float a = BanC.transform.localScale.x;
-                    a = -a;
-                    BanC.transform.localScale = new Vector3(a, BanC.transform.localScale.y, 1);
+                    float scaleX = BanC.transform.localScale.x;
+                    scaleX = -scaleX;
+                    BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
                 }
             }
         }
@@ -521,9 +521,9 @@ public class BlakE : MonoBehaviour
             GameObject BanC = Instantiate(skil2, ban.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float a = BanC.transform.localScale.x;
-                a = -a;
-                BanC.transform.localScale = new Vector3(a, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         else
@@ -532,9 +532,9 @@ public class BlakE : MonoBehaviour
             GameObject BanC = Instantiate(skil22, transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float a = BanC.transform.localScale.x;
-                a = -a;
-                BanC.transform.localScale = new Vector3(a, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
     }
@@ -555,8 +555,8 @@ public class BlakE : MonoBehaviour
             GetComponent<AudioSource>().Play();
             hurt = true;
             hurt1 = true;
-            int P = UnityEngine.Random.Range(1, 9);
-            if (P == 1)
+            int roll = UnityEngine.Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -586,8 +586,8 @@ public class BlakE : MonoBehaviour
 
             hurt = true;
             hurt1 = true;
-            int P = UnityEngine.Random.Range(1, 9);
-            if (P == 1)
+            int roll = UnityEngine.Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -616,8 +616,8 @@ public class BlakE : MonoBehaviour
 
             hurt = true;
             hurt2 = true;
-            int P = UnityEngine.Random.Range(1, 9);
-            if (P == 1)
+            int roll = UnityEngine.Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -706,8 +706,8 @@ public class BlakE : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int P = UnityEngine.Random.Range(1, 9);
-            if (P == 1)
+            int roll = UnityEngine.Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)

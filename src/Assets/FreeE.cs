@@ -209,32 +209,32 @@ public class FreeE : MonoBehaviour {
 		myanim.SetBool ("SS", SS);
 	}
 	void Movve () {
-		int rand = Random.Range (1, 150);
+		int roll = Random.Range (1, 150);
 		if (hurt == false) {
-			if (rand >= 1 && rand <= 10) {
+			if (roll >= 1 && roll <= 10) {
 				if (transform.localScale.x > 0) {
 					mybody.velocity = new Vector2 (speed, mybody.velocity.y);
 				} else {
 					mybody.velocity = new Vector2 (-speed, mybody.velocity.y);
 				}
 			}
-			if (rand > 10 && rand < 15 && ground == true) {
+			if (roll > 10 && roll < 15 && ground == true) {
 				mybody.velocity = new Vector2 (0, mybody.velocity.y);
 			}
-			if (rand == 80) {
+			if (roll == 80) {
 				Jumpp ();
 			}
-			if (rand == 83 && att == false) {
+			if (roll == 83 && att == false) {
 				HoiSkil ();
 			}
-			if (rand == 20 && t1 >= max1 ) {
+			if (roll == 20 && t1 >= max1 ) {
 				mybody.velocity = new Vector2 (0, mybody.velocity.y);
 				Skill1 ();
 			}
-			if (rand == 30 && t2 >= max2) {
+			if (roll == 30 && t2 >= max2) {
 				Skill2 ();
 			}
-			if (rand == 40 && t3 >= max3 ) {
+			if (roll == 40 && t3 >= max3 ) {
 				mybody.velocity = new Vector2 (0, mybody.velocity.y);
 				Skill3 ();
 			}
@@ -275,45 +275,45 @@ public class FreeE : MonoBehaviour {
 			if (die == false && hurt == false) {
 				GameObject BanC = Instantiate (skil1, ban.transform.position, Quaternion.identity);
 				if (transform.localScale.x < 0) {
-					float t = BanC.transform.localScale.x;
-					t = -t;
-					BanC.transform.localScale = new Vector3 (t, BanC.transform.localScale.y, 1);
+					float scaleX = BanC.transform.localScale.x;
+					scaleX = -scaleX;
+					BanC.transform.localScale = new Vector3 (scaleX, BanC.transform.localScale.y, 1);
 				}
 			}
 			yield return new WaitForSeconds (0.2f);
 			if (die == false && hurt == false) {
 				GameObject BanC = Instantiate (skil1, ban.transform.position, Quaternion.identity);
 				if (transform.localScale.x < 0) {
-					float t = BanC.transform.localScale.x;
-					t = -t;
-					BanC.transform.localScale = new Vector3 (t, BanC.transform.localScale.y, 1);
+					float scaleX = BanC.transform.localScale.x;
+					scaleX = -scaleX;
+					BanC.transform.localScale = new Vector3 (scaleX, BanC.transform.localScale.y, 1);
 				}
 			}
 			yield return new WaitForSeconds (0.2f);
 			if (die == false && hurt == false) {
 				GameObject BanC = Instantiate (skil1, ban.transform.position, Quaternion.identity);
 				if (transform.localScale.x < 0) {
-					float t = BanC.transform.localScale.x;
-					t = -t;
-					BanC.transform.localScale = new Vector3 (t, BanC.transform.localScale.y, 1);
+					float scaleX = BanC.transform.localScale.x;
+					scaleX = -scaleX;
+					BanC.transform.localScale = new Vector3 (scaleX, BanC.transform.localScale.y, 1);
 				}
 			}
 			yield return new WaitForSeconds (0.2f);
 			if (die == false && hurt == false) {
 				GameObject BanC = Instantiate (skil1, ban.transform.position, Quaternion.identity);
 				if (transform.localScale.x < 0) {
-					float t = BanC.transform.localScale.x;
-					t = -t;
-					BanC.transform.localScale = new Vector3 (t, BanC.transform.localScale.y, 1);
+					float scaleX = BanC.transform.localScale.x;
+					scaleX = -scaleX;
+					BanC.transform.localScale = new Vector3 (scaleX, BanC.transform.localScale.y, 1);
 				}
 			}
 			yield return new WaitForSeconds (0.2f);
 			if (die == false && hurt == false) {
 				GameObject BanC = Instantiate (skil1, ban.transform.position, Quaternion.identity);
 				if (transform.localScale.x < 0) {
-					float t = BanC.transform.localScale.x;
-					t = -t;
-					BanC.transform.localScale = new Vector3 (t, BanC.transform.localScale.y, 1);
+					float scaleX = BanC.transform.localScale.x;
+					scaleX = -scaleX;
+					BanC.transform.localScale = new Vector3 (scaleX, BanC.transform.localScale.y, 1);
 				}
 			}
 		} else {
@@ -321,18 +321,18 @@ public class FreeE : MonoBehaviour {
 			if (die == false && hurt == false) {
 				GameObject BanC = Instantiate (skil11, ban.transform.position, Quaternion.identity);
 				if (transform.localScale.x < 0) {
-					float t = BanC.transform.localScale.x;
-					t = -t;
-					BanC.transform.localScale = new Vector3 (t, BanC.transform.localScale.y, 1);
+					float scaleX = BanC.transform.localScale.x;
+					scaleX = -scaleX;
+					BanC.transform.localScale = new Vector3 (scaleX, BanC.transform.localScale.y, 1);
 				}
 			}
 			yield return new WaitForSeconds (0.2f);
 			if (die == false && hurt == false) {
 				GameObject BanC = Instantiate (skil11, ban.transform.position, Quaternion.identity);
 				if (transform.localScale.x < 0) {
-					float t = BanC.transform.localScale.x;
-					t = -t;
-					BanC.transform.localScale = new Vector3 (t, BanC.transform.localScale.y, 1);
+					float scaleX = BanC.transform.localScale.x;
+					scaleX = -scaleX;
+					BanC.transform.localScale = new Vector3 (scaleX, BanC.transform.localScale.y, 1);
 				}
 			}
 		}
@@ -349,17 +349,17 @@ public class FreeE : MonoBehaviour {
 			yield return new WaitForSeconds (0.3f);
 			GameObject BanC = Instantiate (skil2, cc.transform.position, Quaternion.identity);
 			if (transform.localScale.x < 0) {
-				float t = BanC.transform.localScale.x;
-				t = -t;
-				BanC.transform.localScale = new Vector3 (t, BanC.transform.localScale.y, 1);
+				float scaleX = BanC.transform.localScale.x;
+				scaleX = -scaleX;
+				BanC.transform.localScale = new Vector3 (scaleX, BanC.transform.localScale.y, 1);
 			}
 		} else {
 			yield return new WaitForSeconds (0.3f);
 			GameObject BanC = Instantiate (skil22, transform.position, Quaternion.identity);
 			if (transform.localScale.x < 0) {
-				float t = BanC.transform.localScale.x;
-				t = -t;
-				BanC.transform.localScale = new Vector3 (t, BanC.transform.localScale.y, 1);
+				float scaleX = BanC.transform.localScale.x;
+				scaleX = -scaleX;
+				BanC.transform.localScale = new Vector3 (scaleX, BanC.transform.localScale.y, 1);
 			}
 		}
 	}
@@ -374,8 +374,8 @@ public class FreeE : MonoBehaviour {
 			GetComponent <AudioSource> ().Play ();
 			hurt = true;
 			hurt1 = true;
-			int test = Random.Range (1, 9);
-			if (test == 1) {
+			int roll = Random.Range (1, 9);
+			if (roll == 1) {
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed, jumpHigh);
@@ -393,8 +393,8 @@ public class FreeE : MonoBehaviour {
 		if (col.tag == "da") {
 			hurt = true;
 			hurt1 = true;
-			int test = Random.Range (1, 9);
-			if (test == 1) {
+			int roll = Random.Range (1, 9);
+			if (roll == 1) {
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed, jumpHigh);
@@ -412,8 +412,8 @@ public class FreeE : MonoBehaviour {
 		if (col.tag == "cau" ) {
 			hurt = true;
 			hurt2 = true;
-			int test = Random.Range (1, 9);
-			if (test == 1) {
+			int roll = Random.Range (1, 9);
+			if (roll == 1) {
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed, jumpHigh);
@@ -473,8 +473,8 @@ public class FreeE : MonoBehaviour {
 		if (col.tag == "cau" ) {
 			hurt = true;
 			hurt2 = true;
-			int test = Random.Range (1, 9);
-			if (test == 1) {
+			int roll = Random.Range (1, 9);
+			if (roll == 1) {
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed, jumpHigh);

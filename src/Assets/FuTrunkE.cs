@@ -294,11 +294,11 @@ public class FuTrunkE : MonoBehaviour {
 
     void Movve()
     {
-        int S = Random.Range(1, 150);
+        int roll = Random.Range(1, 150);
 
         if (hurt == false)
         {
-            if (S >= 1 && S <= 10)
+            if (roll >= 1 && roll <= 10)
             {
                 if (transform.localScale.x > 0)
                 {
@@ -310,7 +310,7 @@ public class FuTrunkE : MonoBehaviour {
                 }
             }
 
-            if(S > 10 && S < 15)
+            if(roll > 10 && roll < 15)
             {
                 if(ground == true)
                 {
@@ -319,12 +319,12 @@ public class FuTrunkE : MonoBehaviour {
                
             }
 
-            if (S == 80)
+            if (roll == 80)
             {
                 Jumpp();
             }
 
-            if(S == 83)
+            if(roll == 83)
             {
                 if(att == false)
                 {
@@ -332,18 +332,18 @@ public class FuTrunkE : MonoBehaviour {
                 }
             }
 
-            if(S == 20 && t1 >= max1)
+            if(roll == 20 && t1 >= max1)
             {
                 mybody.velocity = new Vector2(0, mybody.velocity.y);
                 Skill1();
             }
 
-            if (S == 30 && t2 >= max2)
+            if (roll == 30 && t2 >= max2)
             {
                 Skill2();
             }
 
-            if (S == 40 && t3 >= max3)
+            if (roll == 40 && t3 >= max3)
             {
                 mybody.velocity = new Vector2(0, mybody.velocity.y);
                 Skill3();
@@ -405,9 +405,9 @@ public class FuTrunkE : MonoBehaviour {
 
             if (transform.localScale.x < 0)
             {
-                float yyy = BanC.transform.localScale.x;
-                yyy = -yyy;
-                BanC.transform.localScale = new Vector3(yyy, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -417,22 +417,9 @@ public class FuTrunkE : MonoBehaviour {
 
             if (transform.localScale.x < 0)
             {
-                float yyy = BanC.transform.localScale.x;
-                yyy = -yyy;
-                BanC.transform.localScale = new Vector3(yyy, BanC.transform.localScale.y, 1);
-            }
-        }
-        yield return new WaitForSeconds(0.2f);
-
-        if (die == false && hurt == false)
-        {
-            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
-
-            if (transform.localScale.x < 0)
-            {
-                float yyy = BanC.transform.localScale.x;
-                yyy = -yyy;
-                BanC.transform.localScale = new Vector3(yyy, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -443,9 +430,9 @@ public class FuTrunkE : MonoBehaviour {
 
             if (transform.localScale.x < 0)
             {
-                float yyy = BanC.transform.localScale.x;
-                yyy = -yyy;
-                BanC.transform.localScale = new Vector3(yyy, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -456,9 +443,22 @@ public class FuTrunkE : MonoBehaviour {
 
             if (transform.localScale.x < 0)
             {
-                float yyy = BanC.transform.localScale.x;
-                yyy = -yyy;
-                BanC.transform.localScale = new Vector3(yyy, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
+            }
+        }
+        yield return new WaitForSeconds(0.2f);
+
+        if (die == false && hurt == false)
+        {
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
+
+            if (transform.localScale.x < 0)
+            {
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
     }
@@ -484,9 +484,9 @@ public class FuTrunkE : MonoBehaviour {
 
             if (transform.localScale.x < 0)
             {
-                float yyy = BanC.transform.localScale.x;
-                yyy = -yyy;
-                BanC.transform.localScale = new Vector3(yyy, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         else
@@ -497,9 +497,9 @@ public class FuTrunkE : MonoBehaviour {
 
             if (transform.localScale.x < 0)
             {
-                float yyy = BanC.transform.localScale.x;
-                yyy = -yyy;
-                BanC.transform.localScale = new Vector3(yyy, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
     }
@@ -521,8 +521,8 @@ public class FuTrunkE : MonoBehaviour {
             GetComponent<AudioSource>().Play();
             hurt = true;
             hurt1 = true;
-            int S = Random.Range(1, 9);
-            if (S == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -551,8 +551,8 @@ public class FuTrunkE : MonoBehaviour {
         {
             hurt = true;
             hurt1 = true;
-            int S = Random.Range(1, 9);
-            if (S == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -581,8 +581,8 @@ public class FuTrunkE : MonoBehaviour {
         {
             hurt = true;
             hurt2 = true;
-            int S = Random.Range(1, 9);
-            if (S == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -673,8 +673,8 @@ public class FuTrunkE : MonoBehaviour {
         {
             hurt = true;
             hurt2 = true;
-            int S = Random.Range(1, 9);
-            if (S == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)

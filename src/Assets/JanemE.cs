@@ -246,10 +246,10 @@ public class JanemE : MonoBehaviour
     void Movve()
     {
 
-        int apo = Random.Range(1, 150);
+        int roll = Random.Range(1, 150);
         if (hurt == false)
         {
-            if (apo >=1 && apo<=10 )
+            if (roll >=1 && roll<=10 )
             {
                 if (transform.localScale.x>0)
                 {
@@ -260,29 +260,29 @@ public class JanemE : MonoBehaviour
                     mybody.velocity = new Vector2(-speed, mybody.velocity.y);
                 }
             }
-            if (apo > 10 && apo <15 && ground==true )
+            if (roll > 10 && roll <15 && ground==true )
             {
                mybody.velocity = new Vector2(0, mybody.velocity.y); 
             }
-            if (apo == 80)
+            if (roll == 80)
             {
                 Jumpp();
             }
-            if (apo == 83 && att==false)
+            if (roll == 83 && att==false)
             {
                 HoiSkil();
             }
             
-            if (apo==20 && t1>=max1)
+            if (roll==20 && t1>=max1)
             {
                 mybody.velocity = new Vector2(0, mybody.velocity.y);
                 Skill1();
             }
-            if (apo == 30 && t2>=max2)
+            if (roll == 30 && t2>=max2)
             {
                 Skill2();
             }
-            if (apo == 40  && att == false && t3 >= max3)
+            if (roll == 40  && att == false && t3 >= max3)
             {
                 mybody.velocity = new Vector2(0, mybody.velocity.y);
                 Skill3();
@@ -337,10 +337,10 @@ public class JanemE : MonoBehaviour
             GameObject BanC=Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x<0)
             {
-                float t;
-                t = BanC.transform.localScale.x;
-                t = -t;
-                BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+                float scaleX;
+                scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
             
 
@@ -351,10 +351,10 @@ public class JanemE : MonoBehaviour
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float t;
-                t = BanC.transform.localScale.x;
-                t = -t;
-                BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+                float scaleX;
+                scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
 
 
@@ -365,10 +365,10 @@ public class JanemE : MonoBehaviour
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float t;
-                t = BanC.transform.localScale.x;
-                t = -t;
-                BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+                float scaleX;
+                scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
 
 
@@ -379,10 +379,10 @@ public class JanemE : MonoBehaviour
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float t;
-                t = BanC.transform.localScale.x;
-                t = -t;
-                BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+                float scaleX;
+                scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
 
 
@@ -393,10 +393,10 @@ public class JanemE : MonoBehaviour
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float t;
-                t = BanC.transform.localScale.x;
-                t = -t;
-                BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+                float scaleX;
+                scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
 
 
@@ -418,10 +418,10 @@ public class JanemE : MonoBehaviour
         GameObject BanC = Instantiate(skil2, transform.position, Quaternion.identity);
         if (transform.localScale.x < 0)
         {
-            float t;
-            t = BanC.transform.localScale.x;
-            t = -t;
-            BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+            float scaleX;
+            scaleX = BanC.transform.localScale.x;
+            scaleX = -scaleX;
+            BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
         }
         
     }
@@ -443,8 +443,8 @@ public class JanemE : MonoBehaviour
             GetComponent<AudioSource>().Play();
             hurt = true;
             hurt1 = true;
-            int appos = Random.Range(1, 9);
-            if (appos == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -474,8 +474,8 @@ public class JanemE : MonoBehaviour
 
             hurt = true;
             hurt1 = true;
-            int appos = Random.Range(1, 9);
-            if (appos == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -504,8 +504,8 @@ public class JanemE : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int appos = Random.Range(1, 9);
-            if (appos == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -594,8 +594,8 @@ public class JanemE : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int appos = Random.Range(1, 9);
-            if (appos == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)

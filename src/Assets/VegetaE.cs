@@ -248,11 +248,11 @@ public class VegetaE : MonoBehaviour
     }
     void Movve()
     {
-        int q = Random.Range(1, 150);
+        int roll = Random.Range(1, 150);
 
         if (!hurt)
         {
-            if (q >= 1 && q <= 10)
+            if (roll >= 1 && roll <= 10)
             {
 
                 if (transform.localScale.x > 0)
@@ -266,7 +266,7 @@ public class VegetaE : MonoBehaviour
                     mybody.velocity = new Vector2(-speed, mybody.velocity.y);
                 }
             }
-            if (q > 10 && q < 15)
+            if (roll > 10 && roll < 15)
             {
                 //Ddungg
                 if (ground)
@@ -276,19 +276,19 @@ public class VegetaE : MonoBehaviour
                 }
 
             }
-            if (q == 80)
+            if (roll == 80)
             {
 
                 Jumpp();
             }
-            if (q == 83)
+            if (roll == 83)
             {
                 if (!att)
                 {
                     HoiSkil();
                 }
             }
-            if (q == 20)
+            if (roll == 20)
             {
                 if (t1 >= max1)
                 {
@@ -299,7 +299,7 @@ public class VegetaE : MonoBehaviour
                 }
 
             }
-            if (q == 30)
+            if (roll == 30)
             {
                 if (t2 >= max2)
                 {
@@ -307,7 +307,7 @@ public class VegetaE : MonoBehaviour
                 }
 
             }
-            if (q == 40)
+            if (roll == 40)
             {
                 if (t3 >= max3)
                 {
@@ -373,9 +373,9 @@ public class VegetaE : MonoBehaviour
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float d = BanC.transform.localScale.x;
-                d = -d;
-                BanC.transform.localScale = new Vector3(d, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
 
             }
         }
@@ -386,9 +386,9 @@ public class VegetaE : MonoBehaviour
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float d = BanC.transform.localScale.x;
-                d = -d;
-                BanC.transform.localScale = new Vector3(d, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
 
             }
         }
@@ -399,9 +399,9 @@ public class VegetaE : MonoBehaviour
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float d = BanC.transform.localScale.x;
-                d = -d;
-                BanC.transform.localScale = new Vector3(d, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
 
             }
         }
@@ -412,9 +412,9 @@ public class VegetaE : MonoBehaviour
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float d = BanC.transform.localScale.x;
-                d = -d;
-                BanC.transform.localScale = new Vector3(d, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
 
             }
         }
@@ -425,9 +425,9 @@ public class VegetaE : MonoBehaviour
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float q = BanC.transform.localScale.x;
-                q = -q;
-                BanC.transform.localScale = new Vector3(q, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
 
             }
         }
@@ -453,9 +453,9 @@ public class VegetaE : MonoBehaviour
             GameObject BanC = Instantiate(skil2, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float y = BanC.transform.localScale.x;
-                y = -y;
-                BanC.transform.localScale = new Vector3(y, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
 
             }
         }
@@ -465,9 +465,9 @@ public class VegetaE : MonoBehaviour
             GameObject BanC = Instantiate(skil22, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float y = BanC.transform.localScale.x;
-                y = -y;
-                BanC.transform.localScale = new Vector3(y, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
 
             }
         }
@@ -494,8 +494,8 @@ public class VegetaE : MonoBehaviour
             hurt = true;
             hurt1 = true;
 
-            int t = Random.Range(1, 9);
-            if (t == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -527,8 +527,8 @@ public class VegetaE : MonoBehaviour
 
             hurt = true;
             hurt1 = true;
-            int t = Random.Range(1, 9);
-            if (t == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -559,8 +559,8 @@ public class VegetaE : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int t = Random.Range(1, 9);
-            if (t == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -659,8 +659,8 @@ public class VegetaE : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int t = Random.Range(1, 9);
-            if (t == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)

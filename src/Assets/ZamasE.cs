@@ -273,10 +273,10 @@ public class ZamasE : MonoBehaviour {
     void Movve()
     {
 
-        var hh = Random.Range(1, 150);
+        var roll = Random.Range(1, 150);
         if (hurt != true)
         {
-            if (hh >= 1 && hh <= 10)
+            if (roll >= 1 && roll <= 10)
             {
 
                 if (transform.localScale.x > 0)
@@ -288,26 +288,26 @@ public class ZamasE : MonoBehaviour {
                     mybody.velocity = new Vector2(-speed, mybody.velocity.y);
                 }
             }
-            if (hh > 10 && hh < 15)
+            if (roll > 10 && roll < 15)
             {
                 if (ground == true)
                 {
                     mybody.velocity = new Vector2(0, mybody.velocity.y);
                 }
             }
-            if (hh == 80)
+            if (roll == 80)
             {
                 Jumpp();
 
             }
-            if (hh == 83)
+            if (roll == 83)
             {
                 if (att != true)
                     HoiSkil();
             }
 
 
-            if (hh == 20)
+            if (roll == 20)
             {
                 if (t1 >= max1)
                 {
@@ -315,14 +315,14 @@ public class ZamasE : MonoBehaviour {
                     Skill1();
                 }
             }
-            if (hh == 30)
+            if (roll == 30)
             {
                 if (t2 >= max2)
                 {
                     Skill2();
                 }
             }
-            if (hh == 40)
+            if (roll == 40)
             {
                 if (t3 >= max3 && att != true)
                 {
@@ -386,10 +386,10 @@ public class ZamasE : MonoBehaviour {
 
             if (transform.localScale.x < 0)
             {
-                var sc = BanC.transform.localScale.x;
-                sc = -sc;
+                var scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
 
-                BanC.transform.localScale = new Vector3(sc, BanC.transform.localScale.y, 1);
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
 
@@ -402,10 +402,10 @@ public class ZamasE : MonoBehaviour {
 
             if (transform.localScale.x < 0)
             {
-                var sc = BanC.transform.localScale.x;
-                sc = -sc;
+                var scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
 
-                BanC.transform.localScale = new Vector3(sc, BanC.transform.localScale.y, 1);
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -417,10 +417,10 @@ public class ZamasE : MonoBehaviour {
 
             if (transform.localScale.x < 0)
             {
-                var sc = BanC.transform.localScale.x;
-                sc = -sc;
+                var scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
 
-                BanC.transform.localScale = new Vector3(sc, BanC.transform.localScale.y, 1);
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -432,10 +432,10 @@ public class ZamasE : MonoBehaviour {
 
             if (transform.localScale.x < 0)
             {
-                var sc = BanC.transform.localScale.x;
-                sc = -sc;
+                var scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
 
-                BanC.transform.localScale = new Vector3(sc, BanC.transform.localScale.y, 1);
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -447,10 +447,10 @@ public class ZamasE : MonoBehaviour {
 
             if (transform.localScale.x < 0)
             {
-                var sc = BanC.transform.localScale.x;
-                sc = -sc;
+                var scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
 
-                BanC.transform.localScale = new Vector3(sc, BanC.transform.localScale.y, 1);
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
 
@@ -479,10 +479,10 @@ public class ZamasE : MonoBehaviour {
 
         if (transform.localScale.x < 0)
         {
-            var sc = BanC.transform.localScale.x;
-            sc = -sc;
+            var scaleX = BanC.transform.localScale.x;
+            scaleX = -scaleX;
 
-            BanC.transform.localScale = new Vector3(sc, BanC.transform.localScale.y, 1);
+            BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
         }
 
 
@@ -511,8 +511,8 @@ public class ZamasE : MonoBehaviour {
             hurt = true;
             hurt1 = true;
 
-            var yy = Random.Range(1, 9);
-            if (yy == 1)
+            var roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
 
@@ -544,8 +544,8 @@ public class ZamasE : MonoBehaviour {
             hurt = true;
             hurt1 = true;
 
-            var yy = Random.Range(1, 9);
-            if (yy == 1)
+            var roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
 
@@ -575,8 +575,8 @@ public class ZamasE : MonoBehaviour {
         {
             hurt = true;
             hurt2 = true;
-            var yy = Random.Range(1, 9);
-            if (yy == 1)
+            var roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
 
@@ -671,8 +671,8 @@ public class ZamasE : MonoBehaviour {
         {
             hurt = true;
             hurt2 = true;
-            var yy = Random.Range(1, 9);
-            if (yy == 1)
+            var roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
 

@@ -358,10 +358,10 @@ public class GokuE : MonoBehaviour
 
     void Movve()
     {
-        int x = Random.Range(1, 150);
+        int roll = Random.Range(1, 150);
         if (hurt == false)
         {
-            if (x >= 1 && x <= 10)
+            if (roll >= 1 && roll <= 10)
             {
                 if (transform.localScale.x > 0)
                 {
@@ -372,7 +372,7 @@ public class GokuE : MonoBehaviour
                     mybody.velocity = new Vector2(-speed, mybody.velocity.y);
                 }
             }
-            if (x > 10 && x < 15)
+            if (roll > 10 && roll < 15)
             {
                 if (ground)
                 {
@@ -380,13 +380,13 @@ public class GokuE : MonoBehaviour
                 }
             }
 
-            if (x == 80)
+            if (roll == 80)
             {
                 Jumpp();
             }
 
 
-            if (x == 83)
+            if (roll == 83)
             {
                 if (att == false)
                 {
@@ -395,7 +395,7 @@ public class GokuE : MonoBehaviour
             }
            
 
-            if (x == 20)
+            if (roll == 20)
             {
                 if (t1 >= max1)
                 {
@@ -404,7 +404,7 @@ public class GokuE : MonoBehaviour
                 }
             }
 
-            if (x == 30)
+            if (roll == 30)
             {
                 if (t2 >= max2)
                 {
@@ -413,7 +413,7 @@ public class GokuE : MonoBehaviour
 
             }
 
-            if (x == 40)
+            if (roll == 40)
             {
                 if (t3 >= max3)
                 {
@@ -503,9 +503,9 @@ public class GokuE : MonoBehaviour
                 GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
                 if (transform.localScale.x < 0)
                 {
-                    float tolai = BanC.transform.localScale.x;
-                    tolai = -tolai;
-                    BanC.transform.localScale = new Vector3(tolai, BanC.transform.localScale.y, 1);
+                    float scaleX = BanC.transform.localScale.x;
+                    scaleX = -scaleX;
+                    BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
                 }
             }
         }
@@ -518,9 +518,9 @@ public class GokuE : MonoBehaviour
                 GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
                 if (transform.localScale.x < 0)
                 {
-                    float tolai = BanC.transform.localScale.x;
-                    tolai = -tolai;
-                    BanC.transform.localScale = new Vector3(tolai, BanC.transform.localScale.y, 1);
+                    float scaleX = BanC.transform.localScale.x;
+                    scaleX = -scaleX;
+                    BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
                 }
             }
         }
@@ -533,9 +533,9 @@ public class GokuE : MonoBehaviour
                 GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
                 if (transform.localScale.x < 0)
                 {
-                    float tolai = BanC.transform.localScale.x;
-                    tolai = -tolai;
-                    BanC.transform.localScale = new Vector3(tolai, BanC.transform.localScale.y, 1);
+                    float scaleX = BanC.transform.localScale.x;
+                    scaleX = -scaleX;
+                    BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
                 }
             }
         }
@@ -548,9 +548,9 @@ public class GokuE : MonoBehaviour
                 GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
                 if (transform.localScale.x < 0)
                 {
-                    float tolai = BanC.transform.localScale.x;
-                    tolai = -tolai;
-                    BanC.transform.localScale = new Vector3(tolai, BanC.transform.localScale.y, 1);
+                    float scaleX = BanC.transform.localScale.x;
+                    scaleX = -scaleX;
+                    BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
                 }
             }
         }
@@ -563,9 +563,9 @@ public class GokuE : MonoBehaviour
                 GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
                 if (transform.localScale.x < 0)
                 {
-                    float tolai = BanC.transform.localScale.x;
-                    tolai = -tolai;
-                    BanC.transform.localScale = new Vector3(tolai, BanC.transform.localScale.y, 1);
+                    float scaleX = BanC.transform.localScale.x;
+                    scaleX = -scaleX;
+                    BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
                 }
             }
         }
@@ -608,9 +608,9 @@ public class GokuE : MonoBehaviour
                     GameObject BanC = Instantiate(skil2, cc.transform.position, Quaternion.identity);
                     if (transform.localScale.x < 0)
                     {
-                        float tolai = BanC.transform.localScale.x;
-                        tolai = -tolai;
-                        BanC.transform.localScale = new Vector3(tolai, BanC.transform.localScale.y, 1);
+                        float scaleX = BanC.transform.localScale.x;
+                        scaleX = -scaleX;
+                        BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
                     }
                 }
             }
@@ -623,9 +623,9 @@ public class GokuE : MonoBehaviour
                     GameObject BanC = Instantiate(skil2, cc.transform.position, Quaternion.identity);
                     if (transform.localScale.x < 0)
                     {
-                        float tolai = BanC.transform.localScale.x;
-                        tolai = -tolai;
-                        BanC.transform.localScale = new Vector3(tolai, BanC.transform.localScale.y, 1);
+                        float scaleX = BanC.transform.localScale.x;
+                        scaleX = -scaleX;
+                        BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
                     }
                 }
             }
@@ -638,9 +638,9 @@ public class GokuE : MonoBehaviour
                     GameObject BanC = Instantiate(skil2, cc.transform.position, Quaternion.identity);
                     if (transform.localScale.x < 0)
                     {
-                        float tolai = BanC.transform.localScale.x;
-                        tolai = -tolai;
-                        BanC.transform.localScale = new Vector3(tolai, BanC.transform.localScale.y, 1);
+                        float scaleX = BanC.transform.localScale.x;
+                        scaleX = -scaleX;
+                        BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
                     }
                 }
             }
@@ -653,9 +653,9 @@ public class GokuE : MonoBehaviour
                     GameObject BanC = Instantiate(skil2, cc.transform.position, Quaternion.identity);
                     if (transform.localScale.x < 0)
                     {
-                        float tolai = BanC.transform.localScale.x;
-                        tolai = -tolai;
-                        BanC.transform.localScale = new Vector3(tolai, BanC.transform.localScale.y, 1);
+                        float scaleX = BanC.transform.localScale.x;
+                        scaleX = -scaleX;
+                        BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
                     }
                 }
             }
@@ -668,9 +668,9 @@ public class GokuE : MonoBehaviour
                     GameObject BanC = Instantiate(skil2, cc.transform.position, Quaternion.identity);
                     if (transform.localScale.x < 0)
                     {
-                        float tolai = BanC.transform.localScale.x;
-                        tolai = -tolai;
-                        BanC.transform.localScale = new Vector3(tolai, BanC.transform.localScale.y, 1);
+                        float scaleX = BanC.transform.localScale.x;
+                        scaleX = -scaleX;
+                        BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
                     }
                 }
             }
@@ -686,9 +686,9 @@ public class GokuE : MonoBehaviour
                     GameObject BanC = Instantiate(skil22, cc.transform.position, Quaternion.identity);
                     if (transform.localScale.x < 0)
                     {
-                        float tolai = BanC.transform.localScale.x;
-                        tolai = -tolai;
-                        BanC.transform.localScale = new Vector3(tolai, BanC.transform.localScale.y, 1);
+                        float scaleX = BanC.transform.localScale.x;
+                        scaleX = -scaleX;
+                        BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
                     }
                 }
             }
@@ -701,9 +701,9 @@ public class GokuE : MonoBehaviour
                     GameObject BanC = Instantiate(skil22, cc.transform.position, Quaternion.identity);
                     if (transform.localScale.x < 0)
                     {
-                        float tolai = BanC.transform.localScale.x;
-                        tolai = -tolai;
-                        BanC.transform.localScale = new Vector3(tolai, BanC.transform.localScale.y, 1);
+                        float scaleX = BanC.transform.localScale.x;
+                        scaleX = -scaleX;
+                        BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
                     }
                 }
             }
@@ -716,9 +716,9 @@ public class GokuE : MonoBehaviour
                     GameObject BanC = Instantiate(skil22, cc.transform.position, Quaternion.identity);
                     if (transform.localScale.x < 0)
                     {
-                        float tolai = BanC.transform.localScale.x;
-                        tolai = -tolai;
-                        BanC.transform.localScale = new Vector3(tolai, BanC.transform.localScale.y, 1);
+                        float scaleX = BanC.transform.localScale.x;
+                        scaleX = -scaleX;
+                        BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
                     }
                 }
             }
@@ -731,9 +731,9 @@ public class GokuE : MonoBehaviour
                     GameObject BanC = Instantiate(skil22, cc.transform.position, Quaternion.identity);
                     if (transform.localScale.x < 0)
                     {
-                        float tolai = BanC.transform.localScale.x;
-                        tolai = -tolai;
-                        BanC.transform.localScale = new Vector3(tolai, BanC.transform.localScale.y, 1);
+                        float scaleX = BanC.transform.localScale.x;
+                        scaleX = -scaleX;
+                        BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
                     }
                 }
             }
@@ -746,9 +746,9 @@ public class GokuE : MonoBehaviour
                     GameObject BanC = Instantiate(skil22, cc.transform.position, Quaternion.identity);
                     if (transform.localScale.x < 0)
                     {
-                        float tolai = BanC.transform.localScale.x;
-                        tolai = -tolai;
-                        BanC.transform.localScale = new Vector3(tolai, BanC.transform.localScale.y, 1);
+                        float scaleX = BanC.transform.localScale.x;
+                        scaleX = -scaleX;
+                        BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
                     }
                 }
             }
@@ -796,8 +796,8 @@ public class GokuE : MonoBehaviour
             GetComponent<AudioSource>().Play();
             hurt = true;
             hurt1 = true;
-            int x = Random.Range(1, 9);
-            if (x == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -831,8 +831,8 @@ public class GokuE : MonoBehaviour
         {
             hurt = true;
             hurt1 = true;
-            int x = Random.Range(1, 9);
-            if (x == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -862,8 +862,8 @@ public class GokuE : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int x = Random.Range(1, 9);
-            if (x == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -964,8 +964,8 @@ public class GokuE : MonoBehaviour
             hurt = true;
             hurt2 = true;
 
-            int x = Random.Range(1, 9);
-            if (x == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)

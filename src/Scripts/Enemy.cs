@@ -44,8 +44,8 @@ public class Enemy : MonoBehaviour
 
     void Update()
     {
-        int a = Random.Range(1, 170);
-        if (a == 3)
+        int roll = Random.Range(1, 170);
+        if (roll == 3)
         {
             Jumph();
         }
@@ -173,8 +173,8 @@ public class Enemy : MonoBehaviour
         {
             GetComponent<AudioSource>().Play();
             hurt = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -201,8 +201,8 @@ public class Enemy : MonoBehaviour
         if (col.tag == "da")
         {
             hurt = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -229,8 +229,8 @@ public class Enemy : MonoBehaviour
         if (col.tag == "cau")
         {
             hurt = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -308,8 +308,8 @@ public class Enemy : MonoBehaviour
         if (col.tag == "cau")
         {
             hurt = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)

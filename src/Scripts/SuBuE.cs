@@ -268,12 +268,12 @@ public class SuBuE : MonoBehaviour {
 
     private void Movve()
     {
-        int A = Random.Range(1, 150);
+        int roll = Random.Range(1, 150);
 
 
         if (hurt == false)
         {
-            if (A >= 1 && A <= 10)
+            if (roll >= 1 && roll <= 10)
             {
                 if(transform.localScale.x > 0)
                 {
@@ -284,22 +284,22 @@ public class SuBuE : MonoBehaviour {
                 }
                 
             }
-            if(A > 10 && A < 15 && ground == true)
+            if(roll > 10 && roll < 15 && ground == true)
             {
                 mybody.velocity = new Vector2(0, mybody.velocity.y);
             }
-            if (A == 80)
+            if (roll == 80)
             {
                 Jumpp();
             }
-            if (A == 83)
+            if (roll == 83)
             {
                 if (att == false)
                 {
                     HoiSkil();
                 }
             }
-            if (A == 20)
+            if (roll == 20)
             {
                 if(t1 >= max1)
                 {
@@ -307,12 +307,12 @@ public class SuBuE : MonoBehaviour {
                 Skill1();
                 }
             }
-            if (A == 30)
+            if (roll == 30)
             {
                 if (t2 >= max2)
                 Skill2();
             }
-            if (A == 40)
+            if (roll == 40)
             {
                 if (att == false)
                 {
@@ -387,9 +387,9 @@ public class SuBuE : MonoBehaviour {
             BanC = Instantiate(skil1, cc.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                var t = BanC.transform.localScale.x;
-                t = -t;
-                BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+                var scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
 
@@ -413,9 +413,9 @@ public class SuBuE : MonoBehaviour {
         BanC = Instantiate(skil2, ban.transform.position, skil2.transform.rotation);
         if (transform.localScale.x < 0)
         {
-            var t = BanC.transform.localScale.x;
-            t = -t;
-            BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+            var scaleX = BanC.transform.localScale.x;
+            scaleX = -scaleX;
+            BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
         }
     }
     public void Skill3()
@@ -450,8 +450,8 @@ public class SuBuE : MonoBehaviour {
             GetComponent<AudioSource>().Play();
             hurt = true;
             hurt1 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -480,8 +480,8 @@ public class SuBuE : MonoBehaviour {
         {
             hurt = true;
             hurt1 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -509,8 +509,8 @@ public class SuBuE : MonoBehaviour {
         {
             hurt = true;
             hurt2 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -599,8 +599,8 @@ public class SuBuE : MonoBehaviour {
         {
             hurt = true;
             hurt2 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)

@@ -265,13 +265,13 @@ public class GuyyE : MonoBehaviour
 
     void Movve()
     {
-        int a = Random.Range(1, 150);
+        int roll = Random.Range(1, 150);
 
 
 
         if(hurt == false)
         {
-            if(a >= 1 && a <= 10)
+            if(roll >= 1 && roll <= 10)
             {
                 if(transform.localScale.x > 0)
                 {
@@ -284,29 +284,29 @@ public class GuyyE : MonoBehaviour
             }
 
             
-            if(a > 10 && a < 15 && ground == true)
+            if(roll > 10 && roll < 15 && ground == true)
             {
                 mybody.velocity = new Vector2(0, mybody.velocity.y);
             }
-            if(a == 80)
+            if(roll == 80)
             {
                 Jumpp();
             }
-            if(a == 83 && att == false)
+            if(roll == 83 && att == false)
             {
                 HoiSkil();
             }
 
-            if(a == 20 && t1 >= max1)
+            if(roll == 20 && t1 >= max1)
             {
                 mybody.velocity = new Vector2(0, mybody.velocity.y);
                 Skill1();
             }
-            if(a == 30 && t2 >= max2)
+            if(roll == 30 && t2 >= max2)
             {
                 Skill2();
             }
-            if(a == 40 && att == false && t3 >= max3)
+            if(roll == 40 && att == false && t3 >= max3)
             {
                 mybody.velocity = new Vector2(0, mybody.velocity.y);
                 Skill3();
@@ -382,9 +382,9 @@ public class GuyyE : MonoBehaviour
         GameObject BanC = Instantiate(skil1, transform.position, Quaternion.identity);
         if (transform.localScale.x < 0)
         {
-            float t = BanC.transform.localScale.x;
-            t = -t;
-            BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+            float scaleX = BanC.transform.localScale.x;
+            scaleX = -scaleX;
+            BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
         }
     }
 
@@ -415,8 +415,8 @@ public class GuyyE : MonoBehaviour
             hurt = true;
             hurt1 = true;
 
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -446,8 +446,8 @@ public class GuyyE : MonoBehaviour
             hurt = true;
             hurt1 = true;
 
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -476,8 +476,8 @@ public class GuyyE : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -565,8 +565,8 @@ public class GuyyE : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)

@@ -305,10 +305,10 @@ public class CelE : MonoBehaviour
 
     private void Movve()
     {
-        int a = Random.Range(1, 150);
+        int roll = Random.Range(1, 150);
         if (hurt == false)
         {
-            if (a >= 1 && a <= 10)
+            if (roll >= 1 && roll <= 10)
             {
                 //Quay đầu
                 if (transform.localScale.x > 0)
@@ -320,20 +320,20 @@ public class CelE : MonoBehaviour
                     mybody.velocity = new Vector2(-speed, mybody.velocity.y);
                 }
             }
-            if (a > 10&&a<15 && ground==true)
+            if (roll > 10&&roll<15 && ground==true)
             {
                 mybody.velocity = new Vector2(0, mybody.velocity.y);
             }
 
-            if (a == 80)
+            if (roll == 80)
             {
                 Jumpp();
             }
-            if (a == 83 && att == false)
+            if (roll == 83 && att == false)
             {
                 HoiSkil();
             }
-            if (a == 20)
+            if (roll == 20)
             {
                 if (t1 >= max1)
                 {
@@ -341,14 +341,14 @@ public class CelE : MonoBehaviour
                     Skill1();
                 }
             }
-            if (a == 30)
+            if (roll == 30)
             {
                 if (t2 >= max2)
                 {
                     Skill2();
                 }                    
             }
-            if (a == 40 && att == false)
+            if (roll == 40 && att == false)
             {
                 if (t3 >= max3)
                 {
@@ -412,10 +412,10 @@ public class CelE : MonoBehaviour
 
             if (transform.localScale.x < 0)
             {
-                float temp = BanC.transform.localScale.x;
-                temp = -temp;
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
                 BanC.transform.localScale
-                   = new Vector3(temp, BanC.transform.localScale.y, 1);
+                   = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -425,10 +425,10 @@ public class CelE : MonoBehaviour
 
             if (transform.localScale.x < 0)
             {
-                float temp = BanC.transform.localScale.x;
-                temp = -temp;
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
                 BanC.transform.localScale
-                   = new Vector3(temp, BanC.transform.localScale.y, 1);
+                   = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -438,10 +438,10 @@ public class CelE : MonoBehaviour
 
             if (transform.localScale.x < 0)
             {
-                float temp = BanC.transform.localScale.x;
-                temp = -temp;
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
                 BanC.transform.localScale
-                   = new Vector3(temp, BanC.transform.localScale.y, 1);
+                   = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -451,10 +451,10 @@ public class CelE : MonoBehaviour
 
             if (transform.localScale.x < 0)
             {
-                float temp = BanC.transform.localScale.x;
-                temp = -temp;
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
                 BanC.transform.localScale
-                   = new Vector3(temp, BanC.transform.localScale.y, 1);
+                   = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -464,10 +464,10 @@ public class CelE : MonoBehaviour
 
             if (transform.localScale.x < 0)
             {
-                float temp = BanC.transform.localScale.x;
-                temp = -temp;
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
                 BanC.transform.localScale
-                   = new Vector3(temp, BanC.transform.localScale.y, 1);
+                   = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
 
@@ -500,8 +500,8 @@ public class CelE : MonoBehaviour
             GetComponent<AudioSource>().Play();
             hurt = true;
             hurt1 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -530,8 +530,8 @@ public class CelE : MonoBehaviour
         {
             hurt = true;
             hurt1 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -560,8 +560,8 @@ public class CelE : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -664,8 +664,8 @@ public class CelE : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)

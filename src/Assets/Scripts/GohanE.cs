@@ -252,11 +252,11 @@ public class GohanE : MonoBehaviour
     }
     void Movve()
     {
-        int a;
-        a = Random.Range(1, 150);
+        int roll;
+        roll = Random.Range(1, 150);
         if (hurt == false)
         {
-            if (a >= 1 && a <= 10)
+            if (roll >= 1 && roll <= 10)
             {
                 if (transform.localScale.x > 0)
                 {
@@ -268,7 +268,7 @@ public class GohanE : MonoBehaviour
                 }
 
             }
-            if (a > 10 && a < 15)
+            if (roll > 10 && roll < 15)
             {
                 if (ground)
                 {
@@ -277,15 +277,15 @@ public class GohanE : MonoBehaviour
             }
 
 
-            if (a == 80)
+            if (roll == 80)
             {
                 Jumpp();
             }
-            if (a == 83 && att == false)
+            if (roll == 83 && att == false)
             {
                 HoiSkil();
             }
-            if (a == 20)
+            if (roll == 20)
             {
                 if (t1 >= max1)
                 {
@@ -293,14 +293,14 @@ public class GohanE : MonoBehaviour
                     Skill1();
                 }
             }
-            if (a == 30)
+            if (roll == 30)
             {
                 if (t2 >= max2)
                 {
                     Skill2();
                 }
             }
-            if (a == 40)
+            if (roll == 40)
             {
                 if (t3 >= max3)
                 {
@@ -371,10 +371,10 @@ public class GohanE : MonoBehaviour
             BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float i;
-                i = BanC.transform.localScale.x;
-                i = -i;
-                BanC.transform.localScale = new Vector3(i, BanC.transform.localScale.y, 1);
+                float scaleX;
+                scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -384,10 +384,10 @@ public class GohanE : MonoBehaviour
             BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float i;
-                i = BanC.transform.localScale.x;
-                i = -i;
-                BanC.transform.localScale = new Vector3(i, BanC.transform.localScale.y, 1);
+                float scaleX;
+                scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
 
@@ -398,25 +398,10 @@ public class GohanE : MonoBehaviour
             BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float i;
-                i = BanC.transform.localScale.x;
-                i = -i;
-                BanC.transform.localScale = new Vector3(i, BanC.transform.localScale.y, 1);
-            }
-        }
-
-
-        yield return new WaitForSeconds(0.2f);
-        if (die == false && hurt == false)
-        {
-            GameObject BanC;
-            BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
-            if (transform.localScale.x < 0)
-            {
-                float i;
-                i = BanC.transform.localScale.x;
-                i = -i;
-                BanC.transform.localScale = new Vector3(i, BanC.transform.localScale.y, 1);
+                float scaleX;
+                scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
 
@@ -428,10 +413,25 @@ public class GohanE : MonoBehaviour
             BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float i;
-                i = BanC.transform.localScale.x;
-                i = -i;
-                BanC.transform.localScale = new Vector3(i, BanC.transform.localScale.y, 1);
+                float scaleX;
+                scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
+            }
+        }
+
+
+        yield return new WaitForSeconds(0.2f);
+        if (die == false && hurt == false)
+        {
+            GameObject BanC;
+            BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            if (transform.localScale.x < 0)
+            {
+                float scaleX;
+                scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
     }
@@ -456,10 +456,10 @@ public class GohanE : MonoBehaviour
             BanC = Instantiate(skil2, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float i;
-                i = BanC.transform.localScale.x;
-                i = -i;
-                BanC.transform.localScale = new Vector3(i, BanC.transform.localScale.y, 1);
+                float scaleX;
+                scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         else
@@ -469,10 +469,10 @@ public class GohanE : MonoBehaviour
             BanC = Instantiate(skil22, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float i;
-                i = BanC.transform.localScale.x;
-                i = -i;
-                BanC.transform.localScale = new Vector3(i, BanC.transform.localScale.y, 1);
+                float scaleX;
+                scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
     }
@@ -492,9 +492,9 @@ public class GohanE : MonoBehaviour
             GetComponent<AudioSource>().Play();
             hurt = true;
             hurt1 = true;
-            int a;
-            a = Random.Range(1, 9);
-            if (a == 1)
+            int roll;
+            roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -521,9 +521,9 @@ public class GohanE : MonoBehaviour
         {
             hurt = true;
             hurt1 = true;
-            int a;
-            a = Random.Range(1, 9);
-            if (a == 1)
+            int roll;
+            roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -549,9 +549,9 @@ public class GohanE : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int a;
-            a = Random.Range(1, 9);
-            if (a == 1)
+            int roll;
+            roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -637,9 +637,9 @@ public class GohanE : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int a;
-            a = Random.Range(1, 9);
-            if (a == 1)
+            int roll;
+            roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)

@@ -253,10 +253,10 @@ public class VegitoE : MonoBehaviour
     }
     void Movve()
     {
-        int move22 = Random.Range(1, 150);
+        int roll = Random.Range(1, 150);
         if (hurt == false)
         {
-            if (move22 >= 1 && move22 <= 10)
+            if (roll >= 1 && roll <= 10)
             {
                 if (transform.localScale.x > 0)
                 {
@@ -267,7 +267,7 @@ public class VegitoE : MonoBehaviour
                     mybody.velocity = new Vector2(-speed, mybody.velocity.y);
                 }
             }
-            if (move22 > 10 && move22 < 15)
+            if (roll > 10 && roll < 15)
             {
                 if (ground)
                 {
@@ -275,15 +275,15 @@ public class VegitoE : MonoBehaviour
                 }
 
             }
-            if (move22 == 80)
+            if (roll == 80)
             {
                 Jumpp();
             }
-            if (move22 == 83 && att == false)
+            if (roll == 83 && att == false)
             {
                 HoiSkil();
             }
-            if (move22 == 20)
+            if (roll == 20)
             {
                 if (t1 >= max1)
                 {
@@ -292,7 +292,7 @@ public class VegitoE : MonoBehaviour
                     
                 }
             }
-            if (move22 == 30)
+            if (roll == 30)
             {
                 if (t2 >= max2)
                 {
@@ -300,7 +300,7 @@ public class VegitoE : MonoBehaviour
                       Skill2();
                 }
             }
-            if (move22 == 40)
+            if (roll == 40)
             {
                 if (t3 >= max3)
                 {
@@ -462,8 +462,8 @@ public class VegitoE : MonoBehaviour
             GetComponent<AudioSource>().Play();
             hurt = true;
             hurt1 = true;
-            int sss = Random.Range(1, 9);
-            if (sss == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
 
@@ -492,8 +492,8 @@ public class VegitoE : MonoBehaviour
         {
             hurt = true;
             hurt1 = true;
-            int sss = Random.Range(1, 9);
-            if (sss == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
 
@@ -522,8 +522,8 @@ public class VegitoE : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int sss = Random.Range(1, 9);
-            if (sss == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
 
@@ -607,8 +607,8 @@ public class VegitoE : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int sss = Random.Range(1, 9);
-            if (sss == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
 

@@ -244,10 +244,10 @@ public class FrosE : MonoBehaviour
     }
     void Movve()
     {
-        int Mov = Random.Range(1, 150);
+        int roll = Random.Range(1, 150);
         if (!hurt)
         {
-            if (Mov >= 1 && Mov <= 10) //go
+            if (roll >= 1 && roll <= 10) //go
             {
                 if (transform.localScale.x > 0)
                 {
@@ -258,28 +258,28 @@ public class FrosE : MonoBehaviour
                     mybody.velocity = new Vector2(-speed, mybody.velocity.y);
                 }
             }
-            if (Mov > 10 && Mov < 15 && ground) //dungs
+            if (roll > 10 && roll < 15 && ground) //dungs
             {
                 mybody.velocity = new Vector2(0, mybody.velocity.y);
             }
-            if (Mov == 80) 
+            if (roll == 80) 
             {
                 Jumpp();
             }
-            if (Mov == 83 && !att)
+            if (roll == 83 && !att)
             {
                 HoiSkil();
             }
-            if (Mov == 20 && t1 >= max1) 
+            if (roll == 20 && t1 >= max1) 
             {
                 mybody.velocity = new Vector2(0, mybody.velocity.y);
                 Skill1();
             }
-            if (Mov == 30 && t2 >= max2) 
+            if (roll == 30 && t2 >= max2) 
             {
                 Skill2();
             }
-            if (Mov == 40 && !att && t3 >= max3)
+            if (roll == 40 && !att && t3 >= max3)
             {
                 mybody.velocity = new Vector2(0, mybody.velocity.y);
                 Skill3();
@@ -334,9 +334,9 @@ public class FrosE : MonoBehaviour
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float Tu = BanC.transform.localScale.x;
-                Tu = -Tu;
-                BanC.transform.localScale = new Vector3(Tu, BanC.transform.localScale.y, 1f);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1f);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -345,9 +345,9 @@ public class FrosE : MonoBehaviour
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float Tu = BanC.transform.localScale.x;
-                Tu = -Tu;
-                BanC.transform.localScale = new Vector3(Tu, BanC.transform.localScale.y, 1f);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1f);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -356,9 +356,9 @@ public class FrosE : MonoBehaviour
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float Tu = BanC.transform.localScale.x;
-                Tu = -Tu;
-                BanC.transform.localScale = new Vector3(Tu, BanC.transform.localScale.y, 1f);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1f);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -367,9 +367,9 @@ public class FrosE : MonoBehaviour
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float Tu = BanC.transform.localScale.x;
-                Tu = -Tu;
-                BanC.transform.localScale = new Vector3(Tu, BanC.transform.localScale.y, 1f);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1f);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -378,9 +378,9 @@ public class FrosE : MonoBehaviour
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float Tu = BanC.transform.localScale.x;
-                Tu = -Tu;
-                BanC.transform.localScale = new Vector3(Tu, BanC.transform.localScale.y, 1f);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1f);
             }
         }
     }
@@ -408,8 +408,8 @@ public class FrosE : MonoBehaviour
             GetComponent<AudioSource>().Play();
             hurt = true;
             hurt1 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -437,8 +437,8 @@ public class FrosE : MonoBehaviour
         {
             hurt = true;
             hurt1 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -466,8 +466,8 @@ public class FrosE : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -550,8 +550,8 @@ public class FrosE : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)

@@ -260,11 +260,11 @@ public class GokuS4E : MonoBehaviour {
     //movementttttttttttttttttttttttttttttttttttttt
     //turnSpeed, rigidbody velocity
     void Movve() {
-        int a = Random.Range(1, 150);
+        int roll = Random.Range(1, 150);
 
         if (hurt == false)
         {
-            if (a >= 1 && a <= 10)
+            if (roll >= 1 && roll <= 10)
             {
                 if (transform.localScale.x > 0)
                 {
@@ -275,29 +275,29 @@ public class GokuS4E : MonoBehaviour {
                     mybody.velocity = new Vector2(-speed, mybody.velocity.y);
                 }
             }
-            if (a > 10 && a < 15 && ground)
+            if (roll > 10 && roll < 15 && ground)
             {
                 mybody.velocity = new Vector2(0, mybody.velocity.y);
             }
-            if (a == 80)
+            if (roll == 80)
             {
                 Jumpp();
             }
-            if (a == 83 && att == false)
+            if (roll == 83 && att == false)
             {
                 HoiSkil();
             }
             /// kha nang su dung skil
-            if (a == 20 && t1 >= max1)
+            if (roll == 20 && t1 >= max1)
             {
                 mybody.velocity = new Vector2(0, mybody.velocity.y);
                 Skill1();
             }
-            if (a == 30 && t2 >= max2)
+            if (roll == 30 && t2 >= max2)
             {
                 Skill2();
             }
-            if (a == 40 && att == false && t3 >= max3)
+            if (roll == 40 && att == false && t3 >= max3)
             {
                 mybody.velocity = new Vector2(0, mybody.velocity.y);
                 Skill3();
@@ -350,9 +350,9 @@ public class GokuS4E : MonoBehaviour {
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float t = BanC.transform.localScale.x;
-                t = -t;
-                BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -361,9 +361,9 @@ public class GokuS4E : MonoBehaviour {
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float t = BanC.transform.localScale.x;
-                t = -t;
-                BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -372,9 +372,9 @@ public class GokuS4E : MonoBehaviour {
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float t = BanC.transform.localScale.x;
-                t = -t;
-                BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -383,9 +383,9 @@ public class GokuS4E : MonoBehaviour {
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float t = BanC.transform.localScale.x;
-                t = -t;
-                BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -394,9 +394,9 @@ public class GokuS4E : MonoBehaviour {
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float t = BanC.transform.localScale.x;
-                t = -t;
-                BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
     }
@@ -433,8 +433,8 @@ public class GokuS4E : MonoBehaviour {
             GetComponent<AudioSource>().Play();
             hurt = true;
             hurt1 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -461,8 +461,8 @@ public class GokuS4E : MonoBehaviour {
         {
             hurt = true;
             hurt1 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -489,8 +489,8 @@ public class GokuS4E : MonoBehaviour {
         {
             hurt = true;
             hurt2 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -575,8 +575,8 @@ public class GokuS4E : MonoBehaviour {
         {
             hurt = true;
             hurt2 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)

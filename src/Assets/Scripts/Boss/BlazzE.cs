@@ -231,10 +231,10 @@ public class BlazzE : MonoBehaviour
     }
     void Movve()//thay vì nhấn di chuyển -> cho quái di chuyển linh tinh
     {
-        int rad = Random.Range(1, 150);//random số chiêu thức
+        int roll = Random.Range(1, 150);//random số chiêu thức
         if (!hurt)
         {
-            if (rad >= 1 && rad <= 10)//di chuyển
+            if (roll >= 1 && roll <= 10)//di chuyển
             {
                 if (this.transform.localScale.x > 0)
                 {
@@ -246,28 +246,28 @@ public class BlazzE : MonoBehaviour
                 }
             }
             
-            if(rad > 10 && rad < 15 && ground)//10và 15 là đứng im
+            if(roll > 10 && roll < 15 && ground)//10và 15 là đứng im
             {
                 mybody.velocity = new Vector2(0, mybody.velocity.y);
             }
-            if (rad == 80)
+            if (roll == 80)
             {
                 Jumpp();
             }
-            if (rad == 83&&!att)//Hôi sức
+            if (roll == 83&&!att)//Hôi sức
             {
                 HoiSkil();
             }
-            if (rad == 20 && !att && t1 >= max1)
+            if (roll == 20 && !att && t1 >= max1)
             {
                 mybody.velocity = new Vector2(0, mybody.velocity.y);
                 Skill1();
             }
-            if (rad == 30 && t2 >= max2)
+            if (roll == 30 && t2 >= max2)
             {
                 Skill2();
             }
-            if (rad == 40 && !att && t3 >= max3)
+            if (roll == 40 && !att && t3 >= max3)
             {
                 mybody.velocity = new Vector2(0, mybody.velocity.y);
                 Skill3();
@@ -327,10 +327,10 @@ public class BlazzE : MonoBehaviour
             }
             else
             {
-                float sca;
-                sca = BanC.transform.localScale.x;
-                sca = -sca;
-                BanC.transform.localScale = new Vector3(sca, BanC.transform.localScale.y, 1);
+                float scaleX;
+                scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
                 BanC.GetComponent<Rigidbody2D>().velocity = new Vector2(-30, 0);
             }
         }
@@ -345,10 +345,10 @@ public class BlazzE : MonoBehaviour
             }
             else
             {
-                float sca;
-                sca = BanC.transform.localScale.x;
-                sca = -sca;
-                BanC.transform.localScale = new Vector3(sca, BanC.transform.localScale.y, 1);
+                float scaleX;
+                scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
                 BanC.GetComponent<Rigidbody2D>().velocity = new Vector2(-30, 0);
             }
         }
@@ -363,10 +363,10 @@ public class BlazzE : MonoBehaviour
             }
             else
             {
-                float sca;
-                sca = BanC.transform.localScale.x;
-                sca = -sca;
-                BanC.transform.localScale = new Vector3(sca, BanC.transform.localScale.y, 1);
+                float scaleX;
+                scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
                 BanC.GetComponent<Rigidbody2D>().velocity = new Vector2(-30, 0);
             }
         }
@@ -381,10 +381,10 @@ public class BlazzE : MonoBehaviour
             }
             else
             {
-                float sca;
-                sca = BanC.transform.localScale.x;
-                sca = -sca;
-                BanC.transform.localScale = new Vector3(sca, BanC.transform.localScale.y, 1);
+                float scaleX;
+                scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
                 BanC.GetComponent<Rigidbody2D>().velocity = new Vector2(-30, 0);
             }
         }
@@ -399,10 +399,10 @@ public class BlazzE : MonoBehaviour
             }
             else
             {
-                float sca;
-                sca = BanC.transform.localScale.x;
-                sca = -sca;
-                BanC.transform.localScale = new Vector3(sca, BanC.transform.localScale.y, 1);
+                float scaleX;
+                scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
                 BanC.GetComponent<Rigidbody2D>().velocity = new Vector2(-30, 0);
             }
         }
@@ -428,10 +428,10 @@ public class BlazzE : MonoBehaviour
         }
         else
         {
-            float sca;
-            sca = BanC.transform.localScale.x;
-            sca = -sca;
-            BanC.transform.localScale = new Vector3(sca, BanC.transform.localScale.y, 1);
+            float scaleX;
+            scaleX = BanC.transform.localScale.x;
+            scaleX = -scaleX;
+            BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             BanC.GetComponent<Rigidbody2D>().velocity = new Vector2(-20, -7);
         }
     }
@@ -450,8 +450,8 @@ public class BlazzE : MonoBehaviour
             GetComponent<AudioSource>().Play();
             hurt = true;
             hurt1 = true;
-            int rad = Random.Range(1, 9);
-            if (rad == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (this.transform.position.x > col.transform.position.x)//hôi ngược hướng
@@ -476,8 +476,8 @@ public class BlazzE : MonoBehaviour
         {
             hurt = true;
             hurt1 = true;
-            int rad = Random.Range(1, 9);
-            if (rad == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (this.transform.position.x > col.transform.position.x)//hôi ngược hướng
@@ -503,8 +503,8 @@ public class BlazzE : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-             int rad = Random.Range(1, 9);
-            if (rad == 1)
+             int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (this.transform.position.x > col.transform.position.x)//hôi ngược hướng
@@ -587,8 +587,8 @@ public class BlazzE : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int rad = Random.Range(1, 9);
-            if (rad == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (this.transform.position.x > col.transform.position.x)//hôi ngược hướng

@@ -212,9 +212,9 @@ public class VegetS4E : MonoBehaviour {
 	
 	//UP DATE MOVE
 	void Movve () {
-		int a = UnityEngine.Random.Range (1, 150);
+		int roll = UnityEngine.Random.Range (1, 150);
 		if (!hurt) {
-			if (a >= 1 && a <= 10) {
+			if (roll >= 1 && roll <= 10) {
 				if (transform.localScale.x > 0) {
 					mybody.velocity = new Vector2 (speed, mybody.velocity.y);
 				} else {
@@ -222,23 +222,23 @@ public class VegetS4E : MonoBehaviour {
 				}
 			}
 			
-			if (a > 10 && a < 15 && ground) {
+			if (roll > 10 && roll < 15 && ground) {
 				mybody.velocity = new Vector2 (0, mybody.velocity.y);
 			}
-			if (a == 80) {
+			if (roll == 80) {
 				Jumpp ();
 			}
-			if(a == 83 && !att) {
+			if(roll == 83 && !att) {
 				HoiSkil ();
 			}
-			if (a == 20 && t1 >= max1) {
+			if (roll == 20 && t1 >= max1) {
 				mybody.velocity = new Vector2 (0, mybody.velocity.y);
 				Skill1 ();
 			}
-			if (a == 30 && t2 >= max2) {
+			if (roll == 30 && t2 >= max2) {
 				Skill2 ();
 			}
-			if (a == 40 && !att && t3 >= max3) {
+			if (roll == 40 && !att && t3 >= max3) {
 				mybody.velocity = new Vector2 (0, mybody.velocity.y);
 				Skill3 ();
 			}
@@ -284,45 +284,45 @@ public class VegetS4E : MonoBehaviour {
 			GameObject BanC;
 			BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
 			if(transform.localScale.x < 0) {
-				float cap = BanC.transform.localScale.x;
-				cap = -cap;
-				BanC.transform.localScale = new Vector3 (cap, BanC.transform.localScale.y, 1);
+				float scaleX = BanC.transform.localScale.x;
+				scaleX = -scaleX;
+				BanC.transform.localScale = new Vector3 (scaleX, BanC.transform.localScale.y, 1);
 			}
 		}
 		yield return new WaitForSeconds(0.2f);
 		if(!die && !hurt) {
 			GameObject BanC  = Instantiate(skil1, ban.transform.position, Quaternion.identity);
 			if(transform.localScale.x < 0) {
-				float cap = BanC.transform.localScale.x;
-				cap = -cap;
-				BanC.transform.localScale = new Vector3 (cap, BanC.transform.localScale.y, 1);
+				float scaleX = BanC.transform.localScale.x;
+				scaleX = -scaleX;
+				BanC.transform.localScale = new Vector3 (scaleX, BanC.transform.localScale.y, 1);
 			}
 		}
 		yield return new WaitForSeconds(0.2f);
 		if(!die && !hurt) {
 			GameObject BanC  = Instantiate(skil1, ban.transform.position, Quaternion.identity);
 			if(transform.localScale.x < 0) {
-				float cap = BanC.transform.localScale.x;
-				cap = -cap;
-				BanC.transform.localScale = new Vector3 (cap, BanC.transform.localScale.y, 1);
+				float scaleX = BanC.transform.localScale.x;
+				scaleX = -scaleX;
+				BanC.transform.localScale = new Vector3 (scaleX, BanC.transform.localScale.y, 1);
 			}
 		}
 		yield return new WaitForSeconds(0.2f);
 		if(!die && !hurt) {
 			GameObject BanC  = Instantiate(skil1, ban.transform.position, Quaternion.identity);
 			if(transform.localScale.x < 0) {
-				float cap = BanC.transform.localScale.x;
-				cap = -cap;
-				BanC.transform.localScale = new Vector3 (cap, BanC.transform.localScale.y, 1);
+				float scaleX = BanC.transform.localScale.x;
+				scaleX = -scaleX;
+				BanC.transform.localScale = new Vector3 (scaleX, BanC.transform.localScale.y, 1);
 			}
 		}
 		yield return new WaitForSeconds(0.2f);
 		if(!die && !hurt) {
 			GameObject BanC  = Instantiate(skil1, ban.transform.position, Quaternion.identity);
 			if(transform.localScale.x < 0) {
-				float cap = BanC.transform.localScale.x;
-				cap = -cap;
-				BanC.transform.localScale = new Vector3 (cap, BanC.transform.localScale.y, 1);
+				float scaleX = BanC.transform.localScale.x;
+				scaleX = -scaleX;
+				BanC.transform.localScale = new Vector3 (scaleX, BanC.transform.localScale.y, 1);
 			}
 		}
 	}
@@ -339,9 +339,9 @@ public class VegetS4E : MonoBehaviour {
 		GameObject BanC;
 		BanC = Instantiate(skil2, ban.transform.position, Quaternion.identity);
 		if(transform.localScale.x < 0) {
-			float cap = BanC.transform.localScale.x;
-			cap = -cap;
-			BanC.transform.localScale = new Vector3 (cap, BanC.transform.localScale.y, 1);
+			float scaleX = BanC.transform.localScale.x;
+			scaleX = -scaleX;
+			BanC.transform.localScale = new Vector3 (scaleX, BanC.transform.localScale.y, 1);
 		}
 	}
 	//SKILL3
@@ -358,8 +358,8 @@ public class VegetS4E : MonoBehaviour {
 			GetComponent<AudioSource>().Play();
 			hurt = true;
 			hurt1 = true;
-			int r = UnityEngine.Random.Range(1,9);
-			if(r == 1) {
+			int roll = UnityEngine.Random.Range(1,9);
+			if(roll == 1) {
 				die = true;
 				if(transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2(speed, jumpHigh);
@@ -378,8 +378,8 @@ public class VegetS4E : MonoBehaviour {
 		if(col.tag == "da") {
 			hurt = true;
 			hurt1 = true;
-			int r = UnityEngine.Random.Range(1,9);
-			if(r == 1) {
+			int roll = UnityEngine.Random.Range(1,9);
+			if(roll == 1) {
 				die = true;
 				if(transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2(speed, jumpHigh);
@@ -398,8 +398,8 @@ public class VegetS4E : MonoBehaviour {
 		if(col.tag == "cau") {
 			hurt = true;
 			hurt2 = true;
-			int r = UnityEngine.Random.Range(1,9);
-			if(r == 1) {
+			int roll = UnityEngine.Random.Range(1,9);
+			if(roll == 1) {
 				die = true;
 				if(transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2(speed, jumpHigh);
@@ -468,8 +468,8 @@ public class VegetS4E : MonoBehaviour {
 		if(col.tag == "cau") {
 			hurt = true;
 			hurt2 = true;
-			int r = UnityEngine.Random.Range(1,9);
-			if(r == 1) {
+			int roll = UnityEngine.Random.Range(1,9);
+			if(roll == 1) {
 				die = true;
 				if(transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2(speed, jumpHigh);

@@ -292,12 +292,12 @@ public class PicolE : MonoBehaviour {
 
     void Movve()
     {
-        int a = Random.Range(1, 150);
+        int roll = Random.Range(1, 150);
 
         if (!hurt)
         {
 
-            if (a >= 1 && a <= 10)
+            if (roll >= 1 && roll <= 10)
             {
                 if (transform.localScale.x > 0)
                 {
@@ -310,25 +310,25 @@ public class PicolE : MonoBehaviour {
 
             }
 
-            if (a > 10 && a < 15 && ground)
+            if (roll > 10 && roll < 15 && ground)
             {
 
                 mybody.velocity = new Vector2(0, mybody.velocity.y);
 
             }
 
-            if (a == 80)
+            if (roll == 80)
             {
 
                 Jumpp();
             }
 
-            if (a == 83 && !att)
+            if (roll == 83 && !att)
             {
                 HoiSkil();
             }
 
-            if (a == 20 && t1 >= max1)
+            if (roll == 20 && t1 >= max1)
             {
 
                 mybody.velocity = new Vector2(0, mybody.velocity.y);
@@ -337,14 +337,14 @@ public class PicolE : MonoBehaviour {
 
             }
 
-            if (a == 30 && t2 >= max2)
+            if (roll == 30 && t2 >= max2)
             {
 
                 Skill2();
 
             }
 
-            if (a == 40 && !att)
+            if (roll == 40 && !att)
             {
 
                 if (t3 >= max3)
@@ -430,11 +430,11 @@ public class PicolE : MonoBehaviour {
 
             if (transform.localScale.x < 0)
             {
-                float t = BanC.transform.localScale.x;
+                float scaleX = BanC.transform.localScale.x;
 
-                t = t * -1;
+                scaleX = scaleX * -1;
 
-                BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
 
         }
@@ -448,11 +448,11 @@ public class PicolE : MonoBehaviour {
 
             if (transform.localScale.x < 0)
             {
-                float t = BanC.transform.localScale.x;
+                float scaleX = BanC.transform.localScale.x;
 
-                t = t * -1;
+                scaleX = scaleX * -1;
 
-                BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
             
         }
@@ -466,11 +466,11 @@ public class PicolE : MonoBehaviour {
 
             if (transform.localScale.x < 0)
             {
-                float t = BanC.transform.localScale.x;
+                float scaleX = BanC.transform.localScale.x;
 
-                t = t * -1;
+                scaleX = scaleX * -1;
 
-                BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
 
@@ -483,11 +483,11 @@ public class PicolE : MonoBehaviour {
 
             if (transform.localScale.x < 0)
             {
-                float t = BanC.transform.localScale.x;
+                float scaleX = BanC.transform.localScale.x;
 
-                t = t * -1;
+                scaleX = scaleX * -1;
 
-                BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
 
         }
@@ -501,11 +501,11 @@ public class PicolE : MonoBehaviour {
 
             if (transform.localScale.x < 0)
             {
-                float t = BanC.transform.localScale.x;
+                float scaleX = BanC.transform.localScale.x;
 
-                t = t * -1;
+                scaleX = scaleX * -1;
 
-                BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
 
         }
@@ -536,11 +536,11 @@ public class PicolE : MonoBehaviour {
 
         if (transform.localScale.x < 0)
         {
-            float t = BanC.transform.localScale.x;
+            float scaleX = BanC.transform.localScale.x;
 
-            t = t * -1;
+            scaleX = scaleX * -1;
 
-            BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+            BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
         }
 
     }
@@ -566,9 +566,9 @@ public class PicolE : MonoBehaviour {
             hurt = true;
             hurt1 = true;
 
-            int a = Random.Range(1, 9);
+            int roll = Random.Range(1, 9);
 
-            if (a == 1)
+            if (roll == 1)
             {
 
                 die = true;
@@ -604,9 +604,9 @@ public class PicolE : MonoBehaviour {
             hurt = true;
             hurt1 = true;
 
-            int a = Random.Range(1, 9);
+            int roll = Random.Range(1, 9);
 
-            if (a == 1)
+            if (roll == 1)
             {
 
                 die = true;
@@ -642,9 +642,9 @@ public class PicolE : MonoBehaviour {
             hurt = true;
             hurt2 = true;
 
-            int a = Random.Range(1, 9);
+            int roll = Random.Range(1, 9);
 
-            if (a == 1)
+            if (roll == 1)
             {
 
                 die = true;
@@ -760,9 +760,9 @@ public class PicolE : MonoBehaviour {
             hurt = true;
             hurt2 = true;
 
-            int a = Random.Range(1, 9);
+            int roll = Random.Range(1, 9);
 
-            if (a == 1)
+            if (roll == 1)
             {
 
                 die = true;
