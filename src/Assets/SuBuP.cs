@@ -460,11 +460,11 @@ public class SuBuP : MonoBehaviour
         if (chet == false)
         {
             yield return new WaitForSeconds(0.2f);
-            GameObject BanClone = Instantiate(skil3, new Vector3(us.transform.position.x, us.transform.position.y, skil3.transform.position.z), skil3.transform.rotation) as GameObject;
+            GameObject BanClone = Instantiate(skil3, new Vector3(us.transform.position.x, us.transform.position.y, skil3.transform.position.z), skil3.transform.rotation);
             BanClone.GetComponent<Rigidbody2D>().velocity = new Vector2(Random.Range(-3.5f, 3.5f), 18);
 
             yield return new WaitForSeconds(0.1f);
-            GameObject BanClone1 = Instantiate(skil3, new Vector3(us.transform.position.x, us.transform.position.y, skil3.transform.position.z), skil3.transform.rotation) as GameObject;
+            GameObject BanClone1 = Instantiate(skil3, new Vector3(us.transform.position.x, us.transform.position.y, skil3.transform.position.z), skil3.transform.rotation);
             BanClone1.GetComponent<Rigidbody2D>().velocity = new Vector2(Random.Range(-3.5f, 3.5f), 18);
         }
 

@@ -324,7 +324,7 @@ public class VegetS4P : MonoBehaviour
         {
             if(hurt == false)
             {
-                GameObject BanC = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+                GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
                 if (transform.localScale.x < 0)
                 {
                     float xScale = BanC.transform.localScale.x;
@@ -339,7 +339,7 @@ public class VegetS4P : MonoBehaviour
         {
             if (hurt == false)
             {
-                GameObject BanC = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+                GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
                 if (transform.localScale.x < 0)
                 {
                     float xScale = BanC.transform.localScale.x;
@@ -354,7 +354,7 @@ public class VegetS4P : MonoBehaviour
         {
             if (hurt == false)
             {
-                GameObject BanC = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+                GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
                 if (transform.localScale.x < 0)
                 {
                     float xScale = BanC.transform.localScale.x;
@@ -369,7 +369,7 @@ public class VegetS4P : MonoBehaviour
         {
             if (hurt == false)
             {
-                GameObject BanC = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+                GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
                 if (transform.localScale.x < 0)
                 {
                     float xScale = BanC.transform.localScale.x;
@@ -384,7 +384,7 @@ public class VegetS4P : MonoBehaviour
         {
             if (hurt == false)
             {
-                GameObject BanC = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+                GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
                 if (transform.localScale.x < 0)
                 {
                     float xScale = BanC.transform.localScale.x;
@@ -408,7 +408,7 @@ public class VegetS4P : MonoBehaviour
     IEnumerator SKK2()
     {
         yield return new WaitForSeconds(0.3f);
-        GameObject BanC = (GameObject)Instantiate(skil2, ban.transform.position, Quaternion.identity);
+        GameObject BanC = Instantiate(skil2, ban.transform.position, Quaternion.identity);
         if (transform.localScale.x < 0)
         {
             float xScale = BanC.transform.localScale.x;

@@ -340,7 +340,7 @@ public class VegetaP : MonoBehaviour {
 		if (hurt == false && die == false) 
 		{
 			GameObject BanC;
-			BanC = Instantiate(skil1, ban.transform.position,Quaternion.identity) as GameObject;
+			BanC = Instantiate(skil1, ban.transform.position,Quaternion.identity);
 			if(transform.localScale.x < 0) 
 			{
 			float t = BanC.transform.localScale.x;
@@ -352,7 +352,7 @@ public class VegetaP : MonoBehaviour {
 		if (hurt == false && die == false) 
 		{
 			GameObject BanC;
-			BanC = Instantiate(skil1, ban.transform.position,Quaternion.identity) as GameObject;
+			BanC = Instantiate(skil1, ban.transform.position,Quaternion.identity);
 			if(transform.localScale.x < 0) 
 			{
 			float t = BanC.transform.localScale.x;
@@ -364,7 +364,7 @@ public class VegetaP : MonoBehaviour {
 		if (hurt == false && die == false) 
 		{
 			GameObject BanC;
-			BanC = Instantiate(skil1, ban.transform.position,Quaternion.identity) as GameObject;
+			BanC = Instantiate(skil1, ban.transform.position,Quaternion.identity);
 			if(transform.localScale.x < 0) 
 			{
 			float t = BanC.transform.localScale.x;
@@ -376,7 +376,7 @@ public class VegetaP : MonoBehaviour {
 		if (hurt == false && die == false) 
 		{
 			GameObject BanC;
-			BanC = Instantiate(skil1, ban.transform.position,Quaternion.identity) as GameObject;
+			BanC = Instantiate(skil1, ban.transform.position,Quaternion.identity);
 			if(transform.localScale.x < 0) 
 			{
 			float t = BanC.transform.localScale.x;
@@ -388,7 +388,7 @@ public class VegetaP : MonoBehaviour {
 		if (hurt == false && die == false) 
 		{
 			GameObject BanC;
-			BanC = Instantiate(skil1, ban.transform.position,Quaternion.identity) as GameObject;
+			BanC = Instantiate(skil1, ban.transform.position,Quaternion.identity);
 			if(transform.localScale.x < 0) 
 			{
 			float t = BanC.transform.localScale.x;
@@ -413,7 +413,7 @@ public class VegetaP : MonoBehaviour {
 		{
 			yield return new WaitForSeconds(0.3f);
 			GameObject BanC;
-			BanC = Instantiate(skil2, ban.transform.position,Quaternion.identity) as GameObject;
+			BanC = Instantiate(skil2, ban.transform.position,Quaternion.identity);
 			if(transform.localScale.x < 0) 
 			{
 			float t = BanC.transform.localScale.x;
@@ -423,7 +423,7 @@ public class VegetaP : MonoBehaviour {
 		} else {
 			yield return new WaitForSeconds(0.3f);
 			GameObject BanC;
-			BanC = Instantiate(skil22, ban.transform.position,Quaternion.identity) as GameObject;
+			BanC = Instantiate(skil22, ban.transform.position,Quaternion.identity);
 			if(transform.localScale.x < 0) 
 			{
 			float t = BanC.transform.localScale.x;

@@ -402,7 +402,7 @@ public class JavePl : MonoBehaviour {
         if (die == false && hurt == false)
         {
 
-            GameObject BanC = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
                 float temp = BanC.transform.localScale.x;
@@ -416,7 +416,7 @@ public class JavePl : MonoBehaviour {
         if (die == false && hurt == false)
         { 
 
-            GameObject BanC2 = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            GameObject BanC2 = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
                 float temp = BanC2.transform.localScale.x;
@@ -430,7 +430,7 @@ public class JavePl : MonoBehaviour {
         if (die == false && hurt == false)
         {
 
-            GameObject BanC3 = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            GameObject BanC3 = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
                 float temp = BanC3.transform.localScale.x;
@@ -444,7 +444,7 @@ public class JavePl : MonoBehaviour {
         if (die == false && hurt == false)
         {
 
-            GameObject BanC4 = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            GameObject BanC4 = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
                 float temp = BanC4.transform.localScale.x;
@@ -458,7 +458,7 @@ public class JavePl : MonoBehaviour {
         if (die == false && hurt == false)
         {
 
-            GameObject BanC5 = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            GameObject BanC5 = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
                 float temp = BanC5.transform.localScale.x;
@@ -483,7 +483,7 @@ public class JavePl : MonoBehaviour {
 	IEnumerator SKK2()
 	{
 		yield return new WaitForSeconds (0.3f);
-		GameObject BanC = (GameObject)Instantiate (skil2, ban.transform.position, Quaternion.identity);
+		GameObject BanC = Instantiate (skil2, ban.transform.position, Quaternion.identity);
 		if (transform.localScale.x < 0 )
 		{
 			float temp = BanC.transform.localScale.x;

@@ -465,7 +465,7 @@ public class VegitoP : MonoBehaviour
         yield return new WaitForSeconds(0.3f);
         if (!die && !hurt)
         {
-            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity) as GameObject;
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
 
             if (this.transform.localScale.x < 0)
             {
@@ -477,20 +477,7 @@ public class VegitoP : MonoBehaviour
         yield return new WaitForSeconds(0.2f);
         if (!die && !hurt)
         {
-            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity) as GameObject;
-
-            if (this.transform.localScale.x < 0)
-            {
-                float DoBanN = BanC.transform.localScale.x;
-                DoBanN = -DoBanN;
-                BanC.transform.localScale = new Vector3(DoBanN, BanC.transform.localScale.y, 1);
-            }
-
-        }
-        yield return new WaitForSeconds(0.2f);
-        if (!die && !hurt)
-        {
-            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity) as GameObject;
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
 
             if (this.transform.localScale.x < 0)
             {
@@ -503,7 +490,7 @@ public class VegitoP : MonoBehaviour
         yield return new WaitForSeconds(0.2f);
         if (!die && !hurt)
         {
-            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity) as GameObject;
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
 
             if (this.transform.localScale.x < 0)
             {
@@ -516,7 +503,20 @@ public class VegitoP : MonoBehaviour
         yield return new WaitForSeconds(0.2f);
         if (!die && !hurt)
         {
-            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity) as GameObject;
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
+
+            if (this.transform.localScale.x < 0)
+            {
+                float DoBanN = BanC.transform.localScale.x;
+                DoBanN = -DoBanN;
+                BanC.transform.localScale = new Vector3(DoBanN, BanC.transform.localScale.y, 1);
+            }
+
+        }
+        yield return new WaitForSeconds(0.2f);
+        if (!die && !hurt)
+        {
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
 
             if (this.transform.localScale.x < 0)
             {
@@ -543,7 +543,7 @@ public class VegitoP : MonoBehaviour
         {
             yield return new WaitForSeconds(0.3f);
 
-            GameObject BanC = Instantiate(skil2, ban.transform.position, Quaternion.identity) as GameObject;
+            GameObject BanC = Instantiate(skil2, ban.transform.position, Quaternion.identity);
 
             if (this.transform.localScale.x < 0)
             {

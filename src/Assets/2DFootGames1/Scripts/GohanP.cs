@@ -328,7 +328,7 @@ public class GohanP : MonoBehaviour
         yield return new WaitForSeconds(0.3f);
         if (!die && !hurt)
         {
-            GameObject BanC = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
                 float t = BanC.transform.localScale.x;
@@ -339,7 +339,7 @@ public class GohanP : MonoBehaviour
         yield return new WaitForSeconds(0.2f);
         if (!die && !hurt)
         {
-            GameObject BanC = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
                 float t = BanC.transform.localScale.x;
@@ -350,7 +350,7 @@ public class GohanP : MonoBehaviour
         yield return new WaitForSeconds(0.2f);
         if (!die && !hurt)
         {
-            GameObject BanC = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
                 float t = BanC.transform.localScale.x;
@@ -361,7 +361,7 @@ public class GohanP : MonoBehaviour
         yield return new WaitForSeconds(0.2f);
         if (!die && !hurt)
         {
-            GameObject BanC = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
                 float t = BanC.transform.localScale.x;
@@ -372,7 +372,7 @@ public class GohanP : MonoBehaviour
         yield return new WaitForSeconds(0.2f);
         if (!die && !hurt)
         {
-            GameObject BanC = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
                 float t = BanC.transform.localScale.x;
@@ -395,7 +395,7 @@ public class GohanP : MonoBehaviour
         if (!SS)
         {
             yield return new WaitForSeconds(0.3f);
-            GameObject BanC = (GameObject)Instantiate(skil2, ban.transform.position, Quaternion.identity);
+            GameObject BanC = Instantiate(skil2, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
                 float t = BanC.transform.localScale.x;
@@ -406,7 +406,7 @@ public class GohanP : MonoBehaviour
         else
         {
             yield return new WaitForSeconds(0.3f);
-            GameObject BanC = (GameObject)Instantiate(skil22, ban.transform.position, Quaternion.identity);
+            GameObject BanC = Instantiate(skil22, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
                 float t = BanC.transform.localScale.x;

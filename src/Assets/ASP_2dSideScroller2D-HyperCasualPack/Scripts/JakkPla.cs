@@ -426,7 +426,7 @@ public class JakkPla : MonoBehaviour
         yield return new WaitForSeconds(0.3f);
 
 
-        GameObject BanC = (GameObject)Instantiate(skil2, cc.transform.position, Quaternion.identity);
+        GameObject BanC = Instantiate(skil2, cc.transform.position, Quaternion.identity);
         
         if(this.transform.localScale.x < 0)
         {
