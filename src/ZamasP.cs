@@ -245,10 +245,10 @@ public class ZamasP : MonoBehaviour
     }
     private void Movve()
     {
-        int hanhdong = Random.Range(1, 150);
+        int roll = Random.Range(1, 150);
         if (hurt == false)
         {
-            if(hanhdong >= 1 && hanhdong <= 10)
+            if(roll >= 1 && roll <= 10)
             {
                 if (transform.localScale.x > 0)
                 {
@@ -259,29 +259,29 @@ public class ZamasP : MonoBehaviour
                     mybody.velocity = new Vector2(-speed, mybody.velocity.y);
                 }
             }
-            if(hanhdong > 10 && hanhdong < 15 && ground == true)
+            if(roll > 10 && roll < 15 && ground == true)
             {
                 mybody.velocity = new Vector2(0, mybody.velocity.y);
             }
-            if(hanhdong == 80)
+            if(roll == 80)
             {
                 Jumpp();
             }
-            if (hanhdong == 83 && att == false)
+            if (roll == 83 && att == false)
             {
                 HoiSkil();
             }
-            if(hanhdong == 20 && t1 >= max1)
+            if(roll == 20 && t1 >= max1)
             {
                 mybody.velocity = new Vector2(0, mybody.velocity.y);
                 Skill1();
             }
-            if (hanhdong == 30 && t2 >= max2)
+            if (roll == 30 && t2 >= max2)
             {
                 
                 Skill2();
             }
-            if (hanhdong == 40 && att == false && t3 >= max3)
+            if (roll == 40 && att == false && t3 >= max3)
             {
                 mybody.velocity = new Vector2(0, mybody.velocity.y);
                 Skill3();
@@ -334,9 +334,9 @@ public class ZamasP : MonoBehaviour
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float xx = BanC.transform.localScale.x;
-                xx = -xx;
-                BanC.transform.localScale = new Vector3(xx, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -345,9 +345,9 @@ public class ZamasP : MonoBehaviour
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float xx = BanC.transform.localScale.x;
-                xx = -xx;
-                BanC.transform.localScale = new Vector3(xx, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -356,9 +356,9 @@ public class ZamasP : MonoBehaviour
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float xx = BanC.transform.localScale.x;
-                xx = -xx;
-                BanC.transform.localScale = new Vector3(xx, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -367,9 +367,9 @@ public class ZamasP : MonoBehaviour
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float xx = BanC.transform.localScale.x;
-                xx = -xx;
-                BanC.transform.localScale = new Vector3(xx, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -378,9 +378,9 @@ public class ZamasP : MonoBehaviour
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float xx = BanC.transform.localScale.x;
-                xx = -xx;
-                BanC.transform.localScale = new Vector3(xx, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
     }
@@ -399,9 +399,9 @@ public class ZamasP : MonoBehaviour
         GameObject BanC = Instantiate(skil2, cc.transform.position, Quaternion.identity);
         if (transform.localScale.x < 0)
         {
-            float xx = BanC.transform.localScale.x;
-            xx = -xx;
-            BanC.transform.localScale = new Vector3(xx, BanC.transform.localScale.y, 1);
+            float scaleX = BanC.transform.localScale.x;
+            scaleX = -scaleX;
+            BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
         }
     }
     public void Skill3()
@@ -420,8 +420,8 @@ public class ZamasP : MonoBehaviour
             GetComponent<AudioSource>().Play();
             hurt = true;
             hurt1 = true;
-            int ca = Random.Range(1, 9);
-            if (ca == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -450,8 +450,8 @@ public class ZamasP : MonoBehaviour
             hurt = true;
             hurt1 = true;
 
-            int ca = Random.Range(1, 9);
-            if (ca == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -480,8 +480,8 @@ public class ZamasP : MonoBehaviour
             hurt = true;
             hurt2 = true;
 
-            int ca = Random.Range(1, 9);
-            if (ca == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -566,8 +566,8 @@ public class ZamasP : MonoBehaviour
             hurt = true;
             hurt2 = true;
 
-            int ca = Random.Range(1, 9);
-            if (ca == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)

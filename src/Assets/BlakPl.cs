@@ -241,10 +241,10 @@ public class BlakPl : MonoBehaviour
     }
     private void Movve()
     {
-        int a = Random.Range(1, 150);
+        int roll = Random.Range(1, 150);
         if(hurt==false)
         {
-            if (a >= 1 && a <=10)
+            if (roll >= 1 && roll <=10)
             {
                 if (transform.localScale.x>0)
                 {
@@ -255,7 +255,7 @@ public class BlakPl : MonoBehaviour
                 }
                 
             }
-            if (a>10 && a<15)
+            if (roll>10 && roll<15)
             {
                 if(ground)
                 {
@@ -263,12 +263,12 @@ public class BlakPl : MonoBehaviour
                 }
                 
             }
-            if(a==80)
+            if(roll==80)
             {
                 Jumpp();
             }
             
-            if(a==83)
+            if(roll==83)
             {
             if(att==false)
                 {
@@ -276,7 +276,7 @@ public class BlakPl : MonoBehaviour
                 }
                 
             }
-            if(a==20)
+            if(roll==20)
             {
                 if(t1>=max1)
                 {
@@ -284,14 +284,14 @@ public class BlakPl : MonoBehaviour
                     Skill1();
                 }
             }
-            if (a == 30)
+            if (roll == 30)
             {
                 if (t2 >= max2)
                 {
                     Skill2();
                 }
             }
-            if (a == 40)
+            if (roll == 40)
             {
                 if (t3 >= max3)
                 {
@@ -361,9 +361,9 @@ public class BlakPl : MonoBehaviour
                 GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
                 if (transform.localScale.x < 0)
                 {
-                    float so = BanC.transform.localScale.x;
-                    so = -so;
-                    BanC.transform.localScale = new Vector3(so, BanC.transform.localScale.y, 1);
+                    float scaleX = BanC.transform.localScale.x;
+                    scaleX = -scaleX;
+                    BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
                 }
             }
             yield return new WaitForSeconds(0.2f);
@@ -372,9 +372,9 @@ public class BlakPl : MonoBehaviour
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float so = BanC.transform.localScale.x;
-                so = -so;
-                BanC.transform.localScale = new Vector3(so, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
              }
             yield return new WaitForSeconds(0.2f);
@@ -383,9 +383,9 @@ public class BlakPl : MonoBehaviour
                 GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float so = BanC.transform.localScale.x;
-                so = -so;
-                BanC.transform.localScale = new Vector3(so, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
           
@@ -395,9 +395,9 @@ public class BlakPl : MonoBehaviour
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float so = BanC.transform.localScale.x;
-                so = -so;
-                BanC.transform.localScale = new Vector3(so, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
              }
             yield return new WaitForSeconds(0.2f);
@@ -406,9 +406,9 @@ public class BlakPl : MonoBehaviour
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float so = BanC.transform.localScale.x;
-                so = -so;
-                BanC.transform.localScale = new Vector3(so, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
              }
         } else
@@ -419,9 +419,9 @@ public class BlakPl : MonoBehaviour
                 GameObject BanC = Instantiate(skil11, ban.transform.position, Quaternion.identity);
                 if (transform.localScale.x < 0)
                 {
-                    float so = BanC.transform.localScale.x;
-                    so = -so;
-                    BanC.transform.localScale = new Vector3(so, BanC.transform.localScale.y, 1);
+                    float scaleX = BanC.transform.localScale.x;
+                    scaleX = -scaleX;
+                    BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
                 }
             }
             yield return new WaitForSeconds(0.2f);
@@ -430,9 +430,9 @@ public class BlakPl : MonoBehaviour
                 GameObject BanC = Instantiate(skil11, ban.transform.position, Quaternion.identity);
                 if (transform.localScale.x < 0)
                 {
-                    float so = BanC.transform.localScale.x;
-                    so = -so;
-                    BanC.transform.localScale = new Vector3(so, BanC.transform.localScale.y, 1);
+                    float scaleX = BanC.transform.localScale.x;
+                    scaleX = -scaleX;
+                    BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
                 }
             }
             yield return new WaitForSeconds(0.2f);
@@ -441,21 +441,9 @@ public class BlakPl : MonoBehaviour
                 GameObject BanC = Instantiate(skil11, ban.transform.position, Quaternion.identity);
                 if (transform.localScale.x < 0)
                 {
-                    float so = BanC.transform.localScale.x;
-                    so = -so;
-                    BanC.transform.localScale = new Vector3(so, BanC.transform.localScale.y, 1);
-                }
-            }
-
-            yield return new WaitForSeconds(0.2f);
-            if (die == false && hurt == false)
-            {
-                GameObject BanC = Instantiate(skil11, ban.transform.position, Quaternion.identity);
-                if (transform.localScale.x < 0)
-                {
-                    float so = BanC.transform.localScale.x;
-                    so = -so;
-                    BanC.transform.localScale = new Vector3(so, BanC.transform.localScale.y, 1);
+                    float scaleX = BanC.transform.localScale.x;
+                    scaleX = -scaleX;
+                    BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
                 }
             }
 
@@ -465,9 +453,21 @@ public class BlakPl : MonoBehaviour
                 GameObject BanC = Instantiate(skil11, ban.transform.position, Quaternion.identity);
                 if (transform.localScale.x < 0)
                 {
-                    float so = BanC.transform.localScale.x;
-                    so = -so;
-                    BanC.transform.localScale = new Vector3(so, BanC.transform.localScale.y, 1);
+                    float scaleX = BanC.transform.localScale.x;
+                    scaleX = -scaleX;
+                    BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
+                }
+            }
+
+            yield return new WaitForSeconds(0.2f);
+            if (die == false && hurt == false)
+            {
+                GameObject BanC = Instantiate(skil11, ban.transform.position, Quaternion.identity);
+                if (transform.localScale.x < 0)
+                {
+                    float scaleX = BanC.transform.localScale.x;
+                    scaleX = -scaleX;
+                    BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
                 }
             }
         }
@@ -490,9 +490,9 @@ public class BlakPl : MonoBehaviour
             GameObject BanC = Instantiate(skil2, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float so = BanC.transform.localScale.x;
-                so = -so;
-                BanC.transform.localScale = new Vector3(so, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         } else
         {
@@ -500,9 +500,9 @@ public class BlakPl : MonoBehaviour
             GameObject BanC = Instantiate(skil22, transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float so = BanC.transform.localScale.x;
-                so = -so;
-                BanC.transform.localScale = new Vector3(so, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         
@@ -523,8 +523,8 @@ public class BlakPl : MonoBehaviour
             GetComponent<AudioSource>().Play();
             hurt = true;
             hurt1 = true;
-            int a = Random.Range(1, 9);
-            if(a==1)
+            int roll = Random.Range(1, 9);
+            if(roll==1)
             {
                 die = true;
                 if (transform.position.x>col.transform.position.x)
@@ -550,8 +550,8 @@ public class BlakPl : MonoBehaviour
         {
             hurt = true;
             hurt1 = true;
-            int a = Random.Range(1, 9);
-            if(a==1)
+            int roll = Random.Range(1, 9);
+            if(roll==1)
             {
                 die = true;
                 if (transform.position.x>col.transform.position.x)
@@ -577,8 +577,8 @@ public class BlakPl : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int a = Random.Range(1, 9);
-            if(a==1)
+            int roll = Random.Range(1, 9);
+            if(roll==1)
             {
                 die = true;
                 if (transform.position.x>col.transform.position.x)
@@ -663,8 +663,8 @@ public class BlakPl : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)

@@ -277,10 +277,10 @@ public class CoolPla : MonoBehaviour
     void Movve()
     {
 
-        int a = Random.Range(1, 150);
+        int roll = Random.Range(1, 150);
         if (hurt == false)
         {
-            if (a >= 1 && a <= 10)
+            if (roll >= 1 && roll <= 10)
             {
                 if (transform.localScale.x > 0)
                 {
@@ -292,34 +292,34 @@ public class CoolPla : MonoBehaviour
                 }
 
             }
-            if (a > 10 && a < 15 && ground)
+            if (roll > 10 && roll < 15 && ground)
             {
                 mybody.velocity = new Vector2(0, mybody.velocity.y);
             }
 
-            if (a == 80)
+            if (roll == 80)
             {
                 Jumpp();
             }
-            if (a == 83 && att == false)
+            if (roll == 83 && att == false)
             {
                 HoiSkil();
             }
 
-            if (a == 20 && t1 >= max1)
+            if (roll == 20 && t1 >= max1)
             {
 
                 mybody.velocity = new Vector2(0, mybody.velocity.y);
                 Skill1();
 
             }
-            if (a == 30 && t2 >= max2)
+            if (roll == 30 && t2 >= max2)
             {
 
                 Skill2();
 
             }
-            if (a == 40 && att == false && t3 >= max3)
+            if (roll == 40 && att == false && t3 >= max3)
             {
                 mybody.velocity = new Vector2(0, mybody.velocity.y);
                 Skill3();
@@ -378,9 +378,9 @@ public class CoolPla : MonoBehaviour
         GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
         if (transform.localScale.x < 0)
         {
-            float r = BanC.transform.localScale.x;
-            r = -r;
-            BanC.transform.localScale = new Vector3(r, BanC.transform.localScale.y, 1);
+            float scaleX = BanC.transform.localScale.x;
+            scaleX = -scaleX;
+            BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
         }
     }
 
@@ -401,9 +401,9 @@ public class CoolPla : MonoBehaviour
 
         if (transform.localScale.x < 0)
         {
-            float r = BanC.transform.localScale.x;
-            r = -r;
-            BanC.transform.localScale = new Vector3(r, BanC.transform.localScale.y, 1);
+            float scaleX = BanC.transform.localScale.x;
+            scaleX = -scaleX;
+            BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
         }
     }
 
@@ -428,8 +428,8 @@ public class CoolPla : MonoBehaviour
             GetComponent<AudioSource>().Play();
             hurt = true;
             hurt1 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -461,8 +461,8 @@ public class CoolPla : MonoBehaviour
         {
             hurt = true;
             hurt1 = true;
-            int b = Random.Range(1, 9);
-            if (b == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -494,8 +494,8 @@ public class CoolPla : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int c = Random.Range(1, 9);
-            if (c == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -585,8 +585,8 @@ public class CoolPla : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)

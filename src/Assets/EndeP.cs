@@ -265,28 +265,28 @@ using UnityEngine.UI;
 
         void Movve()
         {
-            int r = UnityEngine.Random.Range(1, 150);
+            int roll = UnityEngine.Random.Range(1, 150);
 
             if (!hurt)
             {
-                if (r >= 1 && r <= 10)
+                if (roll >= 1 && roll <= 10)
                 {
                     if (transform.localScale.x > 0) { mybody.velocity = new Vector2(speed, mybody.velocity.y); }
                     else { mybody.velocity = new Vector2(-speed, mybody.velocity.y); }
                 }
-                if (r > 10 && r < 15 && ground)
+                if (roll > 10 && roll < 15 && ground)
                 {
                     mybody.velocity = new Vector2(0, mybody.velocity.y);
                 }
-                if (r == 80)
+                if (roll == 80)
                 {
                     Jumpp();
                 }
-                if (r == 83 && !att)
+                if (roll == 83 && !att)
                 {
                     HoiSkil();
                 }
-                if (r == 20)
+                if (roll == 20)
                 {
                     if (t1 >= max1)
                     {
@@ -294,14 +294,14 @@ using UnityEngine.UI;
                         Skill1();
                     }
                 }
-                if (r == 30)
+                if (roll == 30)
                 {
                     if (t2 >= max2)
                     {
                         Skill2();
                     }
                 }
-                if (r == 40 && !att)
+                if (roll == 40 && !att)
                 {
                     if (t3 >= max3)
                     {
@@ -364,9 +364,9 @@ using UnityEngine.UI;
             GameObject BanC = Instantiate(skil1, new Vector3(ban.transform.position.x, transform.position.y, ban.transform.position.z), Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float a = BanC.transform.localScale.x;
-                a = -a;
-                BanC.transform.localScale = new Vector3(a, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
 
@@ -385,9 +385,9 @@ using UnityEngine.UI;
             GameObject BanC = Instantiate(skil2, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float a = BanC.transform.localScale.x;
-                a = -a;
-                BanC.transform.localScale = new Vector3(a, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
 
@@ -407,8 +407,8 @@ using UnityEngine.UI;
                 GetComponent<AudioSource>().Play();
                 hurt = true;
                 hurt1 = true;
-                int a = UnityEngine.Random.Range(1, 9);
-                if (a == 1)
+                int roll = UnityEngine.Random.Range(1, 9);
+                if (roll == 1)
                 {
                     die = true;
                     if (transform.position.x > col.transform.position.x) { mybody.velocity = new Vector2(speed, jumpHigh); }
@@ -426,8 +426,8 @@ using UnityEngine.UI;
             {
                 hurt = true;
                 hurt1 = true;
-                int a = UnityEngine.Random.Range(1, 9);
-                if (a == 1)
+                int roll = UnityEngine.Random.Range(1, 9);
+                if (roll == 1)
                 {
                     die = true;
                     if (transform.position.x > col.transform.position.x) { mybody.velocity = new Vector2(speed, jumpHigh); }
@@ -443,8 +443,8 @@ using UnityEngine.UI;
             {
                 hurt = true;
                 hurt2 = true;
-                int a = UnityEngine.Random.Range(1, 9);
-                if (a == 1)
+                int roll = UnityEngine.Random.Range(1, 9);
+                if (roll == 1)
                 {
                     die = true;
                     if (transform.position.x > col.transform.position.x) { mybody.velocity = new Vector2(speed, jumpHigh); }
@@ -515,8 +515,8 @@ using UnityEngine.UI;
             {
                 hurt = true;
                 hurt2 = true;
-                int a = UnityEngine.Random.Range(1, 9);
-                if (a == 1)
+                int roll = UnityEngine.Random.Range(1, 9);
+                if (roll == 1)
                 {
                     die = true;
                     if (transform.position.x > col.transform.position.x) { mybody.velocity = new Vector2(speed, jumpHigh); }

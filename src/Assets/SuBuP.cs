@@ -298,11 +298,11 @@ public class SuBuP : MonoBehaviour
 
     void Movve()
     {
-        int a = Random.Range(1, 150);
+        int roll = Random.Range(1, 150);
       
         if (hurt == false)
         {
-        if (a >= 1 && a <= 10)
+        if (roll >= 1 && roll <= 10)
 
         {
 
@@ -317,34 +317,34 @@ public class SuBuP : MonoBehaviour
 
             }
 
-            if (a > 10 && a < 15 && ground)
+            if (roll > 10 && roll < 15 && ground)
             {
                 mybody.velocity = new Vector2(0, mybody.velocity.y);
             }
 
 
-            if (a == 80)
+            if (roll == 80)
             {
                 Jumpp();
             }
 
-            if (a == 83 && att == false)
+            if (roll == 83 && att == false)
             {
                 HoiSkil();
             }
 
-            if (a == 20 && t1 >= max1)
+            if (roll == 20 && t1 >= max1)
             {
                 mybody.velocity = new Vector2(0, mybody.velocity.y);
                 Skill1();
             }
-            if (a == 30 && t2 >= max2)
+            if (roll == 30 && t2 >= max2)
             {
 
                 Skill2();
             }
 
-            if (a == 40 && att == false && t3 >= max3)
+            if (roll == 40 && att == false && t3 >= max3)
             {
                 mybody.velocity = new Vector2(0, mybody.velocity.y);
                 Skill3();
@@ -411,11 +411,11 @@ public class SuBuP : MonoBehaviour
                 if (this.transform.localScale.x < 0)
                 {
 
-                    float t = BanC.transform.localScale.x;
-                    t = -t;
+                    float scaleX = BanC.transform.localScale.x;
+                    scaleX = -scaleX;
 
 
-                    BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+                    BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
                 }
             }
         
@@ -438,11 +438,11 @@ public class SuBuP : MonoBehaviour
         if (this.transform.localScale.x < 0)
         {
 
-            float t = BanC.transform.localScale.x;
-            t = -t;
+            float scaleX = BanC.transform.localScale.x;
+            scaleX = -scaleX;
 
 
-            BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+            BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
         }
     }
     public void Skill3()
@@ -486,8 +486,8 @@ public class SuBuP : MonoBehaviour
             GetComponent<AudioSource>().Play();
             hurt = true;
             hurt1 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
 
@@ -526,8 +526,8 @@ public class SuBuP : MonoBehaviour
         {
             hurt = true;
             hurt1 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (this.transform.position.x > col.transform.position.x)
@@ -560,8 +560,8 @@ public class SuBuP : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (this.transform.position.x > col.transform.position.x)
@@ -657,8 +657,8 @@ public class SuBuP : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (this.transform.position.x > col.transform.position.x)

@@ -235,10 +235,10 @@ public class VegetS4P : MonoBehaviour
     }
     private void Movve()
     {
-        int ramdom = Random.Range(1, 150);
+        int roll = Random.Range(1, 150);
         if (hurt == false)
         {
-            if (ramdom >= 1 && ramdom <= 10)
+            if (roll >= 1 && roll <= 10)
             {
                 if (transform.localScale.x > 0)
                 {
@@ -249,28 +249,28 @@ public class VegetS4P : MonoBehaviour
                     mybody.velocity = new Vector2(-speed, mybody.velocity.y);
                 }
             }
-            if (ramdom > 10 && ramdom < 15 && ground == true)
+            if (roll > 10 && roll < 15 && ground == true)
             {
                 mybody.velocity = new Vector2(0, mybody.velocity.y);
             }
-            if (ramdom == 80)
+            if (roll == 80)
             {
                 Jumpp();
             }
-            if(ramdom == 83 && att == false)
+            if(roll == 83 && att == false)
             {
                 HoiSkil();
             }
-            if (ramdom == 20 && t1 >= max1)
+            if (roll == 20 && t1 >= max1)
             {
                 mybody.velocity = new Vector2(0, mybody.velocity.y);
                 Skill1();
             }
-            if (ramdom == 30 && t2 >= max2)
+            if (roll == 30 && t2 >= max2)
             {
                 Skill2();
             }
-            if (ramdom == 40 && att == false && t3 >= max3)
+            if (roll == 40 && att == false && t3 >= max3)
             {
                 mybody.velocity = new Vector2(0, mybody.velocity.y);
                 Skill3();
@@ -327,9 +327,9 @@ public class VegetS4P : MonoBehaviour
                 GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
                 if (transform.localScale.x < 0)
                 {
-                    float xScale = BanC.transform.localScale.x;
-                    xScale = -xScale;
-                    BanC.transform.localScale = new Vector3(xScale, BanC.transform.localScale.y, 1);
+                    float scaleX = BanC.transform.localScale.x;
+                    scaleX = -scaleX;
+                    BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
                 }
             }
             
@@ -342,9 +342,9 @@ public class VegetS4P : MonoBehaviour
                 GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
                 if (transform.localScale.x < 0)
                 {
-                    float xScale = BanC.transform.localScale.x;
-                    xScale = -xScale;
-                    BanC.transform.localScale = new Vector3(xScale, BanC.transform.localScale.y, 1);
+                    float scaleX = BanC.transform.localScale.x;
+                    scaleX = -scaleX;
+                    BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
                 }
             }
 
@@ -357,9 +357,9 @@ public class VegetS4P : MonoBehaviour
                 GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
                 if (transform.localScale.x < 0)
                 {
-                    float xScale = BanC.transform.localScale.x;
-                    xScale = -xScale;
-                    BanC.transform.localScale = new Vector3(xScale, BanC.transform.localScale.y, 1);
+                    float scaleX = BanC.transform.localScale.x;
+                    scaleX = -scaleX;
+                    BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
                 }
             }
 
@@ -372,9 +372,9 @@ public class VegetS4P : MonoBehaviour
                 GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
                 if (transform.localScale.x < 0)
                 {
-                    float xScale = BanC.transform.localScale.x;
-                    xScale = -xScale;
-                    BanC.transform.localScale = new Vector3(xScale, BanC.transform.localScale.y, 1);
+                    float scaleX = BanC.transform.localScale.x;
+                    scaleX = -scaleX;
+                    BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
                 }
             }
 
@@ -387,9 +387,9 @@ public class VegetS4P : MonoBehaviour
                 GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
                 if (transform.localScale.x < 0)
                 {
-                    float xScale = BanC.transform.localScale.x;
-                    xScale = -xScale;
-                    BanC.transform.localScale = new Vector3(xScale, BanC.transform.localScale.y, 1);
+                    float scaleX = BanC.transform.localScale.x;
+                    scaleX = -scaleX;
+                    BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
                 }
             }
 
@@ -411,9 +411,9 @@ public class VegetS4P : MonoBehaviour
         GameObject BanC = Instantiate(skil2, ban.transform.position, Quaternion.identity);
         if (transform.localScale.x < 0)
         {
-            float xScale = BanC.transform.localScale.x;
-            xScale = -xScale;
-            BanC.transform.localScale = new Vector3(xScale, BanC.transform.localScale.y, 1);
+            float scaleX = BanC.transform.localScale.x;
+            scaleX = -scaleX;
+            BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
         }
     }
     public void Skill3()
@@ -431,8 +431,8 @@ public class VegetS4P : MonoBehaviour
             GetComponent<AudioSource>().Play();
             hurt = true;
             hurt1 = true;
-            int ramdom = Random.Range(1, 9);
-            if(ramdom == 1)
+            int roll = Random.Range(1, 9);
+            if(roll == 1)
             {
                 die = true;
                 if(transform.position.x > col.transform.position.x)
@@ -460,8 +460,8 @@ public class VegetS4P : MonoBehaviour
         {
             hurt = true;
             hurt1 = true;
-            int ramdom = Random.Range(1, 9);
-            if (ramdom == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -489,8 +489,8 @@ public class VegetS4P : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int ramdom = Random.Range(1, 9);
-            if (ramdom == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -574,8 +574,8 @@ public class VegetS4P : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int ramdom = Random.Range(1, 9);
-            if (ramdom == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)

@@ -252,11 +252,11 @@ public class VegetaP : MonoBehaviour {
 		}
 	void Movve ()
 	{
-		int i = Random.Range (1, 150);
+		int roll = Random.Range (1, 150);
 
 		if (hurt == false) 
 		{
-			if (i >= 1 && i<= 10)
+			if (roll >= 1 && roll<= 10)
 			{
 				if (transform.localScale.x > 0) 
 				{
@@ -266,28 +266,28 @@ public class VegetaP : MonoBehaviour {
 				mybody.velocity = new Vector2 (-speed, mybody.velocity.y);
 				}
 			}
-			if (i > 10 && i< 15 && ground == true)
+			if (roll > 10 && roll< 15 && ground == true)
 			{
 				mybody.velocity = new Vector2 (0, mybody.velocity.y);
 			}
-			if (i == 80) 
+			if (roll == 80) 
 			{
 				Jumpp ();
 			}
-			if(  i == 83 && att == false)
+			if(  roll == 83 && att == false)
 			{
 				HoiSkil();
 			}
-			if ( i == 20 && t1 >= max1)
+			if ( roll == 20 && t1 >= max1)
 			{
 				mybody.velocity = new Vector2 (0, mybody.velocity.y);
 				Skill1 ();
 			}
-			if ( i == 30 && t2 >= max2)
+			if ( roll == 30 && t2 >= max2)
 			{
 				Skill2 ();
 			}
-			if ( i == 40 && t3 >= max3)
+			if ( roll == 40 && t3 >= max3)
 			{
 				mybody.velocity = new Vector2 (0, mybody.velocity.y);
 				Skill3 ();
@@ -343,9 +343,9 @@ public class VegetaP : MonoBehaviour {
 			BanC = Instantiate(skil1, ban.transform.position,Quaternion.identity);
 			if(transform.localScale.x < 0) 
 			{
-			float t = BanC.transform.localScale.x;
-			t = -t;
-			BanC.transform.localScale = new Vector3(t,BanC.transform.localScale.y, 1);
+			float scaleX = BanC.transform.localScale.x;
+			scaleX = -scaleX;
+			BanC.transform.localScale = new Vector3(scaleX,BanC.transform.localScale.y, 1);
 			}
 		}
 		yield return new WaitForSeconds(0.2f);
@@ -355,9 +355,9 @@ public class VegetaP : MonoBehaviour {
 			BanC = Instantiate(skil1, ban.transform.position,Quaternion.identity);
 			if(transform.localScale.x < 0) 
 			{
-			float t = BanC.transform.localScale.x;
-			t = -t;
-			BanC.transform.localScale = new Vector3(t,BanC.transform.localScale.y, 1);
+			float scaleX = BanC.transform.localScale.x;
+			scaleX = -scaleX;
+			BanC.transform.localScale = new Vector3(scaleX,BanC.transform.localScale.y, 1);
 			}
 		}
 		yield return new WaitForSeconds(0.2f);
@@ -367,9 +367,9 @@ public class VegetaP : MonoBehaviour {
 			BanC = Instantiate(skil1, ban.transform.position,Quaternion.identity);
 			if(transform.localScale.x < 0) 
 			{
-			float t = BanC.transform.localScale.x;
-			t = -t;
-			BanC.transform.localScale = new Vector3(t,BanC.transform.localScale.y, 1);
+			float scaleX = BanC.transform.localScale.x;
+			scaleX = -scaleX;
+			BanC.transform.localScale = new Vector3(scaleX,BanC.transform.localScale.y, 1);
 			}
 		}
 		yield return new WaitForSeconds(0.2f);
@@ -379,9 +379,9 @@ public class VegetaP : MonoBehaviour {
 			BanC = Instantiate(skil1, ban.transform.position,Quaternion.identity);
 			if(transform.localScale.x < 0) 
 			{
-			float t = BanC.transform.localScale.x;
-			t = -t;
-			BanC.transform.localScale = new Vector3(t,BanC.transform.localScale.y, 1);
+			float scaleX = BanC.transform.localScale.x;
+			scaleX = -scaleX;
+			BanC.transform.localScale = new Vector3(scaleX,BanC.transform.localScale.y, 1);
 			}
 		}
 		yield return new WaitForSeconds(0.2f);
@@ -391,9 +391,9 @@ public class VegetaP : MonoBehaviour {
 			BanC = Instantiate(skil1, ban.transform.position,Quaternion.identity);
 			if(transform.localScale.x < 0) 
 			{
-			float t = BanC.transform.localScale.x;
-			t = -t;
-			BanC.transform.localScale = new Vector3(t,BanC.transform.localScale.y, 1);
+			float scaleX = BanC.transform.localScale.x;
+			scaleX = -scaleX;
+			BanC.transform.localScale = new Vector3(scaleX,BanC.transform.localScale.y, 1);
 			}
 		}
 	}
@@ -416,9 +416,9 @@ public class VegetaP : MonoBehaviour {
 			BanC = Instantiate(skil2, ban.transform.position,Quaternion.identity);
 			if(transform.localScale.x < 0) 
 			{
-			float t = BanC.transform.localScale.x;
-			t = -t;
-			BanC.transform.localScale = new Vector3(t,BanC.transform.localScale.y, 1);
+			float scaleX = BanC.transform.localScale.x;
+			scaleX = -scaleX;
+			BanC.transform.localScale = new Vector3(scaleX,BanC.transform.localScale.y, 1);
 			}
 		} else {
 			yield return new WaitForSeconds(0.3f);
@@ -426,9 +426,9 @@ public class VegetaP : MonoBehaviour {
 			BanC = Instantiate(skil22, ban.transform.position,Quaternion.identity);
 			if(transform.localScale.x < 0) 
 			{
-			float t = BanC.transform.localScale.x;
-			t = -t;
-			BanC.transform.localScale = new Vector3(t,BanC.transform.localScale.y, 1);
+			float scaleX = BanC.transform.localScale.x;
+			scaleX = -scaleX;
+			BanC.transform.localScale = new Vector3(scaleX,BanC.transform.localScale.y, 1);
 			}
 		}
 	}
@@ -448,8 +448,8 @@ public class VegetaP : MonoBehaviour {
                 GetComponent<AudioSource>().Play();
 				hurt = true;
 				hurt1 = true;
-				int i = Random.Range(1, 9);
-				if ( i == 1 )
+				int roll = Random.Range(1, 9);
+				if ( roll == 1 )
 				{
 					die = true;
 					if (transform.position.x > col.transform.position.x) {
@@ -467,8 +467,8 @@ public class VegetaP : MonoBehaviour {
 			{
 				hurt = true;
 				hurt1 = true;
-				int i = Random.Range(1, 9);
-				if ( i == 1 )
+				int roll = Random.Range(1, 9);
+				if ( roll == 1 )
 				{
 					die = true;
 					if (transform.position.x > col.transform.position.x) {
@@ -486,8 +486,8 @@ public class VegetaP : MonoBehaviour {
 			{
 				hurt = true;
 				hurt2 = true;
-				int i = Random.Range(1, 9);
-				if ( i == 1 )
+				int roll = Random.Range(1, 9);
+				if ( roll == 1 )
 				{
 					die = true;
 					if (transform.position.x > col.transform.position.x) {
@@ -554,8 +554,8 @@ public class VegetaP : MonoBehaviour {
 			{
 				hurt = true;
 				hurt2 = true;
-				int i = Random.Range(1, 9);
-				if ( i == 1 )
+				int roll = Random.Range(1, 9);
+				if ( roll == 1 )
 				{
 					die = true;
 					if (transform.position.x > col.transform.position.x) {

@@ -189,42 +189,42 @@ public class KidBuP : MonoBehaviour
 
     void Movve()
     {
-        int so = Random.Range(1, 150);
+        int roll = Random.Range(1, 150);
         
         if (hurt == false)
         {
-            if (so >= 1 && so <=10)
+            if (roll >= 1 && roll <=10)
             {
                 if (transform.localScale.x>0) { mybody.velocity = new Vector2(speed, mybody.velocity.y); }
                 else { mybody.velocity = new Vector2(-speed, mybody.velocity.y); }
             }
-            if (so >10 && so < 15 &&  ground == true)
+            if (roll >10 && roll < 15 &&  ground == true)
             {
                 mybody.velocity = new Vector2(0, mybody.velocity.y);
             }
             //Nhay
 
-            if (so == 80)
+            if (roll == 80)
             { Jumpp(); }
             //Hoi
-            if (so == 83 && att == false)
+            if (roll == 83 && att == false)
             {
                 HoiSkil();
             }
             //Skil
-            if (so == 20 && t1 >= max1)
+            if (roll == 20 && t1 >= max1)
             {
 
                 mybody.velocity = new Vector2(0, mybody.velocity.y);
                 Skill1();
             }
 
-            if (so == 30 && t2 >= max2)
+            if (roll == 30 && t2 >= max2)
             {
 
                 Skill2();
             }
-            if (so == 40 && att == false && t3 >= max3)
+            if (roll == 40 && att == false && t3 >= max3)
             {
 
                 mybody.velocity = new Vector2(0, mybody.velocity.y);
@@ -302,8 +302,8 @@ public class KidBuP : MonoBehaviour
         GameObject BanC = Instantiate(skil1, cc.transform.position, Quaternion.identity);
         if (transform.localScale.x < 0)
         {
-            float t = BanC.transform.localScale.x; t = -t;
-            BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1f);
+            float scaleX = BanC.transform.localScale.x; scaleX = -scaleX;
+            BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1f);
         }
     }
 
@@ -327,8 +327,8 @@ public class KidBuP : MonoBehaviour
             GetComponent<AudioSource>().Play();
             hurt = true;
             hurt1 = true;
-            int so = Random.Range(1, 9);
-            if (so == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x) { mybody.velocity = new Vector2(speed, jumpHigh); }
@@ -344,8 +344,8 @@ public class KidBuP : MonoBehaviour
         {
             hurt = true;
             hurt1 = true;
-            int so = Random.Range(1, 9);
-            if (so == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x) { mybody.velocity = new Vector2(speed, jumpHigh); }
@@ -361,8 +361,8 @@ public class KidBuP : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int so = Random.Range(1, 9);
-            if (so == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x) { mybody.velocity = new Vector2(speed, jumpHigh); }
@@ -427,8 +427,8 @@ public class KidBuP : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int so = Random.Range(1, 9);
-            if (so == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x) { mybody.velocity = new Vector2(speed, jumpHigh); }

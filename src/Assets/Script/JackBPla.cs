@@ -250,10 +250,10 @@ public class JackBPla : MonoBehaviour
 
     void Movve()
     {
-        int rand = Random.Range(1, 150);
+        int roll = Random.Range(1, 150);
         if( hurt == false)
         {
-            if( rand >= 1 && rand <= 10 )
+            if( roll >= 1 && roll <= 10 )
             {
                 if( transform.localScale.x > 0f)
                 {
@@ -263,19 +263,19 @@ public class JackBPla : MonoBehaviour
                     mybody.velocity = new Vector2(-speed, mybody.velocity.y);
                 }
             } 
-            if( rand > 10 && rand < 15 && ground == true )
+            if( roll > 10 && roll < 15 && ground == true )
             {
                 mybody.velocity = new Vector2(0, mybody.velocity.y);
             }
-            if( rand == 80 )
+            if( roll == 80 )
             {
                 Jumpp();
             }
-            if( rand == 83 && att != true )
+            if( roll == 83 && att != true )
             {
                 HoiSkil();
             }
-            if( rand == 20 )
+            if( roll == 20 )
             {
                 if( t1 >= max1 )
                 {
@@ -283,14 +283,14 @@ public class JackBPla : MonoBehaviour
                     Skill1();
                 }
             }
-            if( rand == 30 )
+            if( roll == 30 )
             {
                 if( t2 >= max2 )
                 {
                     Skill2();
                 }
             }
-            if( rand == 40 )
+            if( roll == 40 )
             {
                 if( att == false )
                 {
@@ -383,8 +383,8 @@ public class JackBPla : MonoBehaviour
             GetComponent<AudioSource>().Play();
             hurt = true;
             hurt1 = true;
-            int rand = Random.Range(1, 9);
-            if( rand == 1 )
+            int roll = Random.Range(1, 9);
+            if( roll == 1 )
             {
                 die = true;
                 if( transform.position.x > col.transform.position.x )
@@ -409,8 +409,8 @@ public class JackBPla : MonoBehaviour
         {
             hurt = true;
             hurt1 = true;
-            int rand = Random.Range(1, 9);
-            if( rand == 1 )
+            int roll = Random.Range(1, 9);
+            if( roll == 1 )
             {
                 die = true;
                 if( transform.position.x > col.transform.position.x )
@@ -435,8 +435,8 @@ public class JackBPla : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int rand = Random.Range(1, 9);
-            if( rand == 1 )
+            int roll = Random.Range(1, 9);
+            if( roll == 1 )
             {
                 die = true;
                 if( transform.position.x > col.transform.position.x )
@@ -515,8 +515,8 @@ public class JackBPla : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int rand = Random.Range(1, 9);
-            if( rand == 1 )
+            int roll = Random.Range(1, 9);
+            if( roll == 1 )
             {
                 die = true;
                 if( transform.position.x > col.transform.position.x )

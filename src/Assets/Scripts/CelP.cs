@@ -279,11 +279,11 @@ public class CelP : MonoBehaviour
 
     void Movve()
     {
-        int a=Random.Range(1,150);
+        int roll=Random.Range(1,150);
         if(hurt==false)
         {
 
-        if(a>=1 && a<=10)
+        if(roll>=1 && roll<=10)
         {
             if(this.transform.localScale.x>0)
             {
@@ -297,7 +297,7 @@ public class CelP : MonoBehaviour
           
         };
 
-        if(a>10 && a<15 )
+        if(roll>10 && roll<15 )
         {
             if(ground==true)
             {
@@ -306,12 +306,12 @@ public class CelP : MonoBehaviour
 
         };
 
-        if(a==80)
+        if(roll==80)
         {
             Jumpp();
         };
 
-         if(a==83 && att==false )
+         if(roll==83 && att==false )
         {
            
             HoiSkil();
@@ -320,19 +320,19 @@ public class CelP : MonoBehaviour
 
 
 
-        if(a==20 && t1>=max1)
+        if(roll==20 && t1>=max1)
         {
             mybody.velocity = new Vector2(0f,mybody.velocity.y);
             Skill1();
         }
 
-        if(a==30 && t2>=max2)
+        if(roll==30 && t2>=max2)
         {
          
             Skill2();
         }
 
-        if(a==40 && att==false && t3>=max3)
+        if(roll==40 && att==false && t3>=max3)
         {
                 mybody.velocity = new Vector2(0f,mybody.velocity.y);
             Skill3();
@@ -406,9 +406,9 @@ public class CelP : MonoBehaviour
 
             if(transform.localScale.x<0)
             {
-                float ae= BanC.transform.localScale.x;
-                ae*=-1;
-                BanC.transform.localScale=new Vector3(ae,BanC.transform.localScale.y,1);
+                float scaleX= BanC.transform.localScale.x;
+                scaleX*=-1;
+                BanC.transform.localScale=new Vector3(scaleX,BanC.transform.localScale.y,1);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -418,9 +418,9 @@ public class CelP : MonoBehaviour
 
             if(transform.localScale.x<0)
             {
-                float ae= BanC.transform.localScale.x;
-                ae*=-1;
-                BanC.transform.localScale=new Vector3(ae,BanC.transform.localScale.y,1);
+                float scaleX= BanC.transform.localScale.x;
+                scaleX*=-1;
+                BanC.transform.localScale=new Vector3(scaleX,BanC.transform.localScale.y,1);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -429,9 +429,9 @@ public class CelP : MonoBehaviour
               GameObject BanC = Instantiate(skil1,ban.transform.position,Quaternion.identity);
             if(transform.localScale.x<0)
             {
-                float ae= BanC.transform.localScale.x;
-                ae*=-1;
-                BanC.transform.localScale=new Vector3(ae,BanC.transform.localScale.y,1);
+                float scaleX= BanC.transform.localScale.x;
+                scaleX*=-1;
+                BanC.transform.localScale=new Vector3(scaleX,BanC.transform.localScale.y,1);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -440,9 +440,9 @@ public class CelP : MonoBehaviour
               GameObject BanC = Instantiate(skil1,ban.transform.position,Quaternion.identity);
             if(transform.localScale.x<0)
             {
-                float ae= BanC.transform.localScale.x;
-                ae*=-1;
-                BanC.transform.localScale=new Vector3(ae,BanC.transform.localScale.y,1);
+                float scaleX= BanC.transform.localScale.x;
+                scaleX*=-1;
+                BanC.transform.localScale=new Vector3(scaleX,BanC.transform.localScale.y,1);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -452,9 +452,9 @@ public class CelP : MonoBehaviour
 
             if(transform.localScale.x<0)
             {
-                float ae= BanC.transform.localScale.x;
-            ae*=-1;
-            BanC.transform.localScale=new Vector3(ae,BanC.transform.localScale.y,1);
+                float scaleX= BanC.transform.localScale.x;
+            scaleX*=-1;
+            BanC.transform.localScale=new Vector3(scaleX,BanC.transform.localScale.y,1);
 
             }
 
@@ -488,8 +488,8 @@ public class CelP : MonoBehaviour
 
                 hurt=true;
                 hurt1 = true;
-                int a = Random.Range(1,9);
-                if(a==1)
+                int roll = Random.Range(1,9);
+                if(roll==1)
                 {
                     die = true;
                     if(transform.position.x>col.transform.position.x)
@@ -516,8 +516,8 @@ public class CelP : MonoBehaviour
             {
                 hurt=true;
                 hurt1 = true;
-                int a = Random.Range(1,9);
-                if(a==1)
+                int roll = Random.Range(1,9);
+                if(roll==1)
                 {
                     die = true;
                     if(transform.position.x>col.transform.position.x)
@@ -544,8 +544,8 @@ public class CelP : MonoBehaviour
             {
                 hurt=true;
                 hurt2 = true;
-                int a = Random.Range(1,9);
-                if(a==1)
+                int roll = Random.Range(1,9);
+                if(roll==1)
                 {
                     die = true;
                     if(transform.position.x>col.transform.position.x)
@@ -638,8 +638,8 @@ public class CelP : MonoBehaviour
             {
                 hurt=true;
                 hurt2 =true;
-                int a = Random.Range(1,9);
-                if(a==1)
+                int roll = Random.Range(1,9);
+                if(roll==1)
                 {
                     die = true;
                     if(transform.position.x>col.transform.position.x)

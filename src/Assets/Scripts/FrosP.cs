@@ -248,10 +248,10 @@ public class FrosP : MonoBehaviour
     }
     void Movve()
     {
-        int logic = Random.Range(1, 150);
+        int roll = Random.Range(1, 150);
         if (!hurt)
         {
-            if (logic >= 1 && logic <= 10)
+            if (roll >= 1 && roll <= 10)
             {
                 if (transform.localScale.x > 0)
                 {
@@ -264,29 +264,29 @@ public class FrosP : MonoBehaviour
 
                 }
             }
-            if (logic > 10 && logic < 15 && ground)
+            if (roll > 10 && roll < 15 && ground)
             {
                 mybody.velocity = new Vector2(0, mybody.velocity.y);
             }
-            if (logic == 80)
+            if (roll == 80)
             {
                 Jumpp();
             }
-            if (logic == 83 && !att)
+            if (roll == 83 && !att)
             {
                 HoiSkil();
             }
-            if (logic == 20 && t1 >= max1)
+            if (roll == 20 && t1 >= max1)
             {
                 mybody.velocity = new Vector2(0, mybody.velocity.y);
                 Skill1();
             }
-            if (logic == 30 && t2 >= max2)
+            if (roll == 30 && t2 >= max2)
             {
 
                 Skill2();
             }
-            if (logic == 40 && !att && t3 >= max3)
+            if (roll == 40 && !att && t3 >= max3)
             {
                 mybody.velocity = new Vector2(0, mybody.velocity.y);
                 Skill3();
@@ -344,9 +344,9 @@ public class FrosP : MonoBehaviour
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float zz = BanC.transform.localScale.x;
-                zz = -zz;
-                BanC.transform.localScale = new Vector3(zz, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -355,9 +355,9 @@ public class FrosP : MonoBehaviour
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float zz = BanC.transform.localScale.x;
-                zz = -zz;
-                BanC.transform.localScale = new Vector3(zz, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -366,9 +366,9 @@ public class FrosP : MonoBehaviour
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float zz = BanC.transform.localScale.x;
-                zz = -zz;
-                BanC.transform.localScale = new Vector3(zz, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -377,9 +377,9 @@ public class FrosP : MonoBehaviour
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float zz = BanC.transform.localScale.x;
-                zz = -zz;
-                BanC.transform.localScale = new Vector3(zz, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -388,9 +388,9 @@ public class FrosP : MonoBehaviour
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float zz = BanC.transform.localScale.x;
-                zz = -zz;
-                BanC.transform.localScale = new Vector3(zz, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
     }
@@ -418,8 +418,8 @@ public class FrosP : MonoBehaviour
             GetComponent<AudioSource>().Play();
             hurt = true;
             hurt1 = true;
-            int zz = Random.Range(1, 9);
-            if (zz == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (this.transform.position.x > col.transform.position.x)
@@ -447,8 +447,8 @@ public class FrosP : MonoBehaviour
         {
             hurt = true;
             hurt1 = true;
-            int zz = Random.Range(1, 9);
-            if (zz == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (this.transform.position.x > col.transform.position.x)
@@ -477,8 +477,8 @@ public class FrosP : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int zz = Random.Range(1, 9);
-            if (zz == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (this.transform.position.x > col.transform.position.x)
@@ -577,8 +577,8 @@ public class FrosP : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int zz = Random.Range(1, 9);
-            if (zz == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (this.transform.position.x > col.transform.position.x)

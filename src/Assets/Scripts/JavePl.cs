@@ -283,10 +283,10 @@ public class JavePl : MonoBehaviour {
 
     void Movve()
     {
-        int ha = Random.Range(1, 150);
+        int roll = Random.Range(1, 150);
         if (hurt == false)
         {
-            if (ha >= 1 && ha <= 10)
+            if (roll >= 1 && roll <= 10)
             {
                 if (transform.localScale.x > 0)
                 {
@@ -298,7 +298,7 @@ public class JavePl : MonoBehaviour {
                 }
             }
 
-            if (ha > 10 && ha < 15)
+            if (roll > 10 && roll < 15)
             {
                 if (ground == true)
                 {
@@ -306,12 +306,12 @@ public class JavePl : MonoBehaviour {
                 }
             }
 
-            if (ha == 80)
+            if (roll == 80)
             {
                 Jumpp();
             }
 
-            if (ha == 83)
+            if (roll == 83)
             {
                 if (att == false)
                 {
@@ -319,7 +319,7 @@ public class JavePl : MonoBehaviour {
                 }
             }
 
-            if (ha == 20)
+            if (roll == 20)
             {
                 if (t1 >= max1)
                 {
@@ -328,7 +328,7 @@ public class JavePl : MonoBehaviour {
                 }
             }
 
-            if (ha == 30)
+            if (roll == 30)
             {
                 if (t2 >= max2)
                 {
@@ -336,7 +336,7 @@ public class JavePl : MonoBehaviour {
                 }
             }
 
-            if (ha == 40)
+            if (roll == 40)
             {
                 if (att == false)
                 {
@@ -405,9 +405,9 @@ public class JavePl : MonoBehaviour {
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float temp = BanC.transform.localScale.x;
-                temp = (-1) * temp;
-                BanC.transform.localScale = new Vector3(temp, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = (-1) * scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
 
@@ -419,9 +419,9 @@ public class JavePl : MonoBehaviour {
             GameObject BanC2 = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float temp = BanC2.transform.localScale.x;
-                temp = (-1) * temp;
-                BanC2.transform.localScale = new Vector3(temp, BanC2.transform.localScale.y, 1);
+                float scaleX = BanC2.transform.localScale.x;
+                scaleX = (-1) * scaleX;
+                BanC2.transform.localScale = new Vector3(scaleX, BanC2.transform.localScale.y, 1);
             }
         }
 
@@ -433,9 +433,9 @@ public class JavePl : MonoBehaviour {
             GameObject BanC3 = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float temp = BanC3.transform.localScale.x;
-                temp = (-1) * temp;
-                BanC3.transform.localScale = new Vector3(temp, BanC3.transform.localScale.y, 1);
+                float scaleX = BanC3.transform.localScale.x;
+                scaleX = (-1) * scaleX;
+                BanC3.transform.localScale = new Vector3(scaleX, BanC3.transform.localScale.y, 1);
             }
         }
 
@@ -447,9 +447,9 @@ public class JavePl : MonoBehaviour {
             GameObject BanC4 = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float temp = BanC4.transform.localScale.x;
-                temp = (-1) * temp;
-                BanC4.transform.localScale = new Vector3(temp, BanC4.transform.localScale.y, 1);
+                float scaleX = BanC4.transform.localScale.x;
+                scaleX = (-1) * scaleX;
+                BanC4.transform.localScale = new Vector3(scaleX, BanC4.transform.localScale.y, 1);
             }
         }
 
@@ -461,9 +461,9 @@ public class JavePl : MonoBehaviour {
             GameObject BanC5 = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float temp = BanC5.transform.localScale.x;
-                temp = (-1) * temp;
-                BanC5.transform.localScale = new Vector3(temp, BanC5.transform.localScale.y, 1);
+                float scaleX = BanC5.transform.localScale.x;
+                scaleX = (-1) * scaleX;
+                BanC5.transform.localScale = new Vector3(scaleX, BanC5.transform.localScale.y, 1);
             }
         }
 
@@ -486,9 +486,9 @@ public class JavePl : MonoBehaviour {
 		GameObject BanC = Instantiate (skil2, ban.transform.position, Quaternion.identity);
 		if (transform.localScale.x < 0 )
 		{
-			float temp = BanC.transform.localScale.x;
-			temp = (-1) * temp;
-			BanC.transform.localScale = new Vector3 (temp, BanC.transform.localScale.y, 1);
+			float scaleX = BanC.transform.localScale.x;
+			scaleX = (-1) * scaleX;
+			BanC.transform.localScale = new Vector3 (scaleX, BanC.transform.localScale.y, 1);
 		}
 
 	}
@@ -512,9 +512,9 @@ public class JavePl : MonoBehaviour {
             hurt = true;
             this.hurt1 = true;
 
-			int ranm = Random.Range (1, 9);
+			int roll = Random.Range (1, 9);
 
-            if (ranm == 1)
+            if (roll == 1)
 			{
 				die = true;
 				if (this.transform.position.x > col.transform.position.x)
@@ -544,9 +544,9 @@ public class JavePl : MonoBehaviour {
 			hurt = true;
             this.hurt1 = true;
 
-			int ranm = Random.Range (1, 9);
+			int roll = Random.Range (1, 9);
 
-			if (ranm == 1)
+			if (roll == 1)
 			{
 				die = true;
 				if (this.transform.position.x > col.transform.position.x)
@@ -576,9 +576,9 @@ public class JavePl : MonoBehaviour {
 			hurt = true;
             this.hurt2 = true;
 
-			int ranm = Random.Range (1, 9);
+			int roll = Random.Range (1, 9);
 
-			if (ranm == 1)
+			if (roll == 1)
 			{
 				die = true;
 				if (this.transform.position.x > col.transform.position.x)
@@ -671,9 +671,9 @@ public class JavePl : MonoBehaviour {
             hurt = true;
             this.hurt2 = true;
 
-            int ranm = Random.Range(1, 9);
+            int roll = Random.Range(1, 9);
 
-            if (ranm == 1)
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)

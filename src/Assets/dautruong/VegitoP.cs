@@ -346,10 +346,10 @@ public class VegitoP : MonoBehaviour
             // di chuyen
 
 
-          int G =  Random.Range(1, 150);
+          int roll =  Random.Range(1, 150);
     if(!hurt)
         {
-            if (G >= 1 && G <= 10)
+            if (roll >= 1 && roll <= 10)
             {
 
                 if (this.transform.localScale.x > 0)
@@ -364,39 +364,39 @@ public class VegitoP : MonoBehaviour
                     mybody.velocity = new Vector2(-speed, mybody.velocity.y);
                 }
             }
-            if (G > 10 && G < 15 && ground == true)
+            if (roll > 10 && roll < 15 && ground == true)
             {
                 mybody.velocity = new Vector2(0, mybody.velocity.y);
             }
 
 
             // nhay
-            if (G == 80 )
+            if (roll == 80 )
             {
                 Jumpp();
             }
 
 
             //Hoi sk
-            if(G== 83 && !att)
+            if(roll== 83 && !att)
             {
                 HoiSkil();
             }
             
 
             //attack
-            if(G == 20  && t1>=max1)
+            if(roll == 20  && t1>=max1)
             {
                 mybody.velocity = new Vector2(0, mybody.velocity.y);
                 Skill1();
             }
 
-            if(G== 30  && t2>= max2)
+            if(roll== 30  && t2>= max2)
             {
                 Skill2();
             }
 
-            if(G== 40  && t3 >= max3)
+            if(roll== 40  && t3 >= max3)
             {
                 mybody.velocity = new Vector2(0, mybody.velocity.y);
                 Skill3();
@@ -469,9 +469,9 @@ public class VegitoP : MonoBehaviour
 
             if (this.transform.localScale.x < 0)
             {
-                float DoBanN = BanC.transform.localScale.x;
-                DoBanN = -DoBanN;
-                BanC.transform.localScale = new Vector3(DoBanN, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -481,22 +481,9 @@ public class VegitoP : MonoBehaviour
 
             if (this.transform.localScale.x < 0)
             {
-                float DoBanN = BanC.transform.localScale.x;
-                DoBanN = -DoBanN;
-                BanC.transform.localScale = new Vector3(DoBanN, BanC.transform.localScale.y, 1);
-            }
-
-        }
-        yield return new WaitForSeconds(0.2f);
-        if (!die && !hurt)
-        {
-            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
-
-            if (this.transform.localScale.x < 0)
-            {
-                float DoBanN = BanC.transform.localScale.x;
-                DoBanN = -DoBanN;
-                BanC.transform.localScale = new Vector3(DoBanN, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
 
         }
@@ -507,9 +494,9 @@ public class VegitoP : MonoBehaviour
 
             if (this.transform.localScale.x < 0)
             {
-                float DoBanN = BanC.transform.localScale.x;
-                DoBanN = -DoBanN;
-                BanC.transform.localScale = new Vector3(DoBanN, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
 
         }
@@ -520,9 +507,22 @@ public class VegitoP : MonoBehaviour
 
             if (this.transform.localScale.x < 0)
             {
-                float DoBanN = BanC.transform.localScale.x;
-                DoBanN = -DoBanN;
-                BanC.transform.localScale = new Vector3(DoBanN, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
+            }
+
+        }
+        yield return new WaitForSeconds(0.2f);
+        if (!die && !hurt)
+        {
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
+
+            if (this.transform.localScale.x < 0)
+            {
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
 
         }
@@ -547,9 +547,9 @@ public class VegitoP : MonoBehaviour
 
             if (this.transform.localScale.x < 0)
             {
-                float DoBanN = BanC.transform.localScale.x;
-                DoBanN = -DoBanN;
-                BanC.transform.localScale = new Vector3(DoBanN, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         else
@@ -578,9 +578,9 @@ public class VegitoP : MonoBehaviour
             GetComponent<AudioSource>().Play();
             hurt = true;
             hurt1 = true;
-            int K = Random.Range(1, 9);
+            int roll = Random.Range(1, 9);
 
-            if (K == 1)
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -612,9 +612,9 @@ public class VegitoP : MonoBehaviour
         {
             hurt = true;
             hurt1 = true;
-            int K = Random.Range(1, 9);
+            int roll = Random.Range(1, 9);
 
-            if (K == 1)
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -645,9 +645,9 @@ public class VegitoP : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int K = Random.Range(1, 9);
+            int roll = Random.Range(1, 9);
 
-            if (K == 1)
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -744,9 +744,9 @@ public class VegitoP : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int K = Random.Range(1, 9);
+            int roll = Random.Range(1, 9);
 
-            if (K == 1)
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)

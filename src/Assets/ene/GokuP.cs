@@ -254,10 +254,10 @@ public class GokuP : MonoBehaviour {
 		//move
 	void Movve()
 	{
-		int number = Random.Range (1, 150);
+		int roll = Random.Range (1, 150);
 
 		if (!hurt) {
-			if (number >= 1 && number <= 10) {
+			if (roll >= 1 && roll <= 10) {
 				if (transform.localScale.x > 0) {
 					mybody.velocity = new Vector2 (speed, mybody.velocity.y);//tien
 
@@ -265,33 +265,33 @@ public class GokuP : MonoBehaviour {
 					mybody.velocity = new Vector2 (-speed, mybody.velocity.y);//lui
 				}
 			}
-			if (number > 10 && number < 15) {
+			if (roll > 10 && roll < 15) {
 				if (ground) {
 					mybody.velocity = new Vector2 (0f, mybody.velocity.y);//dung yen
 
 				}
 			}
 
-			if (number == 80) {
+			if (roll == 80) {
 				Jumpp ();
 			}
 
 
-			if (number == 83 && !att) {
+			if (roll == 83 && !att) {
 				HoiSkil ();
 			}
 			//skill
-			if (number == 20 && t1 >= max1)//skil1
+			if (roll == 20 && t1 >= max1)//skil1
 			{
 				mybody.velocity = new Vector2 (0f, mybody.velocity.y);
 				Skill1 ();
 			}
 
-			if (number == 30 && t2 >= max2) {
+			if (roll == 30 && t2 >= max2) {
 				Skill2 ();
 
 			}
-			if (number == 40 && t3 >= max3) {
+			if (roll == 40 && t3 >= max3) {
 				mybody.velocity = new Vector2 (0f, mybody.velocity.y);
 				Skill3 ();
 
@@ -348,9 +348,9 @@ public class GokuP : MonoBehaviour {
 		{
 			GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
 			if (transform.localScale.x < 0) {
-				float scale = BanC.transform.localScale.x;//bat skill tu trai sang phai
-				scale =-scale;
-				BanC.transform.localScale = new Vector3(scale, BanC.transform.localScale.y, 1);//phong skill
+				float scaleX = BanC.transform.localScale.x;//bat skill tu trai sang phai
+				scaleX =-scaleX;
+				BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);//phong skill
 			}
 		}
 		yield return new WaitForSeconds (0.2f);//keo dai
@@ -358,9 +358,9 @@ public class GokuP : MonoBehaviour {
 		{
 			GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
 			if (transform.localScale.x < 0) {
-				float scale = BanC.transform.localScale.x;//bat skill tu trai sang phai
-				scale =-scale;
-				BanC.transform.localScale = new Vector3(scale, BanC.transform.localScale.y, 1);//phong skill
+				float scaleX = BanC.transform.localScale.x;//bat skill tu trai sang phai
+				scaleX =-scaleX;
+				BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);//phong skill
 			}
 		}
 		yield return new WaitForSeconds (0.2f);//keo dai
@@ -368,9 +368,9 @@ public class GokuP : MonoBehaviour {
 		{
 			GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
 			if (transform.localScale.x < 0) {
-				float scale = BanC.transform.localScale.x;//bat skill tu trai sang phai
-				scale =-scale;
-				BanC.transform.localScale = new Vector3(scale, BanC.transform.localScale.y, 1);//phong skill
+				float scaleX = BanC.transform.localScale.x;//bat skill tu trai sang phai
+				scaleX =-scaleX;
+				BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);//phong skill
 			}
 		}
 		yield return new WaitForSeconds (0.2f);//keo dai
@@ -378,9 +378,9 @@ public class GokuP : MonoBehaviour {
 		{
 			GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
 			if (transform.localScale.x < 0) {
-				float scale = BanC.transform.localScale.x;//bat skill tu trai sang phai
-				scale =-scale;
-				BanC.transform.localScale = new Vector3(scale, BanC.transform.localScale.y, 1);//phong skill
+				float scaleX = BanC.transform.localScale.x;//bat skill tu trai sang phai
+				scaleX =-scaleX;
+				BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);//phong skill
 			}
 		}
 		yield return new WaitForSeconds (0.2f);//keo dai
@@ -388,9 +388,9 @@ public class GokuP : MonoBehaviour {
 		{
 			GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
 			if (transform.localScale.x < 0) {
-				float scale = BanC.transform.localScale.x;//bat skill tu trai sang phai
-				scale =-scale;
-				BanC.transform.localScale = new Vector3(scale, BanC.transform.localScale.y, 1);//phong skill
+				float scaleX = BanC.transform.localScale.x;//bat skill tu trai sang phai
+				scaleX =-scaleX;
+				BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);//phong skill
 			}
 		}
 	}
@@ -411,9 +411,9 @@ public class GokuP : MonoBehaviour {
 				GameObject BanC = Instantiate (skil2, cc.transform.position, Quaternion.identity);
 
 				if (transform.localScale.x < 0) {
-					float scale = BanC.transform.localScale.x;//bat skill tu trai sang phai
-					scale = -scale;
-					BanC.transform.localScale = new Vector3 (scale, BanC.transform.localScale.y, 1);//phong skill
+					float scaleX = BanC.transform.localScale.x;//bat skill tu trai sang phai
+					scaleX = -scaleX;
+					BanC.transform.localScale = new Vector3 (scaleX, BanC.transform.localScale.y, 1);//phong skill
 				}
 
 
@@ -423,9 +423,9 @@ public class GokuP : MonoBehaviour {
 				GameObject BanC = Instantiate (skil2, cc.transform.position, Quaternion.identity);
 
 				if (transform.localScale.x < 0) {
-					float scale = BanC.transform.localScale.x;//bat skill tu trai sang phai
-					scale = -scale;
-					BanC.transform.localScale = new Vector3 (scale, BanC.transform.localScale.y, 1);//phong skill
+					float scaleX = BanC.transform.localScale.x;//bat skill tu trai sang phai
+					scaleX = -scaleX;
+					BanC.transform.localScale = new Vector3 (scaleX, BanC.transform.localScale.y, 1);//phong skill
 				}
 
 
@@ -435,9 +435,9 @@ public class GokuP : MonoBehaviour {
 				GameObject BanC = Instantiate (skil2, cc.transform.position, Quaternion.identity);
 
 				if (transform.localScale.x < 0) {
-					float scale = BanC.transform.localScale.x;//bat skill tu trai sang phai
-					scale = -scale;
-					BanC.transform.localScale = new Vector3 (scale, BanC.transform.localScale.y, 1);//phong skill
+					float scaleX = BanC.transform.localScale.x;//bat skill tu trai sang phai
+					scaleX = -scaleX;
+					BanC.transform.localScale = new Vector3 (scaleX, BanC.transform.localScale.y, 1);//phong skill
 				}
 
 
@@ -447,9 +447,9 @@ public class GokuP : MonoBehaviour {
 				GameObject BanC = Instantiate (skil2, cc.transform.position, Quaternion.identity);
 
 				if (transform.localScale.x < 0) {
-					float scale = BanC.transform.localScale.x;//bat skill tu trai sang phai
-					scale = -scale;
-					BanC.transform.localScale = new Vector3 (scale, BanC.transform.localScale.y, 1);//phong skill
+					float scaleX = BanC.transform.localScale.x;//bat skill tu trai sang phai
+					scaleX = -scaleX;
+					BanC.transform.localScale = new Vector3 (scaleX, BanC.transform.localScale.y, 1);//phong skill
 				}
 
 
@@ -459,9 +459,9 @@ public class GokuP : MonoBehaviour {
 				GameObject BanC = Instantiate (skil2, cc.transform.position, Quaternion.identity);
 
 				if (transform.localScale.x < 0) {
-					float scale = BanC.transform.localScale.x;//bat skill tu trai sang phai
-					scale = -scale;
-					BanC.transform.localScale = new Vector3 (scale, BanC.transform.localScale.y, 1);//phong skill
+					float scaleX = BanC.transform.localScale.x;//bat skill tu trai sang phai
+					scaleX = -scaleX;
+					BanC.transform.localScale = new Vector3 (scaleX, BanC.transform.localScale.y, 1);//phong skill
 				}
 
 
@@ -472,9 +472,9 @@ public class GokuP : MonoBehaviour {
 				GameObject BanC = Instantiate (skil22, cc.transform.position, Quaternion.identity);
 
 				if (transform.localScale.x < 0) {
-					float scale = BanC.transform.localScale.x;//bat skill tu trai sang phai
-					scale = -scale;
-					BanC.transform.localScale = new Vector3 (scale, BanC.transform.localScale.y, 1);//phong skill
+					float scaleX = BanC.transform.localScale.x;//bat skill tu trai sang phai
+					scaleX = -scaleX;
+					BanC.transform.localScale = new Vector3 (scaleX, BanC.transform.localScale.y, 1);//phong skill
 				}
 
 
@@ -484,9 +484,9 @@ public class GokuP : MonoBehaviour {
 				GameObject BanC = Instantiate (skil22, cc.transform.position, Quaternion.identity);
 
 				if (transform.localScale.x < 0) {
-					float scale = BanC.transform.localScale.x;//bat skill tu trai sang phai
-					scale = -scale;
-					BanC.transform.localScale = new Vector3 (scale, BanC.transform.localScale.y, 1);//phong skill
+					float scaleX = BanC.transform.localScale.x;//bat skill tu trai sang phai
+					scaleX = -scaleX;
+					BanC.transform.localScale = new Vector3 (scaleX, BanC.transform.localScale.y, 1);//phong skill
 				}
 
 
@@ -496,9 +496,9 @@ public class GokuP : MonoBehaviour {
 				GameObject BanC = Instantiate (skil22, cc.transform.position, Quaternion.identity);
 
 				if (transform.localScale.x < 0) {
-					float scale = BanC.transform.localScale.x;//bat skill tu trai sang phai
-					scale = -scale;
-					BanC.transform.localScale = new Vector3 (scale, BanC.transform.localScale.y, 1);//phong skill
+					float scaleX = BanC.transform.localScale.x;//bat skill tu trai sang phai
+					scaleX = -scaleX;
+					BanC.transform.localScale = new Vector3 (scaleX, BanC.transform.localScale.y, 1);//phong skill
 				}
 
 
@@ -508,9 +508,9 @@ public class GokuP : MonoBehaviour {
 				GameObject BanC = Instantiate (skil22, cc.transform.position, Quaternion.identity);
 
 				if (transform.localScale.x < 0) {
-					float scale = BanC.transform.localScale.x;//bat skill tu trai sang phai
-					scale = -scale;
-					BanC.transform.localScale = new Vector3 (scale, BanC.transform.localScale.y, 1);//phong skill
+					float scaleX = BanC.transform.localScale.x;//bat skill tu trai sang phai
+					scaleX = -scaleX;
+					BanC.transform.localScale = new Vector3 (scaleX, BanC.transform.localScale.y, 1);//phong skill
 				}
 
 
@@ -520,9 +520,9 @@ public class GokuP : MonoBehaviour {
 				GameObject BanC = Instantiate (skil22, cc.transform.position, Quaternion.identity);
 
 				if (transform.localScale.x < 0) {
-					float scale = BanC.transform.localScale.x;//bat skill tu trai sang phai
-					scale = -scale;
-					BanC.transform.localScale = new Vector3 (scale, BanC.transform.localScale.y, 1);//phong skill
+					float scaleX = BanC.transform.localScale.x;//bat skill tu trai sang phai
+					scaleX = -scaleX;
+					BanC.transform.localScale = new Vector3 (scaleX, BanC.transform.localScale.y, 1);//phong skill
 				}
 
 
@@ -547,8 +547,8 @@ public class GokuP : MonoBehaviour {
 			GetComponent<AudioSource>().Play();
 			hurt = true;
 			hurt1 = true;
-			int zz = Random.Range (1, 9);
-			if(zz == 1)
+			int roll = Random.Range (1, 9);
+			if(roll == 1)
 			{
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
@@ -570,8 +570,8 @@ public class GokuP : MonoBehaviour {
 		if (col.tag == "da") {
 			hurt = true;
 			hurt1 = true;
-			int zz = Random.Range (1, 9);
-			if(zz == 1)
+			int roll = Random.Range (1, 9);
+			if(roll == 1)
 			{
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
@@ -589,8 +589,8 @@ public class GokuP : MonoBehaviour {
 		if (col.tag == "cau") {
 			hurt = true;
 			hurt2 = true;
-			int zz = Random.Range (1, 9);
-			if(zz == 1)
+			int roll = Random.Range (1, 9);
+			if(roll == 1)
 			{
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
@@ -658,8 +658,8 @@ public class GokuP : MonoBehaviour {
 		if (col.tag == "cau") {
 			hurt = true;
 			hurt2 = true;
-			int zz = Random.Range (1, 9);
-			if(zz == 1)
+			int roll = Random.Range (1, 9);
+			if(roll == 1)
 			{
 				die = true;
 				if (transform.position.x > col.transform.position.x) {

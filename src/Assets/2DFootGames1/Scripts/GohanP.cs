@@ -229,11 +229,11 @@ public class GohanP : MonoBehaviour
     }
     void Movve()
     {
-        int a = UnityEngine.Random.Range(1, 150);
+        int roll = UnityEngine.Random.Range(1, 150);
         // trai phai
         if (!hurt)
         {
-            if (a >= 1 && a <= 10)
+            if (roll >= 1 && roll <= 10)
             {
                 if (transform.localScale.x > 0)
                 {
@@ -245,22 +245,22 @@ public class GohanP : MonoBehaviour
                 }
             }
             // dung an
-            if (a > 10 && a < 15 && ground)
+            if (roll > 10 && roll < 15 && ground)
             {
                 mybody.velocity = new Vector2(0, mybody.velocity.y);
             }
             //nhay
-            if (a == 80)
+            if (roll == 80)
             {
                 Jumpp();
             }
             // hoi skil
-            if(a == 83 && !att)
+            if(roll == 83 && !att)
             {
                 HoiSkil();
             }
             // skil
-            if (a == 20)
+            if (roll == 20)
             {
                 if (t1 >= max1)
                 {
@@ -268,14 +268,14 @@ public class GohanP : MonoBehaviour
                     Skill1();
                 }
             }
-            if (a == 30)
+            if (roll == 30)
             {
                 if (t2 >= max2)
                 {
                     Skill2();
                 }
             }
-            if (a == 40)
+            if (roll == 40)
             {
                 if (t3 >= max3)
                 {
@@ -331,9 +331,9 @@ public class GohanP : MonoBehaviour
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float t = BanC.transform.localScale.x;
-                t = -t;
-                BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -342,9 +342,9 @@ public class GohanP : MonoBehaviour
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float t = BanC.transform.localScale.x;
-                t = -t;
-                BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -353,9 +353,9 @@ public class GohanP : MonoBehaviour
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float t = BanC.transform.localScale.x;
-                t = -t;
-                BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -364,9 +364,9 @@ public class GohanP : MonoBehaviour
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float t = BanC.transform.localScale.x;
-                t = -t;
-                BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -375,9 +375,9 @@ public class GohanP : MonoBehaviour
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float t = BanC.transform.localScale.x;
-                t = -t;
-                BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
     }
@@ -398,9 +398,9 @@ public class GohanP : MonoBehaviour
             GameObject BanC = Instantiate(skil2, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float t = BanC.transform.localScale.x;
-                t = -t;
-                BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         else
@@ -409,9 +409,9 @@ public class GohanP : MonoBehaviour
             GameObject BanC = Instantiate(skil22, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float t = BanC.transform.localScale.x;
-                t = -t;
-                BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
     }
@@ -430,8 +430,8 @@ public class GohanP : MonoBehaviour
             GetComponent<AudioSource>().Play();
             hurt = true;
             hurt1 = true;
-            int a = UnityEngine.Random.Range(1, 9);
-            if(a == 1)
+            int roll = UnityEngine.Random.Range(1, 9);
+            if(roll == 1)
             {
                 die = true;
                 if(transform.position.x > col.transform.position.x)
@@ -459,8 +459,8 @@ public class GohanP : MonoBehaviour
         {
             hurt = true;
             hurt1 = true;
-            int a = UnityEngine.Random.Range(1, 9);
-            if (a == 1)
+            int roll = UnityEngine.Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -488,8 +488,8 @@ public class GohanP : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int a = UnityEngine.Random.Range(1, 9);
-            if (a == 1)
+            int roll = UnityEngine.Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -572,8 +572,8 @@ public class GohanP : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int a = UnityEngine.Random.Range(1, 9);
-            if (a == 1)
+            int roll = UnityEngine.Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)

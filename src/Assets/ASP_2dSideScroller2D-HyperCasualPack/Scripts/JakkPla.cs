@@ -293,11 +293,11 @@ public class JakkPla : MonoBehaviour
     void Movve()
     {
 
-        int a = Random.Range(1, 150);
+        int roll = Random.Range(1, 150);
 
         if(hurt == false)
         {
-            if(a >=1 && a <= 10)
+            if(roll >=1 && roll <= 10)
         {
             if (this.transform.localScale.x > 0)
             {
@@ -310,29 +310,29 @@ public class JakkPla : MonoBehaviour
                 mybody.velocity = new Vector2(-speed, mybody.velocity.y);
             }
         }
-        if(a > 10 && a < 15 && ground == true)
+        if(roll > 10 && roll < 15 && ground == true)
         {
             mybody.velocity = new Vector2(0, mybody.velocity.y);
         }
-        if(a == 80)
+        if(roll == 80)
         {
             Jumpp();
         }
-        if(a == 83 && att == false)
+        if(roll == 83 && att == false)
         {
             HoiSkil();
         }
 
-        if(a == 20 && t1 >= max1)
+        if(roll == 20 && t1 >= max1)
         {
             mybody.velocity = new Vector2(0, mybody.velocity.y);
             Skill1();
         }
-        if(a == 30 && t2 >= max2)
+        if(roll == 30 && t2 >= max2)
         {
             Skill2();
         }
-        if(a == 40 && att == false && t3 >= max3)
+        if(roll == 40 && att == false && t3 >= max3)
         {
                 mybody.velocity = new Vector2(0, mybody.velocity.y);
              Skill3();
@@ -430,9 +430,9 @@ public class JakkPla : MonoBehaviour
         
         if(this.transform.localScale.x < 0)
         {
-            float t = BanC.transform.localScale.x;
-            t = -t;
-            BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+            float scaleX = BanC.transform.localScale.x;
+            scaleX = -scaleX;
+            BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
 
         }
 
@@ -455,9 +455,9 @@ public class JakkPla : MonoBehaviour
             this.GetComponent<AudioSource>().Play();
             hurt = true;
             hurt1 = true;
-            int r = Random.Range(1, 9);
+            int roll = Random.Range(1, 9);
 
-            if(r == 1)
+            if(roll == 1)
             {
                 die = true;
                 if(this.transform.position.x > col.transform.position.x)
@@ -488,9 +488,9 @@ public class JakkPla : MonoBehaviour
         {
             hurt = true;
             hurt1 = true;
-            int q = Random.Range(1, 9);
+            int roll = Random.Range(1, 9);
 
-            if(q == 1)
+            if(roll == 1)
             {
                 die = true;
                 if(this.transform.position.x > col.transform.position.x)
@@ -521,9 +521,9 @@ public class JakkPla : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int e = Random.Range(1, 9);
+            int roll = Random.Range(1, 9);
 
-            if(e == 1)
+            if(roll == 1)
             {
                 die = true;
                 if(this.transform.position.x > col.transform.position.x)
@@ -616,9 +616,9 @@ public class JakkPla : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int r = Random.Range(1, 9);
+            int roll = Random.Range(1, 9);
 
-            if(r == 1)
+            if(roll == 1)
             {
                 die = true;
                 if(this.transform.position.x > col.transform.position.x)

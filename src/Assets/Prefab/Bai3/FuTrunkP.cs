@@ -276,12 +276,12 @@ public class FuTrunkP : MonoBehaviour
     void Movve()
     {
 
-        int AAA = Random.Range(1, 150);
+        int roll = Random.Range(1, 150);
         
         if (hurt == false)
         {
 
-            if (AAA >= 1 && AAA <= 10)
+            if (roll >= 1 && roll <= 10)
             {
                 if (transform.localScale.x > 0)
                 {
@@ -292,18 +292,18 @@ public class FuTrunkP : MonoBehaviour
                     mybody.velocity = new Vector2(-speed, mybody.velocity.y);
                 }
             }
-            if (AAA > 10 && AAA < 15)
+            if (roll > 10 && roll < 15)
             {
                 if (ground)
                 {
                     mybody.velocity = new Vector2(0f, mybody.velocity.y);
                 }
             }
-            if (AAA == 80)
+            if (roll == 80)
             {
                 Jumpp();
             }
-            if (AAA == 83)
+            if (roll == 83)
             {
                 if (!att)
                 {
@@ -311,17 +311,17 @@ public class FuTrunkP : MonoBehaviour
                 }
             }
 
-            if (AAA == 20 && t1 >= max1)
+            if (roll == 20 && t1 >= max1)
             {
                 mybody.velocity = new Vector2(0f, mybody.velocity.y);
                 Skill1();
             }
-            if (AAA == 30 && t2 >= max2)
+            if (roll == 30 && t2 >= max2)
             {
 
                 Skill2();
             }
-            if (AAA == 40 && t3 >= max3)
+            if (roll == 40 && t3 >= max3)
             {
                 mybody.velocity = new Vector2(0f, mybody.velocity.y);
                 Skill3();
@@ -386,9 +386,9 @@ public class FuTrunkP : MonoBehaviour
 
             if (transform.localScale.x < 0)
             {
-                float aaa = BanC.transform.localScale.x;
-                aaa = -aaa;
-                BanC.transform.localScale = new Vector3(aaa, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
 
@@ -399,9 +399,9 @@ public class FuTrunkP : MonoBehaviour
 
             if (transform.localScale.x < 0)
             {
-                float aaa = BanC.transform.localScale.x;
-                aaa = -aaa;
-                BanC.transform.localScale = new Vector3(aaa, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
 
@@ -412,9 +412,9 @@ public class FuTrunkP : MonoBehaviour
 
             if (transform.localScale.x < 0)
             {
-                float aaa = BanC.transform.localScale.x;
-                aaa = -aaa;
-                BanC.transform.localScale = new Vector3(aaa, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
 
@@ -425,9 +425,9 @@ public class FuTrunkP : MonoBehaviour
 
             if (transform.localScale.x < 0)
             {
-                float aaa = BanC.transform.localScale.x;
-                aaa = -aaa;
-                BanC.transform.localScale = new Vector3(aaa, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
 
@@ -438,9 +438,9 @@ public class FuTrunkP : MonoBehaviour
 
             if (transform.localScale.x < 0)
             {
-                float aaa = BanC.transform.localScale.x;
-                aaa = -aaa;
-                BanC.transform.localScale = new Vector3(aaa, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
 
@@ -465,9 +465,9 @@ public class FuTrunkP : MonoBehaviour
             GameObject BanC = Instantiate(skil2, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float aaa = BanC.transform.localScale.x;
-                aaa = -aaa;
-                BanC.transform.localScale = new Vector3(aaa, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         else
@@ -476,9 +476,9 @@ public class FuTrunkP : MonoBehaviour
             GameObject BanC = Instantiate(skil22, transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float aaa = BanC.transform.localScale.x;
-                aaa = -aaa;
-                BanC.transform.localScale = new Vector3(aaa, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
     }
@@ -501,8 +501,8 @@ public class FuTrunkP : MonoBehaviour
             hurt = true;
             hurt1 = true;
 
-            int ind = Random.Range(1, 9);
-            if (ind == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -531,8 +531,8 @@ public class FuTrunkP : MonoBehaviour
 
             hurt = true;
             hurt1 = true;
-            int ind = Random.Range(1, 9);
-            if (ind == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -561,8 +561,8 @@ public class FuTrunkP : MonoBehaviour
             hurt = true;
             hurt2 = true;
 
-            int ind = Random.Range(1, 9);
-            if (ind == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -653,8 +653,8 @@ public class FuTrunkP : MonoBehaviour
             hurt = true;
             hurt2 = true;
 
-            int ind = Random.Range(1, 9);
-            if (ind == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)

@@ -258,11 +258,11 @@ public class GokuS4P : MonoBehaviour
 
     private void Movve()
     {
-        int ran = Random.Range(1, 150);
+        int roll = Random.Range(1, 150);
 
         if (!hurt)
         {
-            if (ran >= 1 && ran <= 10)
+            if (roll >= 1 && roll <= 10)
             {
                 if (transform.localScale.x > 0)
                 {
@@ -274,25 +274,25 @@ public class GokuS4P : MonoBehaviour
                     mybody.velocity = new Vector2(-speed, mybody.velocity.y);
                 }
             }
-            if (ran > 10 && ran < 15 && ground)
+            if (roll > 10 && roll < 15 && ground)
             {
                 mybody.velocity = new Vector2(0, mybody.velocity.y);
             }
 
 
 
-            if (ran == 80)
+            if (roll == 80)
             {
 
                 Jumpp();
 
             }
-            if (ran == 83 && !att)
+            if (roll == 83 && !att)
             {
                 HoiSkil();
             }
 
-            if (ran == 20)
+            if (roll == 20)
             {
                 if (t1 >= max1)
                 {
@@ -303,7 +303,7 @@ public class GokuS4P : MonoBehaviour
                 }
             }
 
-            if (ran == 30)
+            if (roll == 30)
             {
                 if (t2 >= max2)
                 {
@@ -312,7 +312,7 @@ public class GokuS4P : MonoBehaviour
 
                 }
             }
-            if (ran == 40 && !att)
+            if (roll == 40 && !att)
             {
                 if (t3 >= max3)
                 {
@@ -382,10 +382,10 @@ public class GokuS4P : MonoBehaviour
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float t;
-                t = BanC.transform.localScale.x;
-                t = -t;
-                BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+                float scaleX;
+                scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
 
             }
         }
@@ -395,10 +395,10 @@ public class GokuS4P : MonoBehaviour
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float t;
-                t = BanC.transform.localScale.x;
-                t = -t;
-                BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+                float scaleX;
+                scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
 
             }
         }
@@ -408,10 +408,10 @@ public class GokuS4P : MonoBehaviour
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float t;
-                t = BanC.transform.localScale.x;
-                t = -t;
-                BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+                float scaleX;
+                scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
 
             }
         }
@@ -421,10 +421,10 @@ public class GokuS4P : MonoBehaviour
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float t;
-                t = BanC.transform.localScale.x;
-                t = -t;
-                BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+                float scaleX;
+                scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
 
             }
         }
@@ -435,10 +435,10 @@ public class GokuS4P : MonoBehaviour
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float t;
-                t = BanC.transform.localScale.x;
-                t = -t;
-                BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+                float scaleX;
+                scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
 
             }
         }
@@ -487,8 +487,8 @@ public class GokuS4P : MonoBehaviour
             GetComponent<AudioSource>().Play();
             hurt = true;
             hurt1 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -524,8 +524,8 @@ public class GokuS4P : MonoBehaviour
 
             hurt = true;
             hurt1 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -558,8 +558,8 @@ public class GokuS4P : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -665,8 +665,8 @@ public class GokuS4P : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)

@@ -248,10 +248,10 @@ public class PicolP : MonoBehaviour {
     }
     void Movve()
     {
-        int a = Random.Range(1, 150);
+        int roll = Random.Range(1, 150);
         if (!hurt)
         {
-            if (a >=1 && a <= 10)
+            if (roll >=1 && roll <= 10)
             {
                 if (transform.localScale.x > 0)
                 {
@@ -262,33 +262,33 @@ public class PicolP : MonoBehaviour {
                     mybody.velocity = new Vector2(-speed, mybody.velocity.y);
                 }
             }
-            if (a > 10 && a < 15 && ground)
+            if (roll > 10 && roll < 15 && ground)
             {            
                     mybody.velocity = new Vector2(0, mybody.velocity.y);                      
             }
-            if (a == 80)
+            if (roll == 80)
             {
                 Jumpp();
             }
 
 
-            if (a == 83 && !att) // hồi mana
+            if (roll == 83 && !att) // hồi mana
             {
               
                 HoiSkil();
                 
             }
 
-            if (a == 20 && t1 >= max1)  // z
+            if (roll == 20 && t1 >= max1)  // z
             {
                 mybody.velocity = new Vector2(0, mybody.velocity.y);
                 Skill1();
             }
-            if (a == 30 && t2 >= max2)  // x
+            if (roll == 30 && t2 >= max2)  // x
             {
                 Skill2();
             }
-            if (a == 40 && !att && t3 >= max3) // k
+            if (roll == 40 && !att && t3 >= max3) // k
             {
                 mybody.velocity = new Vector2(0, mybody.velocity.y);
                 Skill3();
@@ -343,9 +343,9 @@ public class PicolP : MonoBehaviour {
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float t = BanC.transform.localScale.x;
-                t = -t;
-                BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -354,9 +354,9 @@ public class PicolP : MonoBehaviour {
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float t = BanC.transform.localScale.x;
-                t = -t;
-                BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -365,9 +365,9 @@ public class PicolP : MonoBehaviour {
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float t = BanC.transform.localScale.x;
-                t = -t;
-                BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -376,9 +376,9 @@ public class PicolP : MonoBehaviour {
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float t = BanC.transform.localScale.x;
-                t = -t;
-                BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -387,9 +387,9 @@ public class PicolP : MonoBehaviour {
             GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
-                float t = BanC.transform.localScale.x;
-                t = -t;
-                BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
     }
@@ -410,9 +410,9 @@ public class PicolP : MonoBehaviour {
         GameObject BanC = Instantiate(skil2, ban.transform.position, skil2.transform.rotation);
         if (transform.localScale.x < 0)
         {
-            float t = BanC.transform.localScale.x;
-            t = -t;
-            BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+            float scaleX = BanC.transform.localScale.x;
+            scaleX = -scaleX;
+            BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
         }
     }
     public void Skill3()
@@ -430,8 +430,8 @@ public class PicolP : MonoBehaviour {
             GetComponent<AudioSource>().Play();
             hurt = true;
             hurt1 = true;
-            int phanT = Random.Range(1, 9);
-            if (phanT == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -459,8 +459,8 @@ public class PicolP : MonoBehaviour {
         {
             hurt = true;
             hurt1 = true;
-            int phanT = Random.Range(1, 9);
-            if (phanT == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -488,8 +488,8 @@ public class PicolP : MonoBehaviour {
         {
             hurt = true;
             hurt2 = true;
-            int phanT = Random.Range(1, 9);
-            if (phanT == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -572,8 +572,8 @@ public class PicolP : MonoBehaviour {
         {
             hurt = true;
             hurt2 = true;
-            int phanT = Random.Range(1, 9);
-            if (phanT == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)

@@ -301,10 +301,10 @@ public class FreeP : MonoBehaviour
     //Di chuyen,danh ramdom
     void Movve()
     {
-        int ran = Random.Range(1, 150);
+        int roll = Random.Range(1, 150);
         if (hurt == false)
         {
-            if (ran >=1 && ran <= 10)
+            if (roll >=1 && roll <= 10)
             {
                 if (this.transform.localScale.x > 0f)
                 {
@@ -316,35 +316,35 @@ public class FreeP : MonoBehaviour
                     mybody.velocity = new Vector2(-speed, mybody.velocity.y);
                 }
             }
-            if (ran > 10 && ran < 15 && ground == true)
+            if (roll > 10 && roll < 15 && ground == true)
             {
                 mybody.velocity = new Vector2(0, mybody.velocity.y);
 
 
             }
-            if (ran == 80)
+            if (roll == 80)
             {
                 Jumpp();
             }
-            if (ran == 83 && att == false)
+            if (roll == 83 && att == false)
             {
                 HoiSkil();
             }
 
-            if (ran == 20 && t1>=max1)
+            if (roll == 20 && t1>=max1)
             {
                 mybody.velocity = new Vector2(0, mybody.velocity.y);
 
 
                 Skill1();
             }
-            if (ran == 30 && t2 >= max2)
+            if (roll == 30 && t2 >= max2)
             {
 
 
                 Skill2();
             }
-            if (ran == 40 && t3 >= max3)
+            if (roll == 40 && t3 >= max3)
             {
                 mybody.velocity = new Vector2(0, mybody.velocity.y);
 
@@ -420,9 +420,9 @@ public class FreeP : MonoBehaviour
                 GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
                 if (this.transform.localScale.x < 0f)
                 {
-                    float chay = BanC.transform.localScale.x;
-                    chay = -chay;
-                    BanC.transform.localScale = new Vector3(chay, BanC.transform.localScale.y, 1);
+                    float scaleX = BanC.transform.localScale.x;
+                    scaleX = -scaleX;
+                    BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
                 }
             }
             
@@ -432,9 +432,9 @@ public class FreeP : MonoBehaviour
                 GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
                 if (this.transform.localScale.x < 0f)
                 {
-                    float chay = BanC.transform.localScale.x;
-                    chay = -chay;
-                    BanC.transform.localScale = new Vector3(chay, BanC.transform.localScale.y, 1);
+                    float scaleX = BanC.transform.localScale.x;
+                    scaleX = -scaleX;
+                    BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
                 }
             }
 
@@ -444,9 +444,9 @@ public class FreeP : MonoBehaviour
                 GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
                 if (this.transform.localScale.x < 0f)
                 {
-                    float chay = BanC.transform.localScale.x;
-                    chay = -chay;
-                    BanC.transform.localScale = new Vector3(chay, BanC.transform.localScale.y, 1);
+                    float scaleX = BanC.transform.localScale.x;
+                    scaleX = -scaleX;
+                    BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
                 }
             }
             yield return new WaitForSeconds(0.2f);
@@ -455,9 +455,9 @@ public class FreeP : MonoBehaviour
                 GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
                 if (this.transform.localScale.x < 0f)
                 {
-                    float chay = BanC.transform.localScale.x;
-                    chay = -chay;
-                    BanC.transform.localScale = new Vector3(chay, BanC.transform.localScale.y, 1);
+                    float scaleX = BanC.transform.localScale.x;
+                    scaleX = -scaleX;
+                    BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
                 }
             }
             yield return new WaitForSeconds(0.2f);
@@ -466,9 +466,9 @@ public class FreeP : MonoBehaviour
                 GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
                 if (this.transform.localScale.x < 0f)
                 {
-                    float chay = BanC.transform.localScale.x;
-                    chay = -chay;
-                    BanC.transform.localScale = new Vector3(chay, BanC.transform.localScale.y, 1);
+                    float scaleX = BanC.transform.localScale.x;
+                    scaleX = -scaleX;
+                    BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
                 }
             }
 
@@ -482,9 +482,9 @@ public class FreeP : MonoBehaviour
                 GameObject BanC = Instantiate(skil11, ban.transform.position, Quaternion.identity);
                 if (this.transform.localScale.x < 0f)
                 {
-                    float chay = BanC.transform.localScale.x;
-                    chay = -chay;
-                    BanC.transform.localScale = new Vector3(chay, BanC.transform.localScale.y, 1);
+                    float scaleX = BanC.transform.localScale.x;
+                    scaleX = -scaleX;
+                    BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
                 }
             }
             yield return new WaitForSeconds(0.2f);
@@ -493,9 +493,9 @@ public class FreeP : MonoBehaviour
                 GameObject BanC = Instantiate(skil11, ban.transform.position, Quaternion.identity);
                 if (this.transform.localScale.x < 0f)
                 {
-                    float chay = BanC.transform.localScale.x;
-                    chay = -chay;
-                    BanC.transform.localScale = new Vector3(chay, BanC.transform.localScale.y, 1);
+                    float scaleX = BanC.transform.localScale.x;
+                    scaleX = -scaleX;
+                    BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
                 }
             }
         }
@@ -517,9 +517,9 @@ public class FreeP : MonoBehaviour
             GameObject BanC = Instantiate(skil2, cc.transform.position, Quaternion.identity);
             if (this.transform.localScale.x < 0f)
             {
-                float chay = BanC.transform.localScale.x;
-                chay = -chay;
-                BanC.transform.localScale = new Vector3(chay, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         else
@@ -528,9 +528,9 @@ public class FreeP : MonoBehaviour
             GameObject BanC = Instantiate(skil22, this.transform.position, Quaternion.identity);
             if (this.transform.localScale.x < 0f)
             {
-                float chay = BanC.transform.localScale.x;
-                chay = -chay;
-                BanC.transform.localScale = new Vector3(chay, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
 
@@ -554,8 +554,8 @@ public class FreeP : MonoBehaviour
             hurt = true;
             hurt1 = true;
             //Tinh xac suat bi choang
-            int ran = Random.Range(1, 9);
-            if (ran == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (this.transform.position.x > col.transform.position.x)
@@ -585,8 +585,8 @@ public class FreeP : MonoBehaviour
             hurt = true;
             hurt1 = true;
             //Tinh xac suat bi choang
-            int ran = Random.Range(1, 9);
-            if (ran == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (this.transform.position.x > col.transform.position.x)
@@ -616,8 +616,8 @@ public class FreeP : MonoBehaviour
             hurt = true;
             hurt2 = true;
             //Xac suat bi choang
-            int ran = Random.Range(1, 9);
-            if (ran == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (this.transform.position.x > col.transform.position.x)
@@ -708,8 +708,8 @@ public class FreeP : MonoBehaviour
         {
             hurt = true;
             hurt2 = true;
-            int ran = Random.Range(1, 9);
-            if (ran == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (this.transform.position.x > col.transform.position.x)

@@ -255,10 +255,10 @@ public class GuyyP : MonoBehaviour
     }
 	void Movve()
 	{
-        int x = Random.Range(1, 150);
+        int roll = Random.Range(1, 150);
         if (!hurt)
         {
-            if (x >= 1 && x <= 10)
+            if (roll >= 1 && roll <= 10)
             {
                 if (transform.localScale.x > 0)
                 {
@@ -269,33 +269,33 @@ public class GuyyP : MonoBehaviour
                     mybody.velocity = new Vector2(-speed, mybody.velocity.y);
                 }
             }
-            if (x > 10 && x < 15 && ground)
+            if (roll > 10 && roll < 15 && ground)
             {
                 mybody.velocity = new Vector2(0, mybody.velocity.y);
             }
             //jump
-            if (x == 80)
+            if (roll == 80)
             {
                 Jumpp();
             }
             //hoi
-            if (x == 83 && !att)
+            if (roll == 83 && !att)
             {
                 HoiSkil();
             }
             //skill1
-            if (x == 20 && t1>= max1)
+            if (roll == 20 && t1>= max1)
             {
                 mybody.velocity = new Vector2(0, mybody.velocity.y);
                 Skill1();
             }
             //skill2
-            if (x == 30 && t2>=max2)
+            if (roll == 30 && t2>=max2)
             {
                 Skill2();
             }
             //skill3
-            if (x == 40 && !att && t3 >= max3)
+            if (roll == 40 && !att && t3 >= max3)
             {
                 mybody.velocity = new Vector2(0, mybody.velocity.y);
                 Skill3();
@@ -350,9 +350,9 @@ public class GuyyP : MonoBehaviour
         GameObject BanC = Instantiate(skil1, transform.position, Quaternion.identity);
         if (transform.localScale.x < 0)
         {
-            float bc2 = BanC.transform.localScale.x;
-            bc2 = - bc2;
-            BanC.transform.localScale = new Vector3(bc2, BanC.transform.localScale.y, 1);
+            float scaleX = BanC.transform.localScale.x;
+            scaleX = - scaleX;
+            BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
         }
     }
 
@@ -382,8 +382,8 @@ public class GuyyP : MonoBehaviour
             GetComponent<AudioSource>().Play();
             hurt = true;
             hurt1 = true;
-            int x = Random.Range(1, 9);
-            if (x == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -411,8 +411,8 @@ public class GuyyP : MonoBehaviour
         {
             hurt = true;
             hurt1 = true;
-            int x = Random.Range(1, 9);
-            if (x == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -441,8 +441,8 @@ public class GuyyP : MonoBehaviour
             hurt = true;
             hurt2 = true;
 
-            int x = Random.Range(1, 9);
-            if (x == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -531,8 +531,8 @@ public class GuyyP : MonoBehaviour
             hurt = true;
             hurt2 = true;
 
-            int x = Random.Range(1, 9);
-            if (x == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
