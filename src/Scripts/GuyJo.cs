@@ -297,7 +297,7 @@ public class GuyJo : MonoBehaviour
     {
         yield return new WaitForSeconds(0.3f);
 
-        GameObject BanC = (GameObject)Instantiate(skil1, transform.position, Quaternion.identity);
+        GameObject BanC = Instantiate(skil1, transform.position, Quaternion.identity);
         if (transform.localScale.x < 0)
         {
             float x = BanC.transform.localScale.x;

@@ -306,7 +306,7 @@ public class RougHost : MonoBehaviour {
 
 		if (die == false && hurt == false) {
 		
-			GameObject BanC = (GameObject)Instantiate (skil1, ban.transform.position, Quaternion.identity);
+			GameObject BanC = Instantiate (skil1, ban.transform.position, Quaternion.identity);
 
 			if (transform.localScale.x < 0) {
 
@@ -322,7 +322,7 @@ public class RougHost : MonoBehaviour {
 
 		if (die == false && hurt == false) {
 
-			GameObject BanC = (GameObject)Instantiate (skil11, ban.transform.position, Quaternion.identity);
+			GameObject BanC = Instantiate (skil11, ban.transform.position, Quaternion.identity);
 
 			if (transform.localScale.x < 0) {
 
@@ -337,55 +337,7 @@ public class RougHost : MonoBehaviour {
 
 		if (die == false && hurt == false) {
 
-			GameObject BanC = (GameObject)Instantiate (skil111, ban.transform.position, Quaternion.identity);
-
-			if (transform.localScale.x < 0) {
-
-				float oke = BanC.transform.localScale.x;
-
-				oke = oke *-1;
-
-				BanC.transform.localScale = new Vector3 (oke, BanC.transform.localScale.y, 1);
-
-			}
-
-		}
-
-		yield return new WaitForSeconds (0.2f);
-
-		if (die == false && hurt == false) {
-			GameObject BanC = (GameObject)Instantiate (skil1, ban.transform.position, Quaternion.identity);
-
-			if (transform.localScale.x < 0) {
-
-				float oke = BanC.transform.localScale.x;
-
-				oke = oke *-1;
-
-				BanC.transform.localScale = new Vector3 (oke, BanC.transform.localScale.y, 1);
-
-			}
-
-		}
-
-		if (die == false && hurt == false) {
-
-			GameObject BanC = (GameObject)Instantiate(skil11, ban.transform.position,Quaternion.identity);
-
-			if (transform.localScale.x < 0) {
-
-				float oke = BanC.transform.localScale.x;
-
-				oke = oke *-1;
-
-				BanC.transform.localScale = new Vector3 (oke, BanC.transform.localScale.y, 1);
-
-			}
-		}
-
-		if (die == false && hurt == false) {
-
-			GameObject BanC = (GameObject)Instantiate (skil111, ban.transform.position, Quaternion.identity);
+			GameObject BanC = Instantiate (skil111, ban.transform.position, Quaternion.identity);
 
 			if (transform.localScale.x < 0) {
 
@@ -400,9 +352,9 @@ public class RougHost : MonoBehaviour {
 		}
 
 		yield return new WaitForSeconds (0.2f);
-		if (die == false && hurt == false) {
 
-			GameObject BanC = (GameObject)Instantiate (skil1, ban.transform.position, Quaternion.identity);
+		if (die == false && hurt == false) {
+			GameObject BanC = Instantiate (skil1, ban.transform.position, Quaternion.identity);
 
 			if (transform.localScale.x < 0) {
 
@@ -418,7 +370,7 @@ public class RougHost : MonoBehaviour {
 
 		if (die == false && hurt == false) {
 
-			GameObject BanC = (GameObject)Instantiate (skil11, ban.transform.position, Quaternion.identity);
+			GameObject BanC = Instantiate(skil11, ban.transform.position,Quaternion.identity);
 
 			if (transform.localScale.x < 0) {
 
@@ -433,7 +385,55 @@ public class RougHost : MonoBehaviour {
 
 		if (die == false && hurt == false) {
 
-			GameObject BanC = (GameObject)Instantiate (skil111, ban.transform.position, Quaternion.identity);
+			GameObject BanC = Instantiate (skil111, ban.transform.position, Quaternion.identity);
+
+			if (transform.localScale.x < 0) {
+
+				float oke = BanC.transform.localScale.x;
+
+				oke = oke *-1;
+
+				BanC.transform.localScale = new Vector3 (oke, BanC.transform.localScale.y, 1);
+
+			}
+
+		}
+
+		yield return new WaitForSeconds (0.2f);
+		if (die == false && hurt == false) {
+
+			GameObject BanC = Instantiate (skil1, ban.transform.position, Quaternion.identity);
+
+			if (transform.localScale.x < 0) {
+
+				float oke = BanC.transform.localScale.x;
+
+				oke = oke *-1;
+
+				BanC.transform.localScale = new Vector3 (oke, BanC.transform.localScale.y, 1);
+
+			}
+
+		}
+
+		if (die == false && hurt == false) {
+
+			GameObject BanC = Instantiate (skil11, ban.transform.position, Quaternion.identity);
+
+			if (transform.localScale.x < 0) {
+
+				float oke = BanC.transform.localScale.x;
+
+				oke = oke *-1;
+
+				BanC.transform.localScale = new Vector3 (oke, BanC.transform.localScale.y, 1);
+
+			}
+		}
+
+		if (die == false && hurt == false) {
+
+			GameObject BanC = Instantiate (skil111, ban.transform.position, Quaternion.identity);
 
 			if (transform.localScale.x < 0) {
 

@@ -312,7 +312,7 @@ public class JaveHost : MonoBehaviour {
         yield return new WaitForSeconds(0.3f);
         if (die == false && hurt == false)
         {
-            GameObject BanC = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
 
@@ -324,7 +324,7 @@ public class JaveHost : MonoBehaviour {
         yield return new WaitForSeconds(0.2f);
         if (die == false && hurt == false)
         {
-            GameObject BanC = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
 
@@ -336,7 +336,7 @@ public class JaveHost : MonoBehaviour {
         yield return new WaitForSeconds(0.2f);
         if (die == false && hurt == false)
         {
-            GameObject BanC = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
 
@@ -348,7 +348,7 @@ public class JaveHost : MonoBehaviour {
         yield return new WaitForSeconds(0.2f);
         if (die == false && hurt == false)
         {
-            GameObject BanC = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
 
@@ -360,7 +360,7 @@ public class JaveHost : MonoBehaviour {
         yield return new WaitForSeconds(0.2f);
         if (die == false && hurt == false)
         {
-            GameObject BanC = (GameObject)Instantiate(skil1, ban.transform.position, Quaternion.identity);
+            GameObject BanC = Instantiate(skil1, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
 
@@ -393,7 +393,7 @@ public class JaveHost : MonoBehaviour {
     {
         yield return new WaitForSeconds(0.3f);
         {
-            GameObject BanC = (GameObject)Instantiate(skil2, ban.transform.position, Quaternion.identity);
+            GameObject BanC = Instantiate(skil2, ban.transform.position, Quaternion.identity);
             if (transform.localScale.x < 0)
             {
 

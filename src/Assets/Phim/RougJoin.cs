@@ -289,7 +289,7 @@ public class RougJoin : MonoBehaviour {
     {
         if (!die && !hurt)
         {
-            GameObject BanC = (GameObject)Instantiate(prefab, ban.position, Quaternion.identity);
+            GameObject BanC = Instantiate(prefab, ban.position, Quaternion.identity);
             if (transform.localScale.x < 0f)
             {
                 float t = BanC.transform.localScale.x;

@@ -265,7 +265,7 @@ public class EnderJo : MonoBehaviour {
     IEnumerator SKK1()
     {
         yield return new WaitForSeconds(0.3f);
-        GameObject BanC = (GameObject)Instantiate(skil1, new Vector3(ban.transform.position.x, transform.position.y, ban.transform.position.z), Quaternion.identity);
+        GameObject BanC = Instantiate(skil1, new Vector3(ban.transform.position.x, transform.position.y, ban.transform.position.z), Quaternion.identity);
         if (transform.localScale.x < 0)
         {
             float t = BanC.transform.localScale.x;
@@ -290,7 +290,7 @@ public class EnderJo : MonoBehaviour {
     IEnumerator SKK2()
     {
         yield return new WaitForSeconds(0.3f);
-        GameObject BanC = (GameObject)Instantiate(skil2, ban.transform.position, Quaternion.identity);
+        GameObject BanC = Instantiate(skil2, ban.transform.position, Quaternion.identity);
         if (transform.localScale.x < 0)
         {
             float t = BanC.transform.localScale.x;

@@ -275,7 +275,7 @@ public class BkidMulti : MonoBehaviour {
     {
         yield return new WaitForSeconds(0.1f);
         yield return new WaitForSeconds(0.3f);
-        GameObject BanC = (GameObject)Instantiate(skil1, cc.transform.position, Quaternion.identity);
+        GameObject BanC = Instantiate(skil1, cc.transform.position, Quaternion.identity);
         if (transform.localScale.x < 0)
         {
             float t = BanC.transform.localScale.x;

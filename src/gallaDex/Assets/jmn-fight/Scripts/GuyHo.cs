@@ -301,7 +301,7 @@ public class GuyHo : MonoBehaviour
     {
         yield return new WaitForSeconds(0.3f);
 
-        GameObject BanC = (GameObject)(Instantiate(skil1, transform.position, Quaternion.identity));
+        GameObject BanC = Instantiate(skil1, transform.position, Quaternion.identity);
         if (transform.localScale.x < 0)
         {
             float bc2 = BanC.transform.localScale.x;
