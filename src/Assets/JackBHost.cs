@@ -298,8 +298,8 @@ public class JackBHost : MonoBehaviour {
 			GetComponent<NetworkView>().RPC("AudiDau",RPCMode.All);
 			hurt = true ;
 			hurt1 =true;
-			int a = Random.Range (1,9);
-			if (a ==1) {
+			int roll = Random.Range (1,9);
+			if (roll ==1) {
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed,jumpHigh);
@@ -321,8 +321,8 @@ public class JackBHost : MonoBehaviour {
 		if (col.tag == "da") {
 			hurt = true ;
 			hurt1 =true;
-			int a = Random.Range (1,9);
-			if (a ==1) {
+			int roll = Random.Range (1,9);
+			if (roll ==1) {
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed,jumpHigh);

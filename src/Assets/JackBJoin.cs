@@ -293,8 +293,8 @@ public class JackBJoin : MonoBehaviour {
 			GetComponent<NetworkView>().RPC("AudiDau",RPCMode.All);
 			hurt = true ;
 			hurt1 =true;
-			int a = Random.Range (1,9);
-			if (a ==1) {
+			int roll = Random.Range (1,9);
+			if (roll ==1) {
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed,jumpHigh);
@@ -316,8 +316,8 @@ public class JackBJoin : MonoBehaviour {
 		if (col.tag == "da") {
 			hurt = true ;
 			hurt1 =true;
-			int a = Random.Range (1,9);
-			if (a ==1) {
+			int roll = Random.Range (1,9);
+			if (roll ==1) {
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed,jumpHigh);

@@ -345,10 +345,10 @@ IEnumerator SKK1()
    BanC = Instantiate(skil1,ban.transform.position,Quaternion.identity);  
    if(transform.localScale.x < 0)
       {
-            float value = BanC.transform.localScale.x;
-            value = -value;
+            float scaleX = BanC.transform.localScale.x;
+            scaleX = -scaleX;
 
-            BanC.transform.localScale = new Vector3(value,BanC.transform.localScale.y,1);
+            BanC.transform.localScale = new Vector3(scaleX,BanC.transform.localScale.y,1);
       }
   }
   
@@ -361,10 +361,10 @@ IEnumerator SKK1()
    BanC = Instantiate(skil1,ban.transform.position,Quaternion.identity);  
    if(transform.localScale.x < 0)
       {
-            float value = BanC.transform.localScale.x;
-            value = -value;
+            float scaleX = BanC.transform.localScale.x;
+            scaleX = -scaleX;
 
-            BanC.transform.localScale = new Vector3(value,BanC.transform.localScale.y,1);
+            BanC.transform.localScale = new Vector3(scaleX,BanC.transform.localScale.y,1);
       }
   }
 
@@ -376,10 +376,10 @@ IEnumerator SKK1()
    BanC = Instantiate(skil1,ban.transform.position,Quaternion.identity);  
    if(transform.localScale.x < 0)
       {
-            float value = BanC.transform.localScale.x;
-            value = -value;
+            float scaleX = BanC.transform.localScale.x;
+            scaleX = -scaleX;
 
-            BanC.transform.localScale = new Vector3(value,BanC.transform.localScale.y,1);
+            BanC.transform.localScale = new Vector3(scaleX,BanC.transform.localScale.y,1);
       }
   }
 
@@ -391,10 +391,10 @@ IEnumerator SKK1()
    BanC = Instantiate(skil1,ban.transform.position,Quaternion.identity);  
    if(transform.localScale.x < 0)
       {
-            float value = BanC.transform.localScale.x;
-            value = -value;
+            float scaleX = BanC.transform.localScale.x;
+            scaleX = -scaleX;
 
-            BanC.transform.localScale = new Vector3(value,BanC.transform.localScale.y,1);
+            BanC.transform.localScale = new Vector3(scaleX,BanC.transform.localScale.y,1);
       }
    }
 
@@ -406,10 +406,10 @@ IEnumerator SKK1()
    BanC = Instantiate(skil1,ban.transform.position,Quaternion.identity);  
    if(transform.localScale.x < 0)
       {
-            float value = BanC.transform.localScale.x;
-            value = -value;
+            float scaleX = BanC.transform.localScale.x;
+            scaleX = -scaleX;
 
-            BanC.transform.localScale = new Vector3(value,BanC.transform.localScale.y,1);
+            BanC.transform.localScale = new Vector3(scaleX,BanC.transform.localScale.y,1);
       }
   }
    
@@ -442,10 +442,10 @@ IEnumerator SKK1()
    BanC = Instantiate(skil2,ban.transform.position,Quaternion.identity);  
    if(transform.localScale.x < 0)
       {
-            float value = BanC.transform.localScale.x;
-            value = -value;
+            float scaleX = BanC.transform.localScale.x;
+            scaleX = -scaleX;
 
-            BanC.transform.localScale = new Vector3(value,BanC.transform.localScale.y,1);
+            BanC.transform.localScale = new Vector3(scaleX,BanC.transform.localScale.y,1);
       }
 }
 
@@ -475,8 +475,8 @@ IEnumerator SKK1()
       GetComponent<NetworkView>().RPC("AudiDau",RPCMode.All);
       hurt=true;
       hurt1=true;
-      int a = Random.Range(1,9);
-      if(a==1)
+      int roll = Random.Range(1,9);
+      if(roll==1)
       {
       die=true;
       if(transform.position.x>col.transform.position.x)
@@ -506,8 +506,8 @@ IEnumerator SKK1()
     {
       hurt=true;
       hurt1=true;
-      int a = Random.Range(1,9);
-      if(a==1)
+      int roll = Random.Range(1,9);
+      if(roll==1)
       {
       die=true;
       if(transform.position.x>col.transform.position.x)

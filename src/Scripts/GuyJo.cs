@@ -300,9 +300,9 @@ public class GuyJo : MonoBehaviour
         GameObject BanC = Instantiate(skil1, transform.position, Quaternion.identity);
         if (transform.localScale.x < 0)
         {
-            float x = BanC.transform.localScale.x;
-            x = -x;
-            BanC.transform.localScale = new Vector3(x, BanC.transform.localScale.y, 1);
+            float scaleX = BanC.transform.localScale.x;
+            scaleX = -scaleX;
+            BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
         }
     }
 
@@ -338,8 +338,8 @@ public class GuyJo : MonoBehaviour
             GetComponent<NetworkView>().RPC("AudiDau", RPCMode.All);
             hurt = true;
             hurt1 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -367,8 +367,8 @@ public class GuyJo : MonoBehaviour
         {
             hurt = true;
             hurt1 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)

@@ -310,11 +310,11 @@ public class RougHost : MonoBehaviour {
 
 			if (transform.localScale.x < 0) {
 
-				float oke = BanC.transform.localScale.x;
+				float scaleX = BanC.transform.localScale.x;
 
-				oke = oke *-1;
+				scaleX = scaleX *-1;
 
-				BanC.transform.localScale = new Vector3 (oke, BanC.transform.localScale.y, 1);
+				BanC.transform.localScale = new Vector3 (scaleX, BanC.transform.localScale.y, 1);
 
 			}
 
@@ -326,11 +326,11 @@ public class RougHost : MonoBehaviour {
 
 			if (transform.localScale.x < 0) {
 
-				float oke = BanC.transform.localScale.x;
+				float scaleX = BanC.transform.localScale.x;
 
-				oke = oke *-1;
+				scaleX = scaleX *-1;
 
-				BanC.transform.localScale = new Vector3 (oke, BanC.transform.localScale.y, 1);
+				BanC.transform.localScale = new Vector3 (scaleX, BanC.transform.localScale.y, 1);
 
 			}
 		}
@@ -341,11 +341,11 @@ public class RougHost : MonoBehaviour {
 
 			if (transform.localScale.x < 0) {
 
-				float oke = BanC.transform.localScale.x;
+				float scaleX = BanC.transform.localScale.x;
 
-				oke = oke *-1;
+				scaleX = scaleX *-1;
 
-				BanC.transform.localScale = new Vector3 (oke, BanC.transform.localScale.y, 1);
+				BanC.transform.localScale = new Vector3 (scaleX, BanC.transform.localScale.y, 1);
 
 			}
 
@@ -358,11 +358,11 @@ public class RougHost : MonoBehaviour {
 
 			if (transform.localScale.x < 0) {
 
-				float oke = BanC.transform.localScale.x;
+				float scaleX = BanC.transform.localScale.x;
 
-				oke = oke *-1;
+				scaleX = scaleX *-1;
 
-				BanC.transform.localScale = new Vector3 (oke, BanC.transform.localScale.y, 1);
+				BanC.transform.localScale = new Vector3 (scaleX, BanC.transform.localScale.y, 1);
 
 			}
 
@@ -374,11 +374,11 @@ public class RougHost : MonoBehaviour {
 
 			if (transform.localScale.x < 0) {
 
-				float oke = BanC.transform.localScale.x;
+				float scaleX = BanC.transform.localScale.x;
 
-				oke = oke *-1;
+				scaleX = scaleX *-1;
 
-				BanC.transform.localScale = new Vector3 (oke, BanC.transform.localScale.y, 1);
+				BanC.transform.localScale = new Vector3 (scaleX, BanC.transform.localScale.y, 1);
 
 			}
 		}
@@ -389,11 +389,11 @@ public class RougHost : MonoBehaviour {
 
 			if (transform.localScale.x < 0) {
 
-				float oke = BanC.transform.localScale.x;
+				float scaleX = BanC.transform.localScale.x;
 
-				oke = oke *-1;
+				scaleX = scaleX *-1;
 
-				BanC.transform.localScale = new Vector3 (oke, BanC.transform.localScale.y, 1);
+				BanC.transform.localScale = new Vector3 (scaleX, BanC.transform.localScale.y, 1);
 
 			}
 
@@ -406,11 +406,11 @@ public class RougHost : MonoBehaviour {
 
 			if (transform.localScale.x < 0) {
 
-				float oke = BanC.transform.localScale.x;
+				float scaleX = BanC.transform.localScale.x;
 
-				oke = oke *-1;
+				scaleX = scaleX *-1;
 
-				BanC.transform.localScale = new Vector3 (oke, BanC.transform.localScale.y, 1);
+				BanC.transform.localScale = new Vector3 (scaleX, BanC.transform.localScale.y, 1);
 
 			}
 
@@ -422,11 +422,11 @@ public class RougHost : MonoBehaviour {
 
 			if (transform.localScale.x < 0) {
 
-				float oke = BanC.transform.localScale.x;
+				float scaleX = BanC.transform.localScale.x;
 
-				oke = oke *-1;
+				scaleX = scaleX *-1;
 
-				BanC.transform.localScale = new Vector3 (oke, BanC.transform.localScale.y, 1);
+				BanC.transform.localScale = new Vector3 (scaleX, BanC.transform.localScale.y, 1);
 
 			}
 		}
@@ -437,11 +437,11 @@ public class RougHost : MonoBehaviour {
 
 			if (transform.localScale.x < 0) {
 
-				float oke = BanC.transform.localScale.x;
+				float scaleX = BanC.transform.localScale.x;
 
-				oke = oke *-1;
+				scaleX = scaleX *-1;
 
-				BanC.transform.localScale = new Vector3 (oke, BanC.transform.localScale.y, 1);
+				BanC.transform.localScale = new Vector3 (scaleX, BanC.transform.localScale.y, 1);
 
 			}
 
@@ -486,9 +486,9 @@ public class RougHost : MonoBehaviour {
 
 			hurt1 = true;
 
-			int hh = UnityEngine.Random.Range (1, 9);
+			int roll = UnityEngine.Random.Range (1, 9);
 
-			if (hh == 1) {
+			if (roll == 1) {
 
 				die = true;
 
@@ -516,9 +516,9 @@ public class RougHost : MonoBehaviour {
 
 			hurt1 = true;
 
-			int hh = UnityEngine.Random.Range (1, 9);
+			int roll = UnityEngine.Random.Range (1, 9);
 
-			if (hh == 1) {
+			if (roll == 1) {
 
 				die = true;
 

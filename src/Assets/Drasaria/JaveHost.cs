@@ -316,9 +316,9 @@ public class JaveHost : MonoBehaviour {
             if (transform.localScale.x < 0)
             {
 
-                float s = BanC.transform.localScale.x;
-                s = -s;
-                BanC.transform.localScale = new Vector3(s, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -328,9 +328,9 @@ public class JaveHost : MonoBehaviour {
             if (transform.localScale.x < 0)
             {
 
-                float s = BanC.transform.localScale.x;
-                s = -s;
-                BanC.transform.localScale = new Vector3(s, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -340,9 +340,9 @@ public class JaveHost : MonoBehaviour {
             if (transform.localScale.x < 0)
             {
 
-                float s = BanC.transform.localScale.x;
-                s = -s;
-                BanC.transform.localScale = new Vector3(s, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -352,9 +352,9 @@ public class JaveHost : MonoBehaviour {
             if (transform.localScale.x < 0)
             {
 
-                float s = BanC.transform.localScale.x;
-                s = -s;
-                BanC.transform.localScale = new Vector3(s, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -364,9 +364,9 @@ public class JaveHost : MonoBehaviour {
             if (transform.localScale.x < 0)
             {
 
-                float s = BanC.transform.localScale.x;
-                s = -s;
-                BanC.transform.localScale = new Vector3(s, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
     }
@@ -397,9 +397,9 @@ public class JaveHost : MonoBehaviour {
             if (transform.localScale.x < 0)
             {
 
-                float s = BanC.transform.localScale.x;
-                s = -s;
-                BanC.transform.localScale = new Vector3(s, BanC.transform.localScale.y, 1);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
             }
         }
     }
@@ -427,8 +427,8 @@ public class JaveHost : MonoBehaviour {
             hurt = true;
             hurt1 = true;
 
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -457,8 +457,8 @@ public class JaveHost : MonoBehaviour {
 			hurt = true;
 			hurt1 = true;
 
-			int a = Random.Range(1,9);
-			if (a == 1) {
+			int roll = Random.Range(1,9);
+			if (roll == 1) {
 				die = true;
 				if (transform.position.x > col.transform.position.x) {
 					mybody.velocity = new Vector2 (speed, jumpHigh);

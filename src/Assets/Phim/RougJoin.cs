@@ -292,9 +292,9 @@ public class RougJoin : MonoBehaviour {
             GameObject BanC = Instantiate(prefab, ban.position, Quaternion.identity);
             if (transform.localScale.x < 0f)
             {
-                float t = BanC.transform.localScale.x;
-                t = -t;
-                BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1f);
+                float scaleX = BanC.transform.localScale.x;
+                scaleX = -scaleX;
+                BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1f);
             }
         }
     }

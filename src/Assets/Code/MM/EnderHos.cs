@@ -277,9 +277,9 @@ public class EnderHos : MonoBehaviour {
         GameObject BanC = Instantiate(skil1, new Vector3(ban.transform.position.x, transform.position.y, ban.transform.position.z), Quaternion.identity);
         if (transform.localScale.x < 0)
         {
-            float t = BanC.transform.localScale.x;
-            t = -t;
-            BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+            float scaleX = BanC.transform.localScale.x;
+            scaleX = -scaleX;
+            BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
         }
     }
     public void Skill2()
@@ -302,9 +302,9 @@ public class EnderHos : MonoBehaviour {
         GameObject BanC = Instantiate(skil2, ban.transform.position, Quaternion.identity);
         if (transform.localScale.x < 0)
         {
-            float t = BanC.transform.localScale.x;
-            t = -t;
-            BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+            float scaleX = BanC.transform.localScale.x;
+            scaleX = -scaleX;
+            BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
         }
     }
     public void Skill3()
@@ -327,8 +327,8 @@ public class EnderHos : MonoBehaviour {
             this.GetComponent<NetworkView>().RPC("AudiDau",RPCMode.All);
             hurt = true;
             hurt1 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if(transform.position.x > col.transform.position.x)
@@ -358,8 +358,8 @@ public class EnderHos : MonoBehaviour {
         {
             hurt = true;
             hurt1 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)

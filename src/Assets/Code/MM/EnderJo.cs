@@ -268,9 +268,9 @@ public class EnderJo : MonoBehaviour {
         GameObject BanC = Instantiate(skil1, new Vector3(ban.transform.position.x, transform.position.y, ban.transform.position.z), Quaternion.identity);
         if (transform.localScale.x < 0)
         {
-            float t = BanC.transform.localScale.x;
-            t = -t;
-            BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+            float scaleX = BanC.transform.localScale.x;
+            scaleX = -scaleX;
+            BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
         }
     }
     public void Skill2()
@@ -293,9 +293,9 @@ public class EnderJo : MonoBehaviour {
         GameObject BanC = Instantiate(skil2, ban.transform.position, Quaternion.identity);
         if (transform.localScale.x < 0)
         {
-            float t = BanC.transform.localScale.x;
-            t = -t;
-            BanC.transform.localScale = new Vector3(t, BanC.transform.localScale.y, 1);
+            float scaleX = BanC.transform.localScale.x;
+            scaleX = -scaleX;
+            BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
         }
     }
     public void Skill3()
@@ -318,8 +318,8 @@ public class EnderJo : MonoBehaviour {
             this.GetComponent<NetworkView>().RPC("AudiDau", RPCMode.All);
             hurt = true;
             hurt1 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -349,8 +349,8 @@ public class EnderJo : MonoBehaviour {
         {
             hurt = true;
             hurt1 = true;
-            int a = Random.Range(1, 9);
-            if (a == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)

@@ -304,9 +304,9 @@ public class GuyHo : MonoBehaviour
         GameObject BanC = Instantiate(skil1, transform.position, Quaternion.identity);
         if (transform.localScale.x < 0)
         {
-            float bc2 = BanC.transform.localScale.x;
-            bc2 = - bc2;
-            BanC.transform.localScale = new Vector3(bc2, BanC.transform.localScale.y, 1);
+            float scaleX = BanC.transform.localScale.x;
+            scaleX = - scaleX;
+            BanC.transform.localScale = new Vector3(scaleX, BanC.transform.localScale.y, 1);
         }
     }
 
@@ -342,8 +342,8 @@ public class GuyHo : MonoBehaviour
             GetComponent<NetworkView>().RPC("AudiDau", RPCMode.All);
             hurt = true;
             hurt1 = true;
-            int x = Random.Range(1, 9);
-            if (x == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
@@ -371,8 +371,8 @@ public class GuyHo : MonoBehaviour
         {
             hurt = true;
             hurt1 = true;
-            int x = Random.Range(1, 9);
-            if (x == 1)
+            int roll = Random.Range(1, 9);
+            if (roll == 1)
             {
                 die = true;
                 if (transform.position.x > col.transform.position.x)
