@@ -243,8 +243,7 @@ public class FuTrunkP : MonoBehaviour
         if (!sk3)
         {
             yield return new WaitForSeconds(0.5f);
-            float scalW = 4.2f;
-            transform.localScale = new Vector3(-scalW, 4.2f, 1);
+            transform.localScale = new Vector3(-4.2f, 4.2f, 1);
         }
     }
     IEnumerator XOOay2()
@@ -253,8 +252,7 @@ public class FuTrunkP : MonoBehaviour
         if (!sk3)
         {
             yield return new WaitForSeconds(0.5f);
-            float scalW = 4.2f;
-            transform.localScale = new Vector3(scalW, 4.2f, 1);
+            transform.localScale = new Vector3(4.2f, 4.2f, 1);
         }
     }
 
