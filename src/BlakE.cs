@@ -131,11 +131,11 @@ public class BlakE : MonoBehaviour
 
         ground = Physics2D.OverlapCircle(ce.transform.position, 0.1f, las);
 
-        if (transform.position.x > plaa.transform.position.x) //Xoay nhân vật về chiều
+        if (plaa != null && transform.position.x > plaa.transform.position.x) //Xoay nhân vật về chiều
         {
             StartCoroutine(XOOay1());
         }
-        else
+        else if (plaa != null)
         {
 
             StartCoroutine(XOOay2());

@@ -35,6 +35,7 @@ public class DK1 : MonoBehaviour
         {
             player = FindObjectOfType<BkidMulti>();
         }
+        if (player == null) return;
 
         if (Time.timeScale == 0 || En == null || player.mau <= 0)
         {

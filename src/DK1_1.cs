@@ -29,6 +29,7 @@ public class DK1_1 : MonoBehaviour
         {
             player = FindObjectOfType<BkidMultiE>();
         }
+        if (player == null) return;
         if (Time.timeScale == 0 || player.mau <= 0)
         {
             Chan.SetActive(false);

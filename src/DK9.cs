@@ -31,6 +31,7 @@ public class DK9 : MonoBehaviour {
         
 		if (player == null)
 			player = FindObjectOfType<GuyHo> ();
+		if (player == null) return;
 
 		if (Time.timeScale == 0 || En == null || player.mau <= 0) {
 			Chan.SetActive (false);

@@ -28,6 +28,7 @@ public class DK9_9 : MonoBehaviour {
 		
 		if (player == null)
 			player = FindObjectOfType<GuyJo> ();
+		if (player == null) return;
 
 		if (Time.timeScale == 0 || player.mau <= 0) {
 			Chan.SetActive (false);

@@ -154,12 +154,12 @@ public class FreeP : MonoBehaviour
         //Boss kiem tra xem co dang o tren mat dat khong
         ground = Physics2D.OverlapCircle(ce.transform.position, 0.1f, las);
         //Xoay nhan vat
-        if (this.transform.position.x > plaa.transform.position.x)
+        if (plaa != null && this.transform.position.x > plaa.transform.position.x)
         {
             StartCoroutine(XOOay1());
 
         }
-        else
+        else if (plaa != null)
         {
             StartCoroutine(XOOay2());
         }

@@ -116,11 +116,11 @@ public class GuyyP : MonoBehaviour
 		//ground
 		ground = Physics2D.OverlapCircle (ce.transform.position, 0.1f, las);
 		//huong chay
-		if(transform.position.x > plaa.transform.position.x)
+		if(plaa != null && transform.position.x > plaa.transform.position.x)
         {
             StartCoroutine(XOOay1());
         }
-        else
+        else if (plaa != null)
         {
             StartCoroutine(XOOay2());
         }

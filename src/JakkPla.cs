@@ -134,11 +134,11 @@ public class JakkPla : MonoBehaviour
 
         ground = Physics2D.OverlapCircle(ce.transform.position, 0.1f, las);
         
-        if (this.transform.position.x > plaa.transform.position.x)
+        if (plaa != null && this.transform.position.x > plaa.transform.position.x)
         {
             StartCoroutine(XOOay1());
         }
-        else
+        else if (plaa != null)
         {
             StartCoroutine(XOOay2());        
         }

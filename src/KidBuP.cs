@@ -91,9 +91,9 @@ public class KidBuP : MonoBehaviour
 
         ground = Physics2D.OverlapCircle(ce.transform.position, .1f, las);
 
-        if (transform.position.x > plaa.transform.position.x)
+        if (plaa != null && transform.position.x > plaa.transform.position.x)
         { StartCoroutine(XOOay1()); }
-        else { StartCoroutine(XOOay2()); }
+        else if (plaa != null) { StartCoroutine(XOOay2()); }
 
         if (ground == true) { doubleJump = false; }
 

@@ -73,6 +73,16 @@ public class DuelTests
         Assert.False(game.Tap("cLeft"));
     }
 
+    [Theory]
+    [MemberData(nameof(PairsAndSides))]
+    public void APadWhoseFighterIsNotThereWaitsForIt(string pair, string side)
+    {
+        Game game = Duel(pair, side);
+        Object.Destroy(Fighter(side == "host" ? "pla" : "ene").gameObject);
+        game.Wait(0.7f);
+        Assert.Empty(Engine.Log);
+    }
+
     [Fact]
     public void PlayWaitsForBothSides()
     {

@@ -127,7 +127,7 @@ public class FighterTests
         Assert.Empty(Engine.Log);
     }
 
-    /// <summary>Hit while punching, the AI is knocked back and stops punching; dead, it punches no more.</summary>
+    /// <summary>Hit while punching, the AI is knocked back and stops punching; dead, it punches no more; its target gone, it goes on.</summary>
     static void NoPunchWhileHurtOrDead(Game game, MonoBehaviour f, string target, System.Action kill)
     {
         string ai = f.GetType().Name;
@@ -141,6 +141,8 @@ public class FighterTests
         kill();
         game.Wait(0.1f);
         Assert.True(Get<bool>(f, "chet") && !Get<bool>(f, "att"), ai + " punched on when dead");
+        Object.Destroy(GameObject.FindGameObjectWithTag(target));
+        game.Wait(0.1f);
     }
 
     [Fact]
@@ -172,6 +174,11 @@ public class FighterTests
         Assert.All(nearest, d => Assert.True(d < 1.5f));
         game.Wait(6);
         Assert.DoesNotContain(Engine.Live(), g => g.GetComponent<Phong>() != null);
+
+        Object.Destroy(enemy);
+        Assert.True(game.Tap("kSkill3"));
+        game.Wait(2.5f);
+        Assert.Empty(Engine.Log);
     }
 
     [Fact]

@@ -44,6 +44,7 @@ public class DK6 : MonoBehaviour
         {
             player = FindObjectOfType<RougHost>();
         }
+        if (player == null) return;
 
         if (Time.timeScale == 0 || En == null || player.mau <= 0)
         {

@@ -36,6 +36,7 @@ public class DK6_6 : MonoBehaviour
         {
             player = FindObjectOfType<RougJoin>();
         }
+        if (player == null) return;
 
         if (Time.timeScale == 0 || player.mau <= 0)
         {

@@ -47,6 +47,7 @@ using UnityEngine.UI;
         {
             player = FindObjectOfType<EnderHos>();
         }
+        if (player == null) return;
 
 
         if (Time.timeScale == 0 || En == null || player.mau<=0)

@@ -124,11 +124,11 @@ using UnityEngine.UI;
 
             ground = Physics2D.OverlapCircle(ce.transform.position, .1f, las);
 
-            if (transform.position.x > plaa.transform.position.x)
+            if (plaa != null && transform.position.x > plaa.transform.position.x)
             {
                 StartCoroutine(XOOay1());
             }
-            else
+            else if (plaa != null)
             {
                 StartCoroutine(XOOay2());
         }

@@ -141,10 +141,10 @@ public class SuBuP : MonoBehaviour
         //XOAYYYYYYYY
         //Xoayyyyyyyyy
 
-        if (this.transform.position.x > plaa.transform.position.x)
+        if (plaa != null && this.transform.position.x > plaa.transform.position.x)
         {
             StartCoroutine(XOOay1());
-        }else
+        }else if (plaa != null)
         {
             StartCoroutine(XOOay2());
         }

@@ -132,11 +132,11 @@ public class VegetaP : MonoBehaviour {
 		}
 
 		ground = Physics2D.OverlapCircle (ce.transform.position, 0.1f, las);
-		if (transform.position.x > plaa.transform.position.x)// Để quay mặt
+		if (plaa != null && transform.position.x > plaa.transform.position.x)// Để quay mặt
 		{
 			StartCoroutine(XOOay1());
 		}
-		else
+		else if (plaa != null)
 		{
 			StartCoroutine(XOOay2());
 		}

@@ -60,11 +60,11 @@ public class Enemy : MonoBehaviour
         }
         ground = Physics2D.OverlapCircle(ce.transform.position, .1f, mas);
         Aniim();
-        if (plaa.transform.position.x > transform.position.x)
+        if (plaa != null && plaa.transform.position.x > transform.position.x)
         {
             StartCoroutine(XOay1());
         }
-        else
+        else if (plaa != null)
         {
             StartCoroutine(XOay());
         }

@@ -47,6 +47,7 @@ public class DK7 : MonoBehaviour {
 		if (player == null) {
 			player = FindObjectOfType (typeof(JaveHost)) as JaveHost;
 		}
+		if (player == null) return;
 			
 
 		if (Time.timeScale == 0 || En == null || player.mau <= 0) {

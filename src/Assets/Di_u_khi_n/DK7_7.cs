@@ -42,6 +42,7 @@ public class DK7_7 : MonoBehaviour {
 		if (player == null) {
 			player = FindObjectOfType (typeof(JaveJoin)) as JaveJoin;
 		}
+		if (player == null) return;
 
 
 		if (Time.timeScale == 0 ||  player.mau <= 0) {

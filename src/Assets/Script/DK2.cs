@@ -37,6 +37,7 @@ public class DK2 : MonoBehaviour
         {
             player = FindObjectOfType<JackBHost>();
         }
+        if( player == null ) return;
         if( Time.timeScale == 0 || En == null || player.mau <= 0 )
         {
             Chan.SetActive(false);

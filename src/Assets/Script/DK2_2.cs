@@ -32,6 +32,7 @@ public class DK2_2 : MonoBehaviour
         {
             player = FindObjectOfType<JackBJoin>();
         }
+        if( player == null ) return;
         if( Time.timeScale == 0 || player.mau <= 0 )
         {
             Chan.SetActive(false);

@@ -119,10 +119,10 @@ public class JackBE : MonoBehaviour
 
 
         //Ghim mục tiêu
-        if( transform.position.x > plaa.transform.position.x )
+        if( plaa != null && transform.position.x > plaa.transform.position.x )
         {
             StartCoroutine(XOOay1());
-        } else
+        } else if (plaa != null)
         {
             StartCoroutine(XOOay2());
         }

@@ -131,11 +131,11 @@ public class CelE : MonoBehaviour
 
         //đối nghĩa
         //Nếu nhân vật bên ta lớn hơn nhân vật của nó
-        if (transform.position.x > plaa.transform.position.x)
+        if (plaa != null && transform.position.x > plaa.transform.position.x)
         {
             StartCoroutine(XOOay1());
         }
-        else
+        else if (plaa != null)
         {
            StartCoroutine(XOOay2());
            

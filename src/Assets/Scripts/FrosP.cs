@@ -110,13 +110,13 @@ public class FrosP : MonoBehaviour
         ground = Physics2D.OverlapCircle(ce.transform.position, 0.1f, las);
 
 
-        if (this.transform.position.x > plaa.transform.position.x)
+        if (plaa != null && this.transform.position.x > plaa.transform.position.x)
         {
 
             StartCoroutine(XOOay1());
 
         }
-        else
+        else if (plaa != null)
         {
             StartCoroutine(XOOay2());
         }

@@ -130,9 +130,9 @@ public class GokuP : MonoBehaviour {
 
 		ground = Physics2D.OverlapCircle (ce.transform.position, 0.1f, las);//mat dat
 		//bat dau hoi tim neu quai sau playr
-		if (transform.position.x> plaa.transform.position.x) {
+		if (plaa != null && transform.position.x> plaa.transform.position.x) {
 			StartCoroutine (XOOay1 ());
-		} else {
+		} else if (plaa != null) {
 			StartCoroutine (XOOay2 ());
 		}
 		if (ground) {//mat dat cho nhay 2

@@ -30,6 +30,7 @@ public class DK8_8 : MonoBehaviour
         {
             player = FindObjectOfType<EnderJo>();
         }
+		if(player == null) return;
 		if (Time.timeScale == 0 || player.mau <= 0)
         {
             Chan.SetActive(false);

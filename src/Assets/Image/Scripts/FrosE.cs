@@ -117,11 +117,11 @@ public class FrosE : MonoBehaviour
 
         ground = Physics2D.OverlapCircle(ce.transform.position, 0.1f, las);
 
-        if (transform.position.x > plaa.transform.position.x)
+        if (plaa != null && transform.position.x > plaa.transform.position.x)
         {
             StartCoroutine(XOOay1());
         }
-        else
+        else if (plaa != null)
         {
             StartCoroutine(XOOay2());
         }

@@ -124,9 +124,9 @@ public class GokuS4E : MonoBehaviour {
         //check nhay duoc hay k
         ground = Physics2D.OverlapCircle(ce.transform.position, 0.1f, las);
         //xoay
-        if (transform.position.x > plaa.transform.position.x) {
+        if (plaa != null && transform.position.x > plaa.transform.position.x) {
             StartCoroutine(XOOay1());   
-        }else {
+        }else if (plaa != null) {
             StartCoroutine(XOOay2());
         }
         

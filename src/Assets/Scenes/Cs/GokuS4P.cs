@@ -110,11 +110,11 @@ public class GokuS4P : MonoBehaviour
         }
         ground = Physics2D.OverlapCircle(ce.transform.position, 0.1f, las);
 
-        if (transform.position.x > plaa.transform.position.x)
+        if (plaa != null && transform.position.x > plaa.transform.position.x)
         {
             StartCoroutine(XOOay1());
         }
-        else
+        else if (plaa != null)
         {
             StartCoroutine(XOOay2());
         }

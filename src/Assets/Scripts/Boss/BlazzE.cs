@@ -100,11 +100,11 @@ public class BlazzE : MonoBehaviour
             Movve();
         }
         ground = Physics2D.OverlapCircle(ce.transform.position, 0.1f, las);
-         if(this.transform.position.x>plaa.transform.position.x)//Quay đầu
+         if(plaa != null && this.transform.position.x>plaa.transform.position.x)//Quay đầu
          {
             StartCoroutine(XOOay1());
          }
-         else 
+         else if (plaa != null) 
          {
             StartCoroutine(XOOay2());
          }

@@ -47,6 +47,7 @@ public class Phong : MonoBehaviour {
     {
         // yield on a new YieldInstruction that waits for [delay] seconds.
         yield return new WaitForSeconds(delay);
+        if (oper == null) yield break;
         lookPos = oper.transform.position - transform.position;
         
         float angle = Mathf.Atan2(lookPos.y, lookPos.x) * Mathf.Rad2Deg;

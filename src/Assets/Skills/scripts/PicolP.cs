@@ -107,11 +107,11 @@ public class PicolP : MonoBehaviour {
             Movve();
         }
         ground = Physics2D.OverlapCircle(ce.transform.position, 0.1f, las); // Kiểm tra nhân vật có đang đứng trên đất hay không
-        if (transform.position.x > plaa.transform.position.x)
+        if (plaa != null && transform.position.x > plaa.transform.position.x)
         {
             StartCoroutine(XOOay1());
         }
-        else
+        else if (plaa != null)
         {
             StartCoroutine(XOOay2());
         }
