@@ -154,6 +154,7 @@ demSkil1 = 0;
 		if(!sk3){
 	transform.localScale = new Vector3(-4,4,1);
 	L = true;
+	R = false;
 		}
 	}
 
@@ -161,6 +162,7 @@ demSkil1 = 0;
 			if(!sk3){
 		transform.localScale = new Vector3(4,4,1);
 		R = true;
+		L = false;
 			}
 		}
 

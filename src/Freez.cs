@@ -213,6 +213,7 @@ public class Freez : MonoBehaviour {
 		{
 			transform.localScale = new Vector3(-4.5f, 4.5f, 1);
 			L = true;
+			R = false;
 		}
 	}	
 	public void Right()
@@ -221,6 +222,7 @@ public class Freez : MonoBehaviour {
 		{
 			transform.localScale = new Vector3(4.5f, 4.5f, 1);
 			R = true;
+			L = false;
 		}
 	}
 	public void Thooi()

@@ -195,6 +195,7 @@ public class FuTrunk : MonoBehaviour
         {
             transform.localScale = new Vector3(-4.5f, 4.5f, 1);
             L = true;
+            R = false;
         }
     }
     public void Right()
@@ -203,6 +204,7 @@ public class FuTrunk : MonoBehaviour
         {
             transform.localScale = new Vector3(4.5f, 4.5f, 1);
             R = true;
+            L = false;
         }
     }
     public void Thooi()

@@ -195,6 +195,7 @@ public class Gohann : MonoBehaviour
         {
             transform.localScale = new Vector3(-4.2f, 4.2f, 1);
             L = true;
+            R = false;
         }
     }
     public void Right()
@@ -203,6 +204,7 @@ public class Gohann : MonoBehaviour
         {
             transform.localScale = new Vector3(4.2f, 4.2f, 1);
             R = true;
+            L = false;
         }
     }
     public void Thooi()

@@ -231,6 +231,7 @@ public class GuyHo : MonoBehaviour
         {
             transform.localScale = new Vector3(-4.3f, 4.3f, 1);
             L = true;
+            R = false;
         }    
 	}
 	public void Right()
@@ -239,6 +240,7 @@ public class GuyHo : MonoBehaviour
         {
             transform.localScale = new Vector3(4.3f, 4.3f, 1);
             R = true;
+            L = false;
         }    
 	}
 	public void Thooi()

@@ -238,6 +238,7 @@ public class JaveHost : MonoBehaviour {
 
 			transform.localScale = new Vector3 (-4, 4, 1);
 			L = true;
+			R = false;
 
 		}
 
@@ -248,6 +249,7 @@ public class JaveHost : MonoBehaviour {
 		if(sk3 == false){
 			transform.localScale = new Vector3 (4, 4, 1);
 			R = true;
+			L = false;
 		}
 	}
 

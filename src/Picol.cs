@@ -187,6 +187,7 @@ public class Picol : MonoBehaviour
         {
             transform.localScale = new Vector3(-4.5f, 4.5f, 1);
             L = true;
+            R = false;
         }
     }
     public void Right()
@@ -195,6 +196,7 @@ public class Picol : MonoBehaviour
         {
             transform.localScale = new Vector3(4.5f, 4.5f, 1);
             R = true;
+            L = false;
         }
     }
     public void Thooi()

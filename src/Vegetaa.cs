@@ -226,6 +226,7 @@ public class Vegetaa : MonoBehaviour
         {
             this.transform.localScale = new Vector3(-4.2f, 4.2f, 1f);
             L = true;
+            R = false;
         }
     }
 
@@ -236,6 +237,7 @@ public class Vegetaa : MonoBehaviour
 
             this.transform.localScale = new Vector3(4.2f, 4.2f, 1);
             R = true;
+            L = false;
 
         }
     }

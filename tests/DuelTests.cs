@@ -42,6 +42,9 @@ public class DuelTests
         game.Tap("cRight");
         game.Wait(0.3f);
         Assert.True(f.transform.position.x > x + 1);
+        game.Tap("cLeft");
+        game.Wait(0.1f);
+        Assert.True(f.GetComponent<Rigidbody2D>().velocity.x < 0);
         game.Tap("cThoi");
         game.Tap("dJumpp");
         game.Wait(0.2f);

@@ -44,6 +44,9 @@ public class FighterTests
         game.Tap("cRight");
         game.Wait(0.2f);
         Assert.True(Vx(f) > 0 && f.transform.localScale.x > 0);
+        game.Tap("cLeft");
+        game.Wait(0.2f);
+        Assert.True(Vx(f) < 0 && f.transform.localScale.x < 0);
         game.Tap("cThoi");
         game.Wait(0.1f);
         Assert.Equal(0, Vx(f));

@@ -226,6 +226,7 @@ public class Blackk : MonoBehaviour
         {
             transform.localScale = new Vector3(-4.2f, 4.2f, 1);
             L = true;
+            R = false;
         }
     }
     public void Right()
@@ -234,6 +235,7 @@ public class Blackk : MonoBehaviour
         {
             transform.localScale = new Vector3(4.2f, 4.2f, 1);
             R = true;
+            L = false;
         }
 
     }

@@ -177,11 +177,13 @@ public class JackB : MonoBehaviour
     {
         transform.localScale = new Vector3(-4, 4, 1);
         L = true;
+        R = false;
     }
     public void Right()
     {
         transform.localScale = new Vector3(4, 4, 1);
         R = true;
+        L = false;
     }
     public void Thooi()
     {

@@ -204,11 +204,13 @@ public class JackBHost : MonoBehaviour {
 	public void Left() {
 		transform.localScale = new Vector3 (-4,4,1);
 		L = true;
+		R = false;
 	}
 
 	public void Right() {
 		transform.localScale = new Vector3 (4,4,1);
 		R = true;
+		L = false;
 	}
 
 

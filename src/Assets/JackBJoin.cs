@@ -199,11 +199,13 @@ public class JackBJoin : MonoBehaviour {
 	public void Left() {
 		transform.localScale = new Vector3 (-4,4,1);
 		L = true;
+		R = false;
 	}
 
 	public void Right() {
 		transform.localScale = new Vector3 (4,4,1);
 		R = true;
+		L = false;
 	}
 
 

@@ -155,6 +155,7 @@ demSkil1 = 0;
 		if(!sk3){
 	transform.localScale = new Vector3(-4,4,1);
 	L = true;
+	R = false;
 		}
 	}
 
@@ -162,6 +163,7 @@ demSkil1 = 0;
 			if(!sk3){
 		transform.localScale = new Vector3(4,4,1);
 		R = true;
+		L = false;
 			}
 		}
 

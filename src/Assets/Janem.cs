@@ -205,6 +205,7 @@ public class Janem : MonoBehaviour
         {
             transform.localScale = new Vector3(-4.5f, 4.5f, 1);
             L = true;
+            R = false;
         }
     }
     public void Right()
@@ -213,6 +214,7 @@ public class Janem : MonoBehaviour
         {
             transform.localScale = new Vector3(4.5f, 4.5f, 1);
             R = true;
+            L = false;
         }
     }
     public void Thooi()

@@ -245,6 +245,7 @@ if(sk2)
       {
          transform.localScale = new Vector3(-4, 4, 1);
       L = true;
+      R = false;
       }
      
     }
@@ -255,6 +256,7 @@ if(sk2)
       {
          transform.localScale = new Vector3(4, 4, 1);
        R = true;
+       L = false;
       }
   
     }

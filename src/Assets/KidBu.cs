@@ -236,6 +236,7 @@ public class KidBu : MonoBehaviour
         {
             this.transform.localScale = new Vector3(-4f, 4f, 1f);
             L = true;
+            R = false;
         }
     }
 
@@ -245,6 +246,7 @@ public class KidBu : MonoBehaviour
         {
             this.transform.localScale = new Vector3(4f, 4f, 1f);
             R = true;
+            L = false;
         }
     }
 

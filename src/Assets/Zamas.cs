@@ -212,6 +212,7 @@ public class Zamas : MonoBehaviour {
         {
             transform.localScale = new Vector3(-4.1f, 4.1f, 1);
             L = true;
+            R = false;
         }
         
     }
@@ -221,6 +222,7 @@ public class Zamas : MonoBehaviour {
         {
             transform.localScale = new Vector3(4.1f, 4.1f, 1);
             R = true;
+            L = false;
         }
         
     }

@@ -226,6 +226,7 @@ public class GuyJo : MonoBehaviour
         {
             transform.localScale = new Vector3(-4.3f, 4.3f, 1);
             L = true;
+            R = false;
         }
     }
     public void Right()
@@ -234,6 +235,7 @@ public class GuyJo : MonoBehaviour
         {
             transform.localScale = new Vector3(4.3f, 4.3f, 1);
             R = true;
+            L = false;
         }
     }
     public void Thooi()

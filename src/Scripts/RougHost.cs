@@ -225,6 +225,7 @@ public class RougHost : MonoBehaviour {
 			
 			transform.localScale = new Vector3(-4.5f, 4.5f, 1);
 			L = true;
+			R = false;
 		}
 		
 	}
@@ -234,6 +235,7 @@ public class RougHost : MonoBehaviour {
 		
 			transform.localScale = new Vector3(4.5f, 4.5f, 1);
 			R = true;
+			L = false;
 		}
 		
 	}

@@ -217,6 +217,7 @@ public class SuBu : MonoBehaviour {
         {
             transform.localScale = new Vector3(-4.5f, 4.5f, 1);
             L = true;
+            R = false;
         }
         
     }
@@ -226,6 +227,7 @@ public class SuBu : MonoBehaviour {
         {
             transform.localScale = new Vector3(4.5f, 4.5f, 1);
             R = true;
+            L = false;
         }
     }
     public void Thooi()

@@ -283,6 +283,7 @@ public class Vegitoo : MonoBehaviour
         {
             transform.localScale = new Vector3(-4.2f, 4.2f, 1);
             L = true;
+            R = false;
         }
 
     }
@@ -294,6 +295,7 @@ public class Vegitoo : MonoBehaviour
         {
             transform.localScale = new Vector3(4.2f, 4.2f, 1);
             R = true;
+            L = false;
         }
     }
 

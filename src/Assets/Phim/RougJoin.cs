@@ -206,6 +206,7 @@ public class RougJoin : MonoBehaviour {
         {
             transform.localScale = new Vector3(-4.5f, 4.5f, 1f);
             L = true;
+            R = false;
         }
     }
     public void Right()
@@ -214,6 +215,7 @@ public class RougJoin : MonoBehaviour {
         {
             transform.localScale = new Vector3(4.5f, 4.5f, 1f);
             R = true;
+            L = false;
         }
     }
     public void Thooi()

@@ -209,6 +209,7 @@ public class Guyy : MonoBehaviour
         {
             transform.localScale = new Vector3(-4.3f, 4.3f, 1);
             L = true;
+            R = false;
         }
         
     }
@@ -221,6 +222,7 @@ public class Guyy : MonoBehaviour
         {
             transform.localScale = new Vector3(4.3f, 4.3f, 1);
             R = true;
+            L = false;
         }
        
     }

@@ -202,6 +202,7 @@ public class Blazee : MonoBehaviour
         {
             transform.localScale = new Vector3(-4.2f, 4.2f, 1);
         L = true; // ddieu khien is plaer dang di ve phia ben trai 
+        R = false;
         }
     }
    
@@ -211,6 +212,7 @@ public class Blazee : MonoBehaviour
         {
             transform.localScale = new Vector3(4.2f, 4.2f, 1);
         R = true;
+        L = false;
         }
     }
     public void Thooi()

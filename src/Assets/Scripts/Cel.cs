@@ -245,6 +245,7 @@ public class Cel : MonoBehaviour
            //Quay mặt sang trái khi nhấp nút trái
            transform.localScale = new Vector3(-4.5f, 4.5f, 1);//local là trung tâm tọa độ của chính bản thân 
            L = true;
+           R = false;
         }
     }
 
@@ -255,6 +256,7 @@ public class Cel : MonoBehaviour
             //Quay mặt sang phải khi nhấp nút phải
             transform.localScale = new Vector3(4.5f, 4.5f, 1);//local là trung tâm tọa độ của chính bản thân
             R = true;
+            L = false;
         }
     }
 

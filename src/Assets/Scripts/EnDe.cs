@@ -208,6 +208,7 @@ if(sk2)
       {
           transform.localScale = new Vector3(-4.3f, 4.3f, 1);
       L = true;
+      R = false;
       }
      
     }
@@ -218,6 +219,7 @@ if(sk2)
       {
            transform.localScale = new Vector3(4.3f, 4.3f, 1);
        R = true;
+       L = false;
       }
   
     }

@@ -190,6 +190,7 @@ public class GokuS4 : MonoBehaviour
         {
             this.transform.localScale = new Vector3(-4.2f, 4.2f, 1f);
             L = true;
+            R = false;
         }
     }
     public void Right()
@@ -198,6 +199,7 @@ public class GokuS4 : MonoBehaviour
         {
             this.transform.localScale = new Vector3(4.2f, 4.2f, 1f);
             R = true;
+            L = false;
         }
     }
     public void Thooi()

@@ -220,6 +220,7 @@ public class Javve : MonoBehaviour {
 	    {
 	        transform.localScale = new Vector3(-4, 4, 1); ;
 	        L = true;
+	        R = false;
 	    }
 	    
 	}
@@ -230,6 +231,7 @@ public class Javve : MonoBehaviour {
 	    {
 	        transform.localScale = new Vector3(4, 4, 1); ;
 	        R = true;
+	        L = false;
 	    }
 
 	}

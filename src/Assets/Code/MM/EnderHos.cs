@@ -207,6 +207,7 @@ public class EnderHos : MonoBehaviour {
         {
             transform.localScale = new Vector3(-4.3f, 4.3f, 1);
             L = true;
+            R = false;
         }
     }
     public void Right()
@@ -215,6 +216,7 @@ public class EnderHos : MonoBehaviour {
         {
             transform.localScale = new Vector3(4.3f, 4.3f, 1);
             R = true;
+            L = false;
         }
     }
     public void Thooi()

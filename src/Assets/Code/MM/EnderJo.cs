@@ -198,6 +198,7 @@ public class EnderJo : MonoBehaviour {
         {
             transform.localScale = new Vector3(-4.3f, 4.3f, 1);
             L = true;
+            R = false;
         }
     }
     public void Right()
@@ -206,6 +207,7 @@ public class EnderJo : MonoBehaviour {
         {
             transform.localScale = new Vector3(4.3f, 4.3f, 1);
             R = true;
+            L = false;
         }
     }
     public void Thooi()

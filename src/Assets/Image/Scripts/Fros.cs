@@ -191,6 +191,7 @@ public class Fros : MonoBehaviour
         {
             transform.localScale = new Vector3(-4.5f, 4.5f, 1);
             L = true;
+            R = false;
         }
         
     }
@@ -201,6 +202,7 @@ public class Fros : MonoBehaviour
         {
             transform.localScale = new Vector3(4.5f, 4.5f, 1);
             R = true;
+            L = false;
         }
     }
 

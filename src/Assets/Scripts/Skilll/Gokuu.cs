@@ -220,6 +220,7 @@ public class Gokuu : MonoBehaviour
         {
             transform.localScale = new Vector3(-4.2f, 4.2f, 1);
             L = true;
+            R = false;
         }    
     }
 
@@ -229,6 +230,7 @@ public class Gokuu : MonoBehaviour
         {
             transform.localScale = new Vector3(4.2f, 4.2f, 1);
             R = true;
+            L = false;
         }    
     }
     

@@ -171,12 +171,14 @@ public class VegetS4 : MonoBehaviour {
 		if(!sk3) {
 			transform.localScale = new Vector3 (-4.2f, 4.2f, 1);
 			L = true;
+			R = false;
 		}
 	}
 	public void Right () {
 		if(!sk3) {
 			transform.localScale = new Vector3 (4.2f, 4.2f, 1);
 			R = true;
+			L = false;
 		}
 	}
 	public void Thooi () {
