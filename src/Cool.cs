@@ -118,7 +118,7 @@ demSkil1 = 0;
 		if(ht1 > hu1){
 		die = false;
 		ht1 = 0;
-		hurt = false;
+		hurt = hurt2;
 		hurt1 = false;
 		}
 		}
@@ -131,7 +131,7 @@ demSkil1 = 0;
 		if(ht2 > hu2){
 		die = false;
 		ht2 = 0;
-		hurt = false;
+		hurt = hurt1;
 		hurt2 = false;
 		}
 		}

@@ -246,7 +246,7 @@ public class FreeP : MonoBehaviour
                 
                 die = false;
                 ht1 = 0;
-                hurt = false;
+                hurt = hurt2;
                 hurt1 = false;
             }
         }
@@ -260,7 +260,7 @@ public class FreeP : MonoBehaviour
             {
                 die = false;
                 ht2 = 0;
-                hurt = false;
+                hurt = hurt1;
                  hurt2 = false;
             }
         }

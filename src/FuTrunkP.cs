@@ -219,7 +219,7 @@ public class FuTrunkP : MonoBehaviour
             {
                 die = false;
                 ht1 = 0f;
-                hurt = false;
+                hurt = hurt2;
                 hurt1 = false;
             }
         }
@@ -232,7 +232,7 @@ public class FuTrunkP : MonoBehaviour
             {
                 die = false;
                 ht2 = 0f;
-                hurt = false;
+                hurt = hurt1;
                 hurt2 = false;
             }
         }

@@ -228,7 +228,7 @@ public class JakkPla : MonoBehaviour
 
                 die = false;
                 ht1 = 0f;
-                hurt = false;
+                hurt = hurt2;
                 hurt1 = false;
             }
         }
@@ -244,7 +244,7 @@ public class JakkPla : MonoBehaviour
             {
                 die = false;
                 ht2 = 0f;
-                hurt = false;
+                hurt = hurt1;
                 hurt2 = false;
             }
         }

@@ -139,14 +139,14 @@ public class KidBuE : MonoBehaviour
             hoi = false;
             HealthEne.TruMau();
             ht1 = ht1 + Time.deltaTime;
-            if (ht1 > hu1) { die = false; ht1 = 0; hurt = false; hurt1 = false; }
+            if (ht1 > hu1) { die = false; ht1 = 0; hurt = hurt2; hurt1 = false; }
         }
         if (hurt2 == true)
         {
             hoi = false;
             HealthEne.TruNhiuMau();
             ht2 = ht2 + Time.deltaTime;
-            if (ht2 > hu2) { die = false; ht2 = 0; hurt = false; hurt2 = false; }
+            if (ht2 > hu2) { die = false; ht2 = 0; hurt = hurt1; hurt2 = false; }
         }
     }
 

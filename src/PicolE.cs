@@ -223,7 +223,7 @@ public class PicolE : MonoBehaviour {
 
                 die = false;
                 ht1 = 0;
-                hurt = false;
+                hurt = hurt2;
                 hurt1 = false;
 
             }
@@ -241,7 +241,7 @@ public class PicolE : MonoBehaviour {
 
                 die = false;
                 ht2 = 0;
-                hurt = false;
+                hurt = hurt1;
                 hurt2 = false;
 
             }

@@ -240,6 +240,13 @@ public class FighterTests
         game.Wait(0.04f);
         Assert.True(Get<bool>(f, "hurt1") && !Get<bool>(f, "die"));
         game.Wait(2);
+        Hit(f.gameObject, "cau", 0.5f);
+        game.Wait(0.2f);
+        Hit(f.gameObject, "danh", 0.5f);
+        game.Wait(1.1f);
+        Assert.True(Get<bool>(f, "hurt") && Get<bool>(f, "hurt2") && !Get<bool>(f, "hurt1"));
+        game.Wait(0.5f);
+        Assert.False(Get<bool>(f, "hurt"));
 
         Assert.False(Get<bool>(f, "chet"), $"{HealthEne.Mau} {HealthPla.Mau} {string.Join(",", Engine.Log)}");
         if (side == "pla") HealthPla.Mau = -1; else HealthEne.Mau = -1;

@@ -186,7 +186,7 @@ public class Blackk : MonoBehaviour
             {
                 die = false;
                 ht1 = 0;
-                hurt = false;
+                hurt = hurt2;
                 hurt1 = false;
             }
         }
@@ -199,7 +199,7 @@ public class Blackk : MonoBehaviour
             {
                 die = false;
                 ht2 = 0;
-                hurt = false;
+                hurt = hurt1;
                 hurt2 = false;
             }
         }

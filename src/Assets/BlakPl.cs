@@ -187,7 +187,7 @@ public class BlakPl : MonoBehaviour
             {
                 die = false;
                 ht1 = 0;
-                hurt = false;
+                hurt = hurt2;
                 hurt1 = false;
             }
         }
@@ -200,7 +200,7 @@ public class BlakPl : MonoBehaviour
             {
                 die = false;
                 ht2 = 0;
-                hurt = false;
+                hurt = hurt1;
                 hurt2 = false;
             }
         }

@@ -221,7 +221,7 @@ public class CoolEne : MonoBehaviour
             {
                 die = false;
                 ht1 = 0;
-                hurt = false;
+                hurt = hurt2;
                 hurt1 = false;
             }
 
@@ -236,7 +236,7 @@ public class CoolEne : MonoBehaviour
             {
                 die = false;
                 ht2 = 0;
-                hurt = false;
+                hurt = hurt1;
                 hurt2 = false;
             }
 

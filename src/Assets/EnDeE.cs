@@ -211,7 +211,7 @@ using UnityEngine.UI;
                 {
                     die = false;
                     ht1 = 0;
-                    hurt = false;
+                    hurt = hurt2;
                     hurt1 = false;
                 }
             }
@@ -225,7 +225,7 @@ using UnityEngine.UI;
             {
                 die = false;
                 ht2 = 0;
-                hurt = false;
+                hurt = hurt1;
                 hurt2 = false;
             }
         }

@@ -210,7 +210,7 @@ using UnityEngine.UI;
                 {
                     die = false;
                     ht1 = 0;
-                    hurt = false;
+                    hurt = hurt2;
                     hurt1 = false;
                 }
             }
@@ -224,7 +224,7 @@ using UnityEngine.UI;
                 {
                     die = false;
                     ht2 = 0;
-                    hurt = false;
+                    hurt = hurt1;
                     hurt2 = false;
                 }
             }

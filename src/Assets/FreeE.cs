@@ -166,7 +166,7 @@ public class FreeE : MonoBehaviour {
 			if (ht1 > hu1) {
 				die = false;
 				ht1 = 0;
-				hurt = false;
+				hurt = hurt2;
 				hurt1 = false;
 			}
 		}
@@ -177,7 +177,7 @@ public class FreeE : MonoBehaviour {
 			if (ht2 > hu2) {
 				die = false;
 				ht2 = 0;
-				hurt = false;
+				hurt = hurt1;
 				hurt2 = false;
 			}
 		}

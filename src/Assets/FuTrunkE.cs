@@ -233,7 +233,7 @@ public class FuTrunkE : MonoBehaviour {
             {
                 die = false;
                 ht1 = 0;
-                hurt = false;
+                hurt = hurt2;
                 hurt1 = false;
             }
         }
@@ -247,7 +247,7 @@ public class FuTrunkE : MonoBehaviour {
             {
                 die = false;
                 ht2 = 0;
-                hurt = false;
+                hurt = hurt1;
                 hurt2 = false;
             }
         }

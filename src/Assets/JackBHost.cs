@@ -152,7 +152,7 @@ public class JackBHost : MonoBehaviour {
 			if (ht1 > hu1) {
 				die = false;
 				ht1 = 0f;
-				hurt = false;
+				hurt = hurt2;
 				hurt1 = false;
 			}
 		}
@@ -164,7 +164,7 @@ public class JackBHost : MonoBehaviour {
 			if (ht2 > hu2) {
 				die = false;
 				ht2 = 0f;
-				hurt = false;
+				hurt = hurt1;
 				hurt2 = false;
 			}
 		}

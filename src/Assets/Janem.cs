@@ -165,7 +165,7 @@ public class Janem : MonoBehaviour
             {
                 die = false;
                 ht1 = 0;
-                hurt = false;
+                hurt = hurt2;
                 hurt1 = false;
             }
         }
@@ -178,7 +178,7 @@ public class Janem : MonoBehaviour
             {
                 die = false;
                 ht2 = 0;
-                hurt = false;
+                hurt = hurt1;
                 hurt2 = false;
             }
         }

@@ -188,7 +188,7 @@ if(sk2)
       {
         die=false;
         ht1 = 0;
-        hurt= false;
+        hurt= hurt2;
         hurt1=false;
       }
     }
@@ -202,7 +202,7 @@ if(sk2)
       {
         die=false;
         ht2=0;
-        hurt = false;
+        hurt = hurt1;
         hurt2=false;
       }
     }

@@ -172,7 +172,7 @@ public class Zamas : MonoBehaviour {
             {
                 die = false;
                ht1 = 0;
-                hurt = false;
+                hurt = hurt2;
                 hurt1 = false;
             }
         }
@@ -186,7 +186,7 @@ public class Zamas : MonoBehaviour {
             {
                 die = false;
                 ht2 = 0;
-                hurt = false;
+                hurt = hurt1;
                 hurt2 = false;
             }
         }

@@ -152,7 +152,7 @@ public class RougJoin : MonoBehaviour {
             {
                 die = false;
                 ht1 = 0f;
-                hurt = false;
+                hurt = hurt2;
                 hurt1 = false;
             }
         }
@@ -165,7 +165,7 @@ public class RougJoin : MonoBehaviour {
             {
                 die = false;
                 ht2 = 0f;
-                hurt = false;
+                hurt = hurt1;
                 hurt2 = false;
             }
         }

@@ -161,7 +161,7 @@ public class Blazee : MonoBehaviour
                 
                 die = false;
                 ht1 = 0;
-                hurt = false;
+                hurt = hurt2;
                 hurt1 = false;
             }
 
@@ -175,7 +175,7 @@ public class Blazee : MonoBehaviour
             {
                 die = false;
                 ht2 = 0;
-                hurt = false;
+                hurt = hurt1;
                 hurt2 = false;
             }
         }

@@ -216,7 +216,7 @@ public class CelP : MonoBehaviour
             {
                 die=false;
                 ht1=0;
-                hurt=false;
+                hurt=hurt2;
                 hurt1=false;
             }
 
@@ -231,7 +231,7 @@ public class CelP : MonoBehaviour
             {
                 die=false;
                 ht2=0;
-                hurt=false;
+                hurt=hurt1;
                 hurt2=false;
             }
 

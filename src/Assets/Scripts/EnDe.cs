@@ -167,7 +167,7 @@ if(sk2)
       {
         die=false;
         ht1 = 0;
-        hurt= false;
+        hurt= hurt2;
         hurt1=false;
       }
     }
@@ -181,7 +181,7 @@ if(sk2)
       {
         die=false;
         ht2=0;
-        hurt = false;
+        hurt = hurt1;
         hurt2=false;
       }
     }

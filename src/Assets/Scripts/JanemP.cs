@@ -199,7 +199,7 @@ public class JanemP : MonoBehaviour
             {
                 die = false;
                 ht1 = 0;
-                hurt = false;
+                hurt = hurt2;
                 hurt1 = false;
             }
         }
@@ -213,7 +213,7 @@ public class JanemP : MonoBehaviour
             {
                 die = false;
                 ht2 = 0;                
-                hurt = false;
+                hurt = hurt1;
                 hurt2 = false;
             }
         }

@@ -225,7 +225,7 @@ public class JavePl : MonoBehaviour {
 			{
                 die = false;
                 ht1 = 0;
-				hurt = false;
+				hurt = hurt2;
                 hurt1 = false;
 			}
 		}
@@ -239,7 +239,7 @@ public class JavePl : MonoBehaviour {
 			{
                 die = false;
                 ht2 = 0;
-				hurt = false;
+				hurt = hurt1;
                 hurt2 = false;
 
             }

@@ -178,7 +178,7 @@ public class Javve : MonoBehaviour {
 			{
                 die = false;
                 ht1 = 0;
-				hurt = false;
+				hurt = hurt2;
                 hurt1 = false;
 			}
 		}
@@ -192,7 +192,7 @@ public class Javve : MonoBehaviour {
 			{
                 die = false;
                 ht2 = 0;
-				hurt = false;
+				hurt = hurt1;
                 hurt2 = false;
 
             }

@@ -149,7 +149,7 @@ public class EnderHos : MonoBehaviour {
             {
                 die = false;
                 ht1 = 0;
-                hurt = false;
+                hurt = hurt2;
                 hurt1 = false;              
 
             }
@@ -163,7 +163,7 @@ public class EnderHos : MonoBehaviour {
             {
                 die = false;
                 ht2 = 0;
-                hurt = false;
+                hurt = hurt1;
                 hurt2 = false;
                 
             }

@@ -141,7 +141,7 @@ public class EnderJo : MonoBehaviour {
             {
                 die = false;
                 ht1 = 0;
-                hurt = false;
+                hurt = hurt2;
                 hurt1 = false;
 
             }
@@ -155,7 +155,7 @@ public class EnderJo : MonoBehaviour {
             {
                 die = false;
                 ht2 = 0;
-                hurt = false;
+                hurt = hurt1;
                 hurt2 = false;
 
             }

@@ -151,7 +151,7 @@ public class Fros : MonoBehaviour
             {
                 die = false;
                 ht1 = 0.0f;
-                hurt = false;
+                hurt = hurt2;
                 hurt1 = false;
             }
         }
@@ -165,7 +165,7 @@ public class Fros : MonoBehaviour
             {
                 die = false;
                 ht2 = 0.0f;
-                hurt = false;
+                hurt = hurt1;
                 hurt2 = false;
             }
 

@@ -190,7 +190,7 @@ public class FrosE : MonoBehaviour
             {
                 die = false;
                 ht1 = 0.0f;
-                hurt = false;
+                hurt = hurt2;
                 hurt1 = false;
             }
         }
@@ -204,7 +204,7 @@ public class FrosE : MonoBehaviour
             {
                 die = false;
                 ht2 = 0.0f;
-                hurt = false;
+                hurt = hurt1;
                 hurt2 = false;
             }
 

@@ -199,7 +199,7 @@ public class GokuS4E : MonoBehaviour {
             {
                 die = false;
                 ht1 = 0;
-                hurt = false;
+                hurt = hurt2;
                 hurt1 = false;
             }
         }
@@ -212,7 +212,7 @@ public class GokuS4E : MonoBehaviour {
             {
                 die = false;
                 ht2 = 0;
-                hurt = false;
+                hurt = hurt1;
                 hurt2 = false;
             }
         }

@@ -203,7 +203,7 @@ public class GokuS4P : MonoBehaviour
 
                 die = false;
                 ht1 = 0;
-                hurt = false;
+                hurt = hurt2;
                 hurt1 = false;
             }
         }
@@ -218,7 +218,7 @@ public class GokuS4P : MonoBehaviour
             {
                 die = false;
                 ht2 = 0;
-                hurt = false;
+                hurt = hurt1;
                 hurt2 = false;
             }
         }

@@ -193,7 +193,7 @@ public class PicolP : MonoBehaviour {
             {
                 die = false;
                 ht1 = 0;
-                hurt = false;
+                hurt = hurt2;
                 hurt1 = false;
             }
         }
@@ -206,7 +206,7 @@ public class PicolP : MonoBehaviour {
             {
                 die = false;
                 ht2 = 0;
-                hurt = false;
+                hurt = hurt1;
                 hurt2 = false;
 
             }

@@ -134,7 +134,7 @@ public class VegetS4 : MonoBehaviour {
 			if(ht1 > hu1) {
 				die = false;
 				ht1 = 0;
-				hurt = false;
+				hurt = hurt2;
 				hurt1 = false;
 			}
 		}
@@ -145,7 +145,7 @@ public class VegetS4 : MonoBehaviour {
 			if(ht2 > hu2) {
 				die = false;
 				ht2 = 0;
-				hurt = false;
+				hurt = hurt1;
 				hurt2 = false;
 			}
 		}
