@@ -7,6 +7,7 @@ public class Cool : MonoBehaviour {
 	private Rigidbody2D mybody;
 	private Animator myanim;
 	public float speed, jumpHigh;
+	float speedGoc, jumpHighGoc;
 	private bool R, L;
 	public bool ground,doubleJump;
 	public Transform ce;
@@ -29,6 +30,8 @@ public class Cool : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
+	speedGoc = speed;
+	jumpHighGoc = jumpHigh;
 	t1 = 0;
 	t2 =0;
 	t3 = 0;
@@ -101,8 +104,8 @@ demSkil1 = 0;
 		jumpHigh=0;
 		demSkil3 += Time.deltaTime;
 		if(demSkil3 > 3){
-		speed =10;
-		jumpHigh = 12;
+		speed =speedGoc;
+		jumpHigh = jumpHighGoc;
 		demSkil3 = 0;
 		sk3 = false;
 		}

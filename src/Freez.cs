@@ -9,6 +9,7 @@ public class Freez : MonoBehaviour {
 	Animator myanim;
 	public float speed;
 	public float jumpHigh;
+	float speedGoc, jumpHighGoc;
 	bool R;
 	bool L;
 	
@@ -48,6 +49,8 @@ public class Freez : MonoBehaviour {
 	
 	void Start ()
 	{
+		speedGoc = speed;
+		jumpHighGoc = jumpHigh;
 		t1 = 0;
 		t2 = 0;
 		t3 = 0;
@@ -153,8 +156,8 @@ public class Freez : MonoBehaviour {
 			demSkil3 += Time.deltaTime;
 			if(demSkil3 > 3f)
 			{
-				speed = 10;
-				jumpHigh = 12;
+				speed = speedGoc;
+				jumpHigh = jumpHighGoc;
 				demSkil3 = 0;
 				sk3 = false;
 			}

@@ -8,6 +8,7 @@ public class FuTrunk : MonoBehaviour
     private Animator myanim;
     public float speed;
     public float jumpHigh;
+    float speedGoc, jumpHighGoc;
     bool R, L;
     public bool ground;
     public bool doubleJump;
@@ -36,6 +37,8 @@ public class FuTrunk : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        speedGoc = speed;
+        jumpHighGoc = jumpHigh;
         t1 = 0; t2 = 0; t3 = 0;
         mybody = GetComponent<Rigidbody2D>();
         myanim = GetComponent<Animator>();
@@ -136,8 +139,8 @@ public class FuTrunk : MonoBehaviour
             demSkil3 += Time.deltaTime;
             if(demSkil3 > 3)
             {
-                speed = 10;
-                jumpHigh = 12;
+                speed = speedGoc;
+                jumpHigh = jumpHighGoc;
                 demSkil3 = 0;
                 sk3 = false;
             }

@@ -10,6 +10,7 @@ public class GohanP : MonoBehaviour
     public GameObject plaa;
     public float speed;
     public float jumpHigh;
+    float speedGoc, jumpHighGoc;
     private bool R, L;
     public bool ground;
     public bool doubleJump;
@@ -39,6 +40,8 @@ public class GohanP : MonoBehaviour
     public LayerMask mas;
     private void Start()
     {
+        speedGoc = speed;
+        jumpHighGoc = jumpHigh;
         demm = 0;
         plaa = GameObject.FindGameObjectWithTag("ene");
         t1 = 0; t2 = 0; t3 = 0;
@@ -160,8 +163,8 @@ public class GohanP : MonoBehaviour
             demSkil3 += Time.deltaTime;
             if (demSkil3 > 3)
             {
-                speed = 10;
-                jumpHigh = 12;
+                speed = speedGoc;
+                jumpHigh = jumpHighGoc;
                 demSkil3 = 0;
                 sk3 = false;
             }

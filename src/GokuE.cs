@@ -10,6 +10,7 @@ public class GokuE : MonoBehaviour
     public GameObject plaa;
     public float speed;
     public float jumpHigh;
+    float speedGoc, jumpHighGoc;
 
     private bool R = false;
     private bool L = false;
@@ -73,6 +74,8 @@ public class GokuE : MonoBehaviour
     // Use this for initialization
     void Start()
     {
+        speedGoc = speed;
+        jumpHighGoc = jumpHigh;
         demm = 0;
         plaa = GameObject.FindGameObjectWithTag("pla");
         t1 = 0;
@@ -252,8 +255,8 @@ public class GokuE : MonoBehaviour
             demSkil2 += Time.deltaTime;
             if (demSkil2 > 1.3f)
             {
-                speed = 10;
-                jumpHigh = 12;
+                speed = speedGoc;
+                jumpHigh = jumpHighGoc;
                 demSkil2 = 0;
                 sk2 = false;
 
@@ -274,8 +277,8 @@ public class GokuE : MonoBehaviour
             demSkil3 += Time.deltaTime;
             if (demSkil3 > 3)
             {
-                speed = 10;
-                jumpHigh = 12;
+                speed = speedGoc;
+                jumpHigh = jumpHighGoc;
                 demSkil3 = 0;
                 sk3 = false;
 

@@ -8,6 +8,7 @@ public class GuyHo : MonoBehaviour
 	Animator myanim;
 	public float speed;
 	public float jumpHigh;
+	float speedGoc, jumpHighGoc;
 	bool R;
 	bool L;
 	public bool ground;
@@ -55,6 +56,8 @@ public class GuyHo : MonoBehaviour
     // Use this for initialization
     void Start ()
 	{
+        speedGoc = speed;
+        jumpHighGoc = jumpHigh;
         mau = MauMax;
         t1 = 0;
         t2 = 0;
@@ -159,8 +162,8 @@ public class GuyHo : MonoBehaviour
             demSkil3 += Time.deltaTime;
             if(demSkil3 > 3)
             {
-                speed = 10;
-                jumpHigh = 12;
+                speed = speedGoc;
+                jumpHigh = jumpHighGoc;
                 demSkil3 = 0;
                 sk3 = false;
             }

@@ -9,6 +9,7 @@ public class GuyyP : MonoBehaviour
 	public GameObject plaa;
 	public float speed;
 	public float jumpHigh;
+	float speedGoc, jumpHighGoc;
 	bool R;
 	bool L;
 	public bool ground;
@@ -59,6 +60,8 @@ public class GuyyP : MonoBehaviour
     // Use this for initialization
     void Start ()
 	{
+        speedGoc = speed;
+        jumpHighGoc = jumpHigh;
         demm = 0;
         plaa = GameObject.FindGameObjectWithTag("ene");
         t1 = 0;
@@ -181,8 +184,8 @@ public class GuyyP : MonoBehaviour
             demSkil3 += Time.deltaTime;
             if(demSkil3>3)
             {
-                speed = 10;
-                jumpHigh = 12;
+                speed = speedGoc;
+                jumpHigh = jumpHighGoc;
                 demSkil3 = 0;
                 sk3 = false;
             }

@@ -13,6 +13,7 @@ public class JakkPla : MonoBehaviour
 
 	public float speed;
     public float jumpHigh;
+    float speedGoc, jumpHighGoc;
 
     private bool R;
     private bool L;
@@ -72,6 +73,8 @@ public class JakkPla : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+    	speedGoc = speed;
+    	jumpHighGoc = jumpHigh;
     	demm = 0;
         plaa = GameObject.FindGameObjectWithTag("ene");
         t1 = 0f;
@@ -182,8 +185,8 @@ public class JakkPla : MonoBehaviour
             demSkil2 += Time.deltaTime;
             if(demSkil2 > 1)
             {
-                speed = 10;
-                jumpHigh = 12;
+                speed = speedGoc;
+                jumpHigh = jumpHighGoc;
                 demSkil2 = 0f;
                  sk2 = false;
             }
@@ -202,8 +205,8 @@ public class JakkPla : MonoBehaviour
             demSkil3 += Time.deltaTime;
             if(demSkil3 > 3f)
             {
-                speed = 10;
-                jumpHigh = 12f;
+                speed = speedGoc;
+                jumpHigh = jumpHighGoc;
                 demSkil3 = 0f;
                 sk3 = false;
             }

@@ -8,6 +8,7 @@ public class JaveHost : MonoBehaviour {
 
 	public float speed;
 	public float jumpHigh;
+	float speedGoc, jumpHighGoc;
 	bool R;
 	bool L;
 	public bool ground;
@@ -57,6 +58,8 @@ public class JaveHost : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
+		speedGoc = speed;
+		jumpHighGoc = jumpHigh;
 
 		mau = MauMax;
 
@@ -162,8 +165,8 @@ public class JaveHost : MonoBehaviour {
 
 			demSkil3 += Time.deltaTime;
 			if (demSkil3 > 3f) {
-				speed = 10;
-				jumpHigh = 12;
+				speed = speedGoc;
+				jumpHigh = jumpHighGoc;
 				demSkil3 = 0;
 				sk3 = false;
 			}

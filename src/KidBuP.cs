@@ -10,6 +10,7 @@ public class KidBuP : MonoBehaviour
     public GameObject plaa;
     public float speed;
     public float jumpHigh;
+    float speedGoc, jumpHighGoc;
     bool R;
     bool L;
     public bool ground;
@@ -48,6 +49,8 @@ public class KidBuP : MonoBehaviour
 
     private void Start()
     {
+        speedGoc = speed;
+        jumpHighGoc = jumpHigh;
         demm = 0;
         plaa = GameObject.FindGameObjectWithTag("ene");
         t1 = 0;
@@ -130,7 +133,7 @@ public class KidBuP : MonoBehaviour
             speed = 0;
             jumpHigh = 0;
             demSkil3 = demSkil3 + Time.deltaTime;
-            if (demSkil3 > 3f) { speed = 10; jumpHigh = 12; demSkil3 = 0; sk3 = false;  }
+            if (demSkil3 > 3f) { speed = speedGoc; jumpHigh = jumpHighGoc; demSkil3 = 0; sk3 = false;  }
         }
         else { demSkil3 = 0; }
 

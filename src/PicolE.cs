@@ -8,6 +8,7 @@ public class PicolE : MonoBehaviour {
     public GameObject plaa;
     public float speed;
     public float jumpHigh;
+    float speedGoc, jumpHighGoc;
     bool R;
 	bool L;
     public bool ground;
@@ -65,6 +66,8 @@ public class PicolE : MonoBehaviour {
 
 
     void Start () {
+        speedGoc = speed;
+        jumpHighGoc = jumpHigh;
 
         demm = 0;
         plaa = GameObject.FindGameObjectWithTag("pla");
@@ -199,8 +202,8 @@ public class PicolE : MonoBehaviour {
 
             if (demSkil3 > 3)
             {
-                speed = 10;
-                jumpHigh = 12;
+                speed = speedGoc;
+                jumpHigh = jumpHighGoc;
                 demSkil3 = 0;
 
                 sk3 = false;

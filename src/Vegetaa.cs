@@ -8,6 +8,7 @@ public class Vegetaa : MonoBehaviour
 	private Animator myanim;
 	public float speed;
 	public float jumpHigh;
+	float speedGoc, jumpHighGoc;
 	private bool R;
 	private bool L;
 	public bool ground;
@@ -52,6 +53,8 @@ public class Vegetaa : MonoBehaviour
 
     void Start ()
 	{
+        speedGoc = speed;
+        jumpHighGoc = jumpHigh;
         t1 = 0f;
         t2 = 0f;
         t3 = 0f;
@@ -166,8 +169,8 @@ public class Vegetaa : MonoBehaviour
             demSkil3 += Time.deltaTime;
             if (demSkil3 > 3f)
             {
-                speed = 10;
-                jumpHigh = 12;
+                speed = speedGoc;
+                jumpHigh = jumpHighGoc;
                 demSkil3 = 0;
                 sk3 = false;
             }

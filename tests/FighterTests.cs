@@ -11,12 +11,20 @@ public class FighterTests
     public static IEnumerable<object[]> EnemyAis() => Enumerable.Range(0, Scenes.SlotCount).Select(i => Scenes.Slots[i, 3]).Distinct().Select(n => new object[] { n });
     public static IEnumerable<object[]> AllyAis() => Enumerable.Range(0, Scenes.SlotCount).Select(i => Scenes.Slots[i, 2]).Distinct().Select(n => new object[] { n });
 
-    static Game Scene(string scene, int pla1, int pla2, int seed = 7)
+    static Game Scene(string scene, int pla1, int pla2, int seed = 7, float speed = 10, float jumpHigh = 12)
     {
         Game game = new Game(seed);
         PlayerPrefs.SetInt("pla1", pla1);
         PlayerPrefs.SetInt("pla2", pla2);
         SceneManager.LoadScene(scene);
+        MonoBehaviour spawner = scene == "watch" ? Play.Find<SelectWatch>() : Play.Find<SelectPla2v2>();
+        foreach (string side in new[] { "pla", "pla2", "ene" })
+            foreach (GameObject prefab in (GameObject[])spawner.GetType().GetField(side)?.GetValue(spawner) ?? new GameObject[0])
+                foreach (MonoBehaviour m in prefab.GetComponents<MonoBehaviour>().Where(m => m.GetType().GetField("jumpHigh") != null))
+                {
+                    m.GetType().GetField("speed").SetValue(m, speed);
+                    m.GetType().GetField("jumpHigh").SetValue(m, jumpHigh);
+                }
         game.Wait(2.8f);
         return game;
     }
@@ -30,11 +38,28 @@ public class FighterTests
     static float Vx(MonoBehaviour m) => m.GetComponent<Rigidbody2D>().velocity.x;
     static float Vy(MonoBehaviour m) => m.GetComponent<Rigidbody2D>().velocity.y;
 
+    /// <summary>A speed and jump of a fighter's own, other than 10 and 12.</summary>
+    const float Speed = 9, JumpHigh = 13;
+
+    /// <summary>The fighter comes out of its third skill with its own speed and jump.</summary>
+    static void Skill3KeepsItsSpeedAndJump(Game game, MonoBehaviour f)
+    {
+        for (int i = 0; i < 500 && !Get<bool>(f, "sk3"); i++)
+        {
+            f.GetType().GetMethod("Skill3").Invoke(f, null);
+            game.Wait(Game.Frame);
+        }
+        Assert.True(Get<bool>(f, "sk3"));
+        for (int i = 0; i < 100 && Get<bool>(f, "sk3"); i++) game.Wait(0.1f);
+        Assert.Equal(Speed, Get<float>(f, "speed"));
+        Assert.Equal(JumpHigh, Get<float>(f, "jumpHigh"));
+    }
+
     [Theory]
     [MemberData(nameof(AllSlots))]
     public void EveryPadDrivesItsFighter(int slot)
     {
-        Game game = Scene("Fightt", slot, 1);
+        Game game = Scene("Fightt", slot, 1, speed: Speed, jumpHigh: JumpHigh);
         Fighter("ene").enabled = false;
         MonoBehaviour f = Fighter("pla");
         Assert.Equal(Scenes.Slots[slot - 1, 0], f.GetType().Name);
@@ -89,6 +114,7 @@ public class FighterTests
             Assert.All(Engine.Live().Where(g => g.name == "skil" + k + "(Clone)" && k < 3), g => Assert.True(g.transform.localScale.x < 0));
             game.Wait(2.7f);
         }
+        Skill3KeepsItsSpeedAndJump(game, f);
         Assert.Empty(Engine.Log);
     }
 
@@ -128,6 +154,17 @@ public class FighterTests
         Assert.True(HealthEne.Mau < 70, ai + " never hurt the enemy");
         NoPunchWhileHurtOrDead(game, f, "ene", () => HealthPla.Mau = -1);
         Assert.Empty(Engine.Log);
+    }
+
+    public static IEnumerable<object[]> Ais() =>
+        EnemyAis().Select(a => new[] { a[0], "ene" }).Concat(AllyAis().Select(a => new[] { a[0], "pla" }));
+
+    [Theory]
+    [MemberData(nameof(Ais))]
+    public void EveryAiComesOutOfItsThirdSkillWithItsOwnSpeedAndJump(string ai, string side)
+    {
+        Game game = side == "ene" ? Scene("Fightt", 1, Slot(ai, 3), speed: Speed, jumpHigh: JumpHigh) : Scene("watch", Slot(ai, 2), 1, speed: Speed, jumpHigh: JumpHigh);
+        Skill3KeepsItsSpeedAndJump(game, Fighter(side));
     }
 
     /// <summary>Hit while punching, the AI is knocked back and stops punching; dead, it punches no more; its target gone, it goes on.</summary>

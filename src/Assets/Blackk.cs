@@ -8,6 +8,7 @@ public class Blackk : MonoBehaviour
     Animator myanim;
     public float speed;
     public float jumpHigh;
+    float speedGoc, jumpHighGoc;
     bool R = false;
     bool L = false;
     public bool ground = false;
@@ -50,6 +51,8 @@ public class Blackk : MonoBehaviour
     public bool dinh = false;
      void Start()
     {
+        speedGoc = speed;
+        jumpHighGoc = jumpHigh;
         t1 = 0; t2 = 0;  t3 = 0;
 
         mybody = GetComponent<Rigidbody2D>();     
@@ -167,8 +170,8 @@ public class Blackk : MonoBehaviour
             demSkil3 += Time.deltaTime;
             if (demSkil3 > 3)
             {
-                speed = 10f;
-                jumpHigh = 12f;
+                speed = speedGoc;
+                jumpHigh = jumpHighGoc;
                 demSkil3 = 0;
                 sk3 = false;
             }

@@ -9,6 +9,7 @@ public class BlakPl : MonoBehaviour
     private Animator myanim;
     public GameObject plaa;
     public float speed, jumpHigh;
+    float speedGoc, jumpHighGoc;
     private bool R, L;
     public bool ground;
     public bool doubleJump;
@@ -42,6 +43,8 @@ public class BlakPl : MonoBehaviour
 
     void Start()
     {
+        speedGoc = speed;
+        jumpHighGoc = jumpHigh;
         demm = 0;
         plaa = GameObject.FindGameObjectWithTag("ene");
         t1 = 0; t2 = 0; t3 = 0;
@@ -168,8 +171,8 @@ public class BlakPl : MonoBehaviour
             demSkil3 += Time.deltaTime;
             if (demSkil3 > 3)
             {
-                speed = 10;
-                jumpHigh = 12;
+                speed = speedGoc;
+                jumpHigh = jumpHighGoc;
                 demSkil3 = 0;
                 sk3 = false;
             }

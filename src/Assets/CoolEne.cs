@@ -11,6 +11,7 @@ public class CoolEne : MonoBehaviour
 
     public float speed;
     public float jumpHigh;
+    float speedGoc, jumpHighGoc;
     bool R;
     bool L;
 
@@ -68,6 +69,8 @@ public class CoolEne : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        speedGoc = speed;
+        jumpHighGoc = jumpHigh;
         demm = 0;
         plaa = GameObject.FindGameObjectWithTag("pla");
         t1 = 0;
@@ -200,8 +203,8 @@ public class CoolEne : MonoBehaviour
             demSkil3 += Time.deltaTime;
             if (demSkil3 > 3)
             {
-                speed = 10;
-                jumpHigh = 12;
+                speed = speedGoc;
+                jumpHigh = jumpHighGoc;
                 demSkil3 = 0;
                 sk3 = false;
 

@@ -9,6 +9,7 @@ using UnityEngine.UI;
         public GameObject plaa;
         public float speed;
         public float jumpHigh;
+        float speedGoc, jumpHighGoc;
         bool R;
         bool L;
         public bool ground;
@@ -61,6 +62,8 @@ using UnityEngine.UI;
         // Use this for initialization
         void Start()
         {
+            speedGoc = speed;
+            jumpHighGoc = jumpHigh;
             demm = 0;
 
             plaa = GameObject.FindGameObjectWithTag("ene");
@@ -189,8 +192,8 @@ using UnityEngine.UI;
                 demSkil3 += Time.deltaTime;
                 if (demSkil3 > 3f)
                 {
-                    speed = 10f;
-                    jumpHigh = 12f;
+                    speed = speedGoc;
+                    jumpHigh = jumpHighGoc;
                     demSkil3 = 0;
                     sk3 = false;
                 }

@@ -9,6 +9,7 @@ public class FreeE : MonoBehaviour {
 	public GameObject plaa;
 	public float speed;
 	public float jumpHigh;
+	float speedGoc, jumpHighGoc;
 	bool R;
 	bool L;
 	public bool ground;
@@ -57,6 +58,8 @@ public class FreeE : MonoBehaviour {
 	public bool sightAtt;
 	public LayerMask mas;
 	void Start () {
+		speedGoc = speed;
+		jumpHighGoc = jumpHigh;
 		demm = 0;
 		plaa = GameObject.FindGameObjectWithTag ("pla");
 		t1 = 0;
@@ -151,8 +154,8 @@ public class FreeE : MonoBehaviour {
 			jumpHigh = 0;
 			demSkil3 += Time.deltaTime;
 			if (demSkil3 > 3f) {
-				speed = 10;
-				jumpHigh = 12;
+				speed = speedGoc;
+				jumpHigh = jumpHighGoc;
 				demSkil3 = 0;
 				sk3 = false;
 			}

@@ -9,6 +9,7 @@ public class FuTrunkE : MonoBehaviour {
     public GameObject plaa;
     public float speed;
     public float jumpHigh;
+    float speedGoc, jumpHighGoc;
     bool R;
     bool L;
     public bool ground;
@@ -70,6 +71,8 @@ public class FuTrunkE : MonoBehaviour {
     public LayerMask mas;
 
 	void Start () {
+        speedGoc = speed;
+        jumpHighGoc = jumpHigh;
         demm = 0;
         plaa = GameObject.FindGameObjectWithTag("pla");
         
@@ -213,8 +216,8 @@ public class FuTrunkE : MonoBehaviour {
             demSkil3 += Time.deltaTime;
             if (demSkil3 > 3)
             {
-                speed = 10;
-                jumpHigh = 12;
+                speed = speedGoc;
+                jumpHigh = jumpHighGoc;
                 demSkil3 = 0;
                 sk3 = false;
             }

@@ -7,6 +7,7 @@ public class Jakke : MonoBehaviour {
 	private Rigidbody2D mybody;
 	private Animator myanim;
 	public float speed, jumpHigh;
+	float speedGoc, jumpHighGoc;
 	private bool R, L;
 	public bool ground,doubleJump;
 	public Transform ce;
@@ -30,6 +31,8 @@ public class Jakke : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
+	speedGoc = speed;
+	jumpHighGoc = jumpHigh;
 	t1 = 0;
 	t2 =0;
 	t3 = 0;
@@ -102,8 +105,8 @@ demSkil1 = 0;
 		jumpHigh=0;
 		demSkil3 += Time.deltaTime;
 		if(demSkil3 > 3){
-		speed =10;
-		jumpHigh = 12;
+		speed =speedGoc;
+		jumpHigh = jumpHighGoc;
 		demSkil3 = 0;
 		sk3 = false;
 		}

@@ -11,6 +11,7 @@ public class Janem : MonoBehaviour
     private Animator myanim;
     public float speed;
     public float jumpHigh;
+    float speedGoc, jumpHighGoc;
     private bool R;
     private bool L;
     public bool ground;
@@ -56,6 +57,8 @@ public class Janem : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        speedGoc = speed;
+        jumpHighGoc = jumpHigh;
         t1=0;
         t2=0;
         t3=0;
@@ -146,8 +149,8 @@ public class Janem : MonoBehaviour
             demSkil3 += Time.deltaTime;
             if (demSkil3 > 3f)
             {
-                speed = 10;
-                jumpHigh = 12;
+                speed = speedGoc;
+                jumpHigh = jumpHighGoc;
                 demSkil3 = 0;
                 sk3 = false;
             }

@@ -9,6 +9,7 @@ public class JanemE : MonoBehaviour
     public GameObject plaa;
     public float speed;
     public float jumpHigh;
+    float speedGoc, jumpHighGoc;
     private bool R;
     private bool L;
     public bool ground;
@@ -58,6 +59,8 @@ public class JanemE : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        speedGoc = speed;
+        jumpHighGoc = jumpHigh;
         demm = 0;
         plaa = GameObject.FindGameObjectWithTag("pla");
         t1 = 0;
@@ -172,8 +175,8 @@ public class JanemE : MonoBehaviour
             demSkil3 += Time.deltaTime;
             if (demSkil3 > 3f)
             {
-                speed = 10;
-                jumpHigh = 12;
+                speed = speedGoc;
+                jumpHigh = jumpHighGoc;
                 demSkil3 = 0;
                 sk3 = false;
             }

@@ -8,6 +8,7 @@ public class JaveJoin : MonoBehaviour
    private Animator myanim;
    public float speed;
    public float jumpHigh;
+   float speedGoc, jumpHighGoc;
    bool R;
    bool L;
    public bool ground;
@@ -56,6 +57,8 @@ public class JaveJoin : MonoBehaviour
 
    void Start()
    {
+    speedGoc = speed;
+    jumpHighGoc = jumpHigh;
     mau=MauMax;
      t1=0;
      t2=0;
@@ -167,8 +170,8 @@ if(sk2)
       demSkil3 = demSkil3 + 1 * Time.deltaTime;
       if(demSkil3 > 3)
       {
-        speed = 10;
-        jumpHigh=12;
+        speed = speedGoc;
+        jumpHigh=jumpHighGoc;
         demSkil3 = 0;
         sk3=false;
       }

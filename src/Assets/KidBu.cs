@@ -10,6 +10,7 @@ public class KidBu : MonoBehaviour
 
     public float speed;
     public float jumpHigh;
+    float speedGoc, jumpHighGoc;
   
 
     private bool R;
@@ -63,6 +64,8 @@ public class KidBu : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        speedGoc = speed;
+        jumpHighGoc = jumpHigh;
        
         t1 = 0;
         t2 = 0;
@@ -173,8 +176,8 @@ public class KidBu : MonoBehaviour
             demSkil3 += Time.deltaTime;
             if (demSkil3 > 3f)
             {
-                speed = 10f;
-                jumpHigh = 12f;
+                speed = speedGoc;
+                jumpHigh = jumpHighGoc;
                 demSkil3 = 0f;
                 sk3 = false;
             }

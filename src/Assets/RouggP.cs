@@ -9,6 +9,7 @@ public class RouggP : MonoBehaviour
     public GameObject plaa;
     public float speed;
     public float jumpHigh;
+    float speedGoc, jumpHighGoc;
     bool R;
     bool L;
     public bool ground;
@@ -53,6 +54,8 @@ public class RouggP : MonoBehaviour
     // Use this for initialization
     void Start()
     {
+        speedGoc = speed;
+        jumpHighGoc = jumpHigh;
         demm = 0;
         plaa = GameObject.FindGameObjectWithTag("ene");
         t1 = 0;
@@ -178,8 +181,8 @@ public class RouggP : MonoBehaviour
             demSkil3 += Time.deltaTime;
             if (demSkil3 > 3)
             {
-                speed = 10f;
-                jumpHigh = 12f;
+                speed = speedGoc;
+                jumpHigh = jumpHighGoc;
                 demSkil3 = 0;
                 sk3 = false;
             }

@@ -11,6 +11,7 @@ public class SuBuP : MonoBehaviour
 
     public float speed;
     public float jumpHigh;
+    float speedGoc, jumpHighGoc;
 
 
     private bool R;
@@ -75,6 +76,8 @@ public class SuBuP : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        speedGoc = speed;
+        jumpHighGoc = jumpHigh;
         demm = 0;
         plaa = GameObject.FindGameObjectWithTag("ene");
         t1 = 0f;
@@ -220,8 +223,8 @@ public class SuBuP : MonoBehaviour
             demSkil3 += Time.deltaTime;
             if (demSkil3 > 4f)
             {
-                speed = 10f;
-                jumpHigh = 12f;
+                speed = speedGoc;
+                jumpHigh = jumpHighGoc;
                 demSkil3 = 0f;
                 sk3 = false;
             }

@@ -7,6 +7,7 @@ public class VegetaP : MonoBehaviour {
 	public GameObject plaa;
 	public float speed;
 	public float jumpHigh;
+	float speedGoc, jumpHighGoc;
 	private bool R;
 	private bool L;
 
@@ -65,6 +66,8 @@ public class VegetaP : MonoBehaviour {
 
     void Start () 
 	{
+		speedGoc = speed;
+		jumpHighGoc = jumpHigh;
 		demm = 0;
 		plaa = GameObject.FindGameObjectWithTag ("ene");
 		t1 = 0;
@@ -184,8 +187,8 @@ public class VegetaP : MonoBehaviour {
 			demSkil3 += Time.deltaTime;
 			if (demSkil3 > 3)
 				{
-				speed = 10;
-				jumpHigh = 12;
+				speed = speedGoc;
+				jumpHigh = jumpHighGoc;
 				demSkil3 = 0;
 				sk3 = false;
 				}

@@ -11,6 +11,7 @@ public class Zamas : MonoBehaviour {
 
     public float speed;
     public float jumpHigh;
+    float speedGoc, jumpHighGoc;
 
     private bool R;
     private bool L;
@@ -62,6 +63,8 @@ public class Zamas : MonoBehaviour {
   
     void Start()
     {
+        speedGoc = speed;
+        jumpHighGoc = jumpHigh;
         t1 = 0;
         t2 = 0;
         t3 = 0;
@@ -152,8 +155,8 @@ public class Zamas : MonoBehaviour {
             demSkil3 += Time.deltaTime;
             if (demSkil3 > 3f)
             {
-                speed = 10;
-                jumpHigh = 12;
+                speed = speedGoc;
+                jumpHigh = jumpHighGoc;
                 demSkil3 = 0;
                 sk3 = false;
             }

@@ -12,6 +12,7 @@ public class ZamasE : MonoBehaviour {
     public GameObject plaa;
     public float speed;
     public float jumpHigh;
+    float speedGoc, jumpHighGoc;
 
     private bool R;
     private bool L;
@@ -67,6 +68,8 @@ public class ZamasE : MonoBehaviour {
 
     void Start()
     {
+        speedGoc = speed;
+        jumpHighGoc = jumpHigh;
         demm = 0;
         plaa = GameObject.FindGameObjectWithTag("pla");
         t1 = 0;
@@ -199,8 +202,8 @@ public class ZamasE : MonoBehaviour {
             demSkil3 += Time.deltaTime;
             if (demSkil3 > 3f)
             {
-                speed = 10;
-                jumpHigh = 12;
+                speed = speedGoc;
+                jumpHigh = jumpHighGoc;
                 demSkil3 = 0;
                 sk3 = false;
             }

@@ -8,6 +8,7 @@ public class GuyJo : MonoBehaviour
     private Animator myanim;
     public float speed;
     public float jumpHigh;
+    float speedGoc, jumpHighGoc;
 
     private bool R;
     private bool L;
@@ -60,6 +61,8 @@ public class GuyJo : MonoBehaviour
 
     void Start()
     {
+        speedGoc = speed;
+        jumpHighGoc = jumpHigh;
         mau = MauMax;
         t1 = t2 = t3 = 0;
         mybody = GetComponent<Rigidbody2D>();
@@ -149,7 +152,7 @@ public class GuyJo : MonoBehaviour
             demSkil3 += Time.deltaTime;
             if (demSkil3 > 3)
             {
-                speed = 10; jumpHigh = 12;
+                speed = speedGoc; jumpHigh = jumpHighGoc;
                 demSkil3 = 0;
                 sk3 = false;
             }

@@ -9,6 +9,7 @@ public class RougHost : MonoBehaviour {
 	private Animator myanim;
 	public float speed;
 	public float jumpHigh;
+	float speedGoc, jumpHighGoc;
 	private bool R;
 	private bool L;
 	public bool ground;
@@ -51,6 +52,8 @@ public class RougHost : MonoBehaviour {
 	public GameObject MMa;
 
 	void Start () {
+		speedGoc = speed;
+		jumpHighGoc = jumpHigh;
 
 		mau = MauMax;
 
@@ -146,8 +149,8 @@ public class RougHost : MonoBehaviour {
 
 			if (demSkil3 > 3) {
 
-				speed = 10;
-				jumpHigh = 12;
+				speed = speedGoc;
+				jumpHigh = jumpHighGoc;
 
 				demSkil3 = 0;
 				sk3 = false;

@@ -8,6 +8,7 @@ public class SuBu : MonoBehaviour {
 
     public float speed;
     public float jumpHigh;
+    float speedGoc, jumpHighGoc;
 
     private bool R;
     private bool L;
@@ -62,6 +63,8 @@ public class SuBu : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
+        speedGoc = speed;
+        jumpHighGoc = jumpHigh;
         t1 = 0;
         t2 = 0;
         t3 = 0;
@@ -157,8 +160,8 @@ public class SuBu : MonoBehaviour {
             demSkil3 = demSkil3 + Time.deltaTime;
             if (demSkil3 > 4)
             {
-                speed = 10;
-                jumpHigh = 12;
+                speed = speedGoc;
+                jumpHigh = jumpHighGoc;
                 demSkil3 = 0;
                 sk3 = false;
             }

@@ -9,6 +9,7 @@ public class SuBuE : MonoBehaviour {
 
     public float speed;
     public float jumpHigh;
+    float speedGoc, jumpHighGoc;
 
     private bool R;
     private bool L;
@@ -70,6 +71,8 @@ public class SuBuE : MonoBehaviour {
 
     // Use this for initialization
     void Start () {
+        speedGoc = speed;
+        jumpHighGoc = jumpHigh;
         demm = 0;
         plaa = GameObject.FindGameObjectWithTag("pla");
         t1 = 0;
@@ -196,8 +199,8 @@ public class SuBuE : MonoBehaviour {
             demSkil3 = demSkil3 + Time.deltaTime;
             if (demSkil3 > 4)
             {
-                speed = 10;
-                jumpHigh = 12;
+                speed = speedGoc;
+                jumpHigh = jumpHighGoc;
                 demSkil3 = 0;
                 sk3 = false;
             }

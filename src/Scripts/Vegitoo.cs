@@ -9,6 +9,7 @@ public class Vegitoo : MonoBehaviour
     //di chuyen
     public float speed;//toc dog
     public float jumpHigh;//do cao nhay
+    float speedGoc, jumpHighGoc;
     bool R;
     bool L;
     public bool ground; //mat dat
@@ -69,6 +70,8 @@ public class Vegitoo : MonoBehaviour
 
     void Start()
     {
+        speedGoc = speed;
+        jumpHighGoc = jumpHigh;
         t1 = 0;
         t2 = 0;
         t3 = 0;
@@ -215,8 +218,8 @@ public class Vegitoo : MonoBehaviour
 
             if (demSkil3 > 3)
             {
-                speed = 10;
-                jumpHigh = 12;
+                speed = speedGoc;
+                jumpHigh = jumpHighGoc;
                 demSkil3 = 0;
                 sk3 = false;
             }

@@ -6,6 +6,7 @@ public class RougJoin : MonoBehaviour {
     private Animator myanim;
     public float speed;
     public float jumpHigh;
+    float speedGoc, jumpHighGoc;
     private bool R;
     private bool L;
     public bool ground;
@@ -47,6 +48,8 @@ public class RougJoin : MonoBehaviour {
     public GameObject MMa;
 
     void Start () {
+        speedGoc = speed;
+        jumpHighGoc = jumpHigh;
         mau = MauMax;
         t1 = 0f;
         t2 = 0f;
@@ -133,8 +136,8 @@ public class RougJoin : MonoBehaviour {
             demSkil3 += Time.deltaTime;
             if (demSkil3 > 3f)
             {
-                speed = 10f;
-                jumpHigh = 12f;
+                speed = speedGoc;
+                jumpHigh = jumpHighGoc;
                 demSkil3 = 0f;
                 sk3 = false;
             }

@@ -8,6 +8,7 @@ public class Guyy : MonoBehaviour
     Animator myanim;
     public float speed;
     public float jumpHigh;
+    float speedGoc, jumpHighGoc;
     bool R;
     bool L;
     public bool ground;
@@ -45,6 +46,8 @@ public class Guyy : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        speedGoc = speed;
+        jumpHighGoc = jumpHigh;
         t1 = 0;
         t2 = 0;
         t3 = 0;
@@ -141,8 +144,8 @@ public class Guyy : MonoBehaviour
             demSkil3 += Time.deltaTime;
             if (demSkil3 > 3f)
             {
-                speed = 10;
-                jumpHigh = 12;
+                speed = speedGoc;
+                jumpHigh = jumpHighGoc;
 
                 demSkil3 = 0;
                 sk3 = false;

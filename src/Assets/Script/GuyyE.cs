@@ -9,6 +9,7 @@ public class GuyyE : MonoBehaviour
     public GameObject plaa;
     public float speed;
     public float jumpHigh;
+    float speedGoc, jumpHighGoc;
     bool R;
     bool L;
     public bool ground;
@@ -51,6 +52,8 @@ public class GuyyE : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        speedGoc = speed;
+        jumpHighGoc = jumpHigh;
         demm = 0;
         plaa = GameObject.FindGameObjectWithTag("pla");
         t1 = 0;
@@ -179,8 +182,8 @@ public class GuyyE : MonoBehaviour
             demSkil3 += Time.deltaTime;
             if (demSkil3 > 3f)
             {
-                speed = 10;
-                jumpHigh = 12;
+                speed = speedGoc;
+                jumpHigh = jumpHighGoc;
 
                 demSkil3 = 0;
                 sk3 = false;

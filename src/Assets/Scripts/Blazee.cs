@@ -9,6 +9,7 @@ public class Blazee : MonoBehaviour
     private Animator myanim;
     public float speed;
     public float jumpHigh;
+    float speedGoc, jumpHighGoc;
 
     private bool R;
     private bool L;
@@ -46,6 +47,8 @@ public class Blazee : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        speedGoc = speed;
+        jumpHighGoc = jumpHigh;
         t1 = 0;
         t2 = 0;
         t3 = 0;
@@ -139,8 +142,8 @@ public class Blazee : MonoBehaviour
             demSkil3 += Time.deltaTime;
             if (demSkil3 > 3)
             {
-                speed = 10;
-                jumpHigh = 12;
+                speed = speedGoc;
+                jumpHigh = jumpHighGoc;
                 demSkil3 = 0;
                 sk3 = false;
             }

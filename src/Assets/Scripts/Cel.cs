@@ -8,6 +8,7 @@ public class Cel : MonoBehaviour
     private Rigidbody2D mybody;
     private Animator myanim;
     public float speed, jumpHigh;
+    float speedGoc, jumpHighGoc;
 
     //Xét nếu không có join thì k đi
     private bool R, L;
@@ -57,6 +58,8 @@ public class Cel : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        speedGoc = speed;
+        jumpHighGoc = jumpHigh;
         t1 = 0;
         t2 = 0;
         t3 = 0;
@@ -151,8 +154,8 @@ public class Cel : MonoBehaviour
             demSkil3 += Time.deltaTime;
             if (demSkil3 > 3f)
             {
-                speed = 10;
-                jumpHigh = 12;
+                speed = speedGoc;
+                jumpHigh = jumpHighGoc;
                 demSkil3 = 0;
                 sk3 = false;
             }

@@ -8,6 +8,7 @@ public class CelE : MonoBehaviour
     private Animator myanim;
     public GameObject plaa;
     public float speed, jumpHigh;
+    float speedGoc, jumpHighGoc;
 
     //Xét nếu không có join thì k đi
     private bool R, L;
@@ -67,6 +68,8 @@ public class CelE : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        speedGoc = speed;
+        jumpHighGoc = jumpHigh;
         demm = 0;
         plaa = GameObject.FindGameObjectWithTag("pla");
         t1 = 0;
@@ -199,8 +202,8 @@ public class CelE : MonoBehaviour
             demSkil3 += Time.deltaTime;
             if (demSkil3 > 3f)
             {
-                speed = 10;
-                jumpHigh = 12;
+                speed = speedGoc;
+                jumpHigh = jumpHighGoc;
                 demSkil3 = 0;
                 sk3 = false;
             }

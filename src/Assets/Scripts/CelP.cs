@@ -11,6 +11,7 @@ public class CelP : MonoBehaviour
     public GameObject plaa;
     public float speed;
     public float jumpHigh;
+    float speedGoc, jumpHighGoc;
      private bool R;
      private bool L;
 
@@ -67,6 +68,8 @@ public class CelP : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        speedGoc = speed;
+        jumpHighGoc = jumpHigh;
         demm=0;
         plaa = GameObject.FindGameObjectWithTag("ene");
         t1 = 0;
@@ -197,8 +200,8 @@ public class CelP : MonoBehaviour
             demSkil3+=Time.deltaTime;
             if(demSkil3>3)
             {
-                speed=10;
-                jumpHigh=12;
+                speed=speedGoc;
+                jumpHigh=jumpHighGoc;
                 demSkil3=0;
                 sk3=false;
             }

@@ -8,6 +8,7 @@ public class EnDe : MonoBehaviour
    private Animator myanim;
    public float speed;
    public float jumpHigh;
+   float speedGoc, jumpHighGoc;
    bool R;
    bool L;
    public bool ground;
@@ -53,6 +54,8 @@ public class EnDe : MonoBehaviour
 
    void Start()
    {
+     speedGoc = speed;
+     jumpHighGoc = jumpHigh;
      t1=0;
      t2=0;
      t3=0;
@@ -146,8 +149,8 @@ if(sk2)
       demSkil3 = demSkil3 + 1 * Time.deltaTime;
       if(demSkil3 > 3)
       {
-        speed = 10;
-        jumpHigh=12;
+        speed = speedGoc;
+        jumpHigh=jumpHighGoc;
         demSkil3 = 0;
         sk3=false;
       }

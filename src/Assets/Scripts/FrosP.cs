@@ -10,6 +10,7 @@ public class FrosP : MonoBehaviour
     public GameObject plaa;
     public float speed;
     public float jumpHigh;
+    float speedGoc, jumpHighGoc;
     private bool R;
     private bool L;
     public bool ground;
@@ -54,6 +55,8 @@ public class FrosP : MonoBehaviour
 
     void Start()
     {
+        speedGoc = speed;
+        jumpHighGoc = jumpHigh;
 
 
         demm = 0;
@@ -178,8 +181,8 @@ public class FrosP : MonoBehaviour
             demSkil3 += Time.deltaTime;
             if (demSkil3 > 3f)
             {
-                speed = 10;
-                jumpHigh = 12;
+                speed = speedGoc;
+                jumpHigh = jumpHighGoc;
                 demSkil3 = 0;
                 sk3 = false;
 

@@ -10,6 +10,7 @@ public class GohanE : MonoBehaviour
     public GameObject plaa;
     public float speed;
     public float jumpHigh;
+    float speedGoc, jumpHighGoc;
     bool R, L;
 
     public bool ground;
@@ -48,6 +49,8 @@ public class GohanE : MonoBehaviour
     public LayerMask mas;
     void Start()
     {
+        speedGoc = speed;
+        jumpHighGoc = jumpHigh;
         demm = 0;
         plaa = GameObject.FindGameObjectWithTag("pla");
         t1 = t2 = t3 = 0;
@@ -179,8 +182,8 @@ public class GohanE : MonoBehaviour
             demSkil3 += Time.deltaTime;
             if (demSkil3 > 3f)
             {
-                speed = 10;
-                jumpHigh = 12;
+                speed = speedGoc;
+                jumpHigh = jumpHighGoc;
                 demSkil3 = 0;
                 sk3 = false;
             }

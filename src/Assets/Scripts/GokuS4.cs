@@ -9,6 +9,7 @@ public class GokuS4 : MonoBehaviour
     private Animator myanim;
     public float speed;
     public float jumpHigh;
+    float speedGoc, jumpHighGoc;
     private bool R;
     private bool L;
     public bool ground;
@@ -46,6 +47,8 @@ public class GokuS4 : MonoBehaviour
     public bool dinh;
     void Start()
     {
+        speedGoc = speed;
+        jumpHighGoc = jumpHigh;
         t1 = 0;
         t2 = 0;
         t3 = 0;
@@ -133,8 +136,8 @@ public class GokuS4 : MonoBehaviour
             demSkil3 += Time.deltaTime;
             if (demSkil3 > 3f)
             {
-                speed = 10;
-                jumpHigh = 12;
+                speed = speedGoc;
+                jumpHigh = jumpHighGoc;
                 demSkil3 = 0;
                 sk3 = false;
 

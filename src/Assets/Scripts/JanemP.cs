@@ -8,6 +8,7 @@ public class JanemP : MonoBehaviour
     public GameObject plaa;
     public float speed;
     public float jumpHigh;
+    float speedGoc, jumpHighGoc;
 
     bool R;
     bool L;
@@ -64,6 +65,8 @@ public class JanemP : MonoBehaviour
     
     void Start()
     {
+        speedGoc = speed;
+        jumpHighGoc = jumpHigh;
         demm = 0;
         plaa = GameObject.FindGameObjectWithTag("ene");
         t1 = 0;
@@ -179,8 +182,8 @@ public class JanemP : MonoBehaviour
 
             if (demSkil3 > 3f)
             {
-                speed = 10;
-                jumpHigh = 12f;
+                speed = speedGoc;
+                jumpHigh = jumpHighGoc;
                 demSkil3 = 0;
                 sk3 = false;
             }

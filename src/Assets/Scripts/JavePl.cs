@@ -10,6 +10,7 @@ public class JavePl : MonoBehaviour {
 
 	public float speed;
 	public float jumpHigh;
+	float speedGoc, jumpHighGoc;
 
 	private bool R;
 	private bool L;
@@ -71,6 +72,8 @@ public class JavePl : MonoBehaviour {
 
     void Start ()
 	{
+        speedGoc = speed;
+        jumpHighGoc = jumpHigh;
         demm = 0;
         plaa = GameObject.FindGameObjectWithTag("ene");
 
@@ -201,8 +204,8 @@ public class JavePl : MonoBehaviour {
 			demSkil3 += Time.deltaTime;
 			if (demSkil3 > 3f)
 			{
-				speed = 10;
-				jumpHigh = 12;
+				speed = speedGoc;
+				jumpHigh = jumpHighGoc;
 				demSkil3 = 0;
 				sk3 = false;
 

@@ -8,6 +8,7 @@ public class Javve : MonoBehaviour {
 
 	public float speed;
 	public float jumpHigh;
+	float speedGoc, jumpHighGoc;
 
 	private bool R;
 	private bool L;
@@ -63,6 +64,8 @@ public class Javve : MonoBehaviour {
 
 	void Start ()
 	{
+		speedGoc = speed;
+		jumpHighGoc = jumpHigh;
 		
 		t1 = 0;
 		t2 = 0;
@@ -154,8 +157,8 @@ public class Javve : MonoBehaviour {
 			demSkil3 += Time.deltaTime;
 			if (demSkil3 > 3f)
 			{
-				speed = 10;
-				jumpHigh = 12;
+				speed = speedGoc;
+				jumpHigh = jumpHighGoc;
 				demSkil3 = 0;
 				sk3 = false;
 

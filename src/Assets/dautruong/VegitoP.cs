@@ -10,6 +10,7 @@ public class VegitoP : MonoBehaviour
     //di chuyen
     public float speed;//toc dog
     public float jumpHigh;//do cao nhay
+    float speedGoc, jumpHighGoc;
     bool R;
     bool L;
     public bool ground; //mat dat
@@ -81,6 +82,8 @@ public class VegitoP : MonoBehaviour
 
     void Start()
     {
+        speedGoc = speed;
+        jumpHighGoc = jumpHigh;
         demm = 0;
         plaa = GameObject.FindGameObjectWithTag("ene");
 
@@ -253,8 +256,8 @@ public class VegitoP : MonoBehaviour
 
             if (demSkil3 > 3)
             {
-                speed = 10;
-                jumpHigh = 12;
+                speed = speedGoc;
+                jumpHigh = jumpHighGoc;
                 demSkil3 = 0;
                 sk3 = false;
             }

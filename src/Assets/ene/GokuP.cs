@@ -11,6 +11,7 @@ public class GokuP : MonoBehaviour {
 	public GameObject plaa;//play
 	public float speed;
 	public float jumpHigh;
+	float speedGoc, jumpHighGoc;
 
 	bool R, L;//huongqua phai roi bÃªn trais
 	public bool ground;//mat dat
@@ -68,6 +69,8 @@ public class GokuP : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
+		speedGoc = speed;
+		jumpHighGoc = jumpHigh;
 		demm = 0;
 		plaa = GameObject.FindGameObjectWithTag ("ene");
 		t1 = 0;
@@ -165,8 +168,8 @@ public class GokuP : MonoBehaviour {
 			jumpHigh = 0;
 			demSkil2 += Time.deltaTime;
 			if (demSkil2 > 1.3f) {
-				speed = 10;
-				jumpHigh = 12;
+				speed = speedGoc;
+				jumpHigh = jumpHighGoc;
 				demSkil2 = 0;
 				sk2 = false;
 			}
@@ -179,8 +182,8 @@ public class GokuP : MonoBehaviour {
 			jumpHigh = 0;
 			demSkil3 += Time.deltaTime;
 			if (demSkil3 > 3f) {
-				speed = 10;
-				jumpHigh = 12;
+				speed = speedGoc;
+				jumpHigh = jumpHighGoc;
 				demSkil3 = 0;
 				sk3 = false;
 			}

@@ -6,6 +6,7 @@ public class EnderHos : MonoBehaviour {
     Rigidbody2D mybody;
     Animator myanim;
     public float speed, jumpHigh;
+    float speedGoc, jumpHighGoc;
     bool R, L;
     public bool ground;
     public bool doubleJump;
@@ -32,6 +33,8 @@ public class EnderHos : MonoBehaviour {
     // Use this for initialization
     void Start ()
     {
+        speedGoc = speed;
+        jumpHighGoc = jumpHigh;
         mau = MauMax;
         t1 = 0;
         t2 = 0;
@@ -130,8 +133,8 @@ public class EnderHos : MonoBehaviour {
             demSkil3 += Time.deltaTime;
             if (demSkil3 > 3)
             {
-                speed = 10;
-                jumpHigh = 12;
+                speed = speedGoc;
+                jumpHigh = jumpHighGoc;
                 demSkil3 = 0;
                 sk3 = false;
             }

@@ -6,6 +6,7 @@ public class EnderJo : MonoBehaviour {
     Rigidbody2D mybody;
     Animator myanim;
     public float speed, jumpHigh;
+    float speedGoc, jumpHighGoc;
     bool R, L;
     public bool ground;
     public bool doubleJump;
@@ -31,6 +32,8 @@ public class EnderJo : MonoBehaviour {
     // Use this for initialization
     void Start()
     {
+        speedGoc = speed;
+        jumpHighGoc = jumpHigh;
         mau = MauMax;
         t1 = 0;
         t2 = 0;
@@ -122,8 +125,8 @@ public class EnderJo : MonoBehaviour {
             demSkil3 += Time.deltaTime;
             if (demSkil3 > 3)
             {
-                speed = 10;
-                jumpHigh = 12;
+                speed = speedGoc;
+                jumpHigh = jumpHighGoc;
                 demSkil3 = 0;
                 sk3 = false;
             }

@@ -8,6 +8,7 @@ public class Fros : MonoBehaviour
 
     public float speed;
     public float jumpHigh;
+    float speedGoc, jumpHighGoc;
     private bool R;
     private bool L;
 
@@ -54,6 +55,8 @@ public class Fros : MonoBehaviour
     public bool dinh;
     void Start()
     {
+        speedGoc = speed;
+        jumpHighGoc = jumpHigh;
         t1 = 0.0f;
         t2 = 0.0f;
         t3 = 0.0f;
@@ -134,8 +137,8 @@ public class Fros : MonoBehaviour
             demSkil3 += Time.deltaTime;
             if (demSkil3 > 3.0f)
             {
-                speed = 10.0f;
-                jumpHigh = 12;
+                speed = speedGoc;
+                jumpHigh = jumpHighGoc;
                 demSkil3 = 0.0f;
                 sk3 = false;
             }

@@ -10,6 +10,7 @@ public class FrosE : MonoBehaviour
 
     public float speed;
     public float jumpHigh;
+    float speedGoc, jumpHighGoc;
     private bool R;
     private bool L;
 
@@ -63,6 +64,8 @@ public class FrosE : MonoBehaviour
     public LayerMask mas;
     void Start()
     {
+        speedGoc = speed;
+        jumpHighGoc = jumpHigh;
         demm = 0;
         plaa = GameObject.FindGameObjectWithTag("pla");
         t1 = 0.0f;
@@ -172,8 +175,8 @@ public class FrosE : MonoBehaviour
             demSkil3 += Time.deltaTime;
             if (demSkil3 > 3.0f)
             {
-                speed = 10.0f;
-                jumpHigh = 12;
+                speed = speedGoc;
+                jumpHigh = jumpHighGoc;
                 demSkil3 = 0.0f;
                 sk3 = false;
             }

@@ -9,6 +9,7 @@ public class GokuS4E : MonoBehaviour {
     //di chuyen
     public float speed;
     public float jumpHigh;
+    float speedGoc, jumpHighGoc;
     bool R = false;
     bool L = false;
     public bool ground;
@@ -70,6 +71,8 @@ public class GokuS4E : MonoBehaviour {
   
     
     void Start () {
+        speedGoc = speed;
+        jumpHighGoc = jumpHigh;
         demm = 0;
         plaa = GameObject.FindGameObjectWithTag("pla");
         //dam JUE
@@ -181,8 +184,8 @@ public class GokuS4E : MonoBehaviour {
             demSkil3 += Time.deltaTime;
             if (demSkil3 > 3f)
             {                
-                speed = 10;
-                jumpHigh = 12;
+                speed = speedGoc;
+                jumpHigh = jumpHighGoc;
                 demSkil3 = 0;
                 sk3 = false;
             }

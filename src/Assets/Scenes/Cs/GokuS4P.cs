@@ -12,6 +12,7 @@ public class GokuS4P : MonoBehaviour
 
     public float speed;
     public float jumpHigh;
+    float speedGoc, jumpHighGoc;
     bool R = false;
     bool L = false;
 
@@ -57,6 +58,8 @@ public class GokuS4P : MonoBehaviour
     // Use this for initialization
     void Start()
     {
+        speedGoc = speed;
+        jumpHighGoc = jumpHigh;
         demm = 0;
         plaa = GameObject.FindGameObjectWithTag("ene");
         t1 = t2 = t3 = 0;
@@ -181,8 +184,8 @@ public class GokuS4P : MonoBehaviour
             demSkil3 += Time.deltaTime;
             if (demSkil3 > 3f)
             {
-                speed = 10;
-                jumpHigh = 12;
+                speed = speedGoc;
+                jumpHigh = jumpHighGoc;
                 demSkil3 = 0;
                 sk3 = false;
             }

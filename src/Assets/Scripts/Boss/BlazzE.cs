@@ -9,6 +9,7 @@ public class BlazzE : MonoBehaviour
     public GameObject plaa;//mục tiêu + invorid
     public float speed;
     public float jumpHigh;//lực nhảy
+    float speedGoc, jumpHighGoc;
     bool R;
     bool L;
     public bool ground;
@@ -51,6 +52,8 @@ public class BlazzE : MonoBehaviour
 
     void Start()
     {
+        speedGoc = speed;
+        jumpHighGoc = jumpHigh;
         demm = 0;
         plaa = GameObject.FindGameObjectWithTag("pla");
         t1 = 0;
@@ -165,8 +168,8 @@ public class BlazzE : MonoBehaviour
             demSkil3 += Time.deltaTime;
             if (demSkil3 > 3)
             {
-                speed = 10;
-                jumpHigh = 12;
+                speed = speedGoc;
+                jumpHigh = jumpHighGoc;
                 demSkil3 = 0;
                 sk3 = false;
             }

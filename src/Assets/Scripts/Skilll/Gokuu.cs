@@ -9,6 +9,7 @@ public class Gokuu : MonoBehaviour
     private Animator myanim;
     public float speed;
     public float jumpHigh;
+    float speedGoc, jumpHighGoc;
     private bool R, L;
     public bool ground;
     public bool doubleJump;
@@ -51,6 +52,8 @@ public class Gokuu : MonoBehaviour
 
      void Start()
     {
+        speedGoc = speed;
+        jumpHighGoc = jumpHigh;
         t1 = 0;
         t2 = 0;
         t3 = 0;
@@ -143,8 +146,8 @@ public class Gokuu : MonoBehaviour
             demSkil2 +=Time.deltaTime;
             if(demSkil2 > 1.3f)
             {
-                speed=10;
-                jumpHigh=12;
+                speed=speedGoc;
+                jumpHigh=jumpHighGoc;
                 demSkil2=0;
                 sk2=false;
             }
@@ -160,8 +163,8 @@ public class Gokuu : MonoBehaviour
             demSkil3 +=Time.deltaTime;
             if(demSkil3 > 3)
             {
-                speed=10;
-                jumpHigh=12;
+                speed=speedGoc;
+                jumpHigh=jumpHighGoc;
                 demSkil3=0;
                 sk3=false;
             }

@@ -10,6 +10,7 @@ public class PicolP : MonoBehaviour {
     public GameObject plaa;
     public float speed; // Tốc độ di chuyển
     public float jumpHigh; // Độ nhảy
+    float speedGoc, jumpHighGoc;
     private bool R;
     private bool L;
     public bool ground; // Kiểm tra nhân vật có đang đứng trong đất hay không
@@ -58,6 +59,8 @@ public class PicolP : MonoBehaviour {
     public LayerMask mas;
     // Use this for initialization
     void Start () {
+        speedGoc = speed;
+        jumpHighGoc = jumpHigh;
         demm = 0f;
         plaa = GameObject.FindGameObjectWithTag("ene");
         t1 = 0;
@@ -173,8 +176,8 @@ public class PicolP : MonoBehaviour {
             demSkil3 += Time.deltaTime;
             if (demSkil3 > 3)
             {
-                speed = 10;
-                jumpHigh = 12;
+                speed = speedGoc;
+                jumpHigh = jumpHighGoc;
                 demSkil3 = 0;
                 sk3 = false;
             }

@@ -8,6 +8,7 @@ public class VegetS4 : MonoBehaviour {
 	private Animator myanim;
 	public float speed;
 	public float jumpHigh;
+	float speedGoc, jumpHighGoc;
 	private bool R;
 	private bool L;
 	public bool ground;
@@ -45,6 +46,8 @@ public class VegetS4 : MonoBehaviour {
 	public bool dinh;
 
 	void Start () {
+		speedGoc = speed;
+		jumpHighGoc = jumpHigh;
 		t1 = 0;
 		t2 = 0;
 		t3 = 0;
@@ -117,8 +120,8 @@ public class VegetS4 : MonoBehaviour {
 			jumpHigh = 0;
 			demSkil3 += Time.deltaTime;
 			if (demSkil3 > 3) {
-				speed = 10;
-				jumpHigh = 12;
+				speed = speedGoc;
+				jumpHigh = jumpHighGoc;
 				demSkil3 = 0;
 				sk3 = false;
 			}

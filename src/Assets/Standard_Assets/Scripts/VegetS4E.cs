@@ -9,6 +9,7 @@ public class VegetS4E : MonoBehaviour {
 	public GameObject plaa;
 	public float speed;
 	public float jumpHigh;
+	float speedGoc, jumpHighGoc;
 	private bool R;
 	private bool L;
 	public bool ground;
@@ -53,6 +54,8 @@ public class VegetS4E : MonoBehaviour {
 	public LayerMask mas;
 
 	void Start () {
+		speedGoc = speed;
+		jumpHighGoc = jumpHigh;
 		demm = 0;
 		plaa = GameObject.FindGameObjectWithTag("pla");
 		t1 = 0;
@@ -149,8 +152,8 @@ public class VegetS4E : MonoBehaviour {
 			jumpHigh = 0;
 			demSkil3 += Time.deltaTime;
 			if (demSkil3 > 3) {
-				speed = 10;
-				jumpHigh = 12;
+				speed = speedGoc;
+				jumpHigh = jumpHighGoc;
 				demSkil3 = 0;
 				sk3 = false;
 			}
