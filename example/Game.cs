@@ -69,7 +69,7 @@ namespace Example
             {
                 case "tap" when w.Length == 2: return Tap(w[1]) ? "" : $"no button for {w[1]} here\n";
                 case "key" when w.Length == 2 && Enum.IsDefined(typeof(KeyCode), w[1]): Key(w[1]); Wait(Frame); return "";
-                case "wait" when w.Length == 2: Wait(float.Parse(w[1], CultureInfo.InvariantCulture)); return "";
+                case "wait" when w.Length == 2 && float.TryParse(w[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds): Wait(seconds); return "";
                 case "show": return Show();
                 default: return $"unknown command: {line.Trim()} (tap <Method>, key Escape, wait <seconds>, show)\n";
             }

@@ -21,6 +21,12 @@ public class MenuTests
     }
 
     [Fact]
+    public void AWaitWithoutANumberIsReportedAsABadCommand()
+    {
+        Assert.StartsWith("unknown command: wait 1,5", new Game(1).Run("wait 1,5"));
+    }
+
+    [Fact]
     public void DeleteEmptiesSavedDataAndQuitEndsTheGame()
     {
         Game game = new Game(1);
