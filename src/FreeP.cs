@@ -271,17 +271,17 @@ public class FreeP : MonoBehaviour
     }
     IEnumerator XOOay1()
     {
+        yield return new WaitForSeconds(.5f);
         if (sk3 == false)
         {
-            yield return new WaitForSeconds(.5f);
             this.transform.localScale = new Vector3((-4.5f), 4.5f, 1);
         }
     }
     IEnumerator XOOay2()
     {
+        yield return new WaitForSeconds(.5f);
         if (sk3 == false)
         {
-            yield return new WaitForSeconds(.5f);
             this.transform.localScale = new Vector3((4.5f), 4.5f, 1);
         }
     }

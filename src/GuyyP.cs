@@ -224,9 +224,9 @@ public class GuyyP : MonoBehaviour
     }
     IEnumerator XOOay1()
     {
+        yield return new WaitForSeconds(0.5f);
         if(!sk3)
         {
-            yield return new WaitForSeconds(0.5f);
             transform.localScale = new Vector3(-4.3f, 4.3f, 1);
         }    
         
@@ -234,9 +234,9 @@ public class GuyyP : MonoBehaviour
 
     IEnumerator XOOay2()
     {
+        yield return new WaitForSeconds(0.5f);
         if (!sk3)
         {
-            yield return new WaitForSeconds(0.5f);
             transform.localScale = new Vector3(4.3f, 4.3f, 1);
         }   
         

@@ -257,9 +257,9 @@ public class JakkPla : MonoBehaviour
     IEnumerator XOOay1()
     {
 
+        yield return new WaitForSeconds(0.5f);
         if (sk3 == false)
         {
-            yield return new WaitForSeconds(0.5f);
             this.transform.localScale = new Vector3(-4, 4, 1);
 
         }
@@ -268,9 +268,9 @@ public class JakkPla : MonoBehaviour
 
     IEnumerator XOOay2()
     {
+        yield return new WaitForSeconds(0.5f);
         if (sk3 == false)
         {
-            yield return new WaitForSeconds(0.5f);
             this.transform.localScale = new Vector3(4, 4, 1);
         }
     }

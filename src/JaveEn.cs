@@ -229,9 +229,9 @@ public class JaveEn : MonoBehaviour
 
     IEnumerator XOOay1()
     {
+        yield return new WaitForSeconds(0.5f);
         if (sk3 == false)
         {
-            yield return new WaitForSeconds(0.5f);
             transform.localScale = new Vector3(-4, 4, 1);
         }
 
@@ -239,9 +239,9 @@ public class JaveEn : MonoBehaviour
 
     IEnumerator XOOay2()
     {
+        yield return new WaitForSeconds(0.5f);
         if (sk3 == false)
         {
-            yield return new WaitForSeconds(0.5f);
             transform.localScale = new Vector3(4, 4, 1);
         }
     }

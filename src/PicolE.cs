@@ -255,9 +255,9 @@ public class PicolE : MonoBehaviour {
 
     IEnumerator XOOay1()
     {
+        yield return new WaitForSeconds(0.5f);
         if (!sk3)
         {
-            yield return new WaitForSeconds(0.5f);
             transform.localScale = new Vector3(-4.5f, 4.5f, 1f);
         }
         
@@ -265,9 +265,9 @@ public class PicolE : MonoBehaviour {
 
     IEnumerator XOOay2()
     {
+        yield return new WaitForSeconds(0.5f);
         if (!sk3)
         {
-            yield return new WaitForSeconds(0.5f);
             transform.localScale = new Vector3(4.5f, 4.5f, 1f);
         }
         

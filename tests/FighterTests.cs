@@ -167,13 +167,28 @@ public class FighterTests
         Skill3KeepsItsSpeedAndJump(game, Fighter(side));
     }
 
-    /// <summary>Hit while punching, the AI is knocked back and stops punching; dead, it punches no more; its target gone, it goes on.</summary>
+    [Fact]
+    public void AnAiTurnsNoMoreOnceItsThirdSkillIsOn()
+    {
+        Game game = Scene("Fightt", 1, Slot("VegitoE", 3));
+        VegitoE f = Play.Find<VegitoE>();
+        float facing = f.transform.localScale.x;
+        Transform target = GameObject.FindGameObjectWithTag("pla").transform;
+        target.position = new Vector3(f.transform.position.x + 3, target.position.y, 0);
+        game.Wait(Game.Frame * 2);
+        f.Skill3();
+        Assert.True(f.sk3);
+        game.Wait(0.6f);
+        Assert.Equal(facing, f.transform.localScale.x);
+    }
+
+    /// <summary>Hit while punching (from the wall's side, so that nothing stops it), the AI is knocked back and stops punching; dead, it punches no more; its target gone, it goes on.</summary>
     static void NoPunchWhileHurtOrDead(Game game, MonoBehaviour f, string target, System.Action kill)
     {
         string ai = f.GetType().Name;
         System.Func<bool> punching = () => Get<bool>(f, "att") && !Get<bool>(f, "hurt");
         for (int i = 0; i < 1500 && !punching(); i++) game.Wait(Game.Frame);
-        float side = System.Math.Sign(GameObject.FindGameObjectWithTag(target).transform.position.x - f.transform.position.x);
+        float side = f.transform.position.x < 0 ? -1 : 1;
         Hit(f.gameObject, "danh", side * 0.5f);
         game.Wait(0.04f);
         Assert.True(Get<bool>(f, "hurt") && !Get<bool>(f, "att") && Vx(f) * side < 0, ai + " punched on while hurt");

@@ -249,17 +249,17 @@ public class CoolEne : MonoBehaviour
 
     IEnumerator XOOay1()
     {
+        yield return new WaitForSeconds(0.5f);
         if (!sk3)
         {
-            yield return new WaitForSeconds(0.5f);
             transform.localScale = new Vector3(-4, 4, 1);
         }
     }
     IEnumerator XOOay2()
     {
+        yield return new WaitForSeconds(0.5f);
         if (!sk3)
         {
-            yield return new WaitForSeconds(0.5f);
             transform.localScale = new Vector3(4, 4, 1);
         }
     }

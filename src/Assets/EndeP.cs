@@ -236,17 +236,17 @@ using UnityEngine.UI;
 
         IEnumerator XOOay1()
         {
+            yield return new WaitForSeconds(0.5f);
             if (!sk3)
             {
-                yield return new WaitForSeconds(0.5f);
                 transform.localScale = new Vector3(-4.3f, 4.3f, 1f);
             }
         }
         IEnumerator XOOay2()
         {
+            yield return new WaitForSeconds(0.5f);
             if (!sk3)
             {
-                yield return new WaitForSeconds(0.5f);
                 transform.localScale = new Vector3(4.3f, 4.3f, 1f);
             }
         }

@@ -215,9 +215,9 @@ public class JanemE : MonoBehaviour
     // xoay
     IEnumerator XOOay1()
     {
+        yield return new WaitForSeconds(0.5f);
         if (sk3 == false)
         {
-            yield return new WaitForSeconds(0.5f);
             transform.localScale = new Vector3(-4.5f, 4.5f, 1);
         }
 
@@ -225,9 +225,9 @@ public class JanemE : MonoBehaviour
     IEnumerator XOOay2()
     {
 
+         yield return new WaitForSeconds(0.5f);
          if (sk3 == false)
         {
-            yield return new WaitForSeconds(0.5f);
             transform.localScale = new Vector3(4.5f, 4.5f, 1);
         }
         

@@ -266,9 +266,9 @@ public class SuBuP : MonoBehaviour
 
     IEnumerator XOOay1()
     {
+        yield return new WaitForSeconds(0.5f);
         if(sk3 == false)
         {
-            yield return new WaitForSeconds(0.5f);
             this.transform.localScale = new Vector3(-4.5f, 4.5f, 1f);
         }
         
@@ -277,9 +277,9 @@ public class SuBuP : MonoBehaviour
 
     IEnumerator XOOay2()
     {
+        yield return new WaitForSeconds(0.5f);
         if (sk3 == false)
         {
-            yield return new WaitForSeconds(0.5f);
             this.transform.localScale = new Vector3(4.5f, 4.5f, 1f);
         }
     }

@@ -243,18 +243,18 @@ public class ZamasE : MonoBehaviour {
     }
     IEnumerator XOOay1()
     {
+        yield return new WaitForSeconds(0.5f);
         if (sk3 != true)
         {
-            yield return new WaitForSeconds(0.5f);
             transform.localScale = new Vector3(-4.1f, 4.1f, 1);
         }
     }
 
     IEnumerator XOOay2()
     {
+        yield return new WaitForSeconds(0.5f);
         if (sk3 != true)
         {
-            yield return new WaitForSeconds(0.5f);
             transform.localScale = new Vector3(4.1f, 4.1f, 1);
         }
     }

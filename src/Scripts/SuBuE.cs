@@ -240,18 +240,18 @@ public class SuBuE : MonoBehaviour {
     }
     IEnumerator XOOay1()
     {
+        yield return new WaitForSeconds(0.5f);
         if(sk3 == false)
         {
-            yield return new WaitForSeconds(0.5f);
             transform.localScale = new Vector3(-4.5f, 4.5f, 1);
         }
         
     }
     IEnumerator XOOay2()
     {
+        yield return new WaitForSeconds(0.5f);
         if (sk3 == false)
         {
-            yield return new WaitForSeconds(0.5f);
             transform.localScale = new Vector3(4.5f, 4.5f, 1);
         }
     }

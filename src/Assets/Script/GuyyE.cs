@@ -227,9 +227,9 @@ public class GuyyE : MonoBehaviour
 
     IEnumerator XOOay1()
     {
+        yield return new WaitForSeconds(0.5f);
         if(sk3 == false)
         {
-            yield return new WaitForSeconds(0.5f);
             transform.localScale = new Vector3(-4.3f, 4.3f, 1);
         }
        
@@ -238,9 +238,9 @@ public class GuyyE : MonoBehaviour
 
     IEnumerator XOOay2()
     {
+        yield return new WaitForSeconds(0.5f);
         if(sk3 == false)
         {
-            yield return new WaitForSeconds(0.5f);
             transform.localScale = new Vector3(4.3f, 4.3f, 1);
         }
         

@@ -254,18 +254,18 @@ public class CelE : MonoBehaviour
     }
     IEnumerator XOOay1()
     {
+        yield return new WaitForSeconds(0.5f);
         if (sk3 == false)
         {
-            yield return new WaitForSeconds(0.5f);
             //Quay mặt sang trái khi nhấp nút trái
             transform.localScale = new Vector3(-4.5f, 4.5f, 1);//local là trung tâm tọa độ của chính bản thân 
         }
     }
     IEnumerator XOOay2()
     {
+        yield return new WaitForSeconds(0.5f);
         if (sk3 == false)
         {
-            yield return new WaitForSeconds(0.5f);
             //Quay mặt sang phải khi nhấp nút phải
             transform.localScale = new Vector3(4.5f, 4.5f, 1);//local là trung tâm tọa độ của chính bản thân
         }

@@ -221,17 +221,17 @@ public class GohanE : MonoBehaviour
     }
     IEnumerator XOOay1()
     {
+        yield return new WaitForSeconds(0.5f);
         if (sk3 == false)
         {
-            yield return new WaitForSeconds(0.5f);
             transform.localScale = new Vector3(-4.2f, 4.2f, 1);
         }
     }
     IEnumerator XOOay2()
     {
+        yield return new WaitForSeconds(0.5f);
         if (sk3 == false)
         {
-            yield return new WaitForSeconds(0.5f);
             transform.localScale = new Vector3(4.2f, 4.2f, 1);
         }
 

@@ -251,9 +251,9 @@ public class JavePl : MonoBehaviour {
 
     IEnumerator XOOay1()
     {
+        yield return new WaitForSeconds(0.5f);
         if (sk3 == false)
         {
-            yield return new WaitForSeconds(0.5f);
             transform.localScale = new Vector3(-4, 4, 1);
         }
 
@@ -261,9 +261,9 @@ public class JavePl : MonoBehaviour {
 
     IEnumerator XOOay2()
     {
+        yield return new WaitForSeconds(0.5f);
         if (sk3 == false)
         {
-            yield return new WaitForSeconds(0.5f);
             transform.localScale = new Vector3(4, 4, 1);
 
         }

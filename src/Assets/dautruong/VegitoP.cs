@@ -306,19 +306,19 @@ public class VegitoP : MonoBehaviour
     //xoay qua lai
     IEnumerator XOOay1()
     {
+        yield return new WaitForSeconds(0.5f);
         if (!sk3)
         {
-            yield return new WaitForSeconds(0.5f);
             transform.localScale = new Vector3(-4.2f, 4.2f, 1);
         }
 
     }
     IEnumerator XOOay2()
     {
+        yield return new WaitForSeconds(0.5f);
         if (!sk3)
         {
          
-            yield return new WaitForSeconds(0.5f);
             transform.localScale = new Vector3(4.2f, 4.2f, 1);
         }
 

@@ -218,8 +218,8 @@ public class GokuP : MonoBehaviour {
 	}
 	IEnumerator XOOay1()//bat dau hoi tim
 	{
+		yield return new WaitForSeconds (0.5f);//keo dai
 		if (!sk3) {
-			yield return new WaitForSeconds (0.5f);//keo dai
 
 			transform.localScale = new Vector3 (-4.2f, 4.2f, 1f);//right
 
@@ -228,8 +228,8 @@ public class GokuP : MonoBehaviour {
 
 	IEnumerator XOOay2()//bat dau hoi tim neu quai sau playr
 	{
+		yield return new WaitForSeconds (0.5f);
 		if (!sk3) {
-			yield return new WaitForSeconds (0.5f);
 
 			transform.localScale = new Vector3 (4.2f, 4.2f, 1f);//left
 		}

@@ -229,18 +229,18 @@ public class GokuS4P : MonoBehaviour
 
     IEnumerator XOOay1()
     {
+        yield return new WaitForSeconds(0.5f);
         if (!sk3)
         {
-            yield return new WaitForSeconds(0.5f);
             transform.localScale = new Vector3(-4.2f, 4.2f, 1);
         }
 
     }
     IEnumerator XOOay2()
     {
+        yield return new WaitForSeconds(0.5f);
         if (!sk3)
         {
-            yield return new WaitForSeconds(0.5f);
             transform.localScale = new Vector3(4.2f, 4.2f, 1);
         }
 

@@ -218,17 +218,17 @@ public class PicolP : MonoBehaviour {
     IEnumerator XOOay1()
     {
         
+        yield return new WaitForSeconds(0.5f);
         if (!sk3)
         {
-            yield return new WaitForSeconds(0.5f);
             transform.localScale = new Vector3(-4.5f, 4.5f, 1);
         }
     }
     IEnumerator XOOay2()
     {
+        yield return new WaitForSeconds(0.5f);
         if (!sk3)
         {
-            yield return new WaitForSeconds(0.5f);
             transform.localScale = new Vector3(4.5f, 4.5f, 1);
         }
     }

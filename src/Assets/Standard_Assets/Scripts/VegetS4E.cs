@@ -188,14 +188,14 @@ public class VegetS4E : MonoBehaviour {
 
 	//QUAY DR
 	IEnumerator XOOay1 () {
-		if(!sk3) {
 		yield return new WaitForSeconds (0.5f);
+		if(!sk3) {
 		transform.localScale = new Vector3 (-4.2f, 4.2f, 1);
 		}
 	}
 	IEnumerator XOOay2() {
-		if(!sk3) {
 		yield return new WaitForSeconds (0.5f);
+		if(!sk3) {
 		transform.localScale = new Vector3 (4.2f, 4.2f, 1);
 		}
 	}
